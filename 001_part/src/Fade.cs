@@ -1,0 +1,173 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Fades either the renderer material alpha or all child UISprites, using a smoothstep over
+/// timerMax.
+/// </summary>
+[Serializable]
+public class Fade : MonoBehaviour
+{
+	public bool useMaterialAlpha;
+
+	private float timer;
+
+	private float timerMax;
+
+	private bool direction = true;
+
+	private int notificationId = -1;
+
+	private int action;
+
+	public float defaultAlpha = 1f;
+
+	public virtual void Update()
+	{
+		if (!(timer <= 0f))
+		{
+			timer -= Time.deltaTime;
+			int num;
+			if (useMaterialAlpha)
+			{
+				Color color;
+				if (direction)
+				{
+					// Material fades go up to defaultAlpha. Sprite fades always run between 0 and
+					// 1.
+					float num2 = Mathf.SmoothStep(0f, defaultAlpha, 1f - timer / timerMax);
+					color = base.renderer.material.color;
+					float num3 = (color.a = num2);
+					Color color2 = (base.renderer.material.color = color);
+				}
+				else
+				{
+					float num4 = Mathf.SmoothStep(defaultAlpha, 0f, 1f - timer / timerMax);
+					color = base.renderer.material.color;
+					float num5 = (color.a = num4);
+					Color color3 = (base.renderer.material.color = color);
+				}
+			}
+			else
+			{
+				num = 0;
+				Component[] componentsInChildren = GetComponentsInChildren(typeof(UISprite));
+				int i = 0;
+				for (int length = componentsInChildren.Length; i < length; i++)
+				{
+					Color color;
+					if (direction)
+					{
+						float num6 = Mathf.SmoothStep(0f, 1f, 1f - timer / timerMax);
+						color = ((UIWidget)(UISprite)componentsInChildren[i]).color;
+						float num7 = (color.a = num6);
+						Color color4 = (((UIWidget)(UISprite)componentsInChildren[i]).color = color);
+					}
+					else
+					{
+						float num8 = Mathf.SmoothStep(1f, 0f, 1f - timer / timerMax);
+						color = ((UIWidget)(UISprite)componentsInChildren[i]).color;
+						float num9 = (color.a = num8);
+						Color color5 = (((UIWidget)(UISprite)componentsInChildren[i]).color = color);
+					}
+				}
+			}
+			if (!(timer <= 0f))
+			{
+				return;
+			}
+			// Clamps the timer to zero before notifying, so the notification is sent once. A
+			// notification value of -1 means none.
+			timer = 0f;
+			if (notificationId > -1)
+			{
+				Singleton<Manager>.Instance.OnNotify((NOTIFICATION)notificationId);
+			}
+			// The renderer is disabled only after a material fade-out, so an invisible object is
+			// not drawn.
+			if (useMaterialAlpha && !direction)
+			{
+				base.renderer.enabled = false;
+			}
+			// FadeInOut: after the fade-in, the same duration runs again in the other direction,
+			// and the notification is sent only after the first half.
+			if (action == 1)
+			{
+				timer = timerMax;
+				direction = !direction;
+				notificationId = -1;
+				action = 0;
+			}
+		}
+	}
+
+	public virtual void FadeIn(float duration, int notification)
+	{
+		// A zero duration applies the end state at once, because a timer of 0 would never run in
+		// Update and timerMax would divide by zero.
+		if (duration == 0f)
+		{
+			float num = defaultAlpha;
+			Color color = base.renderer.material.color;
+			float num2 = (color.a = num);
+			Color color2 = (base.renderer.material.color = color);
+			base.renderer.enabled = true;
+			return;
+		}
+		timer = duration;
+		timerMax = duration;
+		direction = true;
+		notificationId = notification;
+		if (useMaterialAlpha)
+		{
+			base.renderer.enabled = true;
+		}
+	}
+
+	public virtual void FadeOut(float duration, int notification)
+	{
+		if (duration == 0f)
+		{
+			base.renderer.enabled = false;
+			return;
+		}
+		timer = duration;
+		timerMax = duration;
+		direction = false;
+		notificationId = notification;
+		if (useMaterialAlpha)
+		{
+			base.renderer.enabled = true;
+		}
+	}
+
+	public virtual void FadeInOut(float duration, int notification)
+	{
+		FadeIn(duration, notification);
+		action = 1;
+	}
+
+	public virtual void SetColor(Color param)
+	{
+		// Keeps the current alpha so that a fade in progress is not overridden.
+		param.a = base.renderer.material.color.a;
+		base.renderer.material.color = param;
+	}
+
+	public virtual void Reset()
+	{
+		timer = 0f;
+		timerMax = 0f;
+		base.renderer.material.color = Color.white;
+		float num = 0f;
+		Color color = base.renderer.material.color;
+		float num2 = (color.a = num);
+		Color color2 = (base.renderer.material.color = color);
+		base.renderer.enabled = false;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// NONE is 0; the page ids match the names of the SELECT_ callbacks in HUD_CALLBACK but have
+/// different numbers.
+/// </summary>
+[System.Serializable]
+public enum MENU_PAGE
+{
+	NONE	= 0,
+	SELECT_AREA	= 1,
+	SELECT_STAGE	= 2,
+	SELECT_QUEST	= 3,
+	SELECT_SET	= 4,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// A single block of lines 0 to 6, so END is 7.
+/// </summary>
+[System.Serializable]
+public enum STORY_1_11_2_A
+{
+	SERIF_1	= 0,
+	SERIF_1_MAX	= 6,
+	END	= 7,
+}

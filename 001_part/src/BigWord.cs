@@ -27,7 +27,7 @@ public class BigWord : MonoBehaviour {
 /// <summary>
 /// Init this instance.
 /// </summary>
-	public override void  Init ( int idx  ){
+	public virtual void  Init ( int idx  ){
 		index = idx;
 		
 		// Counts down from the word length, so the last letter gets 1 and the first gets the full
@@ -60,12 +60,12 @@ public class BigWord : MonoBehaviour {
 		TweenInit();
 	}
 	
-	public override void  Start (  ){
+	public virtual void  Start (  ){
 	}
 /// <summary>
 /// Update this instance.
 /// </summary>
-	public override void  Update (  ){
+	public virtual void  Update (  ){
 		// The countdown is held while WordEffect.loading is set, so no letter leaves mid-load.
 		if(timerBeforeMove > 0 && !WordEffect.loading)
 		{
@@ -102,7 +102,7 @@ public class BigWord : MonoBehaviour {
 		}
 	}
 
-	public override void  TweenInit (  ){
+	public virtual void  TweenInit (  ){
 
 		tweenScl = transform.GetComponent("TweenScale") as TweenScale;
 		tweenScl.from = new Vector3(wordSize*2,wordSize*2,1);
@@ -123,11 +123,11 @@ public class BigWord : MonoBehaviour {
 	/// <summary>
 	/// The stars follow this letter, so they are told to burst when it is destroyed.
 	/// </summary>
-	public override void  OnDestroy (  ){
+	public virtual void  OnDestroy (  ){
 		if(stars != null){
 			stars.SendMessage("Play","Burst");
 		}
 	}
 
-	public override void  Main (  ){}
+	public virtual void  Main (  ){}
 }

@@ -16,7 +16,7 @@ public class BillingManager : Singleton<BillingManager>
     private PurchasableItem[] items;
     private int purchasingItemId;
 
-    public override void Start()
+    public virtual void Start()
     {
         Unibiller.onBillerReady += this.onBillerReady;
         Unibiller.onTransactionsRestored += this.onTransactionsRestored;
@@ -26,7 +26,7 @@ public class BillingManager : Singleton<BillingManager>
         Unibiller.Initialise();
     }
 
-    public override void Purchase ( int id )
+    public virtual void Purchase ( int id )
     {
         GC.Collect ();
 
@@ -42,7 +42,7 @@ public class BillingManager : Singleton<BillingManager>
         }
     }
 
-    public override void onBillerReady (UnibillState state)
+    public virtual void onBillerReady (UnibillState state)
     {
         if (state == UnibillState.SUCCESS || state == UnibillState.SUCCESS_WITH_ERRORS)
         {
@@ -58,12 +58,12 @@ public class BillingManager : Singleton<BillingManager>
         }
     }
 
-    public override void onTransactionsRestored (bool success)
+    public virtual void onTransactionsRestored (bool success)
     {
         Debug.Log ("Transactions restored.");
     }
 
-    public override void onPurchased (PurchaseEvent e)
+    public virtual void onPurchased (PurchaseEvent e)
     {
         Debug.Log ("Purchase OK: " + e.PurchasedItem.Id);
         Debug.Log (String.Format ("{0} has now been purchased {1} times.",
@@ -94,12 +94,12 @@ public class BillingManager : Singleton<BillingManager>
         );
     }
 
-    public override void onCancelled (PurchasableItem item)
+    public virtual void onCancelled (PurchasableItem item)
     {
         Debug.Log ("Purchase cancelled: " + item.Id);
     }
 
-    public override void onFailed (PurchasableItem item)
+    public virtual void onFailed (PurchasableItem item)
     {
         Debug.Log ("Purchase failed: " + item.Id);
     }

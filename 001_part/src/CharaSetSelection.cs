@@ -43,7 +43,7 @@ public class CharaSetSelection : MonoBehaviour {
 /// <summary>
 /// Start this instance.
 /// </summary>
-	public override void  Start (  ){
+	public virtual void  Start (  ){
 		activated = true;
 		HotSpot = hotSpot;
 		
@@ -99,13 +99,13 @@ public class CharaSetSelection : MonoBehaviour {
 		FillSlider( true );
 	}
 
-	public override void OnDestroy(){
+	public virtual void OnDestroy(){
 		activated = false;
 	}
 /// <summary>
 /// Update this instance.
 /// </summary>
-	public override void  Update (  ){
+	public virtual void  Update (  ){
 		// Starts and ends the transition only on a change of slider state, so the flag is not
 		// rewritten every frame.
 		if(!moving && !slider.idle){
@@ -161,7 +161,7 @@ public class CharaSetSelection : MonoBehaviour {
 	/// <summary>
 	/// dir is -1 or +1 per flick; the pointer wraps so the carousel loops.
 	/// </summary>
-	public override void UpdatePosition (int dir){
+	public virtual void UpdatePosition (int dir){
 		if(dir !=0){
 			pointer += dir;
 			if(pointer < 0) pointer = count -1;
@@ -175,7 +175,7 @@ public class CharaSetSelection : MonoBehaviour {
 	/// <summary>
 	/// Neighbours wrap too; with one set, previous, current and next are the same set.
 	/// </summary>
-	public override void FillSlider( bool disp ){
+	public virtual void FillSlider( bool disp ){
 		int p2 = pointer + 1;
 		if(p2 >= count) p2 = 0;
 		int m2 = pointer - 1;
@@ -196,7 +196,7 @@ public class CharaSetSelection : MonoBehaviour {
 		lastDisp = disp;
 	}
 	
-	public override void Reload(){
+	public virtual void Reload(){
 		validSets = Singleton< NetManager >.Instance.db.GetValidSets();
 		int cnt = 0;
 		// Matches against pointer, which here is already a position rather than a set id.
@@ -218,7 +218,7 @@ public class CharaSetSelection : MonoBehaviour {
 	/// <summary>
 	/// Destroys the old models at once so the loader does not find them still present.
 	/// </summary>
-	public override void LoadAvater( object disp ){
+	public virtual void LoadAvater( object disp ){
 		if( Singleton< Manager >.Instance.chara != null )
 			DestroyImmediate( Singleton< Manager >.Instance.chara.gameObject );
 		
@@ -231,15 +231,15 @@ public class CharaSetSelection : MonoBehaviour {
 	/// <summary>
 	/// The slider is locked only when the quest start check passes.
 	/// </summary>
-	public override void OnPressBtnStartQ(){
+	public virtual void OnPressBtnStartQ(){
 		if(Singleton< HudManager >.Instance.questStartWithCheck(  )){
 			slider.enabled = false;
 		}
 	}
 	
-	public override void  OnPressBack (  ){
+	public virtual void  OnPressBack (  ){
 		Singleton< ModalManager >.Instance.Execute( BUTTON_ACTION.BACK );
 	}
 
-	public override void  Main (  ){}
+	public virtual void  Main (  ){}
 }

@@ -39,17 +39,17 @@ public class CharaSetView : MonoBehaviour {
 /// <summary>
 /// Awake this instance.
 /// </summary>
-	public override void Awake (){
+	public virtual void Awake (){
 		yu = (YuGUI)this.transform.GetComponent("YuGUI");
 	}
 	
-	public override void Start (  ){
+	public virtual void Start (  ){
 	}
 	
 	/// <summary>
 	/// seq indexes db.sets(); the title shows it counting from 1.
 	/// </summary>
-	public override void FillData ( int seq ){
+	public virtual void FillData ( int seq ){
 		
 		friendD = Singleton< NetManager >.Instance.friendData;
 		
@@ -101,10 +101,10 @@ public class CharaSetView : MonoBehaviour {
 		gameObject.BroadcastMessage("ColorizeFlat", new Color(203/255.0f,146/255.0f,55/255.0f));
 	}
 
-	public override void OnPressDetailSkill(){
+	public virtual void OnPressDetailSkill(){
 		BinaryLoader.db_units_struct1 unitData = Singleton< NetManager >.Instance.db.units()[(int)mSet.chara_unit_id];
 		N_Skill_explain.Call_SkillExplain_window( unitData );
 	}
 	
-	public override void Main (  ){}
+	public virtual void Main (  ){}
 }

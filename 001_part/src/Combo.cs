@@ -32,13 +32,13 @@ public class Combo : MonoBehaviour {
 
 
 	// Use this for initialization
-	public override void  Start (  ){
+	public virtual void  Start (  ){
 		timers = new Array();
 		garbage = new Array();
 	}
 	
 	// Update is called once per frame
-	public override void  Update (  ){
+	public virtual void  Update (  ){
 		transform.localPosition = new Vector3( transform.localPosition.x ,-Screen.height / 2 + (Singleton< HudManager >.Instance.grid.bg.localScale.y - Grid.BG_MARGIN),transform.localPosition.z);
 		
 		int dif = 0;
@@ -130,5 +130,5 @@ public class Combo : MonoBehaviour {
 	        
 	}
 
-	public override void  Main (  ){}
+	public virtual void  Main (  ){}
 }

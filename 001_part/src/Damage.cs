@@ -23,10 +23,10 @@ public class Damage : MonoBehaviour {
 	
 	
 	// Use this for initialization
-	public override void  Start (  ){
+	public virtual void  Start (  ){
 	}
 	
-	public override void Init ( string pre, int nDamage , Color color, bool last ){
+	public virtual void Init ( string pre, int nDamage , Color color, bool last ){
 		// A before of zero marks the first hit; prefix and label are set only then.
 		if(this.before == 0){
 			this.prefix = pre;
@@ -62,7 +62,7 @@ public class Damage : MonoBehaviour {
 	}
 	
 	// Update is called once per frame
-	public override void  Update (  ){
+	public virtual void  Update (  ){
 		
 		if(timer > 0) {
 			timer -= TimeManager.deltaTime;
@@ -84,5 +84,5 @@ public class Damage : MonoBehaviour {
 		
 	}
 	
-	public override void  Main (  ){}
+	public virtual void  Main (  ){}
 }

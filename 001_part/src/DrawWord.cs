@@ -22,13 +22,13 @@ public class DrawWord : MonoBehaviour {
 	public DrawWord (){}
 
 	// Use this for initialization
-	public override void  Start (  ){
+	public virtual void  Start (  ){
 		
 		startScale = display_box.transform.localScale.x;
 		
 	}
 
-	public override void UpdateDisplay (Array msg_buf){
+	public virtual void UpdateDisplay (Array msg_buf){
 		string name = string.Empty;
 		foreach ( object o in msg_buf) {
 			name += o;
@@ -41,7 +41,7 @@ public class DrawWord : MonoBehaviour {
 			drawScaler.transform.localScale = Vector3.one * WORD_MAX / Singleton< HudManager >.Instance.grid.wordNum;
 		else drawScaler.transform.localScale = Vector3.one;
 	}
-	public override void  Reset (  ){
+	public virtual void  Reset (  ){
 		
 		// The word is copied to the second box only when the last result was true, before the
 		// first box is cleared.
@@ -53,9 +53,9 @@ public class DrawWord : MonoBehaviour {
 		display_box.text = string.Empty;
 	}
 	
-	public override void ChangeWord ( string word  ){
+	public virtual void ChangeWord ( string word  ){
 		display_box.text = word;
 	}
 
-	public override void  Main (  ){}
+	public virtual void  Main (  ){}
 }

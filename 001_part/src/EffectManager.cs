@@ -31,7 +31,7 @@ public class EffectManager : Singleton<EffectManager>
     string charaImpactPrefab = string.Empty;
 
     /** methods.following are want to dynamically instantiate **/
-    public override void Impact (SpiritController from)
+    public virtual void Impact (SpiritController from)
     {
         var impactEffectPrefab = genericEffects[(int)from.attribute - 1];
         var impactEffect = Singleton<PrefabPool>.Instance.AddEffectTo (impactEffectPrefab,
@@ -40,7 +40,7 @@ public class EffectManager : Singleton<EffectManager>
         impactEffect.localScale = impactEffect.localScale * 0.5f;
     }
 
-    public override void Impact (EnemyController from)
+    public virtual void Impact (EnemyController from)
     {
         string impactEffectPrefab = genericEffects [(int)from.attribute - 1];
         Transform impactEffect = Singleton<PrefabPool>.Instance.AddEffectTo (impactEffectPrefab, 
@@ -49,7 +49,7 @@ public class EffectManager : Singleton<EffectManager>
         impactEffect.localScale = impactEffect.localScale * 0.3f;
     }
 
-    public override void Generic (EnemyController to, int attr)
+    public virtual void Generic (EnemyController to, int attr)
     {
         if (to == null)
             return;
@@ -64,7 +64,7 @@ public class EffectManager : Singleton<EffectManager>
         impactEffect.parent = Singleton<Manager>.Instance.gameRoot;
     }
 
-    public override void Impact (EnemyController target, int param)
+    public virtual void Impact (EnemyController target, int param)
     {
         int attributeFrom = Utils.CompareAttribute (Singleton<Manager>.Instance.chara.attribute, target.attribute);
         attributeSuccess = true;
@@ -104,7 +104,7 @@ public class EffectManager : Singleton<EffectManager>
         }
     }
 
-    public override void SummonGeneric (bool friend)
+    public virtual void SummonGeneric (bool friend)
     {
         Transform effect = Singleton<PrefabPool>.Instance.GetEffect (
                                summonGenerics [(int)(friend ? Singleton<Manager>.Instance.friendSpirit.attribute :
@@ -113,7 +113,7 @@ public class EffectManager : Singleton<EffectManager>
 		Singleton<Manager>.Instance.spirit.centerOfMass.position;
     }
 
-    public override void SummonEnemy (EnemyController e)
+    public virtual void SummonEnemy (EnemyController e)
     {
         Transform effect = Singleton<PrefabPool>.Instance.GetEffect (summonGenerics [(int)e.attribute - 1]);
         // Enemy summons reuse the spirit summon effect at half particle size.
@@ -121,7 +121,7 @@ public class EffectManager : Singleton<EffectManager>
         effect.position = e.centerOfMass.position;
     }
 
-    public override Transform SummonEffect (Transform button)
+    public virtual Transform SummonEffect (Transform button)
     {
         Transform effect = Singleton<PrefabPool>.Instance.GetEffect (summonEffect);
         // Places the effect 40 HUD units above the button in world space.
@@ -129,21 +129,21 @@ public class EffectManager : Singleton<EffectManager>
         return effect;
     }
 
-    public override void SummonHit (bool friend)
+    public virtual void SummonHit (bool friend)
     {
         Transform effect = Singleton<PrefabPool>.Instance.GetEffect (summonHit);
         // Positions are in design units, scaled by DESIGN_RATIO so they match the screen size.
         effect.position = new Vector3 (friend ? 3.1f : 2.1f, -0.55f, 0) * Utils.DESIGN_RATIO ();
     }
 
-    public override void BeforeLastAttack ()
+    public virtual void BeforeLastAttack ()
     {
         Colorizer.Uncolorize (new Color (0.4f, 0.4f, 0.4f), 1.0f);
         Transform effect = Singleton<PrefabPool>.Instance.GetEffect (summonHitInverse);
         effect.position = Singleton<Manager>.Instance.chara.centerOfMass.position;
     }
 
-    public override IEnumerator LastAttack (int count)
+    public virtual IEnumerator LastAttack (int count)
     {
         Colorizer.Uncolorize (new Color (0.4f, 0.4f, 0.4f), 1.0f);
 
@@ -159,7 +159,7 @@ public class EffectManager : Singleton<EffectManager>
         }
     }
 
-    public override void Summon (EFFECT_POSITION_TYPE pos, string effect)
+    public virtual void Summon (EFFECT_POSITION_TYPE pos, string effect)
     {
         Transform target = null;
         bool isPlayer = false;
@@ -199,7 +199,7 @@ public class EffectManager : Singleton<EffectManager>
         }
     }
 
-    public override IEnumerator LoadEffects ()
+    public virtual IEnumerator LoadEffects ()
     {
         // Prepare Muzzle & Impact 
         this.charaImpactPrefab = this.GetImpactPrefab (Singleton<Manager>.Instance.chara.attribute
@@ -246,7 +246,7 @@ public class EffectManager : Singleton<EffectManager>
     /// <summary>
     /// An unknown weapon type returns an empty name.
     /// </summary>
-    public override string GetImpactPrefab (ATTRIBUTE_TYPE attribute, WEAPON_TYPE weapon)
+    public virtual string GetImpactPrefab (ATTRIBUTE_TYPE attribute, WEAPON_TYPE weapon)
     {
         int index = (int)attribute - 1;
         string str = string.Empty;

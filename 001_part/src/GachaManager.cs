@@ -39,12 +39,12 @@ public class GachaManager : Singleton<GachaManager>
 	private float alpha = 0, alphaDuration = 1.0f;
 	private bool skip;
 
-	public override void Start()
+	public virtual void Start()
 	{
 		cam = (Camera)Singleton<HudManager>.Instance.gachaParent.FindChild("3DCamera").GetComponent("Camera");
 	}
 
-	public override void Update()
+	public virtual void Update()
     {
 		if(pressed) rope.renderer.material.color = Color.white;
 
@@ -147,7 +147,7 @@ public class GachaManager : Singleton<GachaManager>
 		}
 	}
 
-	public override void RopeBack()
+	public virtual void RopeBack()
 	{
 		if(backRatio < 1)
 		{
@@ -158,7 +158,7 @@ public class GachaManager : Singleton<GachaManager>
 		}
 	}
 
-	public override void Load()
+	public virtual void Load()
 	{
 		phase = 0;
 		endLock = true;
@@ -198,7 +198,7 @@ public class GachaManager : Singleton<GachaManager>
 		skip = false;
 	}
 	
-	public override void Clear()
+	public virtual void Clear()
 	{
 		Destroy(ui.gameObject);
 		if(sk != null) Destroy(sk.gameObject);
@@ -214,7 +214,7 @@ public class GachaManager : Singleton<GachaManager>
 		skip = false;
 	}
 	
-	public override IEnumerator Next()
+	public virtual IEnumerator Next()
 	{
 		switch(phase)
 		{
@@ -322,14 +322,14 @@ public class GachaManager : Singleton<GachaManager>
 		}
 	}
 
-	public override void SetPremium()
+	public virtual void SetPremium()
 	{
 		scene.FindChild("jinja_uv").FindChild("Structure").renderer.material.mainTexture = woodTexture;
 		scene.FindChild("jinja_uv").FindChild("Roof").renderer.material.mainTexture = roofTexture;
 		scene.FindChild("jinja_uv").FindChild("Walls").renderer.material.mainTexture = jinjaTexture;
 	}
 
-	public override void LoadingOver()
+	public virtual void LoadingOver()
 	{
 		if(Singleton<HudManager>.Instance.unitVisual != null)
 		{
@@ -354,7 +354,7 @@ public class GachaManager : Singleton<GachaManager>
 		}
 	}
 
-	public override void Skip()
+	public virtual void Skip()
 	{
 		// Skipping has an effect only during the camera opening (phase 0).
 		if(phase == 0)

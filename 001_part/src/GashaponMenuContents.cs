@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BinaryLoader;
+using static BinaryLoader;
 
 [System.Serializable]
 public class GashaponMenuContents : MonoBehaviour {

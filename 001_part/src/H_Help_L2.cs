@@ -1,5 +1,5 @@
 using UnityEngine;
-using BinaryLoader;
+using static BinaryLoader;
 
 [System.Serializable]
 public class H_Help_L2 : MonoBehaviour {

@@ -183,7 +183,7 @@ public class HudManager : Singleton<HudManager>
 		dropCount = new int[3];
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 		foregroundFilter.renderer.enabled = true;
 		foregroundFilter.renderer.material.color = Color.white;
@@ -201,17 +201,17 @@ public class HudManager : Singleton<HudManager>
 		openFactor = 0f;
 	}
 
-	public override void CreateSplash()
+	public virtual void CreateSplash()
 	{
 	}
 
-	public override void HideSplash()
+	public virtual void HideSplash()
 	{
 		splashParent.gameObject.SetActive(false);
 		openFactor = 0f;
 	}
 
-	public override void ShowSplash()
+	public virtual void ShowSplash()
 	{
 		if (msgBox != null)
 		{
@@ -222,7 +222,7 @@ public class HudManager : Singleton<HudManager>
 		openFactor = -1f;
 	}
 
-	public override void CreateHUD()
+	public virtual void CreateHUD()
 	{
 		grid = (Grid)(gameObject.AddComponent("Grid"));
 		grid.Init(gridRows, gridCols, this);
@@ -236,24 +236,24 @@ public class HudManager : Singleton<HudManager>
 		topGauge = prefab.AddTo("TopGauge", hudParent, new Vector3(0f, Screen.height / 2));
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		UpdateState();
 	}
 
-	public override void SetState(HUD_STATE nextState)
+	public virtual void SetState(HUD_STATE nextState)
 	{
 		next_state = nextState;
 		phase = STATE_PHASE.EXIT;
 	}
 
-	public override void PushState(HUD_STATE nextState)
+	public virtual void PushState(HUD_STATE nextState)
 	{
 		state_stack.Push((int)state);
 		SetState(nextState);
 	}
 
-	public override void PopState()
+	public virtual void PopState()
 	{
 		SetState((HUD_STATE)(int)state_stack.Pop());
 	}
@@ -263,7 +263,7 @@ public class HudManager : Singleton<HudManager>
 	/// then any exit/entry switch, then the per-state work. A state set during this frame's switch
 	/// only takes effect on the next frame's exit check.
 	/// </summary>
-	public override void UpdateState()
+	public virtual void UpdateState()
 	{
 		if (askForReconnection)
 		{
@@ -571,7 +571,7 @@ public class HudManager : Singleton<HudManager>
 	/// pending focus callback; otherwise to maintenance, ban, or retry/error handling. Only one
 	/// callback target is honoured, in the order state, load, focus.
 	/// </summary>
-	public override IEnumerator RequestConnection(CONNECTION_TYPE conn, HUD_STATE callback_state, LOADING_TYPE callback_load)
+	public virtual IEnumerator RequestConnection(CONNECTION_TYPE conn, HUD_STATE callback_state, LOADING_TYPE callback_load)
 	{
 		SetState(HUD_STATE.REQUEST_CONNECTION);
 		// A focus callback queued before the request is parked, so that OnFocus firing during the
@@ -811,7 +811,7 @@ public class HudManager : Singleton<HudManager>
 	/// Shows a connection error. When the request is cancelable the dialog gets a retry button as
 	/// well as OK; otherwise it has only OK.
 	/// </summary>
-	public override void NetworkError()
+	public virtual void NetworkError()
 	{
 		if (NetManager.cancelable)
 		{
@@ -823,14 +823,14 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void RetryLastConnection()
+	public virtual void RetryLastConnection()
 	{
 		// The retry reuses the last stored request and callbacks. Any request that fails after
 		// this point overwrites them.
 		StartCoroutine_Auto(RequestConnection(last_conn, last_cb_state, last_cb_load));
 	}
 
-	public override void Submit()
+	public virtual void Submit()
 	{
 		Submit(checkResult: true);
 	}
@@ -839,7 +839,7 @@ public class HudManager : Singleton<HudManager>
 	/// With checkResult false the word is accepted without a dictionary lookup and treated as part
 	/// of a chain. A chained submission skips the normal attack and turn update.
 	/// </summary>
-	public override void Submit(bool checkResult)
+	public virtual void Submit(bool checkResult)
 	{
 		chaining = !checkResult;
 		// The short-circuit means Dictionary.Request is called only when a check is wanted.
@@ -912,7 +912,7 @@ public class HudManager : Singleton<HudManager>
 	/// Adds the running combo into the total statistic before resetting it, so no combo is lost
 	/// when it ends by timeout, miss, victory or COMBO_INIT.
 	/// </summary>
-	public override void ComboOver()
+	public virtual void ComboOver()
 	{
 		statComboCount += comboCount;
 		comboCount = 0;
@@ -924,7 +924,7 @@ public class HudManager : Singleton<HudManager>
 	/// READY to GO. 3 fades the foreground. 7 to 13 forward to the modal, submenu, gacha and title
 	/// handlers. 4 to 6 do nothing.
 	/// </summary>
-	public override void OnTweenNotify(float param)
+	public virtual void OnTweenNotify(float param)
 	{
 		if (param == 0f)
 		{
@@ -995,7 +995,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override Transform Flash(float duration, int depth, Color color, FLASH_TYPE type)
+	public virtual Transform Flash(float duration, int depth, Color color, FLASH_TYPE type)
 	{
 		return Flash(duration, depth, color, type, 0);
 	}
@@ -1005,7 +1005,7 @@ public class HudManager : Singleton<HudManager>
 	/// given colour over half the duration, and reports to OnFlashAction with its type as the
 	/// action code.
 	/// </summary>
-	public override Transform Flash(float duration, int depth, Color color, FLASH_TYPE type, int fadetype)
+	public virtual Transform Flash(float duration, int depth, Color color, FLASH_TYPE type, int fadetype)
 	{
 		GameObject flashObject = (GameObject)UnityEngine.Object.Instantiate(filter.gameObject);
 		TweenColor tweenColor = flashObject.GetComponent<TweenColor>();
@@ -1044,7 +1044,7 @@ public class HudManager : Singleton<HudManager>
 		return frontFilter;
 	}
 
-	public override void Summon(bool friend)
+	public virtual void Summon(bool friend)
 	{
 		if (friend)
 		{
@@ -1063,7 +1063,7 @@ public class HudManager : Singleton<HudManager>
 		TutorialManager.Trigger(TUTO_TRIGGER.SUMMON);
 	}
 
-	public override void OnOrbOver(int type, Orb orb)
+	public virtual void OnOrbOver(int type, Orb orb)
 	{
 		// Orb effects are skipped when the wave has ended or is about to end. This prevents combos
 		// from being added after the fight is decided.
@@ -1151,7 +1151,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override IEnumerator AddMultipleCombo(int cnt)
+	public virtual IEnumerator AddMultipleCombo(int cnt)
 	{
 		int i = 0;
 		while (i < cnt)
@@ -1162,7 +1162,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void AddBigWord()
+	public virtual void AddBigWord()
 	{
 		// One big word is spawned per converted entry, each told its index into lastConverted.
 		for (int i = 0; i < lastConverted.length; i++)
@@ -1179,7 +1179,7 @@ public class HudManager : Singleton<HudManager>
 	/// and QuickHide only when it is shown. The quick versions skip the slide and the timer
 	/// changes.
 	/// </summary>
-	public override void Show(bool reset)
+	public virtual void Show(bool reset)
 	{
 		if (opened)
 		{
@@ -1188,7 +1188,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void QuickShow()
+	public virtual void QuickShow()
 	{
 		if (opened)
 		{
@@ -1198,7 +1198,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void Hide()
+	public virtual void Hide()
 	{
 		if (!opened)
 		{
@@ -1207,7 +1207,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void QuickHide()
+	public virtual void QuickHide()
 	{
 		if (!opened)
 		{
@@ -1217,7 +1217,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void ShowHintBubble(Array hintw)
+	public virtual void ShowHintBubble(Array hintw)
 	{
 		// Range(0,100) yields 0 to 99. The hint appears when the roll exceeds 100 minus
 		// hintProbability, so a probability of 10 passes on rolls 91 to 99, which is 9 out of 100.
@@ -1248,7 +1248,7 @@ public class HudManager : Singleton<HudManager>
 	/// Reusing an existing damage display keeps its position and only re-initialises the label. A
 	/// new one is placed 0.5 units above the given world point.
 	/// </summary>
-	public override Transform DamageDraw(Vector3 pos, string prefix, int nDamage, Color color, bool last, Transform reuse)
+	public virtual Transform DamageDraw(Vector3 pos, string prefix, int nDamage, Color color, bool last, Transform reuse)
 	{
 		if (reuse == null)
 		{
@@ -1271,11 +1271,11 @@ public class HudManager : Singleton<HudManager>
 		return reuse;
 	}
 
-	public override void ShowEnemyCount()
+	public virtual void ShowEnemyCount()
 	{
 	}
 
-	public override void CreateMenu()
+	public virtual void CreateMenu()
 	{
 		UIPanel listPanel = (UIPanel)(GameObject.Find("ListPanel").GetComponent("UIPanel"));
 		// The list clip height is 450/800 of the screen. For example, 1136 high gives about 639.
@@ -1284,7 +1284,7 @@ public class HudManager : Singleton<HudManager>
 		Singleton<PrefabPool>.Instance.KeepHandle(Singleton<PrefabPool>.Instance.AddTo("MainFooter", Singleton<ModalManager>.Instance.headerParent, Vector3.one, Vector3.zero), "menu");
 	}
 
-	public override void HideListScene(bool show)
+	public virtual void HideListScene(bool show)
 	{
 		Transform splash = GameObject.Find("GridPanel").transform.FindChild("Splash");
 		splash.gameObject.SetActive(false);
@@ -1294,7 +1294,7 @@ public class HudManager : Singleton<HudManager>
 	/// Builds the main or sub map in the list panel. The view is centred on the next area (main) or
 	/// the next stage (sub); transition is cleared half a second after setup.
 	/// </summary>
-	public override IEnumerator CreateMap(string prefab, MAP_TYPE type)
+	public virtual IEnumerator CreateMap(string prefab, MAP_TYPE type)
 	{
 		string typeStr = "MainMap";
 		if (type == MAP_TYPE.SUB)
@@ -1361,7 +1361,7 @@ public class HudManager : Singleton<HudManager>
 		transition = false;
 	}
 
-	public override void CreateEquipSet()
+	public virtual void CreateEquipSet()
 	{
 		Singleton<PrefabPool>.Instance.KeepHandle(Singleton<PrefabPool>.Instance.AddTo("Window1", menuParent, Vector3.one, Vector3.zero), "submenu");
 	}
@@ -1371,7 +1371,7 @@ public class HudManager : Singleton<HudManager>
 	/// submenus; type 2 animates the menu with sequence 2. transition stays set until a new screen
 	/// clears it.
 	/// </summary>
-	public override void HideSubMenu(int type)
+	public virtual void HideSubMenu(int type)
 	{
 		transition = true;
 		if (type == 0)
@@ -1391,13 +1391,13 @@ public class HudManager : Singleton<HudManager>
 		SetMenu(MENU_PAGE.NONE);
 	}
 
-	public override void DestroySubMenu()
+	public virtual void DestroySubMenu()
 	{
 		Singleton<PrefabPool>.Instance.ClearHandles("submenu");
 		StartCoroutine_Auto(OnFocus(on: true));
 	}
 
-	public override void DeleteListAll()
+	public virtual void DeleteListAll()
 	{
 		Transform listPanel = GameObject.Find("ListPanel").transform;
 		// Destroy is deferred until the end of the frame, so childCount does not shrink during the
@@ -1409,7 +1409,7 @@ public class HudManager : Singleton<HudManager>
 		UICamera.stickyPress = false;
 	}
 
-	public override void DestroyAvater()
+	public virtual void DestroyAvater()
 	{
 		if (Singleton<Manager>.Instance.chara != null)
 		{
@@ -1425,7 +1425,7 @@ public class HudManager : Singleton<HudManager>
 	/// Rebuilds the quest list. Old submenus and list children are cleared first, so the new table
 	/// is the only content.
 	/// </summary>
-	public override IEnumerator CreateListAll(bool useClouds)
+	public virtual IEnumerator CreateListAll(bool useClouds)
 	{
 		DestroySubMenu();
 		DeleteListAll();
@@ -1499,7 +1499,7 @@ public class HudManager : Singleton<HudManager>
 		transition = false;
 	}
 
-	public override IEnumerator CreateAndSetHelperList(BinaryLoader.friend_pickup_data d)
+	public virtual IEnumerator CreateAndSetHelperList(BinaryLoader.friend_pickup_data d)
 	{
 		QuestFriendPickup.helpD = d;
 		CreateHelperList();
@@ -1528,7 +1528,7 @@ public class HudManager : Singleton<HudManager>
 		transition = false;
 	}
 
-	public override void CreateHelperList()
+	public virtual void CreateHelperList()
 	{
 		SetMenu(MENU_PAGE.QUEST1);
 		DestroySubMenu();
@@ -1538,7 +1538,7 @@ public class HudManager : Singleton<HudManager>
 		Singleton<HudManager>.Instance.transition = false;
 	}
 
-	public override IEnumerator CreateSetSelection()
+	public virtual IEnumerator CreateSetSelection()
 	{
 		DestroySubMenu();
 		UIPanel listPanel = (UIPanel)(GameObject.Find("ListPanel").GetComponent("UIPanel"));
@@ -1590,7 +1590,7 @@ public class HudManager : Singleton<HudManager>
 		return result;
 	}
 
-	public override bool questStartWithCheck()
+	public virtual bool questStartWithCheck()
 	{
 		if (CheckAPAmount())
 		{
@@ -1614,12 +1614,12 @@ public class HudManager : Singleton<HudManager>
 		return false;
 	}
 
-	public override void CreateMissBox()
+	public virtual void CreateMissBox()
 	{
 		missBox.SendMessage("StartSequence", 0);
 	}
 
-	public override void LoadHud()
+	public virtual void LoadHud()
 	{
 		CreateHUD();
 	}
@@ -1628,7 +1628,7 @@ public class HudManager : Singleton<HudManager>
 	/// Receives the flash callback. params[0] is the flash transform and params[1] is the action
 	/// code taken from the flash type.
 	/// </summary>
-	public override void OnFlashAction(ArrayList @params)
+	public virtual void OnFlashAction(ArrayList @params)
 	{
 		object obj = @params[0];
 		if (!(obj is Transform))
@@ -1714,7 +1714,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void PickDestination()
+	public virtual void PickDestination()
 	{
 		if (TutorialManager.activated)
 		{
@@ -1747,7 +1747,7 @@ public class HudManager : Singleton<HudManager>
 	/// On gain of focus, the pending callback is taken and cleared before it runs, so each callback
 	/// runs once. Branches that need a later step set the next one explicitly.
 	/// </summary>
-	public override IEnumerator OnFocus(bool on)
+	public virtual IEnumerator OnFocus(bool on)
 	{
 		if (on)
 		{
@@ -2056,7 +2056,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public override void SetMenu(MENU_PAGE mp)
+	public virtual void SetMenu(MENU_PAGE mp)
 	{
 		// NONE is never stored as the last page, so HideSubMenu does not erase where the player
 		// came from.
@@ -2067,7 +2067,7 @@ public class HudManager : Singleton<HudManager>
 		menuPage = mp;
 	}
 
-	public override void ReloadData()
+	public virtual void ReloadData()
 	{
 		menuRoot.BroadcastMessage("Reload", SendMessageOptions.DontRequireReceiver);
 		Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("Reload", SendMessageOptions.DontRequireReceiver);
@@ -2075,7 +2075,7 @@ public class HudManager : Singleton<HudManager>
 		Singleton<ModalManager>.Instance.textParent[0].BroadcastMessage("Reload", SendMessageOptions.DontRequireReceiver);
 	}
 
-	public override void OnApplicationPause(bool pauseStatus)
+	public virtual void OnApplicationPause(bool pauseStatus)
 	{
 		// A login bonus check is made on resume only while in COMBO_INIT.
 		if (!pauseStatus && state == HUD_STATE.COMBO_INIT)
@@ -2088,7 +2088,7 @@ public class HudManager : Singleton<HudManager>
 	/// Unlike AddMultipleCombo, this adds one combo every 0.1 s. A count of zero or less adds
 	/// nothing.
 	/// </summary>
-	public override IEnumerator AddCombo(int cnt)
+	public virtual IEnumerator AddCombo(int cnt)
 	{
 		while (cnt > 0)
 		{

@@ -22,7 +22,7 @@ public class ListItem : YuGUI
 	public			UISprite			img_Hiscore;			// ハイスコア関係
 	public			UISprite			lbl_Hiscore;			// ハイスコア関係
 
-	public override void Init( int seq )
+	public virtual void Init( int seq )
 	{
 		// seq indexes Stage.headers directly, so it must be within that array.
 		qD	= Stage.headers[ seq ];

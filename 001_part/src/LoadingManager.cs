@@ -3,13 +3,13 @@ using UnityEngine;
 [System.Serializable]
 public class LoadingManager : Singleton<LoadingManager> {
 
-	public override void Init() {
+	public virtual void Init() {
 		loader = (DataLoader)((Component)this).GetComponent("DataLoader");
 		hud = Singleton<HudManager>.Instance;
 		manager = Singleton<Manager>.Instance;
 	}
 
-	public override void Load(LOADING_TYPE t) {
+	public virtual void Load(LOADING_TYPE t) {
 		hud.SetState(HUD_STATE.LOADING);
 		manager.SetState(GAME_STATE.WAIT);
 		// Unload is started before toUnload is reassigned. StartCoroutine runs Unload at once up
@@ -36,7 +36,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	/// Frees the screen recorded in toUnload, then the pooled prefabs and unused assets. With NONE
 	/// or GLOBAL only the pool and asset cleanup run.
 	/// </summary>
-	public override System.Collections.IEnumerator Unload() {
+	public virtual System.Collections.IEnumerator Unload() {
 		switch (toUnload) {
 			case LOADING_TYPE.MENU: MenuUnloading(); break;
 			case LOADING_TYPE.SPLASH: SplashUnloading(); break;
@@ -64,7 +64,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	/// tables. The order matters because Stage.CreateIndexes needs both patterns and enemies
 	/// already assigned.
 	/// </summary>
-	public override System.Collections.IEnumerator GlobalLoading() {
+	public virtual System.Collections.IEnumerator GlobalLoading() {
 		Application.targetFrameRate = (int)Utils.MENU_FPS;
 		if (useSDK) Apptizer.Init();
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.GLOBAL));
@@ -121,7 +121,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	/// Same data steps as GlobalLoading without the pools, SDK, HUD creation or connection. Keep
 	/// both in step when the data order changes.
 	/// </summary>
-	public override System.Collections.IEnumerator ReloadGlobalAfterDataUpdate(){
+	public virtual System.Collections.IEnumerator ReloadGlobalAfterDataUpdate(){
 		yield return StartCoroutine(loader.RetrieveData("SettingsData"));
 		SettingsData sd = loader.LoadData("SettingsData") as SettingsData;
 		manager.skillData = loader.LoadData("SkillsData") as SkillsData;
@@ -144,7 +144,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		loader.ClosePackage();
 	}
 
-	public override System.Collections.IEnumerator MenuLoading() {
+	public virtual System.Collections.IEnumerator MenuLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.MENU));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.MENU));
 		hud.CreateMenu();
@@ -178,7 +178,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 
 	}
 
-	public override void MenuUnloading() {
+	public virtual void MenuUnloading() {
 		hud.menuPage = MENU_PAGE.NULL;
 		hud.transition = false;
 		hud.HideSplash();
@@ -192,7 +192,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		hud.menuLoaded = false;
 	}
 
-	public override System.Collections.IEnumerator SplashLoading() {
+	public virtual System.Collections.IEnumerator SplashLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.SPLASH));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.SPLASH));
 		// The title object is kept under "title" so SplashUnloading can release it.
@@ -207,12 +207,12 @@ public class LoadingManager : Singleton<LoadingManager> {
 		if (hud.frontFilter) hud.frontFilter.SendMessage("Release", SendMessageOptions.DontRequireReceiver);
 	}
 
-	public override void SplashUnloading() {
+	public virtual void SplashUnloading() {
 		Singleton<PrefabPool>.Instance.ClearHandles("title");
 		hud.HideSplash();
 	}
 
-	public override System.Collections.IEnumerator BackgroundLoading() {
+	public virtual System.Collections.IEnumerator BackgroundLoading() {
 		// The stage file must be read first, because Stage.background is set by Stage.Init.
 		yield return StartCoroutine(loader.RetrieveData(MapHandler.selectedStage));
 		TextAsset ta = loader.LoadData(MapHandler.selectedStage) as TextAsset;
@@ -222,7 +222,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		loader.ClosePackage();
 	}
 
-	public override System.Collections.IEnumerator UnitLoading(int id, MonoBehaviour caller) {
+	public virtual System.Collections.IEnumerator UnitLoading(int id, MonoBehaviour caller) {
 		yield return StartCoroutine(UnitLoading((int)Singleton<NetManager>.Instance.db.units()[id].unit_id,
 			Singleton<NetManager>.Instance.db.units()[id].prefab, caller));
 	}
@@ -231,7 +231,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	/// unit_id encodes its kind in the thousands. For example, 2015 gives type 2 and default prefab
 	/// "Weapon15", while 1007 gives "Chara7". Any type other than 1 or 2 is named Spirit.
 	/// </summary>
-	public override System.Collections.IEnumerator UnitLoading(int unit_id, string unit_prefab, MonoBehaviour caller) {
+	public virtual System.Collections.IEnumerator UnitLoading(int unit_id, string unit_prefab, MonoBehaviour caller) {
 		int type = (int)Mathf.Floor(unit_id / (1000));
 		if (unit_prefab == string.Empty){
 			if (type == 1) unit_prefab = "Chara" + (unit_id - type * 1000);
@@ -258,7 +258,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	/// <summary>
 	/// busy is true for the whole load and is reset on every exit, including the early break.
 	/// </summary>
-	public override System.Collections.IEnumerator CharaSetLoading(CHARASET_LOADING_TYPE loadingType, bool displayAfterLoad) {
+	public virtual System.Collections.IEnumerator CharaSetLoading(CHARASET_LOADING_TYPE loadingType, bool displayAfterLoad) {
 		busy = true;
 		string prefab1 = null;
 		string prefab2 = null;
@@ -327,7 +327,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		busy = false;
 	}
 
-	public override System.Collections.IEnumerator SceneLoading() {
+	public virtual System.Collections.IEnumerator SceneLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.GAME));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.GAME));
 		((Component)hud.hudParent).gameObject.SetActive(true);
@@ -435,7 +435,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		Application.targetFrameRate = (int)Utils.GAME_FPS;
 	}
 
-	public override void SceneUnloading() {
+	public virtual void SceneUnloading() {
 		Singleton<SoundManager>.Instance.StopSoundLoop();
 		TutorialManager.PostBattleTutorial(Stage.current.id);
 		Singleton<TimeManager>.Instance.ResetSlow();
@@ -466,7 +466,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		hud.timeFlag = false;
 	}
 
-	public override System.Collections.IEnumerator StoryLoading() {
+	public virtual System.Collections.IEnumerator StoryLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.STORY));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.STORY));
 		hud.HideSplash();
@@ -506,7 +506,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		StoryManager.Play();
 	}
 
-	public override void StoryUnloading() {
+	public virtual void StoryUnloading() {
 		Debug.Log("STORY UNLOADING");
 		StoryManager.Unload();
 		Singleton<PrefabPool>.Instance.ClearHandles("story");
@@ -518,7 +518,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		manager.started = false;
 	}
 
-	public override System.Collections.IEnumerator GachaLoading() {
+	public virtual System.Collections.IEnumerator GachaLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.GACHA));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.GACHA));
 		if (manager.bg != null) Destroy(manager.bg.gameObject);
@@ -539,12 +539,12 @@ public class LoadingManager : Singleton<LoadingManager> {
 		Singleton<SoundManager>.Instance.PlayBGM("gacha");
 	}
 
-	public override void GachaUnloading() {
+	public virtual void GachaUnloading() {
 		((Component)hud.gachaParent).gameObject.SetActive(false);
 		Singleton<GachaManager>.Instance.Clear();
 	}
 
-	public override System.Collections.IEnumerator PrologueLoading() {
+	public virtual System.Collections.IEnumerator PrologueLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.PROLOGUE));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.PROLOGUE));
 		if (manager.bg != null) Destroy(manager.bg.gameObject);
@@ -557,13 +557,13 @@ public class LoadingManager : Singleton<LoadingManager> {
 		manager.SetState(GAME_STATE.GACHA);
 	}
 
-	public override System.Collections.IEnumerator PrologueUnloading() {
+	public virtual System.Collections.IEnumerator PrologueUnloading() {
 		Singleton<PrefabPool>.Instance.ClearHandles("prologue");
 		Singleton<PrologueManager>.Instance.Clear();
 		yield return null;
 	}
 
-	public override System.Collections.IEnumerator PreBattleTutorial() {
+	public virtual System.Collections.IEnumerator PreBattleTutorial() {
 		// A one second delay before the pre-battle tutorial runs.
 		yield return new WaitForSeconds(1);
 		TutorialManager.PreBattleTutorial(Stage.current.id);

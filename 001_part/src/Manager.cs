@@ -66,7 +66,7 @@ public class Manager : Singleton<Manager>
 	/// Clears the stored PHPSESSID before anything loads, sets the camera height to -1.1, then
 	/// starts the global load.
 	/// </summary>
-	public override void Start() {
+	public virtual void Start() {
         PlayerPrefs.DeleteKey("PHPSESSID");
 		attackBuffer = new UnityScript.Lang.Array();
         hud = Singleton<HudManager>.Instance;
@@ -88,7 +88,7 @@ public class Manager : Singleton<Manager>
 	/// Runs once per frame. The state machine changes state only here: SetState just records the
 	/// next state, and the switch happens at the top of the next Update.
 	/// </summary>
-	public override void Update()
+	public virtual void Update()
 	{
         if (debugAttackBuffer) attackBufferStatus = (AttackBufferCommand[]) attackBuffer.ToBuiltin(typeof(AttackBufferCommand));
         CheckInputs();
@@ -254,7 +254,7 @@ public class Manager : Singleton<Manager>
         }
 	}
     
-    public override void ReceiveAttack(float dmg, bool freeze)
+    public virtual void ReceiveAttack(float dmg, bool freeze)
     {
         lastEnemyDamage = (int)dmg;
         if (dmg > 0)
@@ -290,7 +290,7 @@ public class Manager : Singleton<Manager>
         }
     }
 
-    public override void PerformAttack(){
+    public virtual void PerformAttack(){
         if(Singleton<WordEffect>.Instance.IsAvailable()){
             hud.timer.StopTimer();
             StartCoroutine(Singleton<WordEffect>.Instance.Load());
@@ -301,7 +301,7 @@ public class Manager : Singleton<Manager>
         }
 
     }
-    public override void SetState(GAME_STATE nextState)
+    public virtual void SetState(GAME_STATE nextState)
     {
         next_state = nextState;
         phase = STATE_PHASE.ENTER;
@@ -313,7 +313,7 @@ public class Manager : Singleton<Manager>
     /// at 1. Example: attack 100 with all modifiers 1, count modifier 1.5, no combo, attribute 1,
     /// defense 30 gives round(150 - 30) = 120.
     /// </summary>
-    public override float CalculatePlayerDamage(EnemyController e, int charCount)
+    public virtual float CalculatePlayerDamage(EnemyController e, int charCount)
     {
         if (debugDamage){
             Debug.Log("//---------------DUMP PLAYER-----------------//");
@@ -350,7 +350,7 @@ public class Manager : Singleton<Manager>
     /// extra characters and over the other living enemies. Example: source 40, 6 characters,
     /// chainCount 0, 3 enemies alive gives 40 / 2 / 2 = 10 per entry, entries [0, 0, 0, 10, 10].
     /// </summary>
-    public override void SplitCollateralDamage(EnemyController e, int charCount)
+    public virtual void SplitCollateralDamage(EnemyController e, int charCount)
     {
         // Chains of 4 or fewer characters deal no collateral damage at all.
         if(charCount > 4)
@@ -394,7 +394,7 @@ public class Manager : Singleton<Manager>
     /// Fills damageSplit with one entry per hit, charCount - 1 entries in total, and applies their
     /// sum to the target.
     /// </summary>
-    public override void SplitDamage(EnemyController e, int charCount)
+    public virtual void SplitDamage(EnemyController e, int charCount)
     {
         if (e.damageSplit.length > 0)
         {
@@ -460,7 +460,7 @@ public class Manager : Singleton<Manager>
         e.SetHpInternal(lastPlayerDamage);
     }
 
-    public override void OnNotify(NOTIFICATION n)
+    public virtual void OnNotify(NOTIFICATION n)
     {
         switch (n)
         {
@@ -533,7 +533,7 @@ public class Manager : Singleton<Manager>
         }
     }
 
-    public override void CreateBackground(string prefab)
+    public virtual void CreateBackground(string prefab)
     {
         bg = (Transform)Instantiate(Singleton<LoadingManager>.Instance.loader.LoadData(prefab));
         bg.parent = gameRoot;
@@ -541,18 +541,18 @@ public class Manager : Singleton<Manager>
         bg.BroadcastMessage("InitShadowSource");
     }
 
-    public override void DeleteBackground()
+    public virtual void DeleteBackground()
     {
         DestroyImmediate(bg.gameObject);
     }
 
-    public override Component SpawnCharacter(string prefab, bool selection)
+    public virtual Component SpawnCharacter(string prefab, bool selection)
     {
         Transform spawned = (Transform)Instantiate(Singleton<LoadingManager>.Instance.loader.LoadData(prefab));
         spawned.parent = gameRoot;
         return spawned.GetComponent("CharaController");
     }
-    public override Component SpawnSpirit(string prefab)
+    public virtual Component SpawnSpirit(string prefab)
     {
         Transform spawned = (Transform)Instantiate(Singleton<LoadingManager>.Instance.loader.LoadData(prefab));
         spawned.parent = gameRoot;
@@ -563,7 +563,7 @@ public class Manager : Singleton<Manager>
     /// Destroys the spawned party, resets HP, types, the attack buffer and the wave, and re-enables
     /// attacks, so a new battle starts from a clean state.
     /// </summary>
-    public override void Reset()
+    public virtual void Reset()
     {
         if (chara != null)
         {
@@ -587,7 +587,7 @@ public class Manager : Singleton<Manager>
     /// Input priority each frame: any release first, then touch began, mouse down, touch moved,
     /// mouse held, else EMPTY. Only the first match sets inputState.
     /// </summary>
-    public override void CheckInputs()
+    public virtual void CheckInputs()
     {
         int pointer = 0;
         // While the network is busy or input is locked, every input is dropped as EMPTY, including
@@ -698,10 +698,10 @@ public class Manager : Singleton<Manager>
         }
     }
 
-    public override void StartFever()
+    public virtual void StartFever()
     {
     }
-	public override void EndFever(){
+	public virtual void EndFever(){
 			// Does nothing unless fever is active, so calling it more than once, or on every loss
 			// or clear, is harmless.
 			if(fever){
@@ -715,7 +715,7 @@ public class Manager : Singleton<Manager>
 			}
 	}
 
-    public override void EnemySpiritDamage(float dmg, EnemyController @object)
+    public virtual void EnemySpiritDamage(float dmg, EnemyController @object)
     {
         @object.SetHp(dmg);
         if (wave.IsAboutToEnd())
@@ -730,7 +730,7 @@ public class Manager : Singleton<Manager>
         }
     
     }
-    public override void EnemyDamage(float divide, EnemyController @object)
+    public virtual void EnemyDamage(float divide, EnemyController @object)
     {
         EnemyDamage(divide, @object, true);
     }
@@ -739,7 +739,7 @@ public class Manager : Singleton<Manager>
     /// With playerAttack true, damage is split across all enemies and deferred to the attack
     /// animation (pending). With playerAttack false, one reduced hit is applied at once.
     /// </summary>
-    public override void EnemyDamage(float divide, EnemyController @object, bool playerAttack)
+    public virtual void EnemyDamage(float divide, EnemyController @object, bool playerAttack)
     {
 
         float attackPending = 1;
@@ -852,7 +852,7 @@ public class Manager : Singleton<Manager>
     /// Queues the attack and blocks new ones for one second. IsAttacking stays true during that
     /// time even after the buffer empties.
     /// </summary>
-    public override IEnumerator DelayAttack(){
+    public virtual IEnumerator DelayAttack(){
         SetAttackAvailable(false);
         attackBuffer.Push(new AttackBufferCommand(BUFFER_COMMAND_TYPE.ATTACK, chara.transform, hud.grid.characterCount));
         yield return new WaitForSeconds(1);
@@ -860,7 +860,7 @@ public class Manager : Singleton<Manager>
     }
 
 
-    public override bool IsAttacking()
+    public virtual bool IsAttacking()
     {
         bool result = attackBuffer.length > 0 ? true : false;
         if (!result)
@@ -871,12 +871,12 @@ public class Manager : Singleton<Manager>
     }
     
 
-    public override void Freeze(bool on)
+    public virtual void Freeze(bool on)
     {
         chara.SendMessage("Freeze", on);
     }
 
-    public override void CheckAttackBuffer()
+    public virtual void CheckAttackBuffer()
     {
         // Releases the next buffered attack only when attacks are allowed, a character exists, and
         // no impact of the previous attack is still pending.
@@ -895,7 +895,7 @@ public class Manager : Singleton<Manager>
         }
     }
     
-    public override void OnApplicationQuit()
+    public virtual void OnApplicationQuit()
     {
         Singleton<LoadingManager>.Instance.atlas.replacement = null;
         
@@ -905,7 +905,7 @@ public class Manager : Singleton<Manager>
     /// On pause, the frame rate drops to IDLE_FPS and the previous rate is kept in savedFPS to be
     /// restored when the app resumes.
     /// </summary>
-    public override void OnApplicationPause(bool pauseStatus)
+    public virtual void OnApplicationPause(bool pauseStatus)
     {
         if (pauseStatus)
         {
@@ -942,7 +942,7 @@ public class Manager : Singleton<Manager>
     /// lockUntilNextWave covers the treasure pickup and the optional 0.8 s wait, until BATTLE_WIN
     /// has been requested.
     /// </summary>
-    public override IEnumerator CheckWaveEnd(){
+    public virtual IEnumerator CheckWaveEnd(){
 
         if (started && wave.IsOver())
         {
@@ -954,7 +954,7 @@ public class Manager : Singleton<Manager>
             lockUntilNextWave = false;
         }
     }
-    public override IEnumerator AutoContinue()
+    public virtual IEnumerator AutoContinue()
     {
         // The flag is cleared before the wait, so the automatic continue is consumed once.
         Singleton<NetManager>.Instance.questItemFlags[2] = false;
@@ -962,7 +962,7 @@ public class Manager : Singleton<Manager>
         hud.callbackOnFocus = HUD_CALLBACK.AUTO_CONTINUE;
         StartCoroutine(hud.OnFocus(true));
     }
-    public override void SetAttackAvailable(bool on)
+    public virtual void SetAttackAvailable(bool on)
     {
         attackAvailable = on;
     }

@@ -25,12 +25,12 @@ public class N_Present : MonoBehaviour
 	public static int overlimitConvertedLength;
 	[NonSerialized]
 	public static int overlimitConvertedMoney;
-	public override void Awake()
+	public virtual void Awake()
 	{
 		yu = (YuGUI)((Component)((Component)this).transform).GetComponent("YuGUI");
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 		exchengedFlg = false;
 		// Button messages are the enum values as strings; OnPressBtn parses them back, so 1 and 2
@@ -94,7 +94,7 @@ public class N_Present : MonoBehaviour
 		overlimitConvertedMoney = 0;
 	}
 
-	public override void OnPressBtn(string act_type)
+	public virtual void OnPressBtn(string act_type)
 	{
 		var parseInt = UnityBuiltins.parseInt(act_type);
 		var num = parseInt;
@@ -126,7 +126,7 @@ public class N_Present : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -16,7 +16,7 @@ public class N_Quest_AP_short : MonoBehaviour
 	public UILabel lbl_now_amount;
 	private int needJewel;
 	private int jewel;
-	public override void Start()
+	public virtual void Start()
 	{
 		Debug.Log("* N_Quest_AP_short Start _");
 		jewel = Singleton<NetManager>.Instance.db.status().jewel;
@@ -28,7 +28,7 @@ public class N_Quest_AP_short : MonoBehaviour
 		FillData();
 	}
 
-	public override void FillData()
+	public virtual void FillData()
 	{
 		Debug.Log(RuntimeServices.op_Addition(" jewel amount:", jewel));
 		lbl_cost_explain.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("「匂玉」を", needJewel), "個使って、APを全回復できます。");
@@ -47,7 +47,7 @@ public class N_Quest_AP_short : MonoBehaviour
 		}
 	}
 
-	public override void OnPressBtn(string act_type)
+	public virtual void OnPressBtn(string act_type)
 	{
 		var parseInt = UnityBuiltins.parseInt(act_type);
 		var num = parseInt;
@@ -67,7 +67,7 @@ public class N_Quest_AP_short : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -22,7 +22,7 @@ public class N_Quest_Hiscore : MonoBehaviour
 	public static int headIndex;
 	[NonSerialized]
 	public static BinaryLoader.quest_scores_data data;
-	public override void Start()
+	public virtual void Start()
 	{
 		if (!RuntimeServices.EqualityOperator(data, null))
 		{
@@ -30,7 +30,7 @@ public class N_Quest_Hiscore : MonoBehaviour
 		}
 	}
 
-	public override void Fill()
+	public virtual void Fill()
 	{
 		lbl_quest_name.text = Stage.headers[headIndex].name;
 		lbl_name_yours.text = Singleton<NetManager>.Instance.userName;
@@ -63,7 +63,7 @@ public class N_Quest_Hiscore : MonoBehaviour
 		lst_table.Reposition();
 	}
 
-	public override void OnPressBtn(string act_type)
+	public virtual void OnPressBtn(string act_type)
 	{
 		var parseInt = UnityBuiltins.parseInt(act_type);
 		var num = parseInt;
@@ -72,7 +72,7 @@ public class N_Quest_Hiscore : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -25,7 +25,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 	/// Holds the ids of chosen items; joined with commas, it is sent as the second network input.
 	/// </summary>
 	private UnityScript.Lang.Array selection;
-	public override void Start()
+	public virtual void Start()
 	{
 		selection = new UnityScript.Lang.Array();
 		lbl_selected.text = string.Empty;
@@ -74,7 +74,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 		Singleton<NetManager>.Instance.input.Add(selection.Join(","));
 	}
 
-	public override void OnPressBtn(string act_type)
+	public virtual void OnPressBtn(string act_type)
 	{
 		if (act_type == "start")
 		{
@@ -109,7 +109,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 		}
 	}
 
-	public override void Toggle(int id, bool on)
+	public virtual void Toggle(int id, bool on)
 	{
 		if (on)
 		{
@@ -146,7 +146,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 		}
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		// Back key closes the popup except during a transition or the tutorial.
 		if (!Singleton<HudManager>.Instance.transition && !TutorialManager.activated && Input.GetKeyDown(KeyCode.Escape))
@@ -155,7 +155,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -9,21 +9,21 @@ public class N_Quest_Item_delegate : MonoBehaviour
 {
 	public GameObject a_window;
 	public GameObject b_window;
-	public override void OnCallWindowSW(bool sw)
+	public virtual void OnCallWindowSW(bool sw)
 	{
 		// Exactly one window is visible: true shows the shortage window.
 		a_window.gameObject.SetActive(!sw);
 		b_window.gameObject.SetActive(sw);
 	}
 
-	public override void OnCallGoBackSC()
+	public virtual void OnCallGoBackSC()
 	{
 		UnityEngine.Object.Destroy(a_window);
 		UnityEngine.Object.Destroy(b_window);
 		Singleton<ModalManager>.Instance.Hide();
 	}
 
-	public override void OnCallGoNextSC()
+	public virtual void OnCallGoNextSC()
 	{
 		// Both windows are destroyed before the battle starts so neither stays behind the battle.
 		UnityEngine.Object.Destroy(a_window);
@@ -32,23 +32,23 @@ public class N_Quest_Item_delegate : MonoBehaviour
 		Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.QUEST_BATTLE_START);
 	}
 
-	public override void OnOpen()
+	public virtual void OnOpen()
 	{
 	}
 
-	public override void OnFocus()
+	public virtual void OnFocus()
 	{
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 	}
 
-	public override void Layer()
+	public virtual void Layer()
 	{
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

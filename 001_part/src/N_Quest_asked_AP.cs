@@ -14,14 +14,14 @@ public class N_Quest_asked_AP : MonoBehaviour
 	/// <summary>
 	/// The balance is read once when shown and is not refreshed while open.
 	/// </summary>
-	public override void Start()
+	public virtual void Start()
 	{
 		jewel = Singleton<NetManager>.Instance.db.status().jewel;
 		lbl_now_amount.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(所持数:", jewel), "個)");
 		btn_red_ok.customMessage = RuntimeServices.op_Addition(string.Empty, Convert.ToInt32(ACT_N_ASKED_AP.BTN_RED_OK));
 	}
 
-	public override void OnPressBtn(string act_type)
+	public virtual void OnPressBtn(string act_type)
 	{
 		var parseInt = UnityBuiltins.parseInt(act_type);
 		var num = parseInt;
@@ -31,7 +31,7 @@ public class N_Quest_asked_AP : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

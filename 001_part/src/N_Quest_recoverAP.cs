@@ -11,7 +11,7 @@ public class N_Quest_recoverAP : MonoBehaviour
 	public GenericButton btn_red_ok;
 	public UILabel lbl_now_amount;
 	private int jewel;
-	public override void Start()
+	public virtual void Start()
 	{
 		jewel = Singleton<NetManager>.Instance.db.status().jewel;
 		lbl_now_amount.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(所持数:", jewel), "個)");
@@ -19,7 +19,7 @@ public class N_Quest_recoverAP : MonoBehaviour
 		btn_red_ok.customMessage = RuntimeServices.op_Addition(string.Empty, Convert.ToInt32(ACT_N_ASKED_AP.BTN_RED_OK));
 	}
 
-	public override void OnPressBtn(string act_type)
+	public virtual void OnPressBtn(string act_type)
 	{
 		var parseInt = UnityBuiltins.parseInt(act_type);
 		var num = parseInt;
@@ -29,7 +29,7 @@ public class N_Quest_recoverAP : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -10,19 +10,19 @@ public class N_SerialInput : MonoBehaviour
 	public UILabel lblLevel;
 	public GenericButton btn_red;
 	public GenericButton btn_blue;
-	public override void Start()
+	public virtual void Start()
 	{
 		Init();
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		btn_red.gameObject.SetActive(true);
 		btn_blue.gameObject.SetActive(false);
 		FillData(SerialInput.resultString, SerialInput.btnColor);
 	}
 
-	public override void FillData(string text, int btnColor)
+	public virtual void FillData(string text, int btnColor)
 	{
 		lblLevel.text = text;
 		// Color 0 shows the red button; any other value shows the blue one.
@@ -41,12 +41,12 @@ public class N_SerialInput : MonoBehaviour
 	/// <summary>
 	/// Any button closes the popup.
 	/// </summary>
-	public override void OnPressBtn(BUTTON_ACTION act)
+	public virtual void OnPressBtn(BUTTON_ACTION act)
 	{
 		Singleton<ModalManager>.Instance.Hide();
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -17,12 +17,12 @@ public class N_Shop_buyBall : MonoBehaviour
 	/// The transition flag set here blocks other input while the popup closes; OnFocus and
 	/// OnDestroy clear it again.
 	/// </summary>
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		Singleton<HudManager>.Instance.transition = true;
 	}
 
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		// The HUD manager may already be gone during teardown, so it is checked first.
 		if (Singleton<HudManager>.Instance != null)
@@ -31,23 +31,23 @@ public class N_Shop_buyBall : MonoBehaviour
 		}
 	}
 
-	public override void OnFocus()
+	public virtual void OnFocus()
 	{
 		Singleton<HudManager>.Instance.transition = false;
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		yu = (YuGUI)((Component)((Component)this).transform).GetComponent("YuGUI");
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 		lbl_object.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("x", Convert.ToInt32(ShopBall.selected.product_amount)), "個");
 		lbl_price.text = RuntimeServices.op_Addition("￥", Convert.ToInt32(ShopBall.selected.price));
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -55,7 +55,7 @@ public class N_Shop_buyBall : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -12,14 +12,14 @@ public class N_Shop_exchange : MonoBehaviour
 	public GenericButton btn_blue_no;
 	public UILabel lbl_ball;
 	public UILabel lbl_zeni;
-	public override void Start()
+	public virtual void Start()
 	{
 		// Here price is the currency count spent and product_amount is the money received.
 		lbl_ball.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("×", Convert.ToInt32(ShopMoney.selected.price)), "個");
 		lbl_zeni.text = RuntimeServices.op_Addition(Convert.ToInt32(ShopMoney.selected.product_amount), "銭");
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		Singleton<HudManager>.Instance.transition = true;
 	}
@@ -27,7 +27,7 @@ public class N_Shop_exchange : MonoBehaviour
 	/// <summary>
 	/// Clears the transition flag from OnClose; the manager may already be destroyed.
 	/// </summary>
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		if (Singleton<HudManager>.Instance != null)
 		{
@@ -35,7 +35,7 @@ public class N_Shop_exchange : MonoBehaviour
 		}
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -43,7 +43,7 @@ public class N_Shop_exchange : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

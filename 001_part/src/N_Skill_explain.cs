@@ -67,12 +67,12 @@ public class N_Skill_explain : MonoBehaviour
 		Singleton<NetManager>.Instance.input.Add(uD.unit_id);
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		yu = (YuGUI)((Component)((Component)this).transform).GetComponent("YuGUI");
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 		// A unit_id of 0 means nothing was passed in, so the character of the selected set is
 		// shown instead.
@@ -85,7 +85,7 @@ public class N_Skill_explain : MonoBehaviour
 		Fill();
 	}
 
-	public override void Fill()
+	public virtual void Fill()
 	{
 		img_chara.spriteName = RuntimeServices.op_Addition(string.Empty, uData.unit_id);
 		lbl_name.text = RuntimeServices.op_Addition(string.Empty, uData.name);
@@ -150,12 +150,12 @@ public class N_Skill_explain : MonoBehaviour
 		lst_table.Reposition();
 	}
 
-	public override void OnPressBtnClose()
+	public virtual void OnPressBtnClose()
 	{
 		Singleton<ModalManager>.Instance.Hide();
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -176,9 +176,9 @@ public class NetManager : Singleton<NetManager>{
       };
    }
 
-   public override void Awake () {}
+   public virtual void Awake () {}
 
-   public override void Start() {
+   public virtual void Start() {
 		// The FelloPush component is expected on the first child of this object. The push methods
 		// below call it without a null check, except for the log line in setLocalPushWithSecond.
 		felloPush = (FelloPush)transform.GetChild(0).GetComponent("FelloPush");
@@ -195,14 +195,14 @@ public class NetManager : Singleton<NetManager>{
 		SetSessionId(string.Empty);
    }
 
-   public override void Update () {}
+   public virtual void Update () {}
 
 	/// <summary>
 	/// An empty id means logged out: the saved key and the Cookie header are both removed. Any
 	/// other value is saved, sent as "PHPSESSID=&lt;id&gt;" on every later request, and resets the
 	/// authorization attempt counter.
 	/// </summary>
-	public override void SetSessionId(string sessid) {
+	public virtual void SetSessionId(string sessid) {
 		PHPSESSID = sessid;
 		if (sessid == string.Empty) {
 			PlayerPrefs.DeleteKey("PHPSESSID");
@@ -225,7 +225,7 @@ public class NetManager : Singleton<NetManager>{
    /// Drops parameters left over from an aborted call and frees the decoder's buffers. Nothing else
    /// clears them if a callback never runs.
    /// </summary>
-   public override void Cleanup() {
+   public virtual void Cleanup() {
 		input.Clear();
       BinaryLoader.Clean();
    }
@@ -233,11 +233,11 @@ public class NetManager : Singleton<NetManager>{
    /// <summary>
    /// Fire-and-forget form: no callback runs, and the caller cannot wait for the result.
    /// </summary>
-   public override void Send(string url, WWWForm form) {
+   public virtual void Send(string url, WWWForm form) {
       StartCoroutine (Send (url, form, string.Empty));
    }
 
-   public override IEnumerator Send(string url, WWWForm form, string callback) {
+   public virtual IEnumerator Send(string url, WWWForm form, string callback) {
       yield return StartCoroutine (Send (url, form, callback, false));
    }
 
@@ -246,7 +246,7 @@ public class NetManager : Singleton<NetManager>{
    /// session cookie, check the reply header, and only then call the callback by name with the raw
    /// bytes.
    /// </summary>
-   public override IEnumerator Send (string url, WWWForm form, string callback, bool cancel) {
+   public virtual IEnumerator Send (string url, WWWForm form, string callback, bool cancel) {
 
       cancelable = cancel;
 
@@ -346,7 +346,7 @@ public class NetManager : Singleton<NetManager>{
    /// Shared catch path for decoding failures. It sets the failure state and frees the decoder
    /// buffers, so the next request starts clean.
    /// </summary>
-   public override void FormatError(System.Exception err, string caller) {
+   public virtual void FormatError(System.Exception err, string caller) {
       success = false;
       error = "Inconsistent response.";
       BinaryLoader.Clean();
@@ -358,7 +358,7 @@ public class NetManager : Singleton<NetManager>{
    /// neither maintenance nor an error, and only then are server time, counters and flags taken
    /// from it.
    /// </summary>
-   public override bool ReadHeader(byte[] response) {
+   public virtual bool ReadHeader(byte[] response) {
       BinaryLoader.header_data header;
       try {
          header = BinaryLoader.get_header(response);
@@ -423,7 +423,7 @@ public class NetManager : Singleton<NetManager>{
    /// the server, it fails with "Authorization Failed" and sends nothing. SetSessionId resets the
    /// count.
    /// </summary>
-   public override IEnumerator RequestSession() {
+   public virtual IEnumerator RequestSession() {
 
       authTimeOut++;
       if (authTimeOut > authorizationMaxAttempts) {
@@ -441,7 +441,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine (Send (sessionUrl, form, "RequestSessionCallback"));
    }
 
-   public override void RequestSessionCallback(byte[] response) {
+   public virtual void RequestSessionCallback(byte[] response) {
       try {
          BinaryLoader.session_data session = BinaryLoader.get_session(response);
          sessionKey = session.key;
@@ -456,7 +456,7 @@ public class NetManager : Singleton<NetManager>{
    /// Order matters: a new session key is asked for first if needed, then any saved PHPSESSID is
    /// put back, so app/init goes out with both the key and the cookie.
    /// </summary>
-   public override IEnumerator Init() {
+   public virtual IEnumerator Init() {
       if (!initialized)
          yield return StartCoroutine(RequestSession());
 
@@ -483,7 +483,7 @@ public class NetManager : Singleton<NetManager>{
 
 // Callbacks
 
-   public override void InitCallback(byte[] response) {
+   public virtual void InitCallback(byte[] response) {
       try {
          // Bit 2 of the header flags makes init count as failed, without reading the reply body.
          if (CheckGenericFlag(2) != 0) {
@@ -524,7 +524,7 @@ public class NetManager : Singleton<NetManager>{
    /* 連続クリアの為の情報取得
     */
 
-   public override IEnumerator GetScoreList(int area){
+   public virtual IEnumerator GetScoreList(int area){
       // ここでScore連続クリアの為の積み重ねをクリアしておく。
       Stage.ResetNetScore();
 
@@ -536,7 +536,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send (getHiscoreUrl, form, "GetScoreListCallback"));
    }
 
-   public override void GetScoreListCallback(byte[] response) {
+   public virtual void GetScoreListCallback(byte[] response) {
       try {
          BinaryLoader.quest_score_data list = BinaryLoader.get_quest_score(response);
          // If the server returns more scores than there are keys in input, indexing input fails
@@ -551,7 +551,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator GetScriptedNotification(int id) {
+   public virtual IEnumerator GetScriptedNotification(int id) {
       // The modal must be open before the reply arrives, because the callback fills ModalManager's
       // current window.
       Singleton<ModalManager>.Instance.Show(MODAL_TYPE.SCRIPTED_NOTIFICATION, Singleton<HudManager>.Instance.transform, true, 2);
@@ -560,13 +560,13 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(notificationScriptUrl, form, "GetScriptedNotificationCallback"));
    }
 
-   public override IEnumerator GetAgreementDetail() {
+   public virtual IEnumerator GetAgreementDetail() {
       Singleton<ModalManager>.Instance.Show(MODAL_TYPE.SCRIPTED_NOTIFICATION, Singleton<HudManager>.Instance.transform, true, 2);
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(notificationAgreementUrl, form, "GetScriptedNotificationCallback"));
    }
 
-   public override IEnumerator GetCommodityDetail() {
+   public virtual IEnumerator GetCommodityDetail() {
       Debug.Log("* GetCommodityDetail");
       Singleton<ModalManager>.Instance.Show(MODAL_TYPE.SCRIPTED_NOTIFICATION, Singleton<HudManager>.Instance.transform, true, 2);
       // The commodity notice is always asked for with nid "6".
@@ -577,7 +577,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(notificationCommodityUrl, form, "GetScriptedNotificationCallback"));
    }
 
-   public override void GetScriptedNotificationCallback(byte[] response) {
+   public virtual void GetScriptedNotificationCallback(byte[] response) {
       try {
          BinaryLoader.notification_script_data script = BinaryLoader.get_notification_script(response);
 
@@ -613,13 +613,13 @@ public class NetManager : Singleton<NetManager>{
 
 
 
-   public override IEnumerator GetNotificationList() {
+   public virtual IEnumerator GetNotificationList() {
       Singleton<ModalManager>.Instance.Show(MODAL_TYPE.NOTIFICATION_LIST, Singleton<HudManager>.Instance.transform, true, 1);
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(notificationListUrl, form, "GetNotificationListCallback"));
    }
 
-   public override void GetNotificationListCallback(byte[] response) {
+   public virtual void GetNotificationListCallback(byte[] response) {
       try {
          BinaryLoader.notification_index_data script = BinaryLoader.get_notification_index(response);
          NotificationList nl = (NotificationList)Singleton<ModalManager>.Instance.window.GetComponent("NotificationList");
@@ -638,14 +638,14 @@ public class NetManager : Singleton<NetManager>{
 
 
 
-   public override IEnumerator GetNotificationHistory() {
+   public virtual IEnumerator GetNotificationHistory() {
       Singleton<ModalManager>.Instance.Show(MODAL_TYPE.NOTIFICATION_LIST_ALL, Singleton<HudManager>.Instance.transform, false);
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(notificationHistoryUrl, form, "GetNotificationHistoryCallback"));
    }
 
 
-   public override void GetNotificationHistoryCallback(byte[] response) {
+   public virtual void GetNotificationHistoryCallback(byte[] response) {
       try {
          BinaryLoader.notification_history_data script = BinaryLoader.get_notification_history(response);
          NotificationListAll nl = (NotificationListAll)Singleton<ModalManager>.Instance.window.GetComponent("NotificationListAll");
@@ -658,13 +658,13 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator Register() {
+   public virtual IEnumerator Register() {
       WWWForm form = new WWWForm();
       form.AddField("name", userName);
       yield return StartCoroutine(Send(registerUrl, form, "RegisterCallback"));
    }
 
-   public override void RegisterCallback(byte[] response) {
+   public virtual void RegisterCallback(byte[] response) {
       try {
          bool result = BinaryLoader.get_success(response).success == 1;
 
@@ -683,14 +683,14 @@ public class NetManager : Singleton<NetManager>{
 		}
 	}
 
-   public override IEnumerator CreateInheritSession() {
+   public virtual IEnumerator CreateInheritSession() {
       WWWForm form = new WWWForm();
       form.AddField("password", input[0] as string);
       // Passing true marks this request as cancelable.
       yield return StartCoroutine(Send(createInheritSessionUrl, form, "CreateInheritSessionCallback", true));
    }
 
-   public override void CreateInheritSessionCallback(byte[] response) {
+   public virtual void CreateInheritSessionCallback(byte[] response) {
       try {
          BinaryLoader.inherit_init_data data = BinaryLoader.get_inherit_init(response);
 
@@ -706,14 +706,14 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator TransferInheritSession() {
+   public virtual IEnumerator TransferInheritSession() {
       WWWForm form = new WWWForm();
       form.AddField("id", input[0] as string);
       form.AddField("password", input[1] as string);
       yield return StartCoroutine(Send(transferInheritSessionUrl, form, "TransferInheritSessionCallback"));
    }
 
-   public override void TransferInheritSessionCallback(byte[] response) {
+   public virtual void TransferInheritSessionCallback(byte[] response) {
       try {
          BinaryLoader.success_data data = BinaryLoader.get_success(response);
 
@@ -735,7 +735,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator MirrorDb() {
+   public virtual IEnumerator MirrorDb() {
 		// The saved session is put back only when none is active, so MirrorDb can run before Init.
 		if (!initialized && PlayerPrefs.HasKey("PHPSESSID")) {
 			SetSessionId(PlayerPrefs.GetString("PHPSESSID"));
@@ -750,7 +750,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(mirrorDbUrl, form, "MirrorDbCallback"));
    }
 
-   public override void MirrorDbCallback(byte[] response) {
+   public virtual void MirrorDbCallback(byte[] response) {
       if (System.Object.Equals(db, null))
          db = new DB();
 
@@ -817,7 +817,7 @@ public class NetManager : Singleton<NetManager>{
       BinaryLoader.Clean();
    }
 
-   public override IEnumerator QuestStart() {
+   public virtual IEnumerator QuestStart() {
       WWWForm form = new WWWForm();
       int qid = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       string items = input[1] as string;
@@ -835,7 +835,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(questStartUrl, form, "QuestStartCallback"));
    }
 
-   public override void QuestStartCallback(byte[] response) {
+   public virtual void QuestStartCallback(byte[] response) {
       BinaryLoader.quest_start_data buf;
       try {
          db._status = BinaryLoader.get_db_status(response);
@@ -873,7 +873,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator QuestClear() {
+   public virtual IEnumerator QuestClear() {
       int qid = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       int score = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[1]);
       int exp = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[2]);
@@ -928,7 +928,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(questClearUrl, form, "QuestClearCallback"));
    }
 
-   public override void QuestClearCallback(byte[] response) {
+   public virtual void QuestClearCallback(byte[] response) {
       // This callback has no try block. A decoding exception here goes to the caller of
       // SendMessage, not to FormatError.
       BinaryLoader.quest_clear_data buf;
@@ -994,7 +994,7 @@ public class NetManager : Singleton<NetManager>{
       BinaryLoader.Clean();
    }
 
-   public override IEnumerator QuestFail() {
+   public virtual IEnumerator QuestFail() {
       int qid = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       int exp = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[1]);
       WWWForm form = new WWWForm();
@@ -1003,7 +1003,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(questFailUrl, form, "QuestFailCallback"));
    }
 
-   public override void QuestFailCallback(byte[] response) {
+   public virtual void QuestFailCallback(byte[] response) {
       BinaryLoader.success_data success;
       success = default(BinaryLoader.success_data);
       try {
@@ -1032,7 +1032,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator QuestHiscore() {
+   public virtual IEnumerator QuestHiscore() {
       int qid = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
 
       WWWForm form = new WWWForm();
@@ -1040,7 +1040,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(questScoresUrl, form, "QuestHiscoreCallBack"));
    }
 
-   public override void QuestHiscoreCallBack(byte[] response) {
+   public virtual void QuestHiscoreCallBack(byte[] response) {
       try {
 
          BinaryLoader.quest_scores_data buf = BinaryLoader.get_quest_scores(response);
@@ -1055,12 +1055,12 @@ public class NetManager : Singleton<NetManager>{
 
    /* Get present getlist
    */
-   public override IEnumerator GetPresentList() {
+   public virtual IEnumerator GetPresentList() {
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(getPresentListUrl, form, "GetPresentListCallback", true));
    }
 
-   public override void GetPresentListCallback(byte[] response) {
+   public virtual void GetPresentListCallback(byte[] response) {
       try {
          BinaryLoader.present_getlist_data present = BinaryLoader.get_present_getlist(response);
          output.Add(present);
@@ -1077,7 +1077,7 @@ public class NetManager : Singleton<NetManager>{
 
    /* Accept present
    */
-   public override IEnumerator AcceptPresent() {
+   public virtual IEnumerator AcceptPresent() {
       int id = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       int nounit = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[1]);
       WWWForm form = new WWWForm();
@@ -1092,7 +1092,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override void AcceptPresentCallback(byte[] response) {
+   public virtual void AcceptPresentCallback(byte[] response) {
       BinaryLoader.present_accept_data buf;
       buf = default(BinaryLoader.present_accept_data);
 
@@ -1128,14 +1128,14 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator ChangeName() {
+   public virtual IEnumerator ChangeName() {
       WWWForm form = new WWWForm();
       string name = input[0] as string;
       form.AddField("name", name);
       yield return StartCoroutine(Send(changeNameUrl, form, "ChangeNameCallback", true));
    }
 
-   public override void ChangeNameCallback(byte[] response) {
+   public virtual void ChangeNameCallback(byte[] response) {
       try {
          bool result = BinaryLoader.get_success(response).success == 1;
 
@@ -1157,12 +1157,12 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator Encyclopedia() {
+   public virtual IEnumerator Encyclopedia() {
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(encyclopediaUrl, form, "EncyclopediaCallBack"));
    }
 
-   public override void EncyclopediaCallBack(byte[] response) {
+   public virtual void EncyclopediaCallBack(byte[] response) {
       try {
          BinaryLoader.encyclopedia_data data = BinaryLoader.get_encyclopedia(response);
          Singleton<ModalManager>.Instance.window.BroadcastMessage("DidReceiveResponse", data, SendMessageOptions.DontRequireReceiver);
@@ -1175,7 +1175,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    // 装備編成の登録
-   public override IEnumerator EquipUpdate() {
+   public virtual IEnumerator EquipUpdate() {
       int t0 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       int t1 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[1]);
       int t2 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[2]);
@@ -1191,7 +1191,7 @@ public class NetManager : Singleton<NetManager>{
 
    }
 
-   public override void EquipUpdatetCallBack(byte[] response) {
+   public virtual void EquipUpdatetCallBack(byte[] response) {
 
       try {
          db._units = BinaryLoader.get_db_units(response);
@@ -1204,7 +1204,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator wordlist() {
+   public virtual IEnumerator wordlist() {
 
       int t0 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);//app_unit_id
 
@@ -1214,7 +1214,7 @@ public class NetManager : Singleton<NetManager>{
 
    }
 
-   public override void wordlistCallBack(byte[] response) {
+   public virtual void wordlistCallBack(byte[] response) {
 
       try {
          BinaryLoader.equip_wordlist_data buf = BinaryLoader.get_equip_wordlist(response);
@@ -1231,7 +1231,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator wordlistStock() {
+   public virtual IEnumerator wordlistStock() {
 
       int t0 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
 
@@ -1241,7 +1241,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(equipwordlistUrl, form, "wordlistStockCallBack"));
    }
 
-   public override void wordlistStockCallBack(byte[] response) {
+   public virtual void wordlistStockCallBack(byte[] response) {
       try {
          BinaryLoader.equip_wordlist_data buf = BinaryLoader.get_equip_wordlist(response);
          N_Skill_explain.setWordsData(buf);
@@ -1254,7 +1254,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
    //　フレンド検索　firstArrival /////////
-   public override IEnumerator FriendsSearchInit() {
+   public virtual IEnumerator FriendsSearchInit() {
       WWWForm form = new WWWForm();
       string key = input[0] as string;
       // "key" carries the other user's ID.
@@ -1264,14 +1264,14 @@ public class NetManager : Singleton<NetManager>{
 
 
    //　フレンド検索　ユーザーID入力 /////////
-   public override IEnumerator FriendsSearch() {
+   public virtual IEnumerator FriendsSearch() {
       WWWForm form = new WWWForm();
       string key = input[0] as string;
       form.AddField("key", key); ; // 他のユーザーのID
       yield return StartCoroutine(Send(friendsSearchUrl, form, "FriendsSearchCallBack"));
    }
 
-   public override void FriendsSearchCallBack(byte[] response) {
+   public virtual void FriendsSearchCallBack(byte[] response) {
       try {
          BinaryLoader.friend_search_data data = BinaryLoader.get_friend_search(response);
          // Modalにブロードキャストでデータを送る。
@@ -1284,7 +1284,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
    // フレンドアドレス  hold
-   public override IEnumerator FriendsAdd() {
+   public virtual IEnumerator FriendsAdd() {
       WWWForm form = new WWWForm();
       string friend = input[0] as string;
       string key = input[1] as string;
@@ -1297,14 +1297,14 @@ public class NetManager : Singleton<NetManager>{
 
 
    //　フレンドアドレス hold
-   public override IEnumerator FriendSearchClose() {
+   public virtual IEnumerator FriendSearchClose() {
       WWWForm form = new WWWForm();
 
       yield return StartCoroutine(Send(friendsSearchCloseUrl, form, "FriendSearchCloseCallback"));
 
    }
 
-   public override void FriendSearchCloseCallback(byte[] response) {
+   public virtual void FriendSearchCloseCallback(byte[] response) {
 
       try {
 
@@ -1318,14 +1318,14 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり   firstArrival   */
-   public override IEnumerator friendGetList_firstArrival() {
+   public virtual IEnumerator friendGetList_firstArrival() {
       WWWForm form = new WWWForm();
 
       yield return StartCoroutine(Send(friendsGetlistUrl, form, "friendGetList_firstArrivalCallBack"));
    }
 
 
-   public override void friendGetList_firstArrivalCallBack(byte[] response) {
+   public virtual void friendGetList_firstArrivalCallBack(byte[] response) {
       try {
          BinaryLoader.friend_getlist_data data = BinaryLoader.get_friend_getlist(response);
          output.Add(data);
@@ -1339,14 +1339,14 @@ public class NetManager : Singleton<NetManager>{
    }
 
    /* つながり   */
-   public override IEnumerator friendGetList() {
+   public virtual IEnumerator friendGetList() {
       WWWForm form = new WWWForm();
 
       yield return StartCoroutine(Send(friendsGetlistUrl, form, "friendGetListCallBack"));
    }
 
 
-   public override void friendGetListCallBack(byte[] response) {
+   public virtual void friendGetListCallBack(byte[] response) {
       try {
          BinaryLoader.friend_getlist_data data = BinaryLoader.get_friend_getlist(response);
          FriendsMenu.call_DidReceiveResponse_getList(data);
@@ -1360,13 +1360,13 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり：　受けた申請リストの取得　，　リストをそのまま */
-   public override IEnumerator friendGetRequest() {
+   public virtual IEnumerator friendGetRequest() {
       WWWForm form = new WWWForm();
 
       yield return StartCoroutine(Send(friendsGetrequestUrl, form, "friendGetRequestCallBack"));
    }
 
-   public override void friendGetRequestCallBack(byte[] response) {
+   public virtual void friendGetRequestCallBack(byte[] response) {
       try {
          // listをそのまま送る　
          BinaryLoader.friend_getlist_data data = BinaryLoader.get_friend_getlist(response);
@@ -1381,7 +1381,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり：　申請ID検索 */
-   public override IEnumerator friendIdSeach() {
+   public virtual IEnumerator friendIdSeach() {
       string friend = FriendsMenu.inputUserId;
 
       WWWForm form = new WWWForm();
@@ -1390,7 +1390,7 @@ public class NetManager : Singleton<NetManager>{
 
    }
 
-   public override void friendIdSeachCallBack(byte[] response) {
+   public virtual void friendIdSeachCallBack(byte[] response) {
       try {
 
          BinaryLoader.success_data buff_success;
@@ -1418,7 +1418,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり：　あっぷ送信*/
-   public override IEnumerator FriendSendAP() {
+   public virtual IEnumerator FriendSendAP() {
       string friend = input[0] as string;
       WWWForm form = new WWWForm();
       form.AddField("friend", friend);
@@ -1426,7 +1426,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override void FriendSendAPCallBack(byte[] response) {
+   public virtual void FriendSendAPCallBack(byte[] response) {
       try {
          BinaryLoader.success_data buff_success;
          buff_success = BinaryLoader.get_success(response);
@@ -1448,14 +1448,14 @@ public class NetManager : Singleton<NetManager>{
    }
 
    /* つながり：　承認　*/
-   public override IEnumerator friend_Approv() {
+   public virtual IEnumerator friend_Approv() {
       WWWForm form = new WWWForm();
       form.AddField("friend", FriendsMenu.send_friend_id); ; // 他のユーザーのID
       yield return StartCoroutine(Send(friendsAddUrl, form, "friend_ApprovCallBack"));
    }
 
 
-   public override void friend_ApprovCallBack(byte[] response) {
+   public virtual void friend_ApprovCallBack(byte[] response) {
       try {
          // 通信結果
          BinaryLoader.success_data buf;
@@ -1478,13 +1478,13 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり：　解除 */
-   public override IEnumerator friend_Dissolve() {
+   public virtual IEnumerator friend_Dissolve() {
       WWWForm form = new WWWForm();
       form.AddField("friend", FriendsMenu.send_friend_id); ; // 他のユーザーのID
       yield return StartCoroutine(Send(friendsRemoveUrl, form, "friend_DissolveCallBack"));
    }
 
-   public override void friend_DissolveCallBack(byte[] response) {
+   public virtual void friend_DissolveCallBack(byte[] response) {
       try {
          BinaryLoader.success_data buf = BinaryLoader.get_success(response);
          Debug.Log(" OK " + buf.success);
@@ -1511,14 +1511,14 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり  　拒否 */
-   public override IEnumerator friend_Reject() {
+   public virtual IEnumerator friend_Reject() {
       WWWForm form = new WWWForm();
       form.AddField("friend", FriendsMenu.send_friend_id); ; // 他のユーザーのID
       yield return StartCoroutine(Send(friendsRemoveUrl, form, "friend_RejectCallBack"));
    }
 
 
-   public override void friend_RejectCallBack(byte[] response) {
+   public virtual void friend_RejectCallBack(byte[] response) {
       try {
          // 通信結果
          BinaryLoader.success_data buf = BinaryLoader.get_success(response);
@@ -1540,14 +1540,14 @@ public class NetManager : Singleton<NetManager>{
    }
 
    /* つながり  　応募　 */
-   public override IEnumerator friend_Rrefer() {
+   public virtual IEnumerator friend_Rrefer() {
       WWWForm form = new WWWForm();
       string friend = input[0] as string;
       form.AddField("friend", friend); ; // 他のユーザーのID
       yield return StartCoroutine(Send(friendsAddUrl, form, "friend_RreferCallBack"));
    }
 
-   public override void friend_RreferCallBack(byte[] response) {
+   public virtual void friend_RreferCallBack(byte[] response) {
 
       try {
          // 通信結果
@@ -1576,7 +1576,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* つながり  　応募　QUEST　 */
-   public override IEnumerator friend_Q_Rrefer() {
+   public virtual IEnumerator friend_Q_Rrefer() {
 
       WWWForm form = new WWWForm();
       string friend = input[0] as string;
@@ -1584,7 +1584,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(friendsAddUrl, form, "friend_Q_RreferCallBack"));
    }
 
-   public override void friend_Q_RreferCallBack(byte[] response) {
+   public virtual void friend_Q_RreferCallBack(byte[] response) {
       try {
       
          // 通信結果
@@ -1607,12 +1607,12 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator SerialGetlist() {
+   public virtual IEnumerator SerialGetlist() {
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(serialGetlistUrl, form, "SerialGetlistCallBack"));
    }
 
-   public override void SerialGetlistCallBack(byte[] response) {
+   public virtual void SerialGetlistCallBack(byte[] response) {
       try {
          BinaryLoader.serial_getlist_data buf = BinaryLoader.get_serial_getlist(response);
          output.Add(buf);
@@ -1625,7 +1625,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator SerialUsed() {
+   public virtual IEnumerator SerialUsed() {
       int campaign = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       string serial = input[1] as string;
       WWWForm form = new WWWForm();
@@ -1634,7 +1634,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(serialUsedUrl, form, "SerialUsedCallBack"));
    }
 
-   public override void SerialUsedCallBack(byte[] response) {
+   public virtual void SerialUsedCallBack(byte[] response) {
       // This callback has no try block, so a malformed reply throws instead of going through
       // FormatError.
       BinaryLoader.serial_used_data buf = BinaryLoader.get_serial_used(response);
@@ -1644,14 +1644,14 @@ public class NetManager : Singleton<NetManager>{
       BinaryLoader.Clean();
    }
 
-   public override IEnumerator InviteInput() {
+   public virtual IEnumerator InviteInput() {
       string id = input[0] as string;
       WWWForm form = new WWWForm();
       form.AddField("id", id);
       yield return StartCoroutine(Send(friendsInvitedUrl, form, "InviteInputCallBack"));
    }
 
-   public override void InviteInputCallBack(byte[] response) {
+   public virtual void InviteInputCallBack(byte[] response) {
       try {
          // 通信結果
          BinaryLoader.success_data buf_success;
@@ -1675,14 +1675,14 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ヘルプ：リクエスト */
-   public override IEnumerator GetHelpMain() {
+   public virtual IEnumerator GetHelpMain() {
       WWWForm form = new WWWForm();
 
       yield return StartCoroutine(Send(HelpMainUrl, form, "GetHelpMainCallBack"));
    }
 
 
-   public override void GetHelpMainCallBack(byte[] response) {
+   public virtual void GetHelpMainCallBack(byte[] response) {
       try {
          BinaryLoader.help_index_data buf = BinaryLoader.get_help_index(response);
          Singleton<ModalManager>.Instance.window.BroadcastMessage("DidReceiveResponseN1", buf);
@@ -1695,7 +1695,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator GetHelpSub() {
+   public virtual IEnumerator GetHelpSub() {
       int id = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       WWWForm form = new WWWForm();
       form.AddField("id", id);
@@ -1703,7 +1703,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override void GetHelpSubCallBack(byte[] response) {
+   public virtual void GetHelpSubCallBack(byte[] response) {
       try {
          BinaryLoader.help_page_data buf = BinaryLoader.get_help_page(response);
          // help-pageのリクエスト
@@ -1718,7 +1718,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ショップ： 投石リスト */
-   public override IEnumerator ShopGetlist() {
+   public virtual IEnumerator ShopGetlist() {
       int type = 0;
       WWWForm form = new WWWForm();
       form.AddField("shop", type);
@@ -1726,7 +1726,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override void ShopGetlistCallBack(byte[] response) {
+   public virtual void ShopGetlistCallBack(byte[] response) {
       try {
          BinaryLoader.shop_list_data data = BinaryLoader.get_shop_list(response);
          if (MenuPage.GetCurrentPage() != MENUPAGE_TYPE.SHOP)
@@ -1740,7 +1740,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator ShopBuyBallOk() {
+   public virtual IEnumerator ShopBuyBallOk() {
       int type = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       int platform = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[1]);
       string receipt = input[2] as string;
@@ -1753,7 +1753,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ショップ： 投石レスポンス　正常時　*/
-   public override void ShopBuyBallOkCallBack(byte[] response) {
+   public virtual void ShopBuyBallOkCallBack(byte[] response) {
       try {
          Debug.Log("-- OK --");
          // 通信結果
@@ -1783,7 +1783,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ショップ： アイテムの交換   引き換え、購入権、HPドリンク */
-   public override IEnumerator ShopExchangeOk() {
+   public virtual IEnumerator ShopExchangeOk() {
       int type = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       WWWForm form = new WWWForm();
       form.AddField("id", type);
@@ -1792,7 +1792,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ショップ： 交換レスポンス　正常時　*/
-   public override void ShopExchangeOkCallBack(byte[] response) {
+   public virtual void ShopExchangeOkCallBack(byte[] response) {
       try {
          Debug.Log("-- OK --");
          // 通信結果
@@ -1814,7 +1814,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
    // AP回復
-   public override IEnumerator recoverAP_WithJewell() {
+   public virtual IEnumerator recoverAP_WithJewell() {
       // The AP recovery is bought as shop item 401.
       int type = 401;
       WWWForm form = new WWWForm();
@@ -1822,7 +1822,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(shopBuyUrl, form, "recoverAP_WithJewellCallBack"));
    }
     
-   public override void recoverAP_WithJewellCallBack(byte[] response) {
+   public virtual void recoverAP_WithJewellCallBack(byte[] response) {
       try {
          // 通信結果
          BinaryLoader.success_data buf_success;
@@ -1845,7 +1845,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ガチャポン： リクエスト */
-   public override IEnumerator GashaponGetlist() {
+   public virtual IEnumerator GashaponGetlist() {
       int type = 2;
       WWWForm form = new WWWForm();
       form.AddField("shop", type); // Gashaponのみリクエストなくても良い。
@@ -1854,7 +1854,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ガチャポン：　レスポンス */
-   public override void GashaponCallBack(byte[] response) {
+   public virtual void GashaponCallBack(byte[] response) {
       try {
          BinaryLoader.shop_list_data data = BinaryLoader.get_shop_list(response);
          MenuPage.Instantiate(MENUPAGE_TYPE.GASHAPON);
@@ -1868,7 +1868,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ガチャポン： ガチャする */
-   public override IEnumerator DrawLottery() {
+   public virtual IEnumerator DrawLottery() {
       WWWForm form = new WWWForm();
       int gId = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       form.AddField("lid", gId);
@@ -1878,7 +1878,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    /* ガチャポン： result  */
-   public override void DrawLotteryCallback(byte[] response) {
+   public virtual void DrawLotteryCallback(byte[] response) {
       try {
          BinaryLoader.lottery_result_data result = BinaryLoader.get_lottery_result(response);
 
@@ -1918,7 +1918,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator ExchangeGetlist() {
+   public virtual IEnumerator ExchangeGetlist() {
       int type = 1;
       WWWForm form = new WWWForm();
       form.AddField("shop", type);
@@ -1927,7 +1927,7 @@ public class NetManager : Singleton<NetManager>{
 
 
    // 銭リスト のレスポンス 
-   public override void ExchangeGetlistCallBack(byte[] response) {
+   public virtual void ExchangeGetlistCallBack(byte[] response) {
       try {
          BinaryLoader.shop_list_data data = BinaryLoader.get_shop_list(response);
          Shop.DidReceiveResponse(data);
@@ -1939,7 +1939,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator CheckLoginBonus(bool banner) {
+   public virtual IEnumerator CheckLoginBonus(bool banner) {
       // No request is made during the tutorial or before registration. The coroutine just ends,
       // without touching success or output.
       if (TutorialManager.activated || !isRegistered) yield break; // Wait until tutorial ends, and while it hasn't started
@@ -1953,7 +1953,7 @@ public class NetManager : Singleton<NetManager>{
    }
 
    // Lightweight parser for [LB][LR][CB][CR]
-   public override void CheckLoginBonusCallback(byte[] response) {
+   public virtual void CheckLoginBonusCallback(byte[] response) {
 
 		bool flag = false;
 
@@ -2015,7 +2015,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator ContinueQuest() {
+   public virtual IEnumerator ContinueQuest() {
       int qid = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
 
       WWWForm form = new WWWForm();
@@ -2023,7 +2023,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(continueUrl, form, "ContinueQuestCallback"));
    }
 
-   public override void ContinueQuestCallback(byte[] response) {
+   public virtual void ContinueQuestCallback(byte[] response) {
       try {
          BinaryLoader.success_data buf = BinaryLoader.get_success(response);
 
@@ -2046,13 +2046,13 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator PickupFriend() {
+   public virtual IEnumerator PickupFriend() {
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(friendPickupUrl, form, "PickupFriendCallback"));
    }
 
 	// Create helper panels. One at a time, purely to distribute the load.
-   public override void PickupFriendCallback(byte[] response) {
+   public virtual void PickupFriendCallback(byte[] response) {
       try {
          // friendList is rebuilt from scratch on each pickup. A public_id that appears twice makes
          // Add throw, and the reply goes to FormatError.
@@ -2123,7 +2123,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator GetStoryEpisodes() {
+   public virtual IEnumerator GetStoryEpisodes() {
       WWWForm form = new WWWForm();
 
       int chapter = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
@@ -2131,7 +2131,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(storyUrl, form, "GetStoryEpisodesCallback"));
    }
 
-   public override void GetStoryEpisodesCallback(byte[] response) {
+   public virtual void GetStoryEpisodesCallback(byte[] response) {
       try {
          db._story = BinaryLoader.get_story(response);
          MenuPage.Instantiate(MENUPAGE_TYPE.STORY_EPISODE);
@@ -2143,12 +2143,12 @@ public class NetManager : Singleton<NetManager>{
    }
 
 
-   public override IEnumerator GetEventList() {
+   public virtual IEnumerator GetEventList() {
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(eventListUrl, form, "GetEventListCallback"));
    }
 
-   public override void GetEventListCallback(byte[] response) {
+   public virtual void GetEventListCallback(byte[] response) {
       try {
          BinaryLoader.event_getlist_data data = BinaryLoader.get_event_getlist(response);
          MenuPage.Instantiate(MENUPAGE_TYPE.EVENT_LIST);
@@ -2160,12 +2160,12 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator GetDailyEvent() {
+   public virtual IEnumerator GetDailyEvent() {
       WWWForm form = new WWWForm();
       yield return StartCoroutine(Send(eventDailyUrl, form, "GetDailyEventCallback"));
    }
 
-   public override void GetDailyEventCallback(byte[] response) {
+   public virtual void GetDailyEventCallback(byte[] response) {
       try {
          BinaryLoader.event_getlist_data data = BinaryLoader.get_event_getlist(response);
          // Only the first event in the list is used. An empty list means the day's quest has
@@ -2200,7 +2200,7 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator EquipLevelUp() {
+   public virtual IEnumerator EquipLevelUp() {
       WWWForm form = new WWWForm();
       int unitId = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       int amount = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[1]);
@@ -2209,7 +2209,7 @@ public class NetManager : Singleton<NetManager>{
       yield return StartCoroutine(Send(equipLevelUpUrl, form, "EquipLevelUpCallback"));
    }
 
-   public override void EquipLevelUpCallback(byte[] response) {
+   public virtual void EquipLevelUpCallback(byte[] response) {
       try {
          //成功
          if (BinaryLoader.get_success(response).success == 1) {
@@ -2229,14 +2229,14 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override IEnumerator EquipSimulate() {
+   public virtual IEnumerator EquipSimulate() {
       WWWForm form = new WWWForm();
       int unitId = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(input[0]);
       form.AddField("id", unitId);
       yield return StartCoroutine(Send(equipSimulateUrl, form, "EquipSimulateCallback"));
    }
 
-   public override void EquipSimulateCallback(byte[] response) {
+   public virtual void EquipSimulateCallback(byte[] response) {
       try {
          db._simulation = BinaryLoader.get_equip_simulate(response);
          DetailUnit.levelupMode = true;
@@ -2250,7 +2250,7 @@ public class NetManager : Singleton<NetManager>{
 
    #region Utility
 
-   public override string GetMaintenanceInfo() {
+   public virtual string GetMaintenanceInfo() {
       string text = string.Empty;
       // On a single day the end shows only the time, for example "3/05(月) 10:00 ~ 15:00". Over two
       // days both dates are shown.
@@ -2266,35 +2266,35 @@ public class NetManager : Singleton<NetManager>{
    /// Converts Unix seconds to local time. For example, 86400 is 1970-01-02 00:00 UTC, shown in the
    /// device's time zone.
    /// </summary>
-   public override System.DateTime GetDate(object timestamp) {
+   public virtual System.DateTime GetDate(object timestamp) {
       return epoch.AddSeconds(Boo.Lang.Runtime.RuntimeServices.UnboxDouble(timestamp)).ToLocalTime();
    }
 
    /// <summary>
    /// Inverse of GetDate: the value is turned into UTC before subtracting the epoch.
    /// </summary>
-   public override double GetTimestamp(System.DateTime datetime) {
+   public virtual double GetTimestamp(System.DateTime datetime) {
       return (datetime.ToUniversalTime() - epoch).TotalSeconds;
    }
 
-   public override void Dbg (object obj) {
+   public virtual void Dbg (object obj) {
       if (debug)
          UnityEngine.Debug.Log(obj); 
    }
 
-   public override void ResetFlags() {
+   public virtual void ResetFlags() {
       for (int i = 0; i < questItemFlags.Length; i++) {
          questItemFlags[i] = false;
       }
    }
 
-   public override bool CheckFlag(int flag) {
+   public virtual bool CheckFlag(int flag) {
       // Flags are counted from 1, so CheckFlag(1) reads questItemFlags[0]. Valid values are 1 to
       // 11.
       return questItemFlags[flag - 1];
    }
 
-   public override int CheckGenericFlag(int flag) {
+   public virtual int CheckGenericFlag(int flag) {
       // Reads one bit of the header flags. For example, with genericFlags 6 (binary 110),
       // CheckGenericFlag(2) returns 1 and CheckGenericFlag(0) returns 0.
       return (genericFlags >> flag) & 1;
@@ -2304,23 +2304,23 @@ public class NetManager : Singleton<NetManager>{
 
    #region Banner Manager
 
-   public override string getGashaponURL (int seq) {
+   public virtual string getGashaponURL (int seq) {
       return rootUrl + gachaBanner + seq + ".png";
    }
 
-   public override string getGashaponSubURL (int product) {
+   public virtual string getGashaponSubURL (int product) {
       return rootUrl + gachaBanner + "s_" + product + ".png";
    }
 
-   public override string getGashaponSubURL_afew (int product, int seq) {
+   public virtual string getGashaponSubURL_afew (int product, int seq) {
       return rootUrl + gachaBanner + "s_" + product + "_" + seq + ".png";
    }
 
-   public override string getInviteURL () {
+   public virtual string getInviteURL () {
       return rootUrl + inviteBanner + ".png";
    }
 
-   public override void OpenInvitePage () {
+   public virtual void OpenInvitePage () {
       OpenBrowser(rootUrl + "invite?id=" + db.user().invite_id);
    }
 
@@ -2328,13 +2328,13 @@ public class NetManager : Singleton<NetManager>{
 
    #region Launchers
 
-   public override void OpenBrowser (string url) {
+   public virtual void OpenBrowser (string url) {
       // A full garbage collection runs before leaving the app for the browser.
       System.GC.Collect();
       Application.OpenURL(url);
    }
 
-   public override void ExecuteLink (string link) {
+   public virtual void ExecuteLink (string link) {
       if (link != string.Empty) {
          if (link.StartsWith("#")) {
             switch (link) {
@@ -2387,14 +2387,14 @@ public class NetManager : Singleton<NetManager>{
    /// Going to the background schedules the AP-full notice, and coming back cancels it, so it never
    /// fires while the game is open.
    /// </summary>
-   public override void OnApplicationPause(bool pause) {
+   public virtual void OnApplicationPause(bool pause) {
       if (pause)
          setLocalPush();
       else
          unsetLocalPush();
    }
 
-   public override void setLocalPushWithSecond(int sec, string str){
+   public virtual void setLocalPushWithSecond(int sec, string str){
       if (felloPush == null) {
          Debug.Log(" FelloPush is null ! ...");
       }
@@ -2404,13 +2404,13 @@ public class NetManager : Singleton<NetManager>{
       felloPush.ScheduleLocalNotification(str, now, localPushLabel);
    }
 
-   public override void unsetLocalPush() {
+   public virtual void unsetLocalPush() {
       // Cancelling uses the same label as scheduling, so only the AP notice is removed.
       felloPush.CancelLocalNotification(localPushLabel);
       felloPush.SetNotificationsEnabled(false);
    }
 
-   public override void setLocalPush() {
+   public virtual void setLocalPush() {
       if (OptionMenu.tellMeSettingPushAP()) {
          int sec = db.GetSecondUntilRecoverAP();
          // 全回復するまでの時間が、最小期間を超える場合にLocalPushを設定する。
@@ -2426,13 +2426,13 @@ public class NetManager : Singleton<NetManager>{
       }
    }
 
-   public override void setLocalNotificationEnabled(bool b){
+   public virtual void setLocalNotificationEnabled(bool b){
 	}
 
-   public override void getLocalNotificationSetting(){
+   public virtual void getLocalNotificationSetting(){
    }
 
-   public override void SetNotificationsEnabled(bool b){
+   public virtual void SetNotificationsEnabled(bool b){
       felloPush.SetNotificationsEnabled(b);
    }
 

@@ -20,7 +20,7 @@ public class PrefabPool : Singleton<PrefabPool>
     public PrefabPool()
     {
     }
-    public override void Awake()
+    public virtual void Awake()
     {
         preloadList = new Hashtable();
         handlePool = new Hashtable();
@@ -29,7 +29,7 @@ public class PrefabPool : Singleton<PrefabPool>
         unloadList = new UnityScript.Lang.Array();
         unloadSound = new UnityScript.Lang.Array();
     }
-    public override Transform Instantiate(string filename)
+    public virtual Transform Instantiate(string filename)
     {
         // Preloaded prefabs take precedence over loaded ones with the same name. Both kinds are
         // dropped by Unload.
@@ -54,9 +54,9 @@ public class PrefabPool : Singleton<PrefabPool>
     /// <summary>
     /// The default scale is the screen ratio on x and y, with z left at 1.
     /// </summary>
-    public override Transform AddTo(string filename, Transform parent) { return AddTo(filename, parent, new Vector3(Utils.SCREEN_RATIO(), Utils.SCREEN_RATIO(), 1), new Vector3(0, 0, 0)); }
-    public override Transform AddTo(string filename, Transform parent, Vector3 position) { return AddTo(filename, parent, new Vector3(Utils.SCREEN_RATIO(), Utils.SCREEN_RATIO(), 1), position); }
-    public override Transform AddTo(string filename, Transform parent, Vector3 scale, Vector3 position)
+    public virtual Transform AddTo(string filename, Transform parent) { return AddTo(filename, parent, new Vector3(Utils.SCREEN_RATIO(), Utils.SCREEN_RATIO(), 1), new Vector3(0, 0, 0)); }
+    public virtual Transform AddTo(string filename, Transform parent, Vector3 position) { return AddTo(filename, parent, new Vector3(Utils.SCREEN_RATIO(), Utils.SCREEN_RATIO(), 1), position); }
+    public virtual Transform AddTo(string filename, Transform parent, Vector3 scale, Vector3 position)
     {
         Transform instance = Instantiate(filename);
         instance.parent = parent;
@@ -67,14 +67,14 @@ public class PrefabPool : Singleton<PrefabPool>
     /// <summary>
     /// The first prefab registered under a handle wins; later ones with that handle are ignored.
     /// </summary>
-    public override void Preload(string handle, Transform prefab)
+    public virtual void Preload(string handle, Transform prefab)
     {
         if (!preloadList.ContainsKey(handle))
         {
             preloadList.Add(handle, prefab);
         }
     }
-    public override IEnumerator Load(POOLS pool)
+    public virtual IEnumerator Load(POOLS pool)
     {
         // The previous section's assets are freed before the next section loads. Reloading the
         // same section therefore does not hit duplicate keys.
@@ -173,7 +173,7 @@ public class PrefabPool : Singleton<PrefabPool>
         // All loading above runs synchronously. This yield only lets callers wait one frame.
         yield return null;
     }
-    public override void Unload()
+    public virtual void Unload()
     {
         preloadList.Clear();
         foreach (string s in unloadList)
@@ -195,7 +195,7 @@ public class PrefabPool : Singleton<PrefabPool>
     /// Tag groups share handlePool with prefab names. A tag equal to a loaded prefab name would
     /// cast a Transform to Array, so tags and filenames must differ.
     /// </summary>
-    public override void KeepHandle(Transform t, string tag)
+    public virtual void KeepHandle(Transform t, string tag)
     {
         if (!handlePool.ContainsKey(tag))
         {
@@ -203,7 +203,7 @@ public class PrefabPool : Singleton<PrefabPool>
         }
         ((UnityScript.Lang.Array)handlePool[tag]).Add(t);
     }
-    public override void ClearHandles(string tag)
+    public virtual void ClearHandles(string tag)
     {
         if (handlePool.ContainsKey(tag))
         {
@@ -222,12 +222,12 @@ public class PrefabPool : Singleton<PrefabPool>
             handlePool.Remove(tag);
         }
     }
-    public override bool CheckHandles(string tag) { return handlePool.ContainsKey(tag); }
+    public virtual bool CheckHandles(string tag) { return handlePool.ContainsKey(tag); }
     /// <summary>
     /// The tag must exist, so check with CheckHandles first. A missing tag makes the cast yield
     /// null and foreach throw.
     /// </summary>
-    public override void SendMessageToHandles(string tag, string msg, object param)
+    public virtual void SendMessageToHandles(string tag, string msg, object param)
     {
         foreach (Transform z in (UnityScript.Lang.Array)handlePool[tag])
         {
@@ -239,22 +239,22 @@ public class PrefabPool : Singleton<PrefabPool>
     /// <summary>
     /// The effect must already be in the table via LoadEffect or LoadEffectFromBundle.
     /// </summary>
-    public override Transform GetEffect(string effectName) { return ((Transform)Object.Instantiate(effects[effectName] as Transform)).transform; }
-    public override Transform AddEffectTo(string effectName, Transform parent)
+    public virtual Transform GetEffect(string effectName) { return ((Transform)Object.Instantiate(effects[effectName] as Transform)).transform; }
+    public virtual Transform AddEffectTo(string effectName, Transform parent)
     {
         Transform effect = GetEffect(effectName);
         effect.parent = parent;
         effect.localPosition = Vector3.zero;
         return effect;
     }
-    public override void LoadEffect(string effectName)
+    public virtual void LoadEffect(string effectName)
     {
         if (!effects.ContainsKey(effectName))
         {
             effects.Add(effectName, Resources.Load<Transform>(Boo.Lang.Runtime.RuntimeServices.op_Addition("Local/effects/", effectName)));
         }
     }
-    public override IEnumerator LoadEffectFromBundle(string effectName)
+    public virtual IEnumerator LoadEffectFromBundle(string effectName)
     {
         if (!effects.ContainsKey(effectName))
         {
@@ -267,7 +267,7 @@ public class PrefabPool : Singleton<PrefabPool>
     /// <summary>
     /// Pass global true for sounds that must outlive Unload.
     /// </summary>
-    public override void LoadSound(string soundName, bool @global)
+    public virtual void LoadSound(string soundName, bool @global)
     {
         if (!sounds.ContainsKey(soundName))
         {
@@ -278,5 +278,5 @@ public class PrefabPool : Singleton<PrefabPool>
             }
         }
     }
-    public override AudioClip GetSound(string soundName) { return sounds[soundName] as AudioClip; }
+    public virtual AudioClip GetSound(string soundName) { return sounds[soundName] as AudioClip; }
 }

@@ -13,11 +13,11 @@ public class PrologueManager : Singleton<PrologueManager>
 	[System.NonSerialized]
 	public static bool activated;
 
-	override public void Start() 
+	virtual public void Start() 
 	{
 	}
 	
-	override public void Update () {
+	virtual public void Update () {
 		if (activated)
 		{
 			Vector3 localPos = parallax.localPosition;
@@ -50,7 +50,7 @@ public class PrologueManager : Singleton<PrologueManager>
 	
 	private bool skipped;
 	
-	override public void Init()
+	virtual public void Init()
 	{
 		defaultSpeedX = defaultSpeedY = defaultScale = defaultColorFactor = defaultAlphaFactor = 0;
 		
@@ -70,7 +70,7 @@ public class PrologueManager : Singleton<PrologueManager>
 		flame.gameObject.SetActive(true);
 	}
 	
-	override public void Load()
+	virtual public void Load()
 	{
 		phase = 0;
 		scene = Singleton<PrefabPool>.Instance.Instantiate("PrologueScene");
@@ -79,7 +79,7 @@ public class PrologueManager : Singleton<PrologueManager>
 		Init();
 	}
 	
-	override public void Clear()
+	virtual public void Clear()
 	{
 		GameObject.Destroy(scene.gameObject);
 		activated = false;
@@ -87,7 +87,7 @@ public class PrologueManager : Singleton<PrologueManager>
 		root.gameObject.SetActive(false);
 	}
 	
-	override public IEnumerator Next()
+	virtual public IEnumerator Next()
 	{
 		if (phase == 0)
 		{
@@ -549,7 +549,7 @@ public class PrologueManager : Singleton<PrologueManager>
 		phase++;
 	}
 	
-	override public void Skip()
+	virtual public void Skip()
 	{
 		if (phase <= 6)
 		{
@@ -588,7 +588,7 @@ public class PrologueManager : Singleton<PrologueManager>
 		}
 	}
 	
-	override public IEnumerator FlashAndWait(float time)
+	virtual public IEnumerator FlashAndWait(float time)
 	{
 		Singleton<HudManager>.Instance.Flash(time, Utils.FLASH_LAYER_FRONT, Color.black);
 		yield return new WaitForSeconds(time / 2.0f);

@@ -41,7 +41,7 @@ public class SoundManager : Singleton<SoundManager>
 	public float weaponLimiter = 0.8f;
 	public float voiceLimiter = 1.0f;
 
-	public override void Start()
+	public virtual void Start()
 	{
 		var comps = GetComponents(typeof(AudioSource));
 		// The object must carry at least four AudioSource components, read in component order as
@@ -62,7 +62,7 @@ public class SoundManager : Singleton<SoundManager>
 	/// </summary>
 	bool dir = false;
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		if (timer > 0)
 		{
@@ -94,12 +94,12 @@ public class SoundManager : Singleton<SoundManager>
 		}
 	}
 	
-	public override void PlayBGM(string bgmName)
+	public virtual void PlayBGM(string bgmName)
 	{
 		PlayBGM(bgmName, true);	
 	}
 	
-	public override void PlayBGM(string bgmName, bool save)
+	public virtual void PlayBGM(string bgmName, bool save)
 	{
 		// Cancels any fade in progress so Update does not overwrite the volume set below.
 		timer = 0;
@@ -115,34 +115,34 @@ public class SoundManager : Singleton<SoundManager>
 		bgm.volume = bgmVolume * bgmLimiter;
 	}
 	
-	public override void StopBGM()
+	public virtual void StopBGM()
 	{
 		FadeOut(1, "");
 	}
 	
-	public override void PlayLastBGM()
+	public virtual void PlayLastBGM()
 	{
 		PlayBGM(last_bgm);
 	}
 	
-	public override void PlayCurrentBGM()
+	public virtual void PlayCurrentBGM()
 	{
 		PlayBGM(current_bgm);
 	}
 
-    public override void PlaySound(int sndId)
+    public virtual void PlaySound(int sndId)
     {
 		// Sound ids are 1-based; 0 or less plays nothing, and an id above soundList.Length throws.
 		if (sndId > 0) sfx.PlayOneShot(Singleton<PrefabPool>.Instance.GetSound(soundList[sndId - 1].name), 
 			sfxVolume * soundList[sndId - 1].volume);
     }
 	
-	public override void PlayVoice(AudioClip clip)
+	public virtual void PlayVoice(AudioClip clip)
 	{
 		if (clip != null) voice.PlayOneShot(clip,sfxVolume * voiceLimiter);
 	}
     
-    public override void PlaySoundLoop(int sndId)
+    public virtual void PlaySoundLoop(int sndId)
     {
 		if (sndId > 0)
 		{
@@ -152,13 +152,13 @@ public class SoundManager : Singleton<SoundManager>
 		}
     }
     
-    public override void StopSoundLoop()
+    public virtual void StopSoundLoop()
     {
         // Starts a one-second fade-out handled in Update, after which the loop source is stopped.
         looptimer = 1f;
     }
 	
-	public override void PlaySoundThenBGM(int sndId, string bgmName)
+	public virtual void PlaySoundThenBGM(int sndId, string bgmName)
 	{
 		// Unlike PlaySound there is no id guard here, so sndId must be 1 or more.
 		AudioClip c = Singleton<PrefabPool>.Instance.GetSound(soundList[sndId - 1].name);
@@ -172,24 +172,24 @@ public class SoundManager : Singleton<SoundManager>
 		bgm.volume = bgmVolume * bgmLimiter;
 	}
 
-    public override void PlayButton(int btnId)
+    public virtual void PlayButton(int btnId)
     {
 		if (btnId > 0) sfx.PlayOneShot(Singleton<PrefabPool>.Instance.GetSound(btnList[btnId - 1].name),
             sfxVolume * btnList[btnId - 1].volume);
     }
     
-    public override void PlayPanel(int pnlId)
+    public virtual void PlayPanel(int pnlId)
     {
         // Panel ids are 0-based: id 0 loads "panel_1".
         sfx.PlayOneShot(Singleton<PrefabPool>.Instance.GetSound("panel_" + (pnlId + 1)), sfxVolume * panelLimiter);
     }
 
-	public override void PlayClip(AudioClip clip)
+	public virtual void PlayClip(AudioClip clip)
 	{
 		if (clip != null) sfx.PlayOneShot(clip,sfxVolume * weaponLimiter);
 	}
 
-	public override void FadeOut(float time, string toPlayNext)
+	public virtual void FadeOut(float time, string toPlayNext)
 	{
 		dir = false;
 		// duration must be above zero; zero leaves the timer unset, so no fade happens and the
@@ -199,7 +199,7 @@ public class SoundManager : Singleton<SoundManager>
 		playNext = toPlayNext;
 	}
 
-	public override void FadeIn(float time, float delay=0.0f)
+	public virtual void FadeIn(float time, float delay=0.0f)
 	{
 		bgm.volume = 0;
 		bgm.Play();
@@ -212,7 +212,7 @@ public class SoundManager : Singleton<SoundManager>
 		playNext = string.Empty;
 	}
 
-	public override IEnumerator Load(POOLS pool)
+	public virtual IEnumerator Load(POOLS pool)
 	{
         switch (pool)
         {
@@ -273,7 +273,7 @@ public class SoundManager : Singleton<SoundManager>
         yield return null;
 	}
 
-	public override void SetBgmVolume(float vol)
+	public virtual void SetBgmVolume(float vol)
 	{
 		bgmVolume = vol;
 		// The limiter applies to the source volume, while bgmVolume holds the unscaled setting
@@ -281,13 +281,13 @@ public class SoundManager : Singleton<SoundManager>
 		bgm.volume = vol * bgmLimiter;
 	}
 
-	public override void SetSfxVolume(float vol)
+	public virtual void SetSfxVolume(float vol)
 	{
 		sfxVolume = vol;
 		sfx.volume = vol;
 	}
 
-	public override void SaveVolume()
+	public virtual void SaveVolume()
 	{
 		PlayerPrefs.SetFloat("bgm_volume", bgmVolume);
 		PlayerPrefs.SetFloat("sfx_volume", sfxVolume);

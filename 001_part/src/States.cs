@@ -558,6 +558,9 @@ public enum SELECT_LIST_TYPE
 	PET
 }
 
+/// <summary>
+/// Sign of the sine offset on one axis; RANDOM uses two randomizers instead.
+/// </summary>
 [Serializable]
 public enum SHAKE_DIRECTION
 {

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum STORY_CALLBACK : int {
-	NONE, AREA, STAGE, START_QUEST, END_QUEST, MENU
-};
-
 [System.Serializable]
 public class StoryManager : MonoBehaviour
 {

@@ -27,11 +27,11 @@ public class TimeManager : Singleton<TimeManager> {
 	[System.NonSerialized] public static double serverTime;
 	[System.NonSerialized] public static double packageDownloadTime;
 	
-	public override void Start () {
+	public virtual void Start () {
 		lastTime = Time.realtimeSinceStartup;
 	}
 	// Update is called once per frame
-	public override void Update () {
+	public virtual void Update () {
 		// Real time is used so that deltaTime keeps advancing while Time.timeScale is 0 during
 		// freeze or pause.
 		nextTime = Time.realtimeSinceStartup;
@@ -103,56 +103,56 @@ public class TimeManager : Singleton<TimeManager> {
 			}
 		}
 	}
-	public override void Freeze() {
+	public virtual void Freeze() {
 		Freeze(0);
 	}
-	public override void Unfreeze() {
+	public virtual void Unfreeze() {
 		freezeDelay = 0;
 		// The current speed is restored, not 1, so slow motion carries on after a freeze.
 		Time.timeScale = timeSpeed;
 		Manager.Instance.SendMessage("Freeze", false);
 	}
-	public override void Freeze(float delay) {
+	public virtual void Freeze(float delay) {
 		Time.timeScale = 0;
 		Manager.Instance.SendMessage("Freeze", true);
 		timeBeforeFreeze = Time.realtimeSinceStartup;
 		freezeDelay = delay;
 	}
-	public override void DelayedFreeze(float delay, float wait) {
+	public virtual void DelayedFreeze(float delay, float wait) {
 		waitTime = wait;
 		waitDelay = delay;
 	}
-	public override void StartTimer() {
+	public virtual void StartTimer() {
 		started = true;
 	}
-	public override void StopTimer() {
+	public virtual void StopTimer() {
 		started = false;
 	}
-	public override double GetFramerate() {
+	public virtual double GetFramerate() {
 		// When deltaTime is 0 this returns double infinity.
 		return 1 / deltaTime;
 	}
-	public override void DelayedSlowMotion(float delay) {
+	public virtual void DelayedSlowMotion(float delay) {
 		slowMotionDelay = delay;
 	}
-	public override void SlowMotion(bool on) {
+	public virtual void SlowMotion(bool on) {
 		slowMotion = on;
 		if (slowMotion) {
 			timeSpeed = slowRatio;
 			Time.timeScale = timeSpeed;
 		}		
 	}
-	public override void SlowDown() {
+	public virtual void SlowDown() {
 		slowDownTimer = slowDownDuration;
 	}
-	public override void ResetSlow () {
+	public virtual void ResetSlow () {
 		slowDownTimer =0;
 		slowMotion = false;
 		timeSpeed = 1;
 		slowMotionDelay = 0;
 		Time.timeScale = timeSpeed;
 	}
-	public override void Pause(bool on) {
+	public virtual void Pause(bool on) {
 		paused = on;
 		if (on) {
 			Time.timeScale = 0;
@@ -161,13 +161,13 @@ public class TimeManager : Singleton<TimeManager> {
 			Time.timeScale = timeSpeed;
 		}
 	}
-	public override void SetServerTime(int ts) {
+	public virtual void SetServerTime(int ts) {
 		// The server gives whole seconds, and the local fraction is kept. For example, 99.4 with
 		// ts 120 gives 120.4.
 		serverTime = (double)ts + (serverTime % 1);
 	}
 	
-	public override void PackageListDownloaded() {
+	public virtual void PackageListDownloaded() {
 		if (NetManager.initialized) packageDownloadTime = serverTime;
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using BinaryLoader;
+using static BinaryLoader;
 
 /// <summary>
 /// Shared UI helper base: sprite name lookups, number and label formatting, list rebuilding, banner

@@ -1,17 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Sign of the sine offset on one axis; RANDOM uses two randomizers instead.
-/// </summary>
-public enum SHAKE_DIRECTION {
-	BOTTOM,
-	TOP,
-	LEFT,
-	RIGHT,
-	RANDOM
-}
-
 [Serializable]
 public class kh : MonoBehaviour
 {

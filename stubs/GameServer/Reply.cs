@@ -8,7 +8,7 @@ using System.Text;
 
 namespace GameServer
 {
-	public class Reply
+	class Reply
 	{
 		readonly MemoryStream buffer = new MemoryStream();
 

@@ -15,7 +15,7 @@ namespace GameServer
 	/// <summary>
 	/// One app/session: the key echoed as keychk, the PHPSESSID cookie, the device and its player.
 	/// </summary>
-	public class Session
+	class Session
 	{
 		public string Id, Key, Device;
 		public Player Player;
@@ -24,13 +24,14 @@ namespace GameServer
 	/// <summary>
 	/// A request's form fields in the order sent, with its session and player.
 	/// </summary>
-	public class Request
+	class Request
 	{
 		public List<KeyValuePair<string, string>> Fields = new List<KeyValuePair<string, string>>();
 		public Session Session;
 		public Player Player;
 		// A header error code (2 = unauthorized); nothing after the header is sent.
 		public byte Error;
+		// The PHPSESSID to set with the reply (app/session makes one).
 		public string Cookie;
 
 		public string this[string name]
@@ -63,7 +64,7 @@ namespace GameServer
 			paths = Paths();
 		}
 
-		public int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
+		int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 
 		/// <summary>
 		/// Listens on 127.0.0.1 at the port, or at a free one for 0, and returns the base URL,

@@ -1,10 +1,22 @@
-// Stand-in for the FelloPush push-notification plug-in: declarations of what NetManager calls.
+// Stand-in for the FelloPush push-notification plug-in: no device to notify, so the local
+// notifications scheduled and cancelled are recorded.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class FelloPush : MonoBehaviour
 {
-	public void SetNotificationsEnabled(bool enabled) { }
-	public void ScheduleLocalNotification(string message, DateTime date, string label) { }
-	public void CancelLocalNotification(string label) { }
+	public bool notificationsEnabled = true;
+	// By label: the message and when it is due.
+	public Dictionary<string, KeyValuePair<string, DateTime>> scheduled = new Dictionary<string, KeyValuePair<string, DateTime>>();
+	public List<string> cancelled = new List<string>();
+
+	public void SetNotificationsEnabled(bool enabled) { notificationsEnabled = enabled; }
+	public void ScheduleLocalNotification(string message, DateTime date, string label) { scheduled[label] = new KeyValuePair<string, DateTime>(message, date); }
+
+	public void CancelLocalNotification(string label)
+	{
+		scheduled.Remove(label);
+		cancelled.Add(label);
+	}
 }

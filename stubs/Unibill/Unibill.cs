@@ -1,5 +1,8 @@
-// Stand-in for the Unibill billing plug-in: declarations of what BillingManager calls.
+// Stand-in for the Unibill billing plug-in: a store with its own small list of items where no
+// purchase is ever paid. Only a test's own call (CompleteNextPurchaseForTest) makes the next
+// purchase complete.
 using System;
+using System.Collections.Generic;
 
 public enum UnibillState
 {
@@ -29,9 +32,60 @@ public static class Unibiller
 	public static event Action<PurchasableItem> onPurchaseFailed;
 	public static event Action<bool> onTransactionsRestored;
 
-	public static PurchasableItem[] AllPurchasableItems { get { return new PurchasableItem[0]; } }
+	private static PurchasableItem[] items = {
+		new PurchasableItem { Id = "jewel_1", name = "jewel_1", localizedTitle = "Jewels x1" },
+		new PurchasableItem { Id = "jewel_5", name = "jewel_5", localizedTitle = "Jewels x5" },
+		new PurchasableItem { Id = "jewel_12", name = "jewel_12", localizedTitle = "Jewels x12" }
+	};
+	private static Dictionary<string, int> bought = new Dictionary<string, int>();
+	private static string testReceipt;
 
-	public static void Initialise() { }
-	public static void initiatePurchase(PurchasableItem item) { }
-	public static int GetPurchaseCount(PurchasableItem item) { return 0; }
+	public static PurchasableItem[] AllPurchasableItems { get { return items; } }
+
+	/// <summary>The store is ready at once.</summary>
+	public static void Initialise()
+	{
+		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
+	}
+
+	/// <summary>
+	/// Nothing is paid here, so the purchase fails, unless a test has asked for it to complete.
+	/// </summary>
+	public static void initiatePurchase(PurchasableItem item)
+	{
+		if (testReceipt == null)
+		{
+			if (onPurchaseFailed != null) onPurchaseFailed(item);
+			return;
+		}
+		int count;
+		bought.TryGetValue(item.Id, out count);
+		bought[item.Id] = count + 1;
+		PurchaseEvent e = new PurchaseEvent { PurchasedItem = item, Receipt = testReceipt };
+		testReceipt = null;
+		if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(e);
+	}
+
+	public static int GetPurchaseCount(PurchasableItem item)
+	{
+		int count;
+		return bought.TryGetValue(item.Id, out count) ? count : 0;
+	}
+
+	/// <summary>
+	/// For tests only: the next purchase completes, with this receipt.
+	/// </summary>
+	public static void CompleteNextPurchaseForTest(string receipt) { testReceipt = receipt; }
+
+	// A fresh store: no listeners, nothing bought.
+	internal static void Reset()
+	{
+		onBillerReady = null;
+		onPurchaseCompleteEvent = null;
+		onPurchaseCancelled = null;
+		onPurchaseFailed = null;
+		onTransactionsRestored = null;
+		bought.Clear();
+		testReceipt = null;
+	}
 }

@@ -1,19 +1,36 @@
 // Stand-in for UnityEngine's built-in components and assets: Camera, Renderer, SpriteRenderer,
-// Collider, ParticleSystem, Animator, AudioSource and the asset types the scripts hold.
+// Collider, ParticleSystem, Animator, AudioSource, the asset types the scripts hold, and the
+// Android bridge.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public static Camera main { get { return null; } }
+		/// <summary>
+		/// The first enabled camera on an active object, in creation order (the stand-in keeps
+		/// no tags).
+		/// </summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in EngineLoop.objects)
+				{
+					Camera c = go.destroyed || !go.activeInHierarchy ? null : go.components.Find(k => k is Camera) as Camera;
+					if (c != null && c.enabled) return c;
+				}
+				return null;
+			}
+		}
 
 		public float orthographicSize { get; set; }
 		public float fieldOfView { get; set; }
 		public Color backgroundColor { get; set; }
 		public int cullingMask { get; set; }
 		public float depth { get; set; }
-		public Rect rect { get; set; }
+		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public bool orthographic { get; set; }
 
 		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
@@ -25,7 +42,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled { get; set; }
+		public bool enabled { get; set; } = true;
 		public Material material { get; set; }
 		public Material sharedMaterial { get; set; }
 		public string sortingLayerName { get; set; }
@@ -46,7 +63,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; }
+		public bool enabled { get; set; } = true;
 	}
 
 	public class BoxCollider : Collider
@@ -162,12 +179,15 @@ namespace UnityEngine
 		public string text { get; set; }
 	}
 
+	/// <summary>
+	/// A downloaded bundle can't be read here: its assets load as Resources.Load gives them
+	/// (data from Resources/, art as placeholders), and it lists none.
+	/// </summary>
 	public class AssetBundle : Object
 	{
-		public Object Load(string name) { return null; }
-		public Object Load(string name, Type type) { return null; }
+		public Object Load(string name, Type type) { return Resources.Load(name, type); }
 		public Object[] LoadAll() { return new Object[0]; }
-		public Object[] LoadAll(Type type) { return new Object[0]; }
+		// Nothing of the bundle is held.
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
@@ -187,14 +207,38 @@ namespace UnityEngine
 		public void Paste() { }
 	}
 
+	/// <summary>
+	/// No Java here: each construction and call is recorded in calls, as "new Class(args)" or
+	/// "Class.member(args)", and answers an empty object (a Java object named after the call,
+	/// or the type's default).
+	/// </summary>
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		public static readonly List<string> calls = new List<string>();
+		private string className;
 
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void Call(string methodName, params object[] args) { }
-		public T GetStatic<T>(string fieldName) { return default(T); }
+		public AndroidJavaObject(string className, params object[] args)
+		{
+			this.className = className;
+			calls.Add("new " + className + "(" + string.Join(", ", args) + ")");
+		}
+
+		private AndroidJavaObject() { }
+
+		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return Empty<T>(methodName); }
+		public void Call(string methodName, params object[] args) { calls.Add(className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
+		public T GetStatic<T>(string fieldName) { calls.Add(className + "." + fieldName); return Empty<T>(fieldName); }
+		// Nothing is held on the Java side.
 		public void Dispose() { }
+		public override string ToString() { return className; }
+
+		private T Empty<T>(string member)
+		{
+			if (typeof(T) != typeof(AndroidJavaObject)) return default(T);
+			AndroidJavaObject o = new AndroidJavaObject();
+			o.className = className + "." + member;
+			return (T)(object)o;
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

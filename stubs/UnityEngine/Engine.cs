@@ -1,30 +1,61 @@
 // Stand-in for UnityEngine's engine services: Debug, Time, Screen, Application, Input,
-// PlayerPrefs, Resources, SystemInfo, Caching, WWW and WWWForm.
+// PlayerPrefs, SystemInfo and Caching. The engine loop (Loop.cs) advances time and input.
 using System;
-using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
+	/// <summary>
+	/// The log goes to standard error, so the Host's own output stays apart.
+	/// </summary>
 	public static class Debug
 	{
-		public static void Log(object message) { }
-		public static void LogWarning(object message) { }
-		public static void LogError(object message) { }
+		public static void Log(object message) { Console.Error.WriteLine(message); }
+		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
+		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+		internal static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
 	}
 
+	/// <summary>
+	/// Each frame adds the fixed step times timeScale to the game time, and the fixed step to
+	/// the real time, so runs repeat exactly.
+	/// </summary>
 	public static class Time
 	{
-		public static float time { get; set; }
-		public static float deltaTime { get; set; }
-		public static float timeScale { get; set; }
-		public static float realtimeSinceStartup { get; set; }
-		public static float timeSinceLevelLoad { get; set; }
+		internal static double clock;
+
+		public static float time { get { return (float)clock; } }
+		public static float deltaTime { get; private set; }
+		public static float timeScale { get; set; } = 1f;
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeSinceLevelLoad { get { return (float)clock; } }
+
+		internal static void Advance(float step)
+		{
+			deltaTime = step * timeScale;
+			clock += deltaTime;
+			realtimeSinceStartup += step;
+		}
+
+		internal static void Reset()
+		{
+			clock = 0;
+			deltaTime = 0f;
+			timeScale = 1f;
+			realtimeSinceStartup = 0f;
+		}
 	}
 
+	/// <summary>
+	/// A 640 x 960 portrait screen unless the Host sets another.
+	/// </summary>
 	public static class Screen
 	{
-		public static int width { get; set; }
-		public static int height { get; set; }
+		public static int width { get; set; } = 640;
+		public static int height { get; set; } = 960;
 	}
 
 	public enum RuntimePlatform
@@ -40,8 +71,19 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; }
 		public static int targetFrameRate { get; set; }
 
-		public static void OpenURL(string url) { }
-		public static void Quit() { }
+		// No browser here: the address is logged.
+		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+
+		/// <summary>
+		/// Sends OnApplicationQuit to the scripts, saves PlayerPrefs and tells the loop to stop.
+		/// </summary>
+		public static void Quit()
+		{
+			foreach (GameObject go in EngineLoop.objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) go.BroadcastMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+			PlayerPrefs.Save();
+			EngineLoop.quitRequested = true;
+		}
 	}
 
 	public enum TouchPhase
@@ -55,9 +97,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -67,41 +107,100 @@ namespace UnityEngine
 		Escape = 27
 	}
 
+	/// <summary>
+	/// One finger, reported both as touch 0 and as mouse button 0, and the keys pressed this
+	/// frame; the Host sets them for the next frame through the engine loop.
+	/// </summary>
 	public static class Input
 	{
-		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		internal static Vector2 pendingPosition;
+		internal static bool pendingDown;
+		internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
+		private static Vector2 position, lastPosition;
+		private static bool down, wasDown;
+		private static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
-		public static Touch GetTouch(int index) { return new Touch(); }
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static int touchCount { get { return down || wasDown ? 1 : 0; } }
+		public static Vector3 mousePosition { get { return position; } }
+
+		public static Touch GetTouch(int index)
+		{
+			Touch t = new Touch();
+			t.position = position;
+			t.phase = down && !wasDown ? TouchPhase.Began : !down ? TouchPhase.Ended : position != lastPosition ? TouchPhase.Moved : TouchPhase.Stationary;
+			return t;
+		}
+
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+		public static bool GetMouseButton(int button) { return button == 0 && down; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && down && !wasDown; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && !down && wasDown; }
+
+		internal static void NextFrame()
+		{
+			lastPosition = position;
+			wasDown = down;
+			position = pendingPosition;
+			down = pendingDown;
+			keys = new HashSet<KeyCode>(pendingKeys);
+			pendingKeys.Clear();
+		}
+
+		internal static void Reset()
+		{
+			pendingPosition = position = lastPosition = Vector2.zero;
+			pendingDown = down = wasDown = false;
+			pendingKeys.Clear();
+			keys.Clear();
+		}
 	}
 
+	/// <summary>
+	/// Kept in memory; Save writes them to the file that filePath names (the Host's --prefs),
+	/// and setting filePath reads that file back. Without a file they live for the run only.
+	/// </summary>
 	public static class PlayerPrefs
 	{
-		public static bool HasKey(string key) { return false; }
-		public static int GetInt(string key) { return 0; }
-		public static int GetInt(string key, int defaultValue) { return defaultValue; }
-		public static float GetFloat(string key) { return 0f; }
-		public static float GetFloat(string key, float defaultValue) { return defaultValue; }
-		public static string GetString(string key) { return ""; }
-		public static string GetString(string key, string defaultValue) { return defaultValue; }
-		public static void SetInt(string key, int value) { }
-		public static void SetFloat(string key, float value) { }
-		public static void SetString(string key, string value) { }
-		public static void DeleteKey(string key) { }
-		public static void DeleteAll() { }
-		public static void Save() { }
-	}
+		// Each key holds its type ("i", "f" or "s") and its value as text.
+		private static Dictionary<string, string[]> prefs = new Dictionary<string, string[]>();
+		private static string path;
 
-	public static class Resources
-	{
-		public static Object Load(string path) { return null; }
-		public static Object Load(string path, Type systemTypeInstance) { return null; }
-		public static T Load<T>(string path) where T : Object { return null; }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+		public static string filePath
+		{
+			get { return path; }
+			set
+			{
+				path = value;
+				prefs = path != null && File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(path)) : new Dictionary<string, string[]>();
+			}
+		}
+
+		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int defaultValue) { string v = Get(key, "i"); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
+		public static float GetFloat(string key) { return GetFloat(key, 0f); }
+		public static float GetFloat(string key, float defaultValue) { string v = Get(key, "f"); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
+		public static string GetString(string key) { return GetString(key, ""); }
+		public static string GetString(string key, string defaultValue) { return Get(key, "s") ?? defaultValue; }
+		public static void SetInt(string key, int value) { prefs[key] = new string[] { "i", value.ToString(CultureInfo.InvariantCulture) }; }
+		public static void SetFloat(string key, float value) { prefs[key] = new string[] { "f", value.ToString("R", CultureInfo.InvariantCulture) }; }
+		public static void SetString(string key, string value) { prefs[key] = new string[] { "s", value }; }
+		public static void DeleteKey(string key) { prefs.Remove(key); }
+		public static void DeleteAll() { prefs.Clear(); }
+
+		public static void Save()
+		{
+			if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(prefs));
+		}
+
+		// A value read as another type than it was set answers the default, as in Unity.
+		private static string Get(string key, string type)
+		{
+			string[] v;
+			return prefs.TryGetValue(key, out v) && v[0] == type ? v[1] : null;
+		}
+
+		internal static void Reset() { filePath = null; }
 	}
 
 	public static class SystemInfo
@@ -116,34 +215,5 @@ namespace UnityEngine
 
 		public static bool CleanCache() { return true; }
 		public static bool IsVersionCached(string url, int version) { return false; }
-	}
-
-	public sealed class WWWForm
-	{
-		public void AddField(string fieldName, string value) { }
-		public void AddField(string fieldName, int i) { }
-		public byte[] data { get { return new byte[0]; } }
-		public Hashtable headers { get { return new Hashtable(); } }
-	}
-
-	public sealed class WWW : IDisposable
-	{
-		public WWW(string url) { this.url = url; }
-		public WWW(string url, WWWForm form) { this.url = url; }
-		public WWW(string url, byte[] postData, Hashtable headers) { this.url = url; }
-
-		public string url { get; private set; }
-		public bool isDone { get { return false; } }
-		public string error { get { return null; } }
-		public byte[] bytes { get { return new byte[0]; } }
-		public string text { get { return ""; } }
-		public float progress { get { return 0f; } }
-		public System.Collections.Generic.Dictionary<string, string> responseHeaders { get { return new System.Collections.Generic.Dictionary<string, string>(); } }
-		public AssetBundle assetBundle { get { return null; } }
-		public Texture2D texture { get { return null; } }
-		public Texture2D textureNonReadable { get { return null; } }
-
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public void Dispose() { }
 	}
 }

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+// Waits on NetManager, PrefabPool, TimeManager and DB being in the build (the folder is left out
+// of the test build until then).
+public class NetManagerSendTests
+{
+	[Fact]
+	public void SendPostsTheFormAndTakesTheSessionCookie()
+	{
+		EngineLoop.Reset();
+		List<string> seen = new List<string>();
+		int port = FreePort();
+		HttpListener server = new HttpListener();
+		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		server.Start();
+		Task.Run(() =>
+		{
+			while (server.IsListening)
+			{
+				HttpListenerContext c = server.GetContext();
+				string body = new StreamReader(c.Request.InputStream).ReadToEnd();
+				lock (seen) seen.Add(c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath + " " + body + " | " + c.Request.ContentType + " | " + c.Request.UserAgent + " | " + c.Request.Headers["Cookie"]);
+				// The reply header: no maintenance, no error, server time, no presents or
+				// requests, no flags, no package update.
+				byte[] reply = new byte[18];
+				BitConverter.GetBytes(1500000000).CopyTo(reply, 2);
+				c.Response.Headers.Add("Set-Cookie", "PHPSESSID=abc123");
+				c.Response.OutputStream.Write(reply, 0, reply.Length);
+				c.Response.Close();
+			}
+		});
+		try
+		{
+			PrefabPool pool = (PrefabPool)new GameObject("PrefabPool").AddComponent(typeof(PrefabPool));
+			pool.globalList = new[] { "Connecting" };
+			pool.StartCoroutine(pool.Load(POOLS.GLOBAL));
+			new GameObject("TimeManager").AddComponent(typeof(TimeManager));
+			GameObject netObject = new GameObject("NetManager");
+			new GameObject("Push").transform.parent = netObject.transform;
+			NetManager net = (NetManager)netObject.AddComponent(typeof(NetManager));
+			net.rootUrl = "http://127.0.0.1:" + port + "/";
+			net.db = new DB();
+			EngineLoop.Step();
+
+			WWWForm form = new WWWForm();
+			form.AddField("name", "Taro");
+			net.StartCoroutine(net.Send("app/register", form, string.Empty));
+			EngineLoop.Run(2);
+
+			Assert.True(NetManager.success);
+			Assert.Equal("abc123", net.PHPSESSID);
+			Assert.Equal("abc123", PlayerPrefs.GetString("PHPSESSID"));
+			Assert.StartsWith("POST /app/register name=Taro&appver=1.0.0&keychk= | application/x-www-form-urlencoded | KotodamaUnity (Version:1.0.0", seen[0]);
+			Assert.EndsWith(" | ", seen[0]);
+
+			// The next request carries the session.
+			net.StartCoroutine(net.Send("app/init", new WWWForm(), string.Empty));
+			EngineLoop.Run(2);
+			Assert.EndsWith(" | PHPSESSID=abc123", seen[1]);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+}

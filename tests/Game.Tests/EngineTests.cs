@@ -40,29 +40,21 @@ public class EngineTests
 		// One package (version 3) holding the text asset "text".
 		byte[] list = { 1, 0, 1, 0, 3, 0, 0, 1, 4, (byte)'t', (byte)'e', (byte)'x', (byte)'t' };
 		List<string> served = new List<string>();
-		int port = FreePort();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		Task.Run(() =>
+		string url;
+		HttpListener server = Loopback.Serve(c =>
 		{
-			while (server.IsListening)
-			{
-				HttpListenerContext c = server.GetContext();
-				string path = c.Request.Url.AbsolutePath;
-				lock (served) served.Add(path);
-				// The first download of the package fails.
-				c.Response.StatusCode = path == "/data/0.a.dat" && served.Count == 2 ? 500 : 200;
-				byte[] body = path == "/data/pkg.dat" ? list : new byte[] { 42 };
-				c.Response.OutputStream.Write(body, 0, body.Length);
-				c.Response.Close();
-			}
-		});
+			string path = c.Request.Url.AbsolutePath;
+			lock (served) served.Add(path);
+			// The first download of the package fails.
+			c.Response.StatusCode = path == "/data/0.a.dat" && served.Count == 2 ? 500 : 200;
+			byte[] body = path == "/data/pkg.dat" ? list : new byte[] { 42 };
+			c.Response.OutputStream.Write(body, 0, body.Length);
+		}, out url);
 		try
 		{
 			DataLoader loader = (DataLoader)new GameObject("LoadingManager").AddComponent(typeof(DataLoader));
 			loader.RELEASE = true;
-			loader.Init("http://127.0.0.1:" + port + "/");
+			loader.Init(url);
 			loader.StartCoroutine(loader.LoadPackages(true));
 			RunUntil(() => served.Count == 3);
 			EngineLoop.Run(2);
@@ -80,15 +72,6 @@ public class EngineTests
 		}
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
 	// Frames go on while the requests travel; a few seconds at most.
 	static void RunUntil(Func<bool> done)
 	{
@@ -97,5 +80,30 @@ public class EngineTests
 			EngineLoop.Step();
 			Thread.Sleep(1);
 		}
+	}
+}
+
+// A server on a free loopback port; answer replies to each request.
+public static class Loopback
+{
+	public static HttpListener Serve(Action<HttpListenerContext> answer, out string url)
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		HttpListener server = new HttpListener();
+		server.Prefixes.Add(url);
+		server.Start();
+		Task.Run(() =>
+		{
+			while (server.IsListening)
+			{
+				HttpListenerContext c = server.GetContext();
+				answer(c);
+				c.Response.Close();
+			}
+		});
+		return server;
 	}
 }

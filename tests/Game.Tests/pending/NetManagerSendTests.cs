@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -16,26 +14,18 @@ public class NetManagerSendTests
 	{
 		EngineLoop.Reset();
 		List<string> seen = new List<string>();
-		int port = FreePort();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		Task.Run(() =>
+		string url;
+		HttpListener server = Loopback.Serve(c =>
 		{
-			while (server.IsListening)
-			{
-				HttpListenerContext c = server.GetContext();
-				string body = new StreamReader(c.Request.InputStream).ReadToEnd();
-				lock (seen) seen.Add(c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath + " " + body + " | " + c.Request.ContentType + " | " + c.Request.UserAgent + " | " + c.Request.Headers["Cookie"]);
-				// The reply header: no maintenance, no error, server time, no presents or
-				// requests, no flags, no package update.
-				byte[] reply = new byte[18];
-				BitConverter.GetBytes(1500000000).CopyTo(reply, 2);
-				c.Response.Headers.Add("Set-Cookie", "PHPSESSID=abc123");
-				c.Response.OutputStream.Write(reply, 0, reply.Length);
-				c.Response.Close();
-			}
-		});
+			string body = new StreamReader(c.Request.InputStream).ReadToEnd();
+			lock (seen) seen.Add(c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath + " " + body + " | " + c.Request.ContentType + " | " + c.Request.UserAgent + " | " + c.Request.Headers["Cookie"]);
+			// The reply header: no maintenance, no error, server time, no presents or requests,
+			// no flags, no package update.
+			byte[] reply = new byte[18];
+			BitConverter.GetBytes(1500000000).CopyTo(reply, 2);
+			c.Response.Headers.Add("Set-Cookie", "PHPSESSID=abc123");
+			c.Response.OutputStream.Write(reply, 0, reply.Length);
+		}, out url);
 		try
 		{
 			PrefabPool pool = (PrefabPool)new GameObject("PrefabPool").AddComponent(typeof(PrefabPool));
@@ -45,7 +35,7 @@ public class NetManagerSendTests
 			GameObject netObject = new GameObject("NetManager");
 			new GameObject("Push").transform.parent = netObject.transform;
 			NetManager net = (NetManager)netObject.AddComponent(typeof(NetManager));
-			net.rootUrl = "http://127.0.0.1:" + port + "/";
+			net.rootUrl = url;
 			net.db = new DB();
 			EngineLoop.Step();
 
@@ -69,14 +59,5 @@ public class NetManagerSendTests
 		{
 			server.Stop();
 		}
-	}
-
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
 	}
 }

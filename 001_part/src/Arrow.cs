@@ -48,7 +48,7 @@ public class Arrow : MonoBehaviour
 		if (phase == 0) {
 			phase = 1;
 			
-			Match script = (Match)GetComponent ("Match");
+			HudFollower script = (HudFollower)GetComponent ("HudFollower");
 			script.enabled = true;
 			script.Init (Singleton<Manager>.Instance.enemy.hitTarget);
 			

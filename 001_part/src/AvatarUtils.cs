@@ -87,7 +87,7 @@ public class AvatarUtils : MonoBehaviour
 
     public virtual void Jump (bool callback)
     {
-        Shake shake = GetComponent("Shake") as Shake;
+        kh shake = GetComponent("kh") as kh;
         shake.Shake(0.2f, 0.5f, true);
 
         if(callback)

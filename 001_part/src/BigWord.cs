@@ -74,7 +74,7 @@ public class BigWord : MonoBehaviour {
 			if(timerBeforeMove <= 0)
 			{
 				stars = Singleton< PrefabPool >.Instance.AddTo("Stars",Singleton< Manager >.Instance.gameRoot);
-				Match mt = (Match)stars.GetComponent("Match");
+				HudFollower mt = (HudFollower)stars.GetComponent("HudFollower");
 				mt.Init(transform);
 				stars.SendMessage("Play","Follow");
 				stars.SendMessage("SetDuration",2.0f);

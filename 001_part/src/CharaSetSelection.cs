@@ -9,7 +9,7 @@ using System;
 public class CharaSetSelection : MonoBehaviour {
 
 	public UIGrid content;
-	public CircularSlider slider;
+	public pagingSlider slider;
 	public CharaSetView[] sets;
 
 	public Transform hotSpot;

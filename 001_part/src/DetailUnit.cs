@@ -84,7 +84,7 @@ public class DetailUnit : MonoBehaviour
     
     public virtual void Start()
     {
-        if (data != null)
+        if ((object)data != null)
         {
             // The shared background window is created once under the "detail" handle. A reload or
             // re-fill reuses it, and OnDestroy clears the handle.
@@ -106,7 +106,7 @@ public class DetailUnit : MonoBehaviour
     public virtual void Reload()
     {
 		setDetail(
-        	Singleton<NetManager>.Instance.db.FindUnitById(data.unit_id)
+        	(BinaryLoader.db_units_struct1)Singleton<NetManager>.Instance.db.FindUnitById(data.unit_id)
         );
 
         FillData();
@@ -421,7 +421,7 @@ public class DetailUnit : MonoBehaviour
 		// of this method both set it back to false.
 		Singleton<HudManager>.Instance.transition = true;
 		Singleton<HudManager>.Instance.foregroundFilter.renderer.material.color = Color.black;		
-		Singleton<HudManager>.Instance.foregroundFilter.FadeIn(.5f);
+		Singleton<HudManager>.Instance.foregroundFilter.FadeIn(.5f, -1);
 		Singleton<HudManager>.Instance.foregroundFilter.defaultAlpha = 0.85f;
 
 		yield return new WaitForSeconds(0.5f);
@@ -439,7 +439,7 @@ public class DetailUnit : MonoBehaviour
 		tween.method = UITweener.Method.BounceIn;
 		
 		
-		Singleton<HudManager>.Instance.foregroundFilter.FadeOut(.5f);
+		Singleton<HudManager>.Instance.foregroundFilter.FadeOut(.5f, -1);
         yield return new WaitForSeconds(0.5f);
         Singleton<HudManager>.Instance.foregroundFilter.renderer.material.color = Color.white;
         Singleton<HudManager>.Instance.foregroundFilter.defaultAlpha = 1f;

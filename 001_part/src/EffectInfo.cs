@@ -167,13 +167,13 @@ public class EffectInfo : MonoBehaviour
 		EFFECT_EVENT_TYPE effect_EVENT_TYPE = evt.@event;
 		if (effect_EVENT_TYPE == EFFECT_EVENT_TYPE.SHAKE)
 		{
-			Singleton<Manager>.Instance.shaker.Shake(evt.param1, evt.param2, fin: true);
+			Singleton<Manager>.Instance.shaker.Shake(evt.param1, evt.param2, dec: true);
 		}
 		else if (effect_EVENT_TYPE == EFFECT_EVENT_TYPE.START_SHAKE)
 		{
 			// Uses a very long duration with fin false, so the shake lasts until Update stops it
 			// at the end.
-			Singleton<Manager>.Instance.shaker.Shake(evt.param1, 999f, fin: false);
+			Singleton<Manager>.Instance.shaker.Shake(evt.param1, 999f, dec: false);
 			shakeFlag = true;
 		}
 		else if (effect_EVENT_TYPE == EFFECT_EVENT_TYPE.PLAY_SOUND)
@@ -230,7 +230,7 @@ public class EffectInfo : MonoBehaviour
 				// The negative value passed to SetHp makes it a heal.
 				int i = (int)((float)Parameters.hp * (@params[evt.paramPtr] / 100f));
 				Parameters.SetHp(-i);
-				Singleton<HudManager>.Instance.DamageDraw(Singleton<Manager>.Instance.chara.centerOfMass.position, "+", i, Color.green, _big: true, null);
+				Singleton<HudManager>.Instance.DamageDraw(Singleton<Manager>.Instance.chara.centerOfMass.position, "+", i, Color.green, last: true, null);
 			}
 			else if (wORDEFFECT_TYPE == WORDEFFECT_TYPE.DAMAGE_RATE)
 			{

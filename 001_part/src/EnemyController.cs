@@ -162,7 +162,7 @@ public class EnemyController : MonoBehaviour {
 		Transform trigger = Singleton<PrefabPool>.Instance.AddTo("Trigger",Singleton<HudManager>.Instance.hudParent,new Vector2(0,0));
 		// Hit area size scales with the screen ratio, so it is consistent across resolutions.
 		trigger.localScale = Vector3.one * triggerSize * Utils.SCREEN_RATIO();
-		(trigger.GetComponent("Match") as Match).Init(centerOfMass);
+		(trigger.GetComponent("HudFollower") as HudFollower).Init(centerOfMass);
 		(trigger.GetComponent("EventDispatcher") as EventDispatcher).Init(transform);
 		
 		int attrIdx = (int)attribute;
@@ -178,7 +178,7 @@ public class EnemyController : MonoBehaviour {
 		else
 			gauge.BroadcastMessage("StartSequence",0);
 
-		Match match = (gauge.GetComponent("Match") as Match);
+		HudFollower match = (gauge.GetComponent("HudFollower") as HudFollower);
 		match.SetOffset(gaugeOffset);
 		
 		anim = GetComponent("AnimatedObject") as AnimatedObject;

@@ -4,7 +4,7 @@ using UnityEngine;
 public class EquipMenu : MonoBehaviour {
 
 public UIGrid content;
-public CircularSlider slider;
+public pagingSlider slider;
 public EquipSetView[] sets;
 
 [System.NonSerialized]

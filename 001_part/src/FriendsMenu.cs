@@ -215,7 +215,7 @@ public class FriendsMenu : MonoBehaviour
 
 		// With no result the panel stays as it was, so a row from an earlier search can still
 		// show.
-		if( searched.result != null ) {
+		if( (object)searched.result != null ) {
 			Transform ret = tmp_seek;
 		    ret.localScale = Vector3.one;
 		    Vector3 pos = ret.localPosition;

@@ -139,6 +139,27 @@ public partial class Grid : MonoBehaviour
         else
             foreach (GridStack stack in stackList) stack.ForceChange();
     }
+    /// <summary>
+    /// Fills content with new letters and rebuilds statistics from it: during the tutorial the
+    /// fixed words, one letter a cell, else random letters. With all false, tiles the player has
+    /// selected keep their letter, as UpdateChange(false) leaves them shown.
+    /// </summary>
+    public virtual void    CreateGrid(bool all)
+    {
+        var letters = Hiragana.Shuffle(rows * cols);
+        var fixedWords = TutorialManager.activated && TutorialManager.fixedWords != null && TutorialManager.fixedWords.length > 0;
+
+        foreach (Array s in statistics) s.Clear();
+        for (var i = 0; i < rows * cols; i++)
+        {
+            var x = i % cols;
+            var y = i / cols;
+            if (all || !stackList[x].itemList[y].clicked)
+                content[x, y] = fixedWords ? System.Convert.ToInt32(TutorialManager.fixedWords[i % TutorialManager.fixedWords.length]) : letters[i];
+            statistics[content[x, y] - Hiragana.HIRAGANA_START].Add(new GridContent(content[x, y], x, y));
+        }
+    }
+
     public virtual void    UpdateChange()
     {
         foreach (GridStack stack in stackList) stack.UpdateChange(true);     
@@ -477,15 +498,12 @@ public partial class Grid : MonoBehaviour
 
         foreach (GridContent __c in buffer)
         {
-            // The column is shifted by one, toward the right or, for the dash statColor, toward
-            // the left (+7 mod 8 is -1 mod 8), and wraps at 8; with the dash, column 0 maps to 7.
-            // The shift and wrap use literal 8 and 6, not cols and rows.
-            var stack = hud.statColor == Hiragana.HIRAGANA_DASH ? (__c.stack + 7) % 8 : (__c.stack +1) % 8; 
-            // Row likewise moves down one and wraps at 6, so row 5 maps to 0.
-            var item = (__c.item+1) % 6; 
+            // Each tile of the word leaves the statistics with its letter and takes a new one.
+            var stack = __c.stack;
+            var item = __c.item;
 
+            RemoveFromStats(__c);
             stackList[stack].itemList[item].ForceItem();
-            hud.statList[__c.val - Hiragana.HIRAGANA_START].count--;
             // The short wait spreads the per-tile updates over successive frames instead of doing
             // them all at once.
             yield return new WaitForSeconds(0.01f);

@@ -529,6 +529,26 @@ public class GridItem : MonoBehaviour
 
 
 	
+	/// <summary>
+	/// Gives the tile a new letter in place and shows it unselected: the next letter that a
+	/// dictionary word lacks on the grid (Grid.FindAdditionnalChar), else a random one.
+	/// </summary>
+	public virtual void ForceItem()
+	{
+		GridContent c = grid.FindAdditionnalChar() as GridContent;
+		int v = (c != null) ? c.val : Hiragana.Shuffle(1)[0];
+		if (c != null)
+		{
+			// Placed, so the next call moves on to the word's next missing letter.
+			c.stack = stack.index;
+			c.item = index;
+		}
+		grid.content[stack.index, index] = v;
+		grid.statistics[v - Hiragana.HIRAGANA_START].Add(new GridContent(v, stack.index, index));
+		Reset();
+		ForceChange();
+	}
+
 	//Move to same position
 	public virtual void Hide(float duration)
 	{

@@ -27,7 +27,7 @@ public class HudManager : Singleton<HudManager>
 
 	public TimeManager timer;
 
-	public Shaker shaker;
+	public kh shaker;
 
 	public HUD_STATE state = HUD_STATE.IDLE;
 
@@ -995,7 +995,7 @@ public class HudManager : Singleton<HudManager>
 		}
 	}
 
-	public virtual Transform Flash(float duration, int depth, Color color, FLASH_TYPE type)
+	public virtual Transform Flash(float duration, int depth, Color color, FLASH_TYPE type = FLASH_TYPE.DAMAGE)
 	{
 		return Flash(duration, depth, color, type, 0);
 	}
@@ -1102,7 +1102,7 @@ public class HudManager : Singleton<HudManager>
 			healScale = healEffect.localScale;
 			healScale.y = 475f * Utils.SCREEN_RATIO();
 			healEffect.localScale = healScale;
-			Match match = (Match)(healEffect.GetComponent("Match"));
+			HudFollower match = (HudFollower)(healEffect.GetComponent("HudFollower"));
 			match.Init(manager.chara.centerOfMass);
 			Parameters.SetHp();
 			break;
@@ -1239,7 +1239,7 @@ public class HudManager : Singleton<HudManager>
 			}
 			UILabel label = (UILabel)(hint.FindChild("Label").GetComponent("UILabel"));
 			label.text = text;
-			Match match = (Match)(hint.GetComponent("Match"));
+			HudFollower match = (HudFollower)(hint.GetComponent("HudFollower"));
 			match.Init(manager.chara.centerOfMass, new Vector2(-0.5f, 1.2f));
 		}
 	}
@@ -1248,7 +1248,7 @@ public class HudManager : Singleton<HudManager>
 	/// Reusing an existing damage display keeps its position and only re-initialises the label. A
 	/// new one is placed 0.5 units above the given world point.
 	/// </summary>
-	public virtual Transform DamageDraw(Vector3 pos, string prefix, int nDamage, Color color, bool last, Transform reuse)
+	public virtual Transform DamageDraw(Vector3 pos, string prefix, int nDamage, Color color, bool last, Transform reuse = null)
 	{
 		if (reuse == null)
 		{

@@ -35,7 +35,7 @@ public class InviteMenu : MonoBehaviour
 		// output[0] is expected to be friend_invited_data. A null reward is treated as an invalid
 		// ID.
 		data = (friend_invited_data) Singleton<NetManager>.Instance.output[0];
-		if(data.reward != null) {
+		if((object)data.reward != null) {
 			// GetName runs only on this branch because it reads data.reward.
 			resultString = "プレゼントボックスに\n「" + InviteMenu.GetName() + "」を送りました。";
 			btnColor = 0;	// 召喚ボタン

@@ -58,7 +58,7 @@ public class LibraryUnit : MonoBehaviour
 		{
 			isFirstStart	= true;
 
-			if ( LibraryUnit.libD != null && select_unit_type != 0 )
+			if ( (object)LibraryUnit.libD != null && select_unit_type != 0 )
 				OnPressBtn( "" + select_unit_type );
 		}
 	}

@@ -211,7 +211,7 @@ public class List_lib_unit : MonoBehaviour
 				break;
 
 			case (int)ACT_LINK_UNIT.DETAIL :
-				if ( unitData != null )
+				if ( (object)unitData != null )
 					showDetail();
 				else
 					Debug.Log( "-- uniData == null !" );

@@ -19,7 +19,7 @@ public class Manager : Singleton<Manager>
     public Transform bg;
     public Transform shadowSource;
     public Parallax parallax;
-    public Shake shaker;
+    public kh shaker;
     public SkillsData skillData;
     public GAME_STATE state = GAME_STATE.BOOT;
     private GAME_STATE next_state = GAME_STATE.BOOT;
@@ -537,7 +537,7 @@ public class Manager : Singleton<Manager>
     {
         bg = (Transform)Instantiate(Singleton<LoadingManager>.Instance.loader.LoadData(prefab));
         bg.parent = gameRoot;
-        shaker = (Shake) bg.GetComponent("Shake");
+        shaker = (kh) bg.GetComponent("kh");
         bg.BroadcastMessage("InitShadowSource");
     }
 

@@ -44,7 +44,7 @@ public class N_Gasha_exchange : MonoBehaviour {
          isFirst = true;
          UISprite sp = (UISprite)((Component)((UnityEngine.Transform)background.FindChild("BG").FindChild("02_Center").FindChild("1_Tile"))).GetComponent("UISprite");
          // Places the main layer half the centre tile's height below the background.
-         main_layer.localPosition = new UnityEngine.Vector3 (((Component)this.transform).localPosition.x, background.localPosition.y - ((Component)sp).transform.localScale.y / 2, ((Component)this.transform).localPosition.z);
+         main_layer.localPosition = new UnityEngine.Vector3 (this.transform.localPosition.x, background.localPosition.y - ((Component)sp).transform.localScale.y / 2, this.transform.localPosition.z);
          Debug.Log((UnityEngine.Vector3) background.localScale);
       }
    }

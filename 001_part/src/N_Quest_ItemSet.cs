@@ -60,7 +60,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 			{
 				((GenericButton)((Component)transform).GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, num);
 				((UISprite)((Component)transform.FindChild("0_Item")).GetComponent("UISprite")).spriteName = RuntimeServices.op_Addition("quest_item_", num2);
-				((UILabel)((Component)transform.parent.FindChild("3_price").FindChild("6_lbl_price")).GetComponent("UILabel")).text = RuntimeServices.op_Addition(Singleton<NetManager>.Instance.db.items()[num2 - 1].price, string.Empty);
+				((UILabel)((Component)transform.parent.FindChild("3_price").FindChild("6_lbl_price")).GetComponent("UILabel")).text = RuntimeServices.op_Addition(Singleton<NetManager>.Instance.db.items()[(int)num2 - 1].price, string.Empty);
 			}
 			num = num + 1;
 			i = i + 1;
@@ -115,16 +115,16 @@ public class N_Quest_ItemSet : MonoBehaviour
 		{
 			// Affordability uses the remaining budget: with 500 money and 300 spent, an item
 			// costing 250 is refused and the shortage window opens.
-			if (Singleton<NetManager>.Instance.db.items()[Settings.itemSlot[id - 1] - 1].price <= money - spendingMoney)
+			if (Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].price <= money - spendingMoney)
 			{
 				((GenericButton)((Component)buttons[id - 1]).GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, -id);
-				spendingMoney += Singleton<NetManager>.Instance.db.items()[Settings.itemSlot[id - 1] - 1].price;
+				spendingMoney += Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].price;
 				// The header shows the pending cost while items are selected.
 				Header.temporaryCost = spendingMoney;
-				selection.Add(Singleton<NetManager>.Instance.db.items()[Settings.itemSlot[id - 1] - 1].id);
+				selection.Add(Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].id);
 				buttons[id - 1].FindChild("7_img_set").gameObject.SetActive(true);
 				((UISprite)((Component)buttons[id - 1].FindChild("0_Item")).GetComponent("UISprite")).color = new Color(0.6f, 0.6f, 0.6f);
-				lbl_selected.text = Singleton<NetManager>.Instance.db.items()[Settings.itemSlot[id - 1] - 1].description;
+				lbl_selected.text = Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].description;
 				Singleton<SoundManager>.Instance.PlayButton(5);
 			}
 			else
@@ -135,10 +135,10 @@ public class N_Quest_ItemSet : MonoBehaviour
 		else
 		{
 			((GenericButton)((Component)buttons[id - 1]).GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, id);
-			spendingMoney -= Singleton<NetManager>.Instance.db.items()[Settings.itemSlot[id - 1] - 1].price;
+			spendingMoney -= Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].price;
 			Header.temporaryCost = spendingMoney;
 			// Removing by id drops the matching entry from the selection.
-			selection.Remove(Singleton<NetManager>.Instance.db.items()[Settings.itemSlot[id - 1] - 1].id);
+			selection.Remove(Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].id);
 			buttons[id - 1].FindChild("7_img_set").gameObject.SetActive(false);
 			((UISprite)((Component)buttons[id - 1].FindChild("0_Item")).GetComponent("UISprite")).color = Color.white;
 			lbl_selected.text = string.Empty;

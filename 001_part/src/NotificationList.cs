@@ -19,7 +19,7 @@ public class NotificationList : MonoBehaviour
 
 	public UISprite typeSprite;
 
-	public CircularSlider circularSlider;
+	public pagingSlider circularSlider;
 
 	private int openId;
 
@@ -48,7 +48,7 @@ public class NotificationList : MonoBehaviour
 	{
 		banners = new Array();
 		bannerLinks = new Array();
-		circularSlider = (CircularSlider)GetComponent("CircularSlider");
+		circularSlider = (pagingSlider)GetComponent("pagingSlider");
 	}
 
 	public virtual void Update()

@@ -139,7 +139,7 @@ public class Present : MonoBehaviour
 		{
 			list = new Hashtable();
 		}
-		int num = ((Array)data.presents).Length;
+		int num = ((System.Array)data.presents).Length;
 		for (int i = 0; i < num; i++)
 		{
 			int type = data.presents[i].type;
@@ -370,7 +370,7 @@ public class Present : MonoBehaviour
 				// while the unknown id is still sent.
 				int num = Convert.ToInt32(msg);
 				int num2 = 0;
-				for (int i = 0; i < ((Array)data.presents).Length; i++)
+				for (int i = 0; i < ((System.Array)data.presents).Length; i++)
 				{
 					if (data.presents[i].id == num)
 					{

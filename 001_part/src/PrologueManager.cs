@@ -160,7 +160,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(8, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, 0));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer5").FindChild("Rasetsu"), new Vector2(1.0f, 2.8f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer5").FindChild("Rasetsu"), new Vector2(1.0f, 2.8f));
 			
 			msg.SendMessage("SetDuration", 2.5f);
 			
@@ -188,7 +188,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(9, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, 0));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer4").FindChild("Oboro"), new Vector2(-0.5f, 2.8f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer4").FindChild("Oboro"), new Vector2(-0.5f, 2.8f));
 			
 			msg.SendMessage("SetDuration", 2.5f);
 			
@@ -197,7 +197,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(10, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, 0));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer4").FindChild("Oboro"), new Vector2(0, 2.0f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer4").FindChild("Oboro"), new Vector2(0, 2.0f));
 			
 			msg.SendMessage("SetDuration", 2.0f);
 			
@@ -231,7 +231,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(11, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, 0));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer6").FindChild("Murasaki"), new Vector2(-2.5f, 3.5f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer6").FindChild("Murasaki"), new Vector2(-2.5f, 3.5f));
 			
 			msg.SendMessage("SetDuration", 2.0f);
 			
@@ -262,7 +262,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			(scene.FindChild("FireClose").GetComponent("ParticleSystem") as ParticleSystem).Play();
 			(scene.FindChild("rocks").GetComponent("ParticleSystem") as ParticleSystem).Play();
 			(scene.FindChild("Sparkle").GetComponent("ParticleSystem") as ParticleSystem).Play();
-			(root.GetComponent("Shake") as Shake).Shake(0.05f, 1000.0f, false);
+			(root.GetComponent("kh") as kh).Shake(0.05f, 1000.0f, false);
 			(scene.FindChild("Layer4").FindChild("Oboro").GetComponent("Animator") as Animator).Play("Wind");
 			(scene.FindChild("Layer5").FindChild("Tsukumo").GetComponent("Animator") as Animator).Play("Wind");
 			(scene.FindChild("Layer5").FindChild("Rasetsu").GetComponent("Animator") as Animator).Play("Wind");
@@ -291,10 +291,10 @@ public class PrologueManager : Singleton<PrologueManager>
 			defaultSpeedY = -0.2f;
 			defaultScale = 0;
 			
-			(root.GetComponent("Shake") as Shake).amplitude = 0.03f;
+			(root.GetComponent("kh") as kh).amplitude = 0.03f;
 			
 			msg = MsgBox.CreateInstance(12, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, 0));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer6").FindChild("Murasaki"), new Vector2(-3.4f, 14f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer6").FindChild("Murasaki"), new Vector2(-3.4f, 14f));
 			(scene.FindChild("Layer6").FindChild("Murasaki").GetComponent("Animator") as Animator).Play("Speaking");
 			
 			msg.SendMessage("SetDuration", 1.5f);
@@ -326,14 +326,14 @@ public class PrologueManager : Singleton<PrologueManager>
 			defaultSpeedY = 0.1f;
 			defaultScale = 0;
 			
-			(root.GetComponent("Shake") as Shake).amplitude = 0.02f;
+			(root.GetComponent("kh") as kh).amplitude = 0.02f;
 			
 			yield return new WaitForSeconds(0.3f);
 
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(13, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, Utils.GetY(-0.4f)));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer6").FindChild("Murasaki"), new Vector2(-0.5f, 0.5f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer6").FindChild("Murasaki"), new Vector2(-0.5f, 0.5f));
 			
 			msg.SendMessage("SetDuration", 3.0f);
 			(scene.FindChild("Layer6").FindChild("Murasaki").GetComponent("Animator") as Animator).Play("Speaking");
@@ -374,7 +374,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			layer5.gameObject.SetActive(false);
 			layer6.gameObject.SetActive(false);
 			scene.FindChild("Layer1").FindChild("gion").gameObject.SetActive(false);
-			(root.GetComponent("Shake") as Shake).amplitude = 0.04f;
+			(root.GetComponent("kh") as kh).amplitude = 0.04f;
 			(parallax.GetComponent("Parallax") as Parallax).verticalFactors[1] = -0.8f;
 			
 			yield return new WaitForSeconds(0.2f);
@@ -414,7 +414,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			Vector3 fireFarPos = scene.FindChild("FireFar").position;
 			fireFarPos.y = 3.69f;
 			scene.FindChild("FireFar").position = fireFarPos;
-			(root.GetComponent("Shake") as Shake).amplitude = 0.05f;
+			(root.GetComponent("kh") as kh).amplitude = 0.05f;
 			
 			scene.FindChild("Layer0").FindChild("Orochi").localScale = Vector3.one * 1.3f;
 			
@@ -423,7 +423,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(14, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, Utils.GetY(-0.4f)));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer4").FindChild("Oboro"), new Vector2(-0.2f, 0.5f));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer4").FindChild("Oboro"), new Vector2(-0.2f, 0.5f));
 			
 			msg.SendMessage("SetDuration", 3.0f);
 			(scene.FindChild("Layer4").FindChild("Oboro").GetComponent("Animator") as Animator).Play("Speaking");
@@ -451,7 +451,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			defaultScale = 0;
 			
 			msg = MsgBox.CreateInstance(15, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, Utils.GetY(-0.4f)));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer5").FindChild("Rasetsu"), new Vector2(2.0f, 6));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer5").FindChild("Rasetsu"), new Vector2(2.0f, 6));
 			msg.SendMessage("SetDuration", 2.0f);
 			(scene.FindChild("Layer5").FindChild("Rasetsu").GetComponent("Animator") as Animator).Play("Speaking");
 			
@@ -483,7 +483,7 @@ public class PrologueManager : Singleton<PrologueManager>
 			layer7Pos.x = 0;
 			scene.FindChild("Layer7").position = layer7Pos;
 			
-			(root.GetComponent("Shake") as Shake).amplitude = 0.02f;
+			(root.GetComponent("kh") as kh).amplitude = 0.02f;
 			
 			layer4.gameObject.SetActive(false);
 			layer5.gameObject.SetActive(false);
@@ -495,14 +495,14 @@ public class PrologueManager : Singleton<PrologueManager>
 			scene.FindChild("FireFar").gameObject.SetActive(false);
 			scene.FindChild("starry_sky").gameObject.SetActive(false);
 			cam.backgroundColor = Color.black;
-			(root.GetComponent("Shake") as Shake).amplitude = 0;
+			(root.GetComponent("kh") as kh).amplitude = 0;
 			
 			yield return new WaitForSeconds(1.0f);
 
 			if (skipped) yield break;
 
 			msg = MsgBox.CreateInstance(16, MESSAGE_TYPE.BUBBLE_BOX, new Vector2(0, Utils.GetY(-0.4f)));
-			(msg.GetComponent("Match") as Match).Init(scene.FindChild("Layer7").FindChild("Rasetsu2_0"), new Vector2(0, -3));
+			(msg.GetComponent("HudFollower") as HudFollower).Init(scene.FindChild("Layer7").FindChild("Rasetsu2_0"), new Vector2(0, -3));
 			msg.SendMessage("SetDuration", 3.0f);
 			
 			yield return new WaitForSeconds(3.0f);

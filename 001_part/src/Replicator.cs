@@ -154,7 +154,7 @@ public class Replicator : MonoBehaviour
 		// Layers driven by clouds always check; the others check only while the parallax moves and
 		// the zoom is at least 1.
 		if(!cloudControlled)
-			if (!Parallax.moving || kd.currentZoom < 1) return;
+			if (!Parallax.moving || CameraFocus.currentZoom < 1) return;
 		
             CheckReplication();
 	}

@@ -128,12 +128,12 @@ public class EnemyAnimTween : UnityEngine.MonoBehaviour, AnimatedObject {
     public static void ResetDepth() => depth = 100;
     public virtual void PlayAnim(int type) => PlayAnim(type, string.Empty);
     public virtual void PlayAnim(int type, string state) {
-        ShakeEffect shake;
+        kh shake;
         if (type == 3) {
-            shake = (ShakeEffect)GetComponent("Shake");
+            shake = (kh)GetComponent("kh");
             shake.Shake(10f, 0.4f, true);
         } else if (type == 4) {
-            shake = (ShakeEffect)GetComponent("Shake");
+            shake = (kh)GetComponent("kh");
             shake.Shake(10f, 0.4f, true);
             (transform.FindChild("Animation").GetComponent("Fade") as Fade).FadeOut(2f, -1);
         }

@@ -403,7 +403,7 @@ public class StoryManager : MonoBehaviour
 						tmp.FindChild("Sprite").localScale = tmp.FindChild("Sprite").localScale * 2;
 						(tmp.FindChild("Sprite").GetComponent("UITweener") as UITweener).duration = @params[3];
 						(tmp.GetComponent("Killer") as Killer).time = @params[3] * 2;
-						(tmp.FindChild("Sprite").GetComponent("Shake") as Shake).durationAtStart = @params[3];
+						(tmp.FindChild("Sprite").GetComponent("kh") as kh).durationAtStart = @params[3];
 					}
 					execOnNext = true;
 					break;

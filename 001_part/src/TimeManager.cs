@@ -5,7 +5,7 @@ public class TimeManager : Singleton<TimeManager> {
 
 	double timeBeforeFreeze;
 	private float freezeDelay;
-	[System.NonSerialized] public static double deltaTime;
+	[System.NonSerialized] public static float deltaTime;
 	double lastTime;
 	double nextTime;
 	
@@ -35,7 +35,7 @@ public class TimeManager : Singleton<TimeManager> {
 		// Real time is used so that deltaTime keeps advancing while Time.timeScale is 0 during
 		// freeze or pause.
 		nextTime = Time.realtimeSinceStartup;
-		deltaTime = nextTime - lastTime;
+		deltaTime = (float)(nextTime - lastTime);
 		lastTime = nextTime;
 		
 		serverTime += deltaTime;

@@ -7,7 +7,8 @@ using UnityScript.Lang;
 
 /// <summary>
 /// Screen flash sprite. Its alpha is the product of all active flash events and is 0 when none are
-/// active.
+/// active. It sits on the flash template that HudManager.Flash copies, and is driven by the
+/// messages Flash sends: Init, SetRegister, SetCallback and StartSequence, then Release.
 /// </summary>
 [Serializable]
 public class kc : MonoBehaviour
@@ -18,7 +19,16 @@ public class kc : MonoBehaviour
 
 	private UISprite sprite;
 
-	public virtual void Start()
+	private float[] register = new float[2];
+
+	private string callback = "OnFlashAction";
+
+	private bool released;
+
+	/// <summary>
+	/// Sent by HudManager.Flash before anything else, since the copy's Start would come too late.
+	/// </summary>
+	public virtual void Init()
 	{
 		events = new UnityScript.Lang.Array();
 		sprite = (UISprite)(object)GetComponent("UISprite");
@@ -29,7 +39,7 @@ public class kc : MonoBehaviour
 		if (events.length > 0)
 		{
 			alpha = 1f;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(events);
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(new UnityScript.Lang.Array(events));
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
@@ -40,15 +50,17 @@ public class kc : MonoBehaviour
 				UnityRuntimeServices.Update(enumerator, (FlashEvent)obj);
 				alpha *= ((FlashEvent)obj).alpha;
 				UnityRuntimeServices.Update(enumerator, (FlashEvent)obj);
-				// Once a rising flash reaches full, its action goes to HudManager with this
-				// transform. The event is removed only after it has fallen back to 0.
+				// Once a rising flash reaches full, this transform and its action go once to the
+				// callback on HudManager, and the flash holds until Release. The event is removed
+				// only after it has fallen back to 0.
 				if (((FlashEvent)obj).dir > 0 && !(((FlashEvent)obj).timer < ((FlashEvent)obj).duration))
 				{
+					((FlashEvent)obj).dir = 0;
 					ArrayList arrayList = new ArrayList();
+					arrayList.Add(base.transform);
 					arrayList.Add(((FlashEvent)obj).action);
 					UnityRuntimeServices.Update(enumerator, (FlashEvent)obj);
-					arrayList.Add(base.transform);
-					Singleton<HudManager>.Instance.OnFlashAction(arrayList);
+					Singleton<HudManager>.Instance.SendMessage(callback, arrayList);
 				}
 				else
 				{
@@ -56,8 +68,7 @@ public class kc : MonoBehaviour
 					{
 						continue;
 					}
-					// This removes from the list that is being enumerated. The Update calls above
-					// write the modified element back into it.
+					// The loop runs over a copy, so removing from events does not disturb it.
 					events.Remove(obj);
 					UnityRuntimeServices.Update(enumerator, (FlashEvent)obj);
 				}
@@ -65,6 +76,11 @@ public class kc : MonoBehaviour
 		}
 		else
 		{
+			// A released flash is done once its last event has faded out.
+			if (released)
+			{
+				Destroy(gameObject);
+			}
 			alpha = 0f;
 			float num = alpha;
 			Color color = ((UIWidget)sprite).color;
@@ -94,6 +110,39 @@ public class kc : MonoBehaviour
 			flashEvent.fadeInOut = false;
 		}
 		events.Add(flashEvent);
+	}
+
+	public virtual void SetRegister(float[] reg)
+	{
+		// reg is (index, value); register 0 holds the action of the next flash.
+		register[(int)reg[0]] = reg[1];
+	}
+
+	public virtual void SetCallback(string name)
+	{
+		callback = name;
+	}
+
+	/// <summary>
+	/// Flashes for the time and in the colour that HudManager.Flash set on the TweenColor.
+	/// </summary>
+	public virtual void StartSequence(int fadetype)
+	{
+		TweenColor tween = (TweenColor)(object)GetComponent("TweenColor");
+		((UIWidget)sprite).color = tween.to;
+		Flash(tween.duration * 2f, (FLASH_TYPE)(int)register[0], fadetype);
+	}
+
+	/// <summary>
+	/// Every event fades back out from where it is, and the flash is destroyed after.
+	/// </summary>
+	public virtual void Release()
+	{
+		released = true;
+		foreach (FlashEvent e in events)
+		{
+			e.dir = -1;
+		}
 	}
 
 	public virtual void Main()

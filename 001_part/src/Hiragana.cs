@@ -10,6 +10,10 @@ public class Hiragana : MonoBehaviour {
     /// Offset from the hiragana block to the katakana block.
     /// </summary>
     public static int KATAKANA_START = Hiragana.HIRAGANA_START + 96;
+    /// <summary>
+    /// The long-vowel mark ー (U+30FC), which lies outside the hiragana block.
+    /// </summary>
+    public static int HIRAGANA_DASH = 12540;
     public static int[] EXCLUDE = new int[] {12430, 12432, 12433, 12434, 12437, 12438, 12439, 12440, 12441, 12442, 12443};
     public static int HIRAGANA_INTERVAL = Hiragana.HIRAGANA_END - Hiragana.HIRAGANA_START;
     /// <summary>

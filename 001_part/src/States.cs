@@ -61,6 +61,17 @@ public enum ACT_HELP_TYPE
 	SUBPAGE
 }
 
+/// <summary>
+/// A unit's type from the database, numbered as UNIT_TYPE numbers it.
+/// </summary>
+[Serializable]
+public enum ACT_KIND
+{
+	CHAR = 1,
+	WEAPON,
+	PARTNER
+}
+
 [Serializable]
 public enum ACT_LB
 {
@@ -74,7 +85,32 @@ public enum ACT_LIB_UNIT
 	NONE,
 	CHAR,
 	WEAPON,
-	PET
+	PET,
+	SPIRIT = PET,
+}
+
+/// <summary>
+/// The two buttons of a unit row, numbered like ACT_UNIT_DETAIL.
+/// </summary>
+[Serializable]
+public enum ACT_LINK_UNIT
+{
+	SELECT = 1,
+	DETAIL
+}
+
+/// <summary>
+/// The page a List_lib_unit row is told it sits on through setTypeParent, numbered as
+/// PARENT_TYPE_LIST_LIB_UNIT: EquipSetView sends 1, List_unit 2 and LevelupList 5.
+/// </summary>
+[Serializable]
+public enum ACT_LIST_U
+{
+	SELECT_DECK_BLI = 1,
+	SELECT_DECK,
+	UNIT_LIST,
+	BIRTHDAY_BLI,
+	LEVELUP
 }
 
 [Serializable]
@@ -249,7 +285,8 @@ public enum BUFFER_COMMAND_TYPE
 	ENEMY_POISON,
 	ENEMY_ATTACK,
 	ENEMY_SPECIAL,
-	UPDATE_TURN = 100
+	UPDATE_TURN = 100,
+	FRIEND_SUMMON = SUMMON_FRIEND,
 }
 
 [Serializable]
@@ -270,6 +307,19 @@ public enum BUTTON_SOUND
 	START,
 	SUMMON,
 	TARGET
+}
+
+/// <summary>
+/// What a character's move ends in; CharaController keeps -1 for none.
+/// </summary>
+[Serializable]
+public enum CHARACTER_ACTION
+{
+	WALK,
+	ATTACK,
+	RETURN,
+	DELAY,
+	RETREAT
 }
 
 [Serializable]
@@ -623,11 +673,48 @@ public enum SOUND
 	LEVELUP
 }
 
+/// <summary>
+/// The enemy's sounds: indices into soundList as SOUND numbers them, except ENEMY_SELECT, which
+/// PlayButton takes from the button sounds.
+/// </summary>
+[Serializable]
+public enum SOUND_EFFECT
+{
+	ENEMY_DAMAGE = (int)SOUND.DAMAGE,
+	ORB_SMALL = (int)SOUND.TREASURE_FALL,
+	ENEMY_DEAD = (int)SOUND.KO,
+	ENEMY_SPECIAL_SIREN = (int)SOUND.AURA,
+	ENEMY_SELECT = (int)BUTTON_SOUND.TARGET
+}
+
+/// <summary>
+/// The gacha's sounds, indices into soundList as SOUND numbers them. GachaManager passes them
+/// straight to PlaySound(int), so they are int constants rather than an enum.
+/// </summary>
+public static class SE
+{
+	public const int SYSTEM_GACHA_COIN_SPAWN = (int)SOUND.GACHA_COIN;
+	public const int SYSTEM_GACHA_COIN_DROP = (int)SOUND.GACHA_COIN;
+	public const int SYSTEM_GACHA_RETRIEVE_SPIN = (int)SOUND.GACHA_ROPE;
+	public const int SYSTEM_GACHA_WIND_END = (int)SOUND.GACHA_DOOR;
+	public const int SYSTEM_SUMMON_ROARING = (int)SOUND.GACHA_RESULT;
+	public const int SYSTEM_GACHA_GET = (int)SOUND.GACHA_GET;
+}
+
 [Serializable]
 public enum STATUIS_TYPE
 {
 	ALREADY,
 	NOTYET
+}
+
+/// <summary>
+/// Slots of the character's EffectIcon; CharaController shows STASIS, the ice, in slot 5.
+/// </summary>
+[Serializable]
+public enum STATUS
+{
+	ICE = 5
 }
 
 [Serializable]
@@ -664,7 +751,21 @@ public enum STORY_COMMAND
 	YELL,
 	NAME,
 	BGM,
-	VSOUND
+	VSOUND,
+	END,
+	PAUSE,
+	SHOW_EVENT,
+	SHOW_IMAGE,
+	SHOW_NEXT,
+	SHOW_SIMPLE = TEXT,	// Exec casts the script's opcode byte; a box with no speaker
+	MIRROR = FLIP,
+	ORDER = ZINDEX,
+	ACTION = TRIGGER,	// TutorialManager.Trigger
+	BACKGROUND = BG,
+	STATE = EXPR,	// Exec keeps the speaker for 15
+	RENAME = NAME,
+	PLAYBGM = BGM,
+	SE = VSOUND,	// the VSound prefab
 }
 
 [Serializable]

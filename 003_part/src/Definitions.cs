@@ -26,6 +26,21 @@ public enum TREASURE_CONTENT_TYPE{
 	UNIT,					//ユニット
 }
 
+/// <summary>
+/// A dropped treasure's content, numbered as TREASURE_CONTENT_TYPE: the ids Stage.PickupDrop returns
+/// and Settings.getTreasureColor colours. 0 drops nothing.
+/// </summary>
+[Serializable]
+public enum TREASURE_TYPE{
+	MONEY = 1,				//MONEY_SMALL
+	MONEY_MULTI2 = 3,		//MONEY_MEDIUM
+	MONEY_MULTI5 = 6,		//MONEY_BIG
+	ORB_SMALL,				//CRYSTAL_SMALL
+	ORB_MEDIUM,				//CRYSTAL_MEDIUM
+	ORB_BIG,				//CRYSTAL_BIG
+	ITEM,					//UNIT
+}
+
 [Serializable]
 public enum TUTORIAL{
 	FIXED_LETTERS_1 = 0 ,	//固定文字1　アタック
@@ -138,6 +153,8 @@ public enum WEAPON_TYPE{
 	SPEAR,
 	BOW,
 	GUN,
+	MORNING,
+	UNARMED,
 		
 	NONE = 99,
 }
@@ -155,6 +172,13 @@ public enum WORDEFFECT_TARGET{
 	/// When FRIEND is used, the attacker has to be set as the unit the effect is attached to.
 	/// </summary>
 	FRIEND,		//添付するユニットからみた味方全員。盾使用した場合のペット達　使用時は攻撃者に付与ユニットの設定を行う
+	CHARACTER,
+	ENEMY,
+	ENEMY_SINGLE,
+	ENEMY_WHOLE,
+	GROUND,
+	SPIRIT_FRIEND,
+	TARGET,
 }
 
 [Serializable]
@@ -202,4 +226,56 @@ public enum WORDEFFECT_TYPE{
 	
 	TREASURE_TO_CRYSTAL,	//クリスタルに変化宝箱の中身
 	TREASURE_MONEY_ADD, 	//お金増加率
+	ABSORBER,
+	ADD_SUMMON,
+	ATTACK_DOWN,
+	ATTACK_KILL,
+	ATTACK_KILL_PERCENT,
+	ATTACK_MODE,
+	ATTACK_MODIFIER,
+	ATTACK_RATE_TEXT,
+	ATTACK_UP,
+	BEASTMODE,
+	BONUS,
+	BUTTERFLY_ORB,
+	COIN_ADD_BATTLE,
+	COMBO,
+	COUNTER_ATTACK,
+	DAMAGE_CLASS_RATE,
+	DAMAGE_INTERNAL,
+	DAMAGE_RATE,
+	DARK,
+	DARK_DRAIN,
+	DEFENCE_DOWN,
+	DEFENCE_MODE,
+	DEFENCE_RATE_TEXT,
+	DEFENCE_UP,
+	DEFENSE_MODIFIER,
+	DELAY,
+	ENEMY_ATK_COUNT,
+	ENEMY_ATTACK_BAR_NO_SKIP_BACK,
+	ENEMY_ATTACK_BAR_SKIP_BACK,
+	GUARD_MODE,
+	HEALHP,
+	MOVEMENT_MODIFIER,
+	PICK,
+	PIERCING,
+	PLAYER_STATE_MODIFIER,
+	POWER_RATE,
+	PUNISHER,
+	RECOVER_RATE,
+	REGENERATION,
+	REPEATER,
+	SHIELD,
+	SILENCE,
+	SLOW,
+	SPEED_DOWN,
+	SPEED_RATE_TEXT,
+	SPEED_UP,
+	STASIS,
+	STOP,
+	STUN,
+	TIME,
+	TREASURE_CRYSTAL,
+	VAMPIRE,
 }

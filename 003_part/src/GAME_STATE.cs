@@ -15,4 +15,17 @@ public enum GAME_STATE
 	NEXT_ENEMY	= 8,
 	STORY	= 9,
 	ANIMATION	= 10,
+	ATTACKER_SETUP	= 11,
+	BATTLE_LOSE	= 12,
+	BATTLE_WIN	= 13,
+	BOOT	= 14,
+	GACHA	= 15,
+	GAME	= 16,
+	GAME_OVER	= 17,
+	NEXT_WAVE	= 18,
+	QUEST_SELECT	= 19,
+	TEASET	= 20,
+	TITLE	= 21,
+	START	= GAME,
+	RESULT	= BATTLE_LOSE,	// a resumed battle without HP
 }

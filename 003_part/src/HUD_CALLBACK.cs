@@ -1,5 +1,6 @@
 /// <summary>
-/// Callback ids for HUD menus. Values run 0 to 59 with no gaps; append new ids at the end.
+/// Callback ids for HUD menus. Values run 0 to 98 with no gaps, so a new id takes 99; a name set
+/// to another member shares its value.
 /// </summary>
 [System.Serializable]
 public enum HUD_CALLBACK
@@ -72,4 +73,51 @@ public enum HUD_CALLBACK
 	REBOOT	= 57,
 	LOAD_EVENT	= 58,
 	LOAD_SET	= 59,
+	BACK_FORMATION	= 60,
+	BACK_MISSION	= 61,
+	BACK_RECRUIT	= 62,
+	BACK_STORE	= 63,
+	CHANGED_EQUIP	= 64,
+	COMMAND_IDLE	= 65,
+	CONNECTION	= 66,
+	CONTINUE_QUEST	= 67,
+	EQUIP_MENU	= 68,
+	EVENT_STAGE	= 69,
+	EVOLUTION_Q	= 70,
+	FRIEND_REQUEST	= 71,
+	GALLERY	= 72,
+	GO_ADVENTURE	= 73,
+	GO_GASHAPON	= 74,
+	GO_HOME	= 75,
+	INITIALIZE	= 76,
+	LACK_DATA	= 77,
+	LACK_DATA_PICKUP	= 78,
+	LOG	= 79,
+	LOGIN_BONUS_END	= 80,
+	MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK	= 81,
+	MENU	= 82,
+	MENU1	= 83,
+	MENU2	= 84,
+	MISSION	= 85,
+	MONEY_EXCHANGE	= 86,
+	NAME	= 87,
+	PLAYER_REGISTER	= 88,
+	QUEST1	= 89,
+	QUEST4	= 90,
+	RESTART	= 91,
+	RETURN_TO_GAME	= 92,
+	SEND_FRIENDS	= 93,
+	SETTING	= 94,
+	START	= 95,
+	SYNCHRONIZE	= 96,
+	SYNCHRONIZE_SCENE	= 97,
+	VIEW_LIST	= 98,
+	EVENT_VERIFY	= LOAD_QUESTS,	// TutorialManager sets (HUD_CALLBACK)10 to load the stage's quests
+	GO_MAP	= MENU,	// MENU handles the closeAllMenu that ALL_HIDE_MAP sets
+	OVERLIMIT	= MENU2,	// the next post-reward check
+	AUTO_CONTINUE	= CONTINUE_QUEST,
+	GotoGachapon	= EVENT_STAGE,	// EventListMenu sets stageInfo, which EVENT_STAGE reads
+	SHOW_DIALOG	= STORY,	// the daily event's opening story, as EVENT_STAGE does
+	ON_QUEST_RELATED_STORY_END	= EVENT_VERIFY,
+	PICK_MAP_STAGE	= EVENT_VERIFY,	// after a stage's opening story
 }

@@ -6,4 +6,5 @@ public enum POSITION_TYPE
 {
 	ABSOLUTE	= 0,
 	RELATIVE	= 1,
+	ENEMY	= 2,
 }

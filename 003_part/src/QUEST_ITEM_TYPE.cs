@@ -17,3 +17,22 @@ public enum QUEST_ITEM_TYPE
 	GOLD_BOX_UP	= 10,
 	TURN_UP	= 11,
 }
+
+/// <summary>
+/// NetManager.CheckFlag reads the quest item flags by their QUEST_ITEM_TYPE number.
+/// </summary>
+[System.Serializable]
+public enum FLAGS
+{
+	INSTANT_SUMMON	= (int)QUEST_ITEM_TYPE.SUMMON_FULL,
+}
+
+/// <summary>
+/// The quest item flags that change the enemy's side, read through CheckFlag like FLAGS.
+/// </summary>
+[System.Serializable]
+public enum VERSUS_FLAGS
+{
+	BUFF_SPIRIT_SUMMON	= (int)QUEST_ITEM_TYPE.SUMMON_UP,
+	ADD_ATK_TURN	= (int)QUEST_ITEM_TYPE.TURN_UP,
+}

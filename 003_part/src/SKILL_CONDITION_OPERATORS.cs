@@ -7,4 +7,5 @@ public enum SKILL_CONDITION_OPERATORS
 	OR	= 0,
 	AND	= 1,
 	FORK	= 2,
+	XOR	= 3,
 }

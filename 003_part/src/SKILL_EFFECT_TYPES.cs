@@ -1,5 +1,5 @@
 /// <summary>
-/// NONE is 0. Effect ids run to 20 with no gaps, so a new effect takes 21.
+/// NONE is 0. Effect ids run to 38 with no gaps, so a new effect takes 39.
 /// </summary>
 [System.Serializable]
 public enum SKILL_EFFECT_TYPES
@@ -25,4 +25,22 @@ public enum SKILL_EFFECT_TYPES
 	COLOR_PANEL_RATE	= 18,
 	FX	= 19,
 	COLOR_CONVERT	= 20,
+	ADDITIONAL_BONUS	= 21,
+	ADD_COMBO	= 22,
+	APPEND_HIRAGANA	= 23,
+	DAMAGE_DRAIN	= 24,
+	DAMAGE_FLASH	= 25,
+	DAMAGE_MODIFIER	= 26,
+	ENEMY_ATTACK_COUNT	= 27,
+	ENEMY_TURN_NULLIFY	= 28,
+	FX_PARENT	= 29,
+	HEAL_MODIFIER	= 30,
+	HIRAGANA_INSERT	= 31,
+	HMM	= 32,
+	HP_MODIFIER	= 33,
+	IGNORE	= 34,
+	INSTANT_DAMAGE	= 35,
+	IN_COLOR_RATE	= 36,
+	LUCK	= 37,
+	NEXT_PROBABILITY_MODIFIER	= 38,
 }

@@ -1213,7 +1213,37 @@ using UnityEngine;
 		ERROR_QUEST_TOO_EXPENSIVE,  // you don't have enough jewel
 	
 		/// <summary>
-		/// DEBUG_PANEL is the last member, so its value equals the count of all entries before it.
+		/// DEBUG_PANEL's value equals the count of all entries before it. The labels after it take
+		/// the numbers that follow, or the number of the entry they are set to.
 		/// </summary>
 		DEBUG_PANEL,	
+		ALERT,
+		BOOTOMPUP_COMMON_C,
+		CANT_LEVELUP_REASON,
+		CANT_LEVELUP_TITLE,
+		COMMON_94,
+		DETAIL_BACK_HOME,
+		FRIEND_INVITE_2,
+		GET_AP,
+		INHERIT_SESSION_CAUTION,
+		ITEM_SHOP,
+		LOGIN_NAME_ASK_INVALID,
+		MAP_GO_OK,
+		MSG_SERVER_ERROR,
+		NEW_INVITE_SUBMIT_GENERIC_ERROR,
+		N_FRIEND_TODAY_CHALLENGE,
+		N_MAINTENANCE,
+		PD_BAN_USER_VIOLATED,
+		SAVE_SESSION_INVALID,
+		TEAM_EDITING,
+		OK = BUTTON_OK,				// SubFooter labels its OK (TEXT)25
+		PD_OK = BUTTON_OK,
+		PD_DIALOG_OK = BUTTON_OK,
+		YES = BUTTON_YES,
+		CONFIRM__YES = BUTTON_YES,
+		CLOSE = BUTTON_CLOSE,				// SerialInput labels its close (TEXT)9
+		PD_CLOSE = BUTTON_CLOSE,
+		RETURN = BUTTON_BACK,
+		PD_BUY_87_7 = BUTTON_RETRY,				// the retry button of the connection error
+		N_ERROR_CONNECTION = ERROR_CONNECTION,
 	};

@@ -479,6 +479,11 @@ public enum ENEMY_STATE  // Enum: int
 	ATTACK, // int, 2
 	DAMAGE, // int, 3
 	DEATH, // int, 4
+	ACTION, // int, 5
+	END, // int, 6
+	HIT, // int, 7
+	NONE, // int, 8
+	NOT_READY, // int, 9
 }
 
 [System.Serializable]
@@ -490,6 +495,8 @@ public enum ENEMY_ANIM  // Enum: int
 	DAMAGE, // int, 3
 	DEATH, // int, 4
 	ATTACK_HUMAN, // int, 5
+	DEAD = DEATH,
+	MOVE = WALK,
 }
 
 /*
@@ -630,6 +637,16 @@ public enum DAMAGE_TYPE  // Enum: int
 	FIXED_DAMAGE, // int, 10
 	MULTIPLE_DAMAGE, // int, 11
 	HEAL, // int, 12
+	CURSE, // int, 13
+	DARKNESS, // int, 14
+	DARK_DRAIN, // int, 15
+	FREEZE, // int, 16
+	MULTI_INFLICT, // int, 17
+	NORMAL, // int, 18
+	PERCENT_HEAL, // int, 19
+	PERCENT_HP, // int, 20
+	SILENCE, // int, 21
+	TIME, // int, 22
 }
 
 [System.Serializable]
@@ -643,6 +660,10 @@ public enum BONUS_TYPE  // Enum: int
 	/// COUNT equals the number of bonus kinds, so it can size arrays. Keep it last.
 	/// </summary>
 	COUNT, // int, 4
+	BONUS_ATTACK_UP = FIRE, // Grid casts the bonus list index 0 to 3; ExecuteBonus: 0 red
+	BONUS_SUMMON = WATER, // 1 purple, to the summon button
+	BONUS_HEAL = THUNDER, // 2 yellow
+	BONUS_DOUBLE = TREE, // 3 green
 }
 
 /*
@@ -680,6 +701,10 @@ public enum CONDITION_FLAGS	// Enum: int
 	EFFECT_IS_OVER, // int, 1
 	ACCURACY, // int, 2
 	ATTACK_COUNT, // int, 3
+	ACCURACY_FAIL,	// int, 4
+	COUNTER_SKIP,	// int, 5
+	NOT_FOG,	// int, 6
+	PROJ_AVAILABLE,	// int, 7
 }
 
 /**
@@ -805,6 +830,182 @@ public enum BUTTON_ACTION	// Enum: int
 	END_QUEST_GAME_OVER,	// int, 114
 	CANCEL_CONNECTION,	// int, 115
 	HOME_BUTTON,	// int, 116
+	ACCOUNT_RESET,	// int, 117
+	AGREEMENT_CAUTION,	// int, 118
+	AGREEMENT_REFUSE,	// int, 119
+	ALL_HIDE_MAP,	// int, 120
+	AP_SELECT,	// int, 121
+	BACK,	// int, 122
+	BACKGROUND_SHOP,	// int, 123
+	BackTitle,	// int, 124
+	BACK_GACHA,	// int, 125
+	BACK_HOME,	// int, 126
+	BACK_TO_DESTINATION,	// int, 127
+	BILLING_BULLY,	// int, 128
+	BILLING_EXCHANGE,	// int, 129
+	BILLING_HELP,	// int, 130
+	BTTN_OK,	// int, 131
+	BUY_COIN,	// int, 132
+	CAUTION_RETURN,	// int, 133
+	CHANGE_NAME,	// int, 134
+	CLOSE,	// int, 135
+	CONFIRM_CLEAR,	// int, 136
+	DATA_CLEAR,	// int, 137
+	DECK,	// int, 138
+	DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST,	// int, 139
+	DIALOG_LACK_DATA,	// int, 140
+	DIALOG_LACK_DATA_PICKUP,	// int, 141
+	DIALOG_NOT_MAKE_FRIEND,	// int, 142
+	EQUIP,	// int, 143
+	EQUIP_EXECUTE,	// int, 144
+	EVOLUTION_QUESTION,	// int, 145
+	EVOLUTION_START,	// int, 146
+	EXCHANGE_COIN,	// int, 147
+	EXCHANGE_END,	// int, 148
+	EX_DETAIL_EQUIP_NOW,	// int, 149
+	EX_DETAIL_LEVELUP,	// int, 150
+	EX_LINK_BACK,	// int, 151
+	FINISH_QUEST,	// int, 152
+	FRIEND,	// int, 153
+	FRIENDS_APPROV,	// int, 154
+	FRIENDS_DISSOLVE,	// int, 155
+	FRIENDS_DISSOLVE_EXECUTE,	// int, 156
+	FRIENDS_DISSOLVE_REQ,	// int, 157
+	FRIENDS_HELP,	// int, 158
+	FRIENDS_MAKE_EXECUTE,	// int, 159
+	FRIENDS_MAKE_REQ,	// int, 160
+	FRIENDS_PERFER_CLEAR,	// int, 161
+	FRIENDS_PREFER_REQUEST,	// int, 162
+	FRIENDS_RECEIVE_FRAGMENT,	// int, 163
+	FRIENDS_REJECT,	// int, 164
+	FRIENDS_REJECT_EXECUTE,	// int, 165
+	FRIENDS_REJECT_REQ,	// int, 166
+	FRIENDS_REQUEST_FRAGMENT,	// int, 167
+	FRIENDS_RESULT,	// int, 168
+	FRIENDS_SEARCH,	// int, 169
+	FRIENDS_SEARCH_NOW,	// int, 170
+	FRIEND_ACCEPTLIST,	// int, 171
+	FRIEND_CLEAR,	// int, 172
+	FRIEND_GETLIST,	// int, 173
+	FRIEND_REQUEST_RECEIVED,	// int, 174
+	FRIEND_SEARCH,	// int, 175
+	GAMEOVER,	// int, 176
+	GASHAPON_DETAIL,	// int, 177
+	GASHAPON_DETAILINFO,	// int, 178
+	GASHAPON_GO_BUY_COIN,	// int, 179
+	GASHAPON_GO_EXCHANGE_MONEY,	// int, 180
+	GASHAPON_INFO_CLOSE,	// int, 181
+	GASHAPON_ONE_ORDER,	// int, 182
+	GASHAPON_ORDER,	// int, 183
+	GASHAPON_SKIP,	// int, 184
+	GO_FLOWER,	// int, 185
+	GO_HOME,	// int, 186
+	GO_MAP,	// int, 187
+	GO_MONEY,	// int, 188
+	GO_QUEST,	// int, 189
+	GO_QUEST_RESULT,	// int, 190
+	GO_SHOP_COIN,	// int, 191
+	GO_SHOP_COIN_BACK,	// int, 192
+	GO_SHOP_MONEY,	// int, 193
+	GO_TO_TITLE,	// int, 194
+	GO_VIEW_PARTY,	// int, 195
+	GUIDE_MENU,	// int, 196
+	HELP_L1_L3,	// int, 197
+	HELP_L3,	// int, 198
+	INHERIT,	// int, 199
+	INHERIT_HELP,	// int, 200
+	INHERIT_SESSION_COMPLETE,	// int, 201
+	LEVELUP_LIST,	// int, 202
+	LIB_BACK_EQUIP,	// int, 203
+	LOGIN_BONUS,	// int, 204
+	MAINTENANCE,	// int, 205
+	MENU_CANCEL,	// int, 206
+	MENU_HELP_L1,	// int, 207
+	MENU_HELP_L2,	// int, 208
+	MENU_QUIT,	// int, 209
+	MENU_RETRY,	// int, 210
+	MENU_TITLE,	// int, 211
+	MODAL_CLOSE,	// int, 212
+	NEED_COIN,	// int, 213
+	NOTIFICATION,	// int, 214
+	N_QUEST_USEDAPF,	// int, 215
+	OPEN_ITEM_SHOP,	// int, 216
+	OPEN_POSSESION,	// int, 217
+	OPEN_TEAM_EDITING,	// int, 218
+	OVERLIMIT,	// int, 219
+	PATCH_DOWNLOAD,	// int, 220
+	PREFER_FRIEND,	// int, 221
+	PREFER_FRIEND_MAX,	// int, 222
+	PRESENT_BACK,	// int, 223
+	PRESENT_OK,	// int, 224
+	QUEST,	// int, 225
+	QUESTLIST_TO_SELECT_SEASON_PARTNER_MENU,	// int, 226
+	QUEST_BATTLE_START,	// int, 227
+	QUEST_OK,	// int, 228
+	QUEST_RECOVER_AP,	// int, 229
+	QUEST_SETAP,	// int, 230
+	QUEST_UNAVAILABLE,	// int, 231
+	QUEST_USEAP,	// int, 232
+	QUEST_USEAPF,	// int, 233
+	REMIND_INFO,	// int, 234
+	RESET_PRESENT,	// int, 235
+	RETIRE_QUEST,	// int, 236
+	SELECT_SEASON_PARTNER_MENU,	// int, 237
+	SEND_FRIENDS,	// int, 238
+	SETTING,	// int, 239
+	SHOP_ABOUT_TRADING,	// int, 240
+	SHOP_VIEW,	// int, 241
+	SHOW_DAILY_EVENT,	// int, 242
+	SHOW_RESULT_DETAIL,	// int, 243
+	SHOW_SKILL_EXPLAIN_STOCK,	// int, 244
+	SHOW_UNIT_SKILL_EXPLAIN,	// int, 245
+	SKIP_LOGIN,	// int, 246
+	SKIP_TUTORIAL,	// int, 247
+	START_TUTORIAL,	// int, 248
+	STORY_MAIN,	// int, 249
+	TEAM_EDITING,	// int, 250
+	TITLE,	// int, 251
+	TO_MONEY_GET,	// int, 252
+	TRANSFER_INHERIT,	// int, 253
+	TUTORIAL_AUTOPROCEED,	// int, 254
+	VIEW_LIST,	// int, 255
+	HELP_INDEX = HELP_L1,	// H_Help_L1 asks for the index; Execute requests it under HELP_L1
+	HELP_PAGE = HELP_L1_L3,	// H_Help_L2 asks for the page of H_Help_L1.selected_id
+	HELP_L1_PEN = MENU_HELP_L2,	// List_Help_C1 stores the id, then the page menu opens
+	CHECK_BONUS = LOGIN_BONUS,	// CheckLoginBonusCallback opens the bonus window
+	NEW_INVITE_PAGE = INVITE,
+	FRIEND_INVITE_INPUT = INVITE_INPUT,	// InviteMenu sets input_id, which Execute sends
+	CLOSE_ALL_PANELS = ALL_HIDE_MAP,
+	GACHA_LIST = GO_GACHA,
+	COG_RECEIVE = PRESENT_OK,	// Present queues id and flag, PRESENT_OK sends them
+	FRIEND_APPROV = FRIEND_REQUEST_RECEIVED,	// FriendsMenu asks; Execute opens the approve question
+	FRIEND_APPROV_GOES = FRIENDS_APPROV,	// after the answer, the request
+	FRIEND_DISSOLVE = FRIENDS_DISSOLVE_REQ,
+	FRIEND_DISSOLVE_GOES = FRIENDS_DISSOLVE_EXECUTE,
+	FRIEND_REJECT = FRIENDS_REJECT_REQ,
+	FRIEND_REJECT_GOES = FRIENDS_REJECT_EXECUTE,
+	FRIEND_PREFER = FRIENDS_MAKE_REQ,
+	FRIEND_PREFER_GOES = FRIENDS_MAKE_EXECUTE,
+	GASHAPON_CONFIRM = GASHAPON_ONE_ORDER,	// GashaView with enough money: the draw question
+	GASHAPON_NOT_ENOUGH = GASHAPON_GO_EXCHANGE_MONEY,	// checkEnoughMoney compares money
+	GO_TO_GASHAPON_GC = GASHAPON_ORDER,	// N_Gasha_go yes: the draw
+	GO_TO_GASHAPON_GA = GO_SHOP_MONEY,	// N_Gasha_exchange yes with jewels: the exchange
+	GO_TO_JEWEL_TRADE = NEED_COIN,	// N_Gasha_exchange yes without jewels
+	JEWEL_TRADE = GO_SHOP_COIN,	// N_GameOver buy; Shop.OnMenuClose reads afterShop
+	MODAL_POPUP_PBUY = GO_FLOWER,	// N_Shop_buyBall shows ShopBall.selected
+	MODAL_POPUP_EXCHANGE = GO_MONEY,	// N_Shop_exchange shows ShopMoney.selected
+	MODAL_POPUP_NOT_EXCHANGE = NEED_COIN,
+	SHOW_FRIEND_PARTNER_CHANGE_CONFORM_DIALOG = FRIENDS_PREFER_REQUEST,
+	DIALOG_EVENT_CALLBACK_CHECK_OVERLIMIT = OVERLIMIT,	// the post-reward checks
+	DIALOG_EVENT_CARD_RESULT = GASHAPON_DETAIL,	// the unit DrawLotteryCallback gave DetailUnit
+	DIALOG_INSUFFICENT_PAY = QUEST_USEAPF,	// too little AP: the AP-short window
+	NOT_ENOUGH_AP_MODAL_CLOSE = N_QUEST_USEDAPF,	// AP bought: the recovered window replaces it
+	QUEST_START_CONNECTION = QUEST_OK,	// questStartWithCheck; StartQuest follows
+	TUTORIAL_QUEST_START_CONNECTION = QUEST_OK,
+	HUDMANAGER_RETRY_CONNECTION_1 = MENU_RETRY,
+	QUIT = MENU_QUIT,
+	GAME_END = MENU_QUIT,	// the maintenance and ban popups end the game
+	GO_GACHA = GASHAPON,	// TutorialManager opens the gacha with (BUTTON_ACTION)33
 }
 
 /*
@@ -876,6 +1077,83 @@ public enum CONNECTION_TYPE	// Enum: int
 	LEVELUP,	// int, 60
 	EVENT_DAILY,	// int, 61
 	LEVELUP_SIMULATE,	// int, 62
+	CHANGE_NAME,	// int, 63
+	CONTINUE_QUEST,	// int, 64
+	DAILY_EVENT,	// int, 65
+	EQUIP_LEVEL_UP,	// int, 66
+	EQUIP_SIMULATE,	// int, 67
+	FRIENDS_ADD,	// int, 68
+	FRIENDS_ASK_FRAGMENT,	// int, 69
+	FRIENDS_PERFER_CLEAR,	// int, 70
+	FRIENDS_RECEIVE_FRAGMENT,	// int, 71
+	FRIENDS_SEND,	// int, 72
+	FRIEND_APPROVE,	// int, 73
+	FRIEND_DISSOLVE,	// int, 74
+	FRIEND_LIST,	// int, 75
+	FRIEND_LIST_FIRST_ARRIVAL,	// int, 76
+	FRIEND_QUEST_REFER,	// int, 77
+	FRIEND_REFER,	// int, 78
+	FRIEND_REJECT,	// int, 79
+	FRIEND_REQUEST,	// int, 80
+	GASHAPON_LIST,	// int, 81
+	HELP_MAIN,	// int, 82
+	HELP_SUB,	// int, 83
+	INITIALIZE,	// int, 84
+	NEW_TUTORIAL,	// int, 85
+	N_HELP_L2,	// int, 86
+	N_QUEST_SELECT_AP,	// int, 87
+	N_QUEST_SET_AP,	// int, 88
+	N_QUEST_USE_AP,	// int, 89
+	N_UNIT_EVOLUTION,	// int, 90
+	N_VIEW_PARTY,	// int, 91
+	PICKUP_FRIEND,	// int, 92
+	QUEST_FAIL,	// int, 93
+	QUEST_HISCORE,	// int, 94
+	RECOVER_AP,	// int, 95
+	SERIAL_LIST,	// int, 96
+	SERVER_SYNCHRONIZE,	// int, 97
+	SHOP_BUY_BALL,	// int, 98
+	SHOP_EXCHANGE,	// int, 99
+	STORY_EPISODES,	// int, 100
+	TRANSFER_INHERIT_SESSION,	// int, 101
+	WANTED_QUEST,	// int, 102
+	WORD_LIST,	// int, 103
+	WORD_LIST_STOCK,	// int, 104
+	SHOP_LIST = SHOP,	// ShopBall requests (CONNECTION_TYPE)23
+	EXCHANGE_LIST = EXCHANGE,	// ShopMoney requests (CONNECTION_TYPE)24
+	ENCYCLOPEDIA = LIBRARY,
+	FRIEND_SEARCH = FRIENDS_SEARCH,	// the key queued on input
+	DRAWJUDGE = DRAW_LOTTERY,
+	GAME = INITIALIZE,
+	STAGE_CLEAR = QUEST_CLEAR,
+	NAME_USE_ITEM = QUEST_FAIL,	// N_GameOver give-up: stage id and exp
+	NAME_CONTINUE = CONTINUE_QUEST,
+	ACTION_USER = REGISTER,
+	INHERIT_SET = CREATE_INHERIT_SESSION,
+	INHERIT_GET = TRANSFER_INHERIT_SESSION,
+	PRESENT = PRESENT_LIST,
+	PRESENTLIST = PRESENT_LIST,
+	PRESENTRECEIVE = ACCEPT_PRESENT,
+	PARTYEDIT = SERVER_SYNCHRONIZE,	// MirrorDb of the tables named on input
+	PARTYEDITEDIT = EQUIP_UPDATE,
+	TEAM_EDITING = EQUIP_SIMULATE,	// LevelupList queues one unit id
+	CONNECTION_BUYBALL_INFO = SHOP_LIST,
+	CONNECTION_EXCHANGE_INFO = EXCHANGE_LIST,
+	MONEY_EXCHANGE = SHOP_EXCHANGE,
+	PURCHASE_INFORM = SHOP_BUY_BALL,
+	N_QUEST_AP_RECOVER = RECOVER_AP,
+	SERIAL_INPUT = SERIAL_USED,
+	FRIEND_SEARCH_ADD = FRIENDS_ADD,
+	FRIEND_SEARCH_DEL = FRIENDS_SEARCH_CLOSE,
+	FRIENDS_APPROV = FRIEND_APPROVE,
+	FRIENDS_MAKE_EXECUTE = FRIEND_REFER,
+	FRIENDS_DISSOLVE = FRIEND_DISSOLVE,
+	FRIENDS_DISSOLVE_EXECUTE = FRIEND_DISSOLVE,
+	FRIENDS_REJECT = FRIEND_REJECT,
+	FRIENDS_REJECT_EXECUTE = FRIEND_REJECT,
+	N_HELP_L1 = HELP_MAIN,
+	N_HELP_L3 = HELP_SUB,	// the help id queued on input
+	STORY_ICON_BTN = STORY_EPISODES,
 }
 
 [System.Serializable]
@@ -885,6 +1163,8 @@ public enum EASING_TYPE	// Enum: int
 	EASEIN, // int, 1
 	EASEOUT, // int, 2
 	EASEINOUT, // int, 3
+	DEFAULT,	// int, 4
+	SMOOTH = EASEINOUT,	// Utils.Ease gives it SmoothStep
 }
 
 [System.Serializable]

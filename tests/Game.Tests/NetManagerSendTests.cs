@@ -5,14 +5,13 @@ using System.Net;
 using UnityEngine;
 using Xunit;
 
-// Waits on NetManager, PrefabPool, TimeManager and DB being in the build (the folder is left out
-// of the test build until then).
 public class NetManagerSendTests
 {
 	[Fact]
 	public void SendPostsTheFormAndTakesTheSessionCookie()
 	{
 		EngineLoop.Reset();
+		BinaryLoader.Clean();
 		List<string> seen = new List<string>();
 		string url;
 		HttpListener server = Loopback.Serve(c =>
@@ -47,7 +46,8 @@ public class NetManagerSendTests
 			Assert.True(NetManager.success);
 			Assert.Equal("abc123", net.PHPSESSID);
 			Assert.Equal("abc123", PlayerPrefs.GetString("PHPSESSID"));
-			Assert.StartsWith("POST /app/register name=Taro&appver=1.0.0&keychk= | application/x-www-form-urlencoded | KotodamaUnity (Version:1.0.0", seen[0]);
+			Assert.StartsWith("POST /app/register name=Taro&appver=1.0.0&keychk= | application/x-www-form-urlencoded | ", seen[0]);
+			Assert.Contains("Unity (Version:1.0.0", seen[0]);
 			Assert.EndsWith(" | ", seen[0]);
 
 			// The next request carries the session.

@@ -25,4 +25,22 @@ public class ModalWindow : MonoBehaviour
 	{
 		Singleton<ModalManager>.Instance.Execute(action);
 	}
+
+	/// <summary>
+	/// ModalManager sends OnOpen to every window it opens, and OnClose when it starts closing one.
+	/// Once the window has come in, the manager is told it is shown (7) and the window beneath is
+	/// let go (10); once it has gone, that it is hidden (8), which pops it and runs OnAction.
+	/// </summary>
+	public virtual System.Collections.IEnumerator OnOpen()
+	{
+		yield return new WaitForSeconds(Utils.HUD_OPEN_SPEED);
+		Singleton<HudManager>.Instance.OnTweenNotify(7);
+		Singleton<HudManager>.Instance.OnTweenNotify(10);
+	}
+
+	public virtual System.Collections.IEnumerator OnClose()
+	{
+		yield return new WaitForSeconds(Utils.HUD_OPEN_SPEED);
+		Singleton<HudManager>.Instance.OnTweenNotify(8);
+	}
 }

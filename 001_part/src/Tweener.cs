@@ -13,12 +13,20 @@ public class Tweener : MonoBehaviour
 
 	public float[] registers = new float[4];
 
+	// The sequence played when the object starts; -1 plays none until StartSequence.
+	public int playOnStart = -1;
+
 	// Index of the next command, or -1 while no sequence runs.
 	private int pc = -1;
 
 	private int start;
 
 	private float wait;
+
+	public virtual void Start()
+	{
+		if (playOnStart >= 0) StartSequence(playOnStart);
+	}
 
 	public virtual void StartSequence(int index)
 	{

@@ -32,10 +32,10 @@ public enum HUD_STATE
 	REQUEST_CONNECTION	= 25,
 	SHOW	= 26,
 	SPLASH	= 27,
-	TO_TOP	= 28,
 	VICTORY	= 29,
 	NULL	= NONE,	// no state after the connection, so the focus callback runs
 	DONE	= NONE,	// the same for ModalManager's requests, which set a focus callback first
+	TO_TOP	= NONE,	// the same after the name is registered: the NAME focus callback goes on
 	RESULT_LOSE	= GAMEOVER,
 	CLOSEAPP	= GAMEOVER,	// Shop resets the two flags GAMEOVER opens its window with
 	ANIME_CLOSE	= VICTORY,	// after STAGE_CLEAR: the clear box and rewards

@@ -182,18 +182,19 @@ namespace GameServer
 			if (first) {
 				Reward login = World.LoginRewards[(p.LoginDays - 1) % World.LoginRewards.Count];
 				Reward streak = World.StreakReward;
-				int remaining = (World.StreakDays - p.Streak % World.StreakDays) % World.StreakDays;
+				// The days left in the streak, today included: its last day gives the streak reward.
+				int remaining = World.StreakDays - (p.Streak - 1) % World.StreakDays;
 				p.Give(login, "ログインボーナス", Now);
-				if (remaining == 0)
+				if (remaining == 1)
 					p.Give(streak, "連続ログインボーナス", Now);
-				r.W("ログインボーナス").U8(login.Type).I16(login.Id).I32(login.Amount).W(login.Name).N("");
-				r.W("連続ログインボーナス").U8(streak.Type).I16(streak.Id).I32(streak.Amount).W(streak.Name).U8(p.Streak).U8(remaining);
+				r.W("ログインボーナス").U8(login.Type).I16(login.Id).I32(login.Amount).W(login.Name).N("LoginBonusEffect");
+				r.W("連続ログインボーナス").U8(streak.Type).I16(streak.Id).I32(streak.Amount).W(streak.Name).U8(World.StreakDays).U8(remaining);
 			}
 			if (campaign) {
 				int day = p.CampaignDays++;
 				p.Give(World.CampaignRewards[day], World.CampaignName, Now);
 				r.I16(1).W(World.CampaignName).W("期間中ログインした日にプレゼント").W("ログイン" + World.CampaignRewards.Count + "日間")
-					.U8(World.CampaignRewards.Count).U8(day).U8(0).N("");
+					.U8(World.CampaignRewards.Count).U8(day).U8(0).N("LoginBonusEffect");
 				r.List(World.CampaignRewards, c => r.U8(c.Type).I16(c.Id).I32(c.Amount).W(c.Name));
 			}
 			if (q["banner"] == "1")

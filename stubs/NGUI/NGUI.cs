@@ -146,6 +146,7 @@ public class UICamera : MonoBehaviour
 {
 	public static bool stickyPress;
 	public static GameObject hoveredObject;
+	private static GameObject selectedObject;
 	public static Vector2 lastTouchPosition;
 
 	public LayerMask eventReceiverMask = -1;
@@ -158,6 +159,13 @@ public class UICamera : MonoBehaviour
 		lastTouchPosition = new Vector2(Screen.width / 2f + p.x, Screen.height / 2f + p.y);
 		hoveredObject = go;
 		EngineLoop.SetPointer(lastTouchPosition, true);
+		// As NGUI does, the pressed object becomes the selected one (an input takes the typing).
+		if (selectedObject != go)
+		{
+			if (selectedObject) selectedObject.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+			selectedObject = go;
+			go.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		EngineLoop.Step();
 		EngineLoop.SetPointer(lastTouchPosition, false);
@@ -169,36 +177,46 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each UI root (the top object above a UI camera; all roots when there is none) and the
-	/// active objects under it, indented, with "label text" and [sprite name].
+	/// The scene's root objects and the active objects under them, indented, with "label text"
+	/// and [sprite name].
 	/// </summary>
 	internal static string Dump()
 	{
-		List<Transform> roots = new List<Transform>();
-		foreach (UICamera c in Cameras())
-		{
-			Transform t = c.transform;
-			while (t.parent != null) t = t.parent;
-			if (!roots.Contains(t)) roots.Add(t);
-		}
-		if (roots.Count == 0)
-			roots = EngineLoop.objects.FindAll(go => go && go.transform.parent == null).ConvertAll(go => go.transform);
 		StringBuilder screen = new StringBuilder();
-		foreach (Transform root in roots) Dump(root, 0, screen);
+		foreach (GameObject go in EngineLoop.objects.ToArray())
+			if (go && go.transform.parent == null) Dump(go.transform, 0, screen);
 		return screen.ToString();
 	}
 
-	private static void Dump(Transform t, int depth, StringBuilder screen)
+	// An active object shows with what it draws: a label's text, a sprite's name. Objects that
+	// draw nothing, and hold nothing that draws, are left out.
+	private static bool Dump(Transform t, int depth, StringBuilder screen)
 	{
-		if (!t.gameObject.activeSelf) return;
-		screen.Append(' ', depth * 2).Append(t.name);
+		if (!t.gameObject.activeSelf) return false;
+		StringBuilder line = new StringBuilder();
+		line.Append(' ', depth * 2).Append(t.name);
+		bool draws = false;
 		foreach (Component c in t.GetComponents(typeof(UIWidget)))
 		{
-			if (c is UILabel) screen.Append(" \"").Append(((UILabel)c).text.Replace("\n", "\\n")).Append('"');
-			if (c is UISprite) screen.Append(" [").Append(((UISprite)c).spriteName).Append(']');
+			UILabel label = c as UILabel;
+			UISprite sprite = c as UISprite;
+			if (label != null && label.text != null && label.text.Trim('\0', ' ') != "")
+			{
+				line.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+				draws = true;
+			}
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+			{
+				line.Append(" [").Append(sprite.spriteName).Append(']');
+				draws = true;
+			}
 		}
-		screen.Append('\n');
-		foreach (Transform child in t) Dump(child, depth + 1, screen);
+		int at = screen.Length;
+		screen.Append(line).Append('\n');
+		bool below = false;
+		foreach (Transform child in t) below |= Dump(child, depth + 1, screen);
+		if (!draws && !below) screen.Length = at;
+		return draws || below;
 	}
 
 	// The enabled UI cameras on active objects.
@@ -218,6 +236,8 @@ public class UICamera : MonoBehaviour
 	{
 		stickyPress = false;
 		hoveredObject = null;
+		selectedObject = null;
+		UIInput.current = null;
 		lastTouchPosition = Vector2.zero;
 	}
 }
@@ -230,6 +250,9 @@ public class UIInput : MonoBehaviour
 	public UILabel label;
 	private string mText = "";
 
+	// The input that takes what is typed: the one selected by the last tap.
+	internal static UIInput current;
+
 	public string text
 	{
 		get { return mText; }
@@ -238,6 +261,17 @@ public class UIInput : MonoBehaviour
 			mText = value;
 			if (label != null) label.text = value;
 		}
+	}
+
+	public void OnSelect(bool isSelected)
+	{
+		if (isSelected) current = this;
+		else if (current == this) current = null;
+	}
+
+	internal static void Type(string typed)
+	{
+		if (current) current.text += typed;
 	}
 }
 

@@ -15,8 +15,9 @@ namespace UnityEngine
 	/// <summary>
 	/// Loads from the Resources folder (the setting folder, by default Resources/ at the
 	/// repository root): a TextAsset from path.bytes or path.txt, a ScriptableObject from
-	/// path.json as the class named like the file; a prefab or other art is a blank placeholder
-	/// named like the file. A data file that isn't there loads as null.
+	/// path.json as the class named like the file, a prefab from path.prefab (see Assets.Prefab);
+	/// another prefab or other art is a blank placeholder named like the file. A data file that
+	/// isn't there loads as null.
 	/// </summary>
 	public static class Resources
 	{
@@ -48,6 +49,7 @@ namespace UnityEngine
 					asset = t;
 				}
 				else if (data != null) asset = Fill((Object)Activator.CreateInstance(data), File.ReadAllText(file + ".json"));
+				else if (File.Exists(file + ".prefab")) asset = Assets.Prefab(name, File.ReadAllText(file + ".prefab"));
 				else
 				{
 					asset = new GameObject(name, false);
@@ -167,6 +169,100 @@ namespace UnityEngine
 		}
 
 		/// <summary>
+		/// A prefab from its JSON: an object is {"components": {"Type": {"field": value}},
+		/// "children": {"name": object}, "active": bool, "layer": n, "position": [x, y, z],
+		/// "scale": [x, y, z]}, every key optional. A field takes a number, bool or string, an
+		/// enum's name, [x, y(, z(, w))] for a vector or colour, an array, an object for a
+		/// serializable class, or for a GameObject, Transform or component the path of an object
+		/// of the prefab ("" is its root, "a/b" a child's child). Fields not given get what Unity
+		/// gives a prefab: strings "", arrays empty, serializable classes new, references null.
+		/// </summary>
+		internal static GameObject Prefab(string name, string json)
+		{
+			List<KeyValuePair<Component, JsonElement>> values = new List<KeyValuePair<Component, JsonElement>>();
+			using (JsonDocument doc = JsonDocument.Parse(json))
+			{
+				GameObject root = Build(name, doc.RootElement, null, values);
+				foreach (KeyValuePair<Component, JsonElement> v in values)
+				{
+					foreach (JsonProperty p in v.Value.EnumerateObject())
+					{
+						// A field of the game's script, or a property of an engine component.
+						FieldInfo f = v.Key.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+						PropertyInfo q = f == null ? v.Key.GetType().GetProperty(p.Name) : null;
+						if (f == null && q == null) throw new ArgumentException(name + ": no field " + v.Key.GetType().Name + "." + p.Name);
+						if (f != null) f.SetValue(v.Key, Value(p.Value, f.FieldType, root));
+						else q.SetValue(v.Key, Value(p.Value, q.PropertyType, root));
+					}
+				}
+				return root;
+			}
+		}
+
+		private static GameObject Build(string name, JsonElement e, Transform parent, List<KeyValuePair<Component, JsonElement>> values)
+		{
+			GameObject go = new GameObject(name, false);
+			go.transform.parent = parent;
+			JsonElement p;
+			if (e.TryGetProperty("active", out p)) go.SetActive(p.GetBoolean());
+			if (e.TryGetProperty("layer", out p)) go.layer = p.GetInt32();
+			if (e.TryGetProperty("position", out p)) go.transform.localPosition = (Vector3)Value(p, typeof(Vector3), null);
+			if (e.TryGetProperty("scale", out p)) go.transform.localScale = (Vector3)Value(p, typeof(Vector3), null);
+			if (e.TryGetProperty("components", out p))
+			{
+				foreach (JsonProperty c in p.EnumerateObject())
+				{
+					Type t = EngineLoop.TypeNamed(c.Name);
+					if (t == null) throw new ArgumentException(name + ": no component " + c.Name);
+					Component made = go.AddComponent(t);
+					foreach (FieldInfo f in Serialized(t))
+						if (f.GetValue(made) == null && !typeof(Object).IsAssignableFrom(f.FieldType)) f.SetValue(made, Blank(f.FieldType, f.Name, go));
+					values.Add(new KeyValuePair<Component, JsonElement>(made, c.Value));
+				}
+			}
+			if (e.TryGetProperty("children", out p))
+				foreach (JsonProperty c in p.EnumerateObject()) Build(c.Name, c.Value, go.transform, values);
+			return go;
+		}
+
+		private static object Value(JsonElement e, Type t, GameObject root)
+		{
+			if (e.ValueKind == JsonValueKind.Null) return null;
+			if (t == typeof(GameObject) || t == typeof(Transform) || typeof(Component).IsAssignableFrom(t))
+			{
+				string path = e.GetString();
+				Transform found = path == "" ? root.transform : root.transform.Find(path);
+				if (found == null) throw new ArgumentException(root.name + ": no object " + path);
+				if (t == typeof(GameObject)) return found.gameObject;
+				return t == typeof(Transform) ? found : found.gameObject.GetComponent(t);
+			}
+			if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt32());
+			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color))
+			{
+				float[] v = new float[4];
+				int n = 0;
+				foreach (JsonElement x in e.EnumerateArray()) v[n++] = x.GetSingle();
+				if (t == typeof(Color)) return new Color(v[0], v[1], v[2], n > 3 ? v[3] : 1f);
+				if (t == typeof(Vector2)) return new Vector2(v[0], v[1]);
+				return t == typeof(Vector3) ? (object)new Vector3(v[0], v[1], v[2]) : new Vector4(v[0], v[1], v[2], v[3]);
+			}
+			if (t.IsArray)
+			{
+				Array a = Array.CreateInstance(t.GetElementType(), e.GetArrayLength());
+				int i = 0;
+				foreach (JsonElement x in e.EnumerateArray()) a.SetValue(Value(x, t.GetElementType(), root), i++);
+				return a;
+			}
+			if (Plain(t))
+			{
+				object made = Activator.CreateInstance(t);
+				foreach (JsonProperty p in e.EnumerateObject()) t.GetField(p.Name).SetValue(made, Value(p.Value, t.GetField(p.Name).FieldType, root));
+				return made;
+			}
+			return JsonSerializer.Deserialize(e.GetRawText(), t);
+		}
+
+		/// <summary>
 		/// A component made on a placeholder: strings "", arrays and lists empty, serializable
 		/// classes new, and each reference to a GameObject, Transform or component a placeholder
 		/// child named after the field.
@@ -174,7 +270,7 @@ namespace UnityEngine
 		internal static void FillDefaults(Component c)
 		{
 			foreach (FieldInfo f in Serialized(c.GetType()))
-				if (f.GetValue(c) == null) f.SetValue(c, Blank(f.FieldType, f.Name, c.gameObject));
+				if (f.GetValue(c) == null && f.DeclaringType.Assembly != typeof(Object).Assembly) f.SetValue(c, Blank(f.FieldType, f.Name, c.gameObject));
 		}
 
 		private static object Blank(Type t, string name, GameObject owner)

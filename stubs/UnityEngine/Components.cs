@@ -43,8 +43,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material material { get; set; }
-		public Material sharedMaterial { get; set; }
+		private Material mMaterial;
+
+		// As in Unity, a renderer always has a material.
+		public Material material { get { return mMaterial ?? (mMaterial = new Material("")); } set { mMaterial = value; } }
 		public string sortingLayerName { get; set; }
 		public int sortingOrder { get; set; }
 		public Bounds bounds { get; set; }

@@ -122,6 +122,11 @@ namespace UnityEngine
 		public static bool Tap(string name) { return UICamera.Tap(name); }
 
 		/// <summary>
+		/// Types the text into the input selected by the last tap.
+		/// </summary>
+		public static void Type(string text) { UIInput.Type(text); }
+
+		/// <summary>
 		/// The screen as text: the active objects under the UI root, one a line, with their label
 		/// texts and sprite names.
 		/// </summary>

@@ -90,7 +90,9 @@ public class GameServerTests : IDisposable
 			BinaryLoader.get_bonus_renzoku(b), BinaryLoader.get_bonus_campaign(b), BinaryLoader.get_banner(b)), "banner", "1");
 		Assert.Equal(1, bonus.Item1.campaign_bonus_flag);
 		Assert.Equal(p.Presents.Last().Reward.Amount, bonus.Item4.reward_list[bonus.Item4.campaign_bonus[0].pointer].amount);
-		Assert.Equal(1, bonus.Item3.renzoku_bonus.days);
+		// The first day of a streak: all its days are still to come.
+		Assert.Equal(GameServer.World.StreakDays, bonus.Item3.renzoku_bonus.days);
+		Assert.Equal(GameServer.World.StreakDays, bonus.Item3.renzoku_bonus.remaining);
 		Assert.Equal(p.Presents.Count, header.present_count);
 		var again = Ask("app/login", BinaryLoader.get_bonus_result, "banner", "0");
 		Assert.Equal(0, again.login_bonus_flag + again.renzoku_bonus_flag + again.campaign_bonus_flag);

@@ -1,30 +1,10 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 // The start as the Host joins it: the scene, the game server stand-in, the title and the first
 // screens, driven by the Host's own commands.
-public class StartTests : IDisposable
+public class StartTests : Play
 {
-	private GameServer.Server server = new GameServer.Server();
-
-	public StartTests()
-	{
-		server.Start(0);
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
-
-	private static string Run(params string[] commands)
-	{
-		string output = "";
-		foreach (string c in commands) output += Program.Command(c);
-		return output;
-	}
-
 	private void Register(string name)
 	{
 		Program.Start(server.Url);
@@ -52,16 +32,11 @@ public class StartTests : IDisposable
 	[Fact]
 	public void AKnownPlayerGoesFromTheTitleToTheHomeMap()
 	{
-		GameServer.Player known = server.World.NewPlayer("");
-		known.Registered = true;
-		known.Name = "Hanako";
-		known.Tutorial = 99;
-		Program.Start(server.Url);
-		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5");
-		Assert.Contains("LoginBonus", Run("screen"));
-		Run("tap LoginBonus(Clone)", "wait 1");
+		Home("Hanako");
 		string screen = Run("screen");
-		Assert.True(screen.Contains("\"Hanako\"") && !screen.Contains("LoginBonus"), screen);
+		Assert.Contains("Name \"Hanako\"", screen);
+		Assert.Contains("Ap [gauge_ap]", screen);
+		Assert.DoesNotContain("LoginBonus", screen);
 		Assert.Equal(HUD_STATE.MENU, Singleton<HudManager>.Instance.state);
 	}
 }

@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A test that plays the game as the Host joins it: a game server stand-in of its own, the Host's
+/// scene and the Host's commands.
+/// </summary>
+public abstract class Play : IDisposable
+{
+	protected GameServer.Server server = new GameServer.Server();
+
+	protected Play()
+	{
+		server.Start(0);
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	/// <summary>
+	/// Runs the Host's commands; gives what they print.
+	/// </summary>
+	protected static string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string c in commands) output += Program.Command(c);
+		return output;
+	}
+
+	/// <summary>
+	/// Starts the game for a registered player who has done the tutorial and brings it from the
+	/// title to the home map, the login bonus closed.
+	/// </summary>
+	protected GameServer.Player Home(string name)
+	{
+		GameServer.Player known = server.World.NewPlayer("");
+		known.Registered = true;
+		known.Name = name;
+		known.Tutorial = 99;
+		Program.Start(server.Url);
+		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 1");
+		return known;
+	}
+}

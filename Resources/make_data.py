@@ -24,6 +24,9 @@ ASSETS = [
     (0, 'SettingsData'), (0, 'SkillsData'), (3, 'text'), (1, 'patterns'), (1, 'enemies'),
     (2, 'Thumbnails'), (3, 'menu'), (13, 'MainMap1'), (3, 'prologue'), (3, 'tutorial'),
 ]
+# The avatars and weapons of the game server stand-in's units (GetFullName makes Chara1_Avatar
+# and Weapon1 of them).
+ASSETS += [(kind, name + str(i)) for kind, name in ((5, 'Chara'), (5, 'Spirit'), (12, '')) for i in (1, 2, 3)]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
     for kind, name in assets:

@@ -84,10 +84,14 @@ public class MenuPage : MonoBehaviour
 		return (stack.length > 0) ? (MENUPAGE_TYPE)stack[stack.length - 1] : (MENUPAGE_TYPE)(-1);
 	}
 
+	/// <summary>
+	/// The page shown ends the transition its caller started (VIEW_LIST, LEVELUP_LIST, a list's OK).
+	/// </summary>
 	public virtual Transform Open(MENUPAGE_TYPE type)
 	{
 		if (page != null) Destroy(page.gameObject);
 		page = Singleton<PrefabPool>.Instance.AddTo(type.ToString(), content, Vector3.one, Vector3.zero);
+		Singleton<HudManager>.Instance.transition = false;
 		return page;
 	}
 

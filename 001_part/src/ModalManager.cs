@@ -673,6 +673,7 @@ public class ModalManager : Singleton<ModalManager>
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.PRESENTLIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.PRESENT_BACK:
+		case BUTTON_ACTION.EX_LINK_BACK:
 			MenuPage.Back();
 			break;
 		case BUTTON_ACTION.PRESENT_OK:
@@ -706,6 +707,12 @@ public class ModalManager : Singleton<ModalManager>
 			break;
 		case BUTTON_ACTION.LIST_UNIT:
 			MenuPage.Instantiate(MENUPAGE_TYPE.LIST_UNIT);
+			break;
+		case BUTTON_ACTION.SHOW_UNIT_SKILL_EXPLAIN:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.WORD_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.EX_DETAIL_LEVELUP:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.EQUIP_LEVEL_UP, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.BUY_COIN:
 			Shop.setDispStateBuyBall();
@@ -798,6 +805,7 @@ public class ModalManager : Singleton<ModalManager>
 			MenuPage.Instantiate(MENUPAGE_TYPE.SHOP);
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SHOP_EXCHANGE, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
+		case BUTTON_ACTION.LIB_BACK_EQUIP:
 		case BUTTON_ACTION.EQUIP_EXECUTE:
 			// Nothing is sent unless the equipment has changed. Otherwise the set, character,
 			// weapon and pet ids are queued in that order for the edit request.

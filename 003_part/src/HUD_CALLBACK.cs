@@ -1,5 +1,5 @@
 /// <summary>
-/// Callback ids for HUD menus. Values run 0 to 98 with no gaps, so a new id takes 99; a name set
+/// Callback ids for HUD menus. Values run 0 to 97 with no gaps, so a new id takes 98; a name set
 /// to another member shares its value.
 /// </summary>
 [System.Serializable]
@@ -111,7 +111,6 @@ public enum HUD_CALLBACK
 	START	= 95,
 	SYNCHRONIZE	= 96,
 	SYNCHRONIZE_SCENE	= 97,
-	VIEW_LIST	= 98,
 	EVENT_VERIFY	= LOAD_QUESTS,	// TutorialManager sets (HUD_CALLBACK)10 to load the stage's quests
 	GO_MAP	= MENU,	// MENU handles the closeAllMenu that ALL_HIDE_MAP sets
 	OVERLIMIT	= MENU2,	// the next post-reward check
@@ -120,4 +119,5 @@ public enum HUD_CALLBACK
 	SHOW_DIALOG	= STORY,	// the daily event's opening story, as EVENT_STAGE does
 	ON_QUEST_RELATED_STORY_END	= EVENT_VERIFY,
 	PICK_MAP_STAGE	= EVENT_VERIFY,	// after a stage's opening story
+	VIEW_LIST	= EQUIP_MENU,	// the units synchronized, the equip menu opens
 }

@@ -19,7 +19,6 @@ namespace GameServer
 		public string Description;
 		public byte WeaponType;
 		public byte Attribute;
-		public byte SkillId = 1;
 		public byte LevelMax = 20;
 		public short Hp, Attack, Defense, Heal;
 
@@ -37,6 +36,9 @@ namespace GameServer
 		}
 
 		public byte Type { get { return (byte)(Id / 1000); } }
+
+		// The skill of Resources/Data/SkillsData.json (1-based): 1 for charas and weapons, 2 for spirits.
+		public byte SkillId { get { return (byte)(Type == 3 ? 2 : 1); } }
 
 		// The client's own default name: Chara7 for 1007, Weapon15 for 2015, Spirit3 for 3003.
 		public string Prefab { get { return (Type == 1 ? "Chara" : Type == 2 ? "Weapon" : "Spirit") + (Id % 1000); } }
@@ -396,7 +398,7 @@ namespace GameServer
 				new UnitMaster(1001, "見習い剣士", "剣をふるう旅の若者。", 0, 1, 120, 30, 10, 10),
 				new UnitMaster(1002, "弓使い", "遠くの敵を射ぬく狩人。", 2, 2, 100, 35, 8, 12),
 				new UnitMaster(1003, "魔法使い", "ことばの力をあやつる。", 3, 3, 90, 40, 6, 15),
-				new UnitMaster(2001, "木の剣", "軽い練習用の剣。", 0, 1, 10, 15, 5, 0),
+				new UnitMaster(2001, "木の剣", "攻撃$の練習用の剣。", 0, 1, 10, 15, 5, 0),
 				new UnitMaster(2002, "木の弓", "軽い練習用の弓。", 2, 2, 8, 18, 3, 0),
 				new UnitMaster(2003, "鉄の剣", "よく切れる剣。", 0, 1, 15, 25, 8, 0),
 				new UnitMaster(3001, "火の精", "炎をまとう精霊。", 0, 1, 20, 10, 5, 5),

@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// The start: builds the scene, points the game at its server (the stand-in on a free loopback
 /// port unless --server URL is given), then runs the engine loop by the commands typed on
-/// standard input, one a line: tap NAME, type TEXT, key KEYCODE, wait SECONDS, screen, state, quit.
+/// standard input, one a line: tap NAME, type TEXT, key KEYCODE, pinch PIXELS, wait SECONDS, screen, state,
+/// quit.
 /// --prefs FILE keeps PlayerPrefs in that file.
 /// </summary>
 public static class Program
@@ -90,6 +91,9 @@ public static class Program
 				EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				EngineLoop.Step();
 				return "";
+			case "pinch":
+				EngineLoop.Pinch(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				return "";
 			case "wait":
 				EngineLoop.RunFor(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 				return "";
@@ -100,6 +104,6 @@ public static class Program
 			case "quit":
 				return null;
 		}
-		return "unknown command " + verb + " (tap NAME, type TEXT, key KEYCODE, wait SECONDS, screen, state, quit)\n";
+		return "unknown command " + verb + " (tap NAME, type TEXT, key KEYCODE, pinch PIXELS, wait SECONDS, screen, state, quit)\n";
 	}
 }

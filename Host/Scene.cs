@@ -88,6 +88,8 @@ public static class Scene
 
 		ModalManager modal = (ModalManager)Child(managers, "ModalManager").AddComponent(typeof(ModalManager));
 		modal.textParent = new Transform[] { Child(ui, "TextPanel0").transform, Child(ui, "TextPanel1").transform, Child(ui, "TextPanel2").transform };
+		// The windows' panels: a window's position on screen is worked out up to its panel.
+		foreach (Transform t in modal.textParent) t.gameObject.AddComponent(typeof(UIPanel));
 		modal.textBgParent = GameObject.Find("TextBgPanel").transform;
 		modal.headerParent = Child(ui, "HeaderPanel").transform;
 		modal.cam = cam;

@@ -590,6 +590,11 @@ public class Manager : Singleton<Manager>
     public virtual void CheckInputs()
     {
         int pointer = 0;
+        // Two fingers pinch: pinchDistance is how far apart they are, pinch how much that changed
+        // this frame in screen widths (0 on the frame they touch and with fewer fingers).
+        float distance = Input.touchCount > 1 ? (Input.GetTouch(0).position - Input.GetTouch(1).position).magnitude : 0f;
+        pinch = (pinchDistance > 0f && distance > 0f) ? (distance - pinchDistance) / Screen.width : 0f;
+        pinchDistance = distance;
         // While the network is busy or input is locked, every input is dropped as EMPTY, including
         // releases.
         if (NetManager.busy || inputLocked)

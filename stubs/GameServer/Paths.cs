@@ -208,11 +208,12 @@ namespace GameServer
 			r.List(open, e => r.U8(e.Number).W(e.Title).N(e.Story));
 		}
 
-		// The master ids of every unit the player has owned, by kind.
+		// Every unit the player has met, by kind, as the client's unit rows take it: the index of the
+		// player's unit of that master id, or -1 for one no longer owned.
 		void AppEncyclopedia(Request q, Reply r)
 		{
 			for (int type = 1; type <= 3; type++)
-				r.List(q.Player.Seen.Where(id => id / 1000 == type).OrderBy(id => id).ToList(), id => r.I16(id));
+				r.List(q.Player.Seen.Where(id => id / 1000 == type).OrderBy(id => id).ToList(), id => r.I16(q.Player.Units.FindIndex(u => u.Master.Id == id)));
 		}
 
 		// ---- notices, help, events

@@ -108,24 +108,33 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// One finger, reported both as touch 0 and as mouse button 0, and the keys pressed this
-	/// frame; the Host sets them for the next frame through the engine loop.
+	/// One finger, reported both as touch 0 and as mouse button 0, a second finger (touch 1) for
+	/// a pinch, and the keys pressed this frame; the Host sets them for the next frame through the
+	/// engine loop.
 	/// </summary>
 	public static class Input
 	{
 		internal static Vector2 pendingPosition;
 		internal static bool pendingDown;
 		internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
-		private static Vector2 position, lastPosition;
-		private static bool down, wasDown;
+		internal static Vector2 pendingSecond;
+		internal static bool pendingSecondDown;
+		private static Vector2 position, lastPosition, second;
+		private static bool down, wasDown, secondDown;
 		private static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
-		public static int touchCount { get { return down || wasDown ? 1 : 0; } }
+		public static int touchCount { get { return (down || wasDown ? 1 : 0) + (secondDown ? 1 : 0); } }
 		public static Vector3 mousePosition { get { return position; } }
 
 		public static Touch GetTouch(int index)
 		{
 			Touch t = new Touch();
+			if (index == 1)
+			{
+				t.position = second;
+				t.phase = TouchPhase.Moved;
+				return t;
+			}
 			t.position = position;
 			t.phase = down && !wasDown ? TouchPhase.Began : !down ? TouchPhase.Ended : position != lastPosition ? TouchPhase.Moved : TouchPhase.Stationary;
 			return t;
@@ -142,6 +151,8 @@ namespace UnityEngine
 			wasDown = down;
 			position = pendingPosition;
 			down = pendingDown;
+			second = pendingSecond;
+			secondDown = pendingSecondDown;
 			keys = new HashSet<KeyCode>(pendingKeys);
 			pendingKeys.Clear();
 		}
@@ -149,7 +160,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			pendingPosition = position = lastPosition = Vector2.zero;
-			pendingDown = down = wasDown = false;
+			pendingDown = down = wasDown = pendingSecondDown = secondDown = false;
 			pendingKeys.Clear();
 			keys.Clear();
 		}

@@ -122,6 +122,26 @@ namespace UnityEngine
 		public static bool Tap(string name) { return UICamera.Tap(name); }
 
 		/// <summary>
+		/// A pinch: two fingers 100 pixels apart about the screen's centre move apart by that many
+		/// pixels (together when negative, by less than 100) over ten frames, then lift.
+		/// </summary>
+		public static void Pinch(float by)
+		{
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			for (int i = 0; i <= 10; i++)
+			{
+				Vector2 half = new Vector2((100f + by * i / 10f) / 2f, 0f);
+				SetPointer(centre - half, true);
+				Input.pendingSecond = centre + half;
+				Input.pendingSecondDown = true;
+				Step();
+			}
+			SetPointer(centre, false);
+			Input.pendingSecondDown = false;
+			Step();
+		}
+
+		/// <summary>
 		/// Types the text into the input selected by the last tap.
 		/// </summary>
 		public static void Type(string text) { UIInput.Type(text); }

@@ -146,8 +146,8 @@ public class GameServerTests : IDisposable
 		Assert.Equal(0, Success("equip/levelup", "id", chara.ToString(), "amount", "50"));
 		Assert.Equal(server.World.Words.Count, Ask("equip/wordlist", BinaryLoader.get_equip_wordlist, "chara", "1001").wordlist.Length);
 		var seen = Ask("app/encyclopedia", BinaryLoader.get_encyclopedia);
-		Assert.Equal(new short[] { 1001, 1002 }, seen.characters);
-		Assert.Equal(new short[] { 3001 }, seen.spirits);
+		Assert.Equal(new short[] { 0, 3 }, seen.characters);
+		Assert.Equal(new short[] { 2 }, seen.spirits);
 	}
 
 	[Fact]

@@ -9,7 +9,12 @@ public class UnitTests : Play
 	public void Scratch()
 	{
 		Home("Hanako");
-		string s = Run("tap Units", "wait 3", "tap Set1/Chara/Select", "wait 2", "screen", "tap 0_03_List/Select", "wait 1", "tap Ok", "wait 3", "screen");
+		string s = Run("tap Units", "wait 3", "tap Set1/Chara/Detail/Info", "wait 2", "screen");
+		s += "scale " + Singleton<HudManager>.Instance.unitVisual.localScale + " " + Singleton<HudManager>.Instance.unitVisual.name + "\n";
+		s += Run("pinch 200", "wait 1");
+		s += "scale " + Singleton<HudManager>.Instance.unitVisual.localScale + "\n";
+		s += Run("pinch -80", "wait 1");
+		s += "scale " + Singleton<HudManager>.Instance.unitVisual.localScale + "\n";
 		System.IO.File.WriteAllText("/tmp/scratch/out.txt", s);
 	}
 }

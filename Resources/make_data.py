@@ -73,6 +73,7 @@ WORDING = {
     'N_MAINTENANCE': 'Under maintenance: $', 'INHERIT_SESSION_CAUTION': 'Transfer code valid until $',
     'PRESENT_ACCEPTED': 'Received: $', 'PRESENT_CONFIRM': 'Receive $?',
     'LOGIN_NAME_ASK_INVALID': 'This name can not be used.',
+    'CANT_LEVELUP_REASON': 'Not enough crystals to level up.', 'CANT_LEVELUP_TITLE': 'This unit is at its highest level.',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

@@ -9,12 +9,7 @@ public class UnitTests : Play
 	public void Scratch()
 	{
 		Home("Hanako");
-		string s = Run("tap Units", "wait 3", "tap Set1/Chara/Detail/Info", "wait 2", "screen");
-		s += "scale " + Singleton<HudManager>.Instance.unitVisual.localScale + " " + Singleton<HudManager>.Instance.unitVisual.name + "\n";
-		s += Run("pinch 200", "wait 1");
-		s += "scale " + Singleton<HudManager>.Instance.unitVisual.localScale + "\n";
-		s += Run("pinch -80", "wait 1");
-		s += "scale " + Singleton<HudManager>.Instance.unitVisual.localScale + "\n";
+		string s = Run("tap Library", "wait 2", "screen", "tap TabPet", "wait 1", "tap Pet/Table/000List/Select", "wait 2", "screen", "tap Menus/Footer/Back", "wait 2", "screen");
 		System.IO.File.WriteAllText("/tmp/scratch/out.txt", s);
 	}
 }

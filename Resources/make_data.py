@@ -70,6 +70,9 @@ WORDING = {
     'N_MAINTENANCE': 'Under maintenance: $', 'INHERIT_SESSION_CAUTION': 'Transfer code valid until $',
     'PRESENT_ACCEPTED': 'Received: $', 'PRESENT_CONFIRM': 'Receive $?',
     'LOGIN_NAME_ASK_INVALID': 'This name can not be used.',
+    'MENU_TITLE_FRIENDS': 'Friends', 'MENU_INVITE': 'Invite code', 'FRIENDSSEARCH': 'Keyword search', 'MENU_TITLE_MENU': 'Menu',
+    'FRIENDSSEARCH_RESULT_KEY': 'Keyword: $', 'N_FRIEND_TODAY_CHALLENGE': "Today's challenge: $",
+    'NEW_INVITE_SUBMIT_GENERIC_ERROR': 'This invite code can not be used.',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

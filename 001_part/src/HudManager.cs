@@ -708,6 +708,9 @@ public class HudManager : Singleton<HudManager>
 		case CONNECTION_TYPE.FRIEND_REFER:
 			yield return StartCoroutine(Singleton<NetManager>.Instance.friend_Rrefer());
 			break;
+		case CONNECTION_TYPE.FRIENDS_SEND:
+			yield return StartCoroutine(Singleton<NetManager>.Instance.FriendSendAP());
+			break;
 		case CONNECTION_TYPE.WORD_LIST:
 			yield return StartCoroutine(Singleton<NetManager>.Instance.wordlist());
 			break;
@@ -1989,6 +1992,7 @@ public class HudManager : Singleton<HudManager>
 				manager.SetState(GAME_STATE.START);
 				break;
 			case HUD_CALLBACK.FRIEND_REQUEST:
+			case HUD_CALLBACK.LOGIN_BONUS_END:
 				if (Singleton<NetManager>.Instance.output.length > 0)
 				{
 					Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST);

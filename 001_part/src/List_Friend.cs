@@ -201,7 +201,10 @@ public class List_Friend : MonoBehaviour
 	// ----------------------------------------------------------------
 	public void OnPress( bool isPressed ) { Debug.Log( "**" ); }
 	
-	public void OnPressBtn()		{  }
+	/// <summary>
+	/// The balloon of a friend's row sends them AP (friend/send).
+	/// </summary>
+	public void OnPressBtn()		{	FriendsMenu.send_friend_id = fD.public_id;	FriendsMenu.send_friend_name = fD.name;	Singleton<ModalManager>.Instance.Execute( BUTTON_ACTION.SEND_FRIENDS ); }
 	/// <summary>
 	/// The slot limit is checked again at press time since counts can change after the row was
 	/// filled.

@@ -694,6 +694,30 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.FRIENDS_SEARCH_NOW:
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_SEARCH, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
+		case BUTTON_ACTION.FRIENDS_MENU:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_LIST_FIRST_ARRIVAL, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.FRIEND_GETLIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.FRIEND_ACCEPTLIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_REQUEST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.FRIEND_SEARCH:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_ID_SEARCH, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.N_CONFIRM_APPROV:
+			Show(MODAL_TYPE.N_CONFIRM_APPROV, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_CONFIRM_DISSOLVE:
+			Show(MODAL_TYPE.N_CONFIRM_DISSOLVE, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_CONFIRM_REJECT:
+			Show(MODAL_TYPE.N_CONFIRM_REJECT, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_CONFIRM_PREFER:
+			Show(MODAL_TYPE.N_CONFIRM_PREFER, Singleton<HudManager>.Instance.transform, true);
+			break;
 		case BUTTON_ACTION.VIEW_LIST:
 			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.VIEW_LIST;
 			Singleton<HudManager>.Instance.transition = true;
@@ -764,6 +788,9 @@ public class ModalManager : Singleton<ModalManager>
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SERIAL_INPUT, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		}
+		case BUTTON_ACTION.MAIN_MENU:
+			MenuPage.Instantiate(MENUPAGE_TYPE.MAIN);
+			break;
 		case BUTTON_ACTION.INVITE:
 			MenuPage.Instantiate(MENUPAGE_TYPE.INVITE);
 			break;
@@ -1005,7 +1032,7 @@ public class ModalManager : Singleton<ModalManager>
 				{
 					StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.N_QUEST_USE_AP, HUD_STATE.DONE, LOADING_TYPE.NONE));
 				}
-				else if (action == BUTTON_ACTION.LOGIN_BONUS)
+				else if (action == BUTTON_ACTION.LOGIN_BONUS || action == BUTTON_ACTION.DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST)
 				{
 					// Login bonus forces layer 1, so it opens in the second parent slot whatever
 					// the current depth.

@@ -76,7 +76,17 @@ public class N_FriendSearch : MonoBehaviour {
       Fill();
    }
    
+   /// <summary>
+   /// Shows the player waiting on the same keyword (an empty record while nobody is); the button
+   /// registers them while they are not yet a friend.
+   /// </summary>
    public virtual void  Fill ()  {
+      bool found = data.result.public_id != string.Empty;
+      nameLbl.text = data.result.name;
+      iconSpr.spriteName = found ? string.Empty + data.result.avatar : string.Empty;
+      lblState.text = found ? Text.Get((int)(data.result.pending < 1 ? TEXT.REGISTER_COMPLETED : TEXT.REGISTER_UNREQUESTED)) : string.Empty;
+      btnState.customMessage = data.result.public_id;
+      btnState.gameObject.SetActive(found && 1 <= data.result.pending);
    }
    
    /// <summary>

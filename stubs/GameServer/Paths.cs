@@ -511,13 +511,13 @@ namespace GameServer
 				.U8(pending == 0 && p.ApSent.GetValueOrDefault(o, -1) != Now / 86400 ? 1 : 0).U8(pending).U8(o.Spirit.Attribute));
 		}
 
-		// pending 1: already a friend, so no request can be made.
+		// pending 0: already a friend, so no request can be made (YuGUI.getIsFriendFromPending).
 		void SearchResult(Reply r, Player p, Other o)
 		{
 			if (o == null)
 				r.N("").W("").U8(0).W("").I16(0).U8(0).U8(0);
 			else
-				r.N(o.PublicId).W(o.Name).U8(o.Level).W(Ago(o.LastActive)).I16(o.Chara.Id).U8(p.Friends.Contains(o) ? 1 : 0).U8(o.Spirit.Attribute);
+				r.N(o.PublicId).W(o.Name).U8(o.Level).W(Ago(o.LastActive)).I16(o.Chara.Id).U8(p.Friends.Contains(o) ? 0 : 1).U8(o.Spirit.Attribute);
 		}
 
 		/// <summary>

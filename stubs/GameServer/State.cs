@@ -410,7 +410,7 @@ namespace GameServer
 				NewOther("10000004", "じろう", 20, 1001, 3001, 172800, "INV10000004", 0),
 				NewOther("10000005", "さくら", 5, 1002, 3003, 60, "INV10000005", 300),
 			};
-			Others[1].Keyword = "やまびこ";
+			Others[1].Keyword = "やまびこさん";
 			Others[2].Full = true;
 			Others[0].MissionCount = 3;
 

@@ -226,8 +226,8 @@ public class GameServerTests : IDisposable
 
 		// The keyword meet-up: no partner waits on this one; one waits on the other.
 		Assert.Equal(string.Empty, Ask("friend/init", BinaryLoader.get_friend_search, "key", "なし").result.public_id);
-		Assert.Equal("10000003", Ask("friend/search", BinaryLoader.get_friend_search, "key", "やまびこ").result.public_id);
-		Assert.Equal(1, Ask("friend/add", BinaryLoader.get_friend_search, "friend", "10000003", "key", "やまびこ").result.pending);
+		Assert.Equal("10000003", Ask("friend/search", BinaryLoader.get_friend_search, "key", "やまびこさん").result.public_id);
+		Assert.Equal(0, Ask("friend/add", BinaryLoader.get_friend_search, "friend", "10000003", "key", "やまびこさん").result.pending);
 		Ask("friend/close", b => 0);
 		Assert.Equal(string.Empty, p.Keyword);
 

@@ -31,18 +31,27 @@ public abstract class Play : IDisposable
 
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
-	/// title to the home map, the login bonuses (the day's and the campaign's) and the day's
-	/// friend mission closed.
+	/// title to the home map, the login bonuses and the day's friend mission closed.
 	/// </summary>
 	protected GameServer.Player Home(string name)
+	{
+		GameServer.Player known = LoginBonuses(name);
+		Run("tap Right", "wait 1");
+		return known;
+	}
+
+	/// <summary>
+	/// As Home, up to the day's friend mission, which shows once the day's and the campaign's
+	/// login bonuses are closed.
+	/// </summary>
+	protected GameServer.Player LoginBonuses(string name)
 	{
 		GameServer.Player known = server.World.NewPlayer("");
 		known.Registered = true;
 		known.Name = name;
 		known.Tutorial = 99;
 		Program.Start(server.Url);
-		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 4", "tap LoginBonus(Clone)", "wait 1",
-			"tap Right", "wait 1");
+		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 4", "tap LoginBonus(Clone)", "wait 1");
 		return known;
 	}
 }

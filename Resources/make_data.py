@@ -70,6 +70,9 @@ WORDING = {
     'N_MAINTENANCE': 'Under maintenance: $', 'INHERIT_SESSION_CAUTION': 'Transfer code valid until $',
     'PRESENT_ACCEPTED': 'Received: $', 'PRESENT_CONFIRM': 'Receive $?',
     'LOGIN_NAME_ASK_INVALID': 'This name can not be used.',
+    'TITLE_NOTIFICATION': 'News', 'MENU_NOTIFICATION': 'News', 'BUTTON_NOTIFICATION_DETAIL': 'All news', 'MENU_SERIAL': 'Serial code',
+    'BUTTON_OK': 'OK', 'BUTTON_YES': 'Yes', 'BUTTON_CLOSE': 'Close', 'BUTTON_BACK': 'Back', 'PRESENT': 'all the presents',
+    'PRESENT_GET_ALL': 'Receive all', 'PRESENT_GET_NO_UNIT': 'Receive all but units', 'N_FRIEND_TODAY_CHALLENGE': "Today's challenge: $",
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

@@ -610,6 +610,12 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.NOTIFICATION:
 			StartCoroutine(Singleton<NetManager>.Instance.GetNotificationList());
 			break;
+		case BUTTON_ACTION.EVENT_LIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.EVENT_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.SHOW_DAILY_EVENT:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.DAILY_EVENT, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
 		case BUTTON_ACTION.GO_MAP:
 			Singleton<HudManager>.Instance.transition = true;
 			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.GO_MAP;
@@ -758,6 +764,9 @@ public class ModalManager : Singleton<ModalManager>
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.NEW_TUTORIAL, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.SERIAL:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SERIAL_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.SERIAL_USED:
 		{
 			Singleton<NetManager>.Instance.input.Add(SerialInput.campaign);
 			Singleton<NetManager>.Instance.input.Add(SerialInput.serial);

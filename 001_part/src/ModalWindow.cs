@@ -27,6 +27,14 @@ public class ModalWindow : MonoBehaviour
 	}
 
 	/// <summary>
+	/// ModalManager.HideAll sends this to every window: it goes at once, without its action.
+	/// </summary>
+	public virtual void OnCloseImmediate()
+	{
+		Destroy(gameObject);
+	}
+
+	/// <summary>
 	/// ModalManager sends OnOpen to every window it opens, and OnClose when it starts closing one.
 	/// Once the window has come in, the manager is told it is shown (7) and the window beneath is
 	/// let go (10); once it has gone, that it is hidden (8), which pops it and runs OnAction.

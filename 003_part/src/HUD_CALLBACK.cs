@@ -1,5 +1,5 @@
 /// <summary>
-/// Callback ids for HUD menus. Values run 0 to 98 with no gaps, so a new id takes 99; a name set
+/// Callback ids for HUD menus. Values run 0 to 98 (80 unused), so a new id takes 99; a name set
 /// to another member shares its value.
 /// </summary>
 [System.Serializable]
@@ -93,7 +93,7 @@ public enum HUD_CALLBACK
 	LACK_DATA	= 77,
 	LACK_DATA_PICKUP	= 78,
 	LOG	= 79,
-	LOGIN_BONUS_END	= 80,
+	LOGIN_BONUS_END	= FRIEND_REQUEST,	// LoginBonus closed: FRIEND_REQUEST shows the next bonus, or the day's mission
 	MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK	= 81,
 	MENU	= 82,
 	MENU1	= 83,

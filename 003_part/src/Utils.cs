@@ -837,8 +837,8 @@ public enum BUTTON_ACTION	// Enum: int
 	AP_SELECT,	// int, 121
 	BACK,	// int, 122
 	BACKGROUND_SHOP,	// int, 123
-	BackTitle,	// int, 124
-	BACK_GACHA,	// int, 125
+	BackTitle = PRESENT_BACK,	// N_Present: out of the present box, which the next opening fills afresh (124 unused)
+	BACK_GACHA = 125,	// int, 125
 	BACK_HOME,	// int, 126
 	BACK_TO_DESTINATION,	// int, 127
 	BILLING_BULLY,	// int, 128
@@ -852,8 +852,8 @@ public enum BUTTON_ACTION	// Enum: int
 	CONFIRM_CLEAR,	// int, 136
 	DATA_CLEAR,	// int, 137
 	DECK,	// int, 138
-	DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST,	// int, 139
-	DIALOG_LACK_DATA,	// int, 140
+	DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST = LOGIN_BONUS,	// the next login bonus in the window (139 unused)
+	DIALOG_LACK_DATA = 140,	// int, 140
 	DIALOG_LACK_DATA_PICKUP,	// int, 141
 	DIALOG_NOT_MAKE_FRIEND,	// int, 142
 	EQUIP,	// int, 143

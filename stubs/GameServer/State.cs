@@ -380,7 +380,7 @@ namespace GameServer
 		public const int MissionTarget = 10;
 		public readonly List<Notice> Notices;
 		public readonly int AgreementId = 5;
-		public readonly List<string[]> NoticeBanners = new List<string[]> { new[] { "static/banner_notice_1.png", "#gacha" } };
+		public readonly List<string[]> NoticeBanners = new List<string[]> { new[] { "static/banner_event_1.png", "#event" }, new[] { "static/banner_notice_1.png", "#gacha" } };
 		public readonly List<string> LoginBanners = new List<string> { "static/banner_login_1.png" };
 		public readonly List<HelpTopic> Help;
 		public readonly List<Episode> Story;

@@ -31,7 +31,7 @@ public abstract class Play : IDisposable
 
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
-	/// title to the home map, the login bonus closed.
+	/// title to the home map, the login bonus, the campaign bonus and the day's mission closed.
 	/// </summary>
 	protected GameServer.Player Home(string name)
 	{
@@ -40,7 +40,8 @@ public abstract class Play : IDisposable
 		known.Name = name;
 		known.Tutorial = 99;
 		Program.Start(server.Url);
-		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 1");
+		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 2", "tap LoginBonus(Clone)", "wait 2",
+			"tap Right", "wait 1");
 		return known;
 	}
 }

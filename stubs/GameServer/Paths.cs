@@ -225,12 +225,13 @@ namespace GameServer
 				r.List(World.NoticeBanners, b => r.N(b[0]).N(b[1]));
 		}
 
-		// A notice as a script: one text run a line, shown in order; an unknown id is empty.
+		// A notice as a script: one text run a line, shown in order, the last with the notice's link; an
+		// unknown id is empty.
 		void NoticeScript(Reply r, int id)
 		{
 			Notice n = World.Notices.Find(x => x.Id == id) ?? new Notice { Title = "", Lines = new string[0] };
 			r.U8(n.Type).W(n.Title);
-			r.List(n.Lines, line => r.W(line).U8(0x10).N("000000").N("#none"));
+			r.List(n.Lines, line => r.W(line).U8(0x10).N("000000").N(line == n.Lines[n.Lines.Length - 1] ? n.Link : "#none"));
 			r.I16(0);
 			r.List(Enumerable.Range(0, n.Lines.Length).ToList(), i => r.U8(0).U8(i));
 		}

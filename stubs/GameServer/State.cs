@@ -184,6 +184,8 @@ namespace GameServer
 		public byte Type;
 		public bool Listed = true;
 		public string[] Lines;
+		// Where a tap on the last line leads (an in-game "#..." link or a web address).
+		public string Link = "#none";
 	}
 
 	public class HelpTopic
@@ -466,7 +468,7 @@ namespace GameServer
 			Notices = new List<Notice> {
 				new Notice { Id = 1, Title = "ようこそ", DisplayedAt = Start - 3 * 86400, Type = 0, Lines = new[] { "ことばで戦う冒険へようこそ。", "まずはクエストに挑戦しよう。" } },
 				new Notice { Id = 2, Title = "新しいガチャ", DisplayedAt = Start - 86400, Type = 1, Lines = new[] { "プレミアムガチャが登場しました。" } },
-				new Notice { Id = 3, Title = "週末キャンペーン", DisplayedAt = Start - 3600, Type = 1, Lines = new[] { "ログインするとプレゼントがもらえます。" } },
+				new Notice { Id = 3, Title = "週末キャンペーン", DisplayedAt = Start - 3600, Type = 1, Lines = new[] { "ログインするとプレゼントがもらえます。", "イベントはこちら" }, Link = "#event" },
 				new Notice { Id = 5, Title = "利用規約", Listed = false, Lines = new[] { "本サービスをご利用の前にお読みください。", "ご利用をもって同意したものとします。" } },
 				new Notice { Id = 6, Title = "特定商取引法に基づく表記", Listed = false, Lines = new[] { "販売価格は各商品に表示しています。" } },
 			};

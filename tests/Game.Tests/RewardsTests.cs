@@ -80,17 +80,17 @@ public class RewardsTests : Play
 	}
 
 	[Fact]
-	public void ANoticeOpensFromTheListAndTheHistoryAndItsBannerLinksToTheEvents()
+	public void ANoticeOpensFromTheListAndTheHistoryAndItsLinkLeadsToTheEvents()
 	{
 		Home("Hanako");
 		Run("tap Notice", "wait 2", "tap 02", "wait 2");
 		Assert.Contains("\"[000000]プレミアムガチャが登場しました。\"", Run("screen"));
 		Run("tap Close", "wait 2", "tap History", "wait 2", "tap 03", "wait 2");
 		Assert.Contains("\"[000000]まずはクエストに挑戦しよう。\"", Run("screen"));
-		Run("tap Close", "wait 2", "tap Notice", "wait 2", "tap NotificationList(Clone)", "wait 2");
+		Run("tap Close", "wait 2", "tap Notice", "wait 2", "tap 01", "wait 2", "tap NotificationScripted(Clone)/Scroll/Content/02", "wait 2");
 		string screen = Run("screen");
 		Assert.Contains("EVENT_LIST(Clone)", screen);
-		Assert.DoesNotContain("NotificationList", screen);
+		Assert.DoesNotContain("Notification", screen);
 	}
 
 	[Fact]

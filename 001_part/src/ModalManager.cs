@@ -766,6 +766,7 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.SERIAL:
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SERIAL_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
+		// SerialInput's OK sends this as (BUTTON_ACTION)41.
 		case BUTTON_ACTION.SERIAL_USED:
 		{
 			Singleton<NetManager>.Instance.input.Add(SerialInput.campaign);

@@ -73,6 +73,9 @@ WORDING = {
     'MENU_TITLE_FRIENDS': 'Friends', 'MENU_INVITE': 'Invite code', 'FRIENDSSEARCH': 'Keyword search', 'MENU_TITLE_MENU': 'Menu',
     'FRIENDSSEARCH_RESULT_KEY': 'Keyword: $', 'N_FRIEND_TODAY_CHALLENGE': "Today's challenge: $",
     'NEW_INVITE_SUBMIT_GENERIC_ERROR': 'This invite code can not be used.',
+    'TITLE_NOTIFICATION': 'News', 'MENU_NOTIFICATION': 'News', 'BUTTON_NOTIFICATION_DETAIL': 'All news', 'MENU_SERIAL': 'Serial code',
+    'BUTTON_OK': 'OK', 'BUTTON_YES': 'Yes', 'BUTTON_CLOSE': 'Close', 'BUTTON_BACK': 'Back', 'PRESENT': 'all the presents',
+    'PRESENT_GET_ALL': 'Receive all', 'PRESENT_GET_NO_UNIT': 'Receive all but units',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

@@ -1992,7 +1992,6 @@ public class HudManager : Singleton<HudManager>
 				manager.SetState(GAME_STATE.START);
 				break;
 			case HUD_CALLBACK.FRIEND_REQUEST:
-			case HUD_CALLBACK.LOGIN_BONUS_END:
 				if (Singleton<NetManager>.Instance.output.length > 0)
 				{
 					Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST);

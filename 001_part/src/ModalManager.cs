@@ -610,6 +610,12 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.NOTIFICATION:
 			StartCoroutine(Singleton<NetManager>.Instance.GetNotificationList());
 			break;
+		case BUTTON_ACTION.EVENT_LIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.EVENT_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.SHOW_DAILY_EVENT:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.DAILY_EVENT, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
 		case BUTTON_ACTION.GO_MAP:
 			Singleton<HudManager>.Instance.transition = true;
 			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.GO_MAP;
@@ -782,6 +788,10 @@ public class ModalManager : Singleton<ModalManager>
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.NEW_TUTORIAL, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.SERIAL:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SERIAL_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		// SerialInput's OK sends this as (BUTTON_ACTION)41.
+		case BUTTON_ACTION.SERIAL_USED:
 		{
 			Singleton<NetManager>.Instance.input.Add(SerialInput.campaign);
 			Singleton<NetManager>.Instance.input.Add(SerialInput.serial);
@@ -1032,7 +1042,7 @@ public class ModalManager : Singleton<ModalManager>
 				{
 					StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.N_QUEST_USE_AP, HUD_STATE.DONE, LOADING_TYPE.NONE));
 				}
-				else if (action == BUTTON_ACTION.LOGIN_BONUS || action == BUTTON_ACTION.DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST)
+				else if (action == BUTTON_ACTION.LOGIN_BONUS)
 				{
 					// Login bonus forces layer 1, so it opens in the second parent slot whatever
 					// the current depth.

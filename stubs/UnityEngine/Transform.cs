@@ -15,7 +15,8 @@ namespace UnityEngine
 		[NonSerialized] private Vector3 mScale = Vector3.one;
 
 		public Vector3 localPosition { get { return mPosition; } set { mPosition = value; } }
-		public Quaternion localRotation { get { return mRotation; } set { mRotation = value; } }
+		// As Unity does, a rotation set is normalized.
+		public Quaternion localRotation { get { return mRotation; } set { mRotation = Normalize(value); } }
 		public Vector3 localScale { get { return mScale; } set { mScale = value; } }
 
 		public Vector3 position
@@ -27,7 +28,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return mParent == null ? mRotation : mParent.rotation * mRotation; }
-			set { mRotation = mParent == null ? value : Inverse(mParent.rotation) * value; }
+			set { mRotation = Normalize(mParent == null ? value : Inverse(mParent.rotation) * value); }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -146,6 +147,7 @@ namespace UnityEngine
 		private static Quaternion Normalize(Quaternion q)
 		{
 			float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			if (m < 1E-05f) return Quaternion.identity;
 			return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
 		}
 	}

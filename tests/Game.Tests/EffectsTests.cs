@@ -143,4 +143,105 @@ public class EffectsTests
 		Assert.Equal(new Vector3(50f, 50f, 0f), panel.transform.localPosition);
 		Assert.False(follower);
 	}
+
+	[Fact]
+	public void FadesAndColoursReachTheirAlphaAndColourOverTheirTime()
+	{
+		Manager manager = Scene();
+		manager.started = true;
+		Singleton<HudManager>.Instance.openFactor = 0f;
+
+		// A fade out takes the sprites under it from shown to hidden.
+		GameObject fader = Make("Fader", null);
+		UISprite faded = Add<UISprite>(Make("Sprite", fader.transform));
+		Add<Fade>(fader).FadeOut(1f, -1);
+
+		// Once the battle has started, the foreground fades to its alpha.
+		UISprite foreground = Add<UISprite>(Make("Foreground", null));
+		Add<ForegroundFader>(foreground.gameObject);
+
+		// A panel with more children than its minimum fades in.
+		UIPanel panel = Add<UIPanel>(Make("Modal", null));
+		Add<AutoFade>(panel.gameObject);
+		for (int i = 0; i < 3; i++) Make("Window" + i, panel.transform);
+
+		// A boss-wave sign fades in while a boss wave runs.
+		UISprite sign = Add<UISprite>(Make("BossSign", null));
+		Hider hider = Add<Hider>(sign.gameObject);
+		hider.condition = HIDE_CONDITION.BOSS_WAVE;
+		hider.fadeIn = 0.5f;
+		Colorizer.boss = true;
+
+		Blink blink = Add<Blink>(Make("Blink", null, typeof(Renderer)));
+		blink.color1 = Color.black;
+		blink.color2 = Color.white;
+		blink.durationOn = blink.durationOff = 0.5f;
+		blink.StartBlink();
+
+		// A flash rises to full over half its time, and fades out once released.
+		kc flash = Add<kc>(Make("Flash", null, typeof(UISprite)));
+		flash.Init();
+		flash.Flash(1f, FLASH_TYPE.DAMAGE, 0);
+
+		// The sky turns from day to evening: its sprite, its gradient and the clouds beside it.
+		GameObject background = Make("Background", null);
+		GameObject sky = Make("Sky", background.transform, typeof(UISprite), typeof(MeshFilter), typeof(Renderer));
+		GradientQuad gradient = Add<GradientQuad>(sky);
+		gradient.ratioStart = 1f;
+		BackgroundController controller = Add<BackgroundController>(sky);
+		controller.backgroundColorDay = Color.white;
+		controller.backgroundColorEvening = Color.red;
+		controller.cloudColorEvening = Color.grey;
+		UISprite cloud = Add<UISprite>(Make("Cloud", Make("CloudParent", background.transform).transform));
+
+		// Effects hide while a window is open.
+		EffectDisplay display = Add<EffectDisplay>(Make("Effects", null));
+		GameObject effect = Make("Effect", display.transform);
+
+		// A window's filter shows and blocks touches while the window holds a child.
+		GameObject window = Make("Window", null);
+		AutoFilter filter = Add<AutoFilter>(Make("Filter", window.transform, typeof(UISprite), typeof(Collider)));
+		filter.GetComponent<UISprite>().enabled = false;
+		filter.collider.enabled = false;
+
+		// A paralysis bolt lands turned and placed at random and brightens on its curve.
+		ParalysisLightning bolt = Add<ParalysisLightning>(Make("Bolt", null));
+		bolt.sprite = Add<UISprite>(bolt.gameObject);
+		bolt.opacityCurve = new AnimationCurve();
+		EngineLoop.Run(1);
+		float boltAlpha = bolt.sprite.alpha;
+
+		EngineLoop.Run(9);
+		Assert.InRange(bolt.sprite.alpha, boltAlpha + 0.2f, 1f);
+		Assert.NotEqual(0f, bolt.transform.eulerAngles.z);
+		Assert.InRange(bolt.transform.localPosition.magnitude, 0.01f, 40f);
+		controller.DayToEvening(1f);
+		Assert.Equal(0.4f, blink.renderer.material.color.r, 0.01f);
+		Assert.Equal(0.6f, flash.GetComponent<UISprite>().alpha, 0.01f);
+		flash.Release();
+		ModalManager.activated = true;
+		Make("Content", window.transform);
+		EngineLoop.Run(1);
+		Assert.False(effect.activeSelf);
+		Assert.True(filter.GetComponent<UISprite>().enabled && filter.collider.enabled);
+		ModalManager.activated = false;
+		EngineLoop.Run(30);
+
+		Assert.Equal(0f, faded.alpha, 0.01f);
+		Assert.Equal(0.2f, foreground.alpha, 0.01f);
+		Assert.Equal(1f, panel.alpha);
+		Assert.Equal(1f, sign.alpha);
+		// Down to black, up to white, and down again.
+		Assert.Equal(1f / 3f, blink.renderer.material.color.r, 0.01f);
+		Assert.False(flash);
+		Assert.Equal(Color.red, sky.GetComponent<UISprite>().color);
+		Assert.Equal(Color.red, sky.GetComponent<MeshFilter>().mesh.colors[0]);
+		Assert.Equal(Color.grey, cloud.color);
+		// Turning back two degrees a second, for 41 frames.
+		Assert.Equal(360f - 41f * 2f / 30f, sky.transform.eulerAngles.z, 0.01f);
+		Assert.True(effect.activeSelf);
+		Colorizer.boss = false;
+		EngineLoop.Run(1);
+		Assert.Equal(0f, sign.alpha);
+	}
 }

@@ -24,10 +24,31 @@ public class UIWidget : MonoBehaviour
 	public Color color { get; set; } = Color.white;
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 	public int depth { get; set; }
-	public Pivot pivot { get; set; }
+	private Pivot mPivot;
+
+	/// <summary>
+	/// As in NGUI, a new pivot on a widget in the scene leaves it where it is drawn: the object
+	/// moves by as much as the pivot's move would shift its corner.
+	/// </summary>
+	public Pivot pivot
+	{
+		get { return mPivot; }
+		set
+		{
+			Vector3 before = Corner();
+			mPivot = value;
+			if (gameObject.scene) transform.position += before - Corner();
+		}
+	}
 
 	// Nothing is drawn, so there are no pixels to snap to.
 	public virtual void MakePixelPerfect() { }
+
+	// The bottom left corner of the unit square the pivot places, in the world.
+	private Vector3 Corner()
+	{
+		return transform.TransformPoint(new Vector3(-((int)mPivot % 3) * 0.5f, ((int)mPivot / 3) * 0.5f - 1f, 0f));
+	}
 }
 
 public class UIAtlas : MonoBehaviour

@@ -44,8 +44,8 @@ public class EffectsTests
 
 		// A cloud drifts right at its speed and wraps back to the left edge past x = 350.
 		CloudScroller cloud = Add<CloudScroller>(Make("Cloud", null, typeof(UISprite)));
-		cloud.speeds = new float[] { 30f };
-		cloud.variationCnt = new int[] { 1 };
+		cloud.speeds = new[] { 30f };
+		cloud.variationCnt = new[] { 1 };
 		cloud.useRandomSpeed = false;
 		cloud.transform.localPosition = new Vector3(100f, 0f, 0f);
 
@@ -53,9 +53,9 @@ public class EffectsTests
 		Parallax parallax = Add<Parallax>(Make("Parallax", null));
 		Transform layer = Make("Layer", parallax.transform).transform;
 		layer.localPosition = new Vector3(10f, 5f, 0f);
-		parallax.layers = new Transform[] { layer };
-		parallax.factors = new float[] { 0.5f };
-		parallax.verticalFactors = new float[] { 1f };
+		parallax.layers = new[] { layer };
+		parallax.factors = new[] { 0.5f };
+		parallax.verticalFactors = new[] { 1f };
 		parallax.defaultSpeed = -30f;
 
 		// The shadow that the background registers follows its owner, offset.
@@ -243,5 +243,208 @@ public class EffectsTests
 		Colorizer.boss = false;
 		EngineLoop.Run(1);
 		Assert.Equal(0f, sign.alpha);
+	}
+
+	[Fact]
+	public void SpriteFramesOrdersFillsAndLabelsFollowTheirSource()
+	{
+		Manager manager = Scene();
+		SpriteSheetAnim sheet = Add<SpriteSheetAnim>(Make("Sheet", null, typeof(UISprite)));
+		sheet.root = "fx-";
+		sheet.sequence = new[] { 1, 2, 3 };
+		sheet.frameTime = 0.05f;
+
+		// A status icon shows the effect last added, then turns through them every two seconds.
+		GameObject iconObject = Make("EffectIcon", null, typeof(TweenScale));
+		EffectIcon icon = Add<EffectIcon>(iconObject);
+		icon.bg = Add<UISprite>(Make("Bg", iconObject.transform));
+		icon.icon = Add<UISprite>(Make("Icon", iconObject.transform));
+		icon.label = Add<UISprite>(Make("Label", iconObject.transform));
+		icon.code = new[] { "atk", "def" };
+		icon.energyParticles = new[] { -1, -1 };
+		icon.playerLimit = 1;
+		icon.AddEffect(0, 3);
+		icon.AddEffect(1, 3);
+		Assert.Equal("p-effect-def-icon", icon.icon.spriteName);
+
+		// Each 2D enemy draws its sprites in a band of its own, and its animation's events bring
+		// a part to the front.
+		EnemyAnim2D.ResetDepth();
+		SpriteRenderer[] parts = new SpriteRenderer[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject enemy = Make("Enemy" + i, null, typeof(Animator), typeof(EnemyAnim2D), typeof(AnimationUtils));
+			LayerSwitcher layer = Add<LayerSwitcher>(Make("Arm", enemy.transform));
+			parts[i] = layer.sprite = Add<SpriteRenderer>(layer.gameObject);
+			parts[i].sortingOrder = 5;
+			layer.frontLayer = 20;
+		}
+
+		// A tween enemy orders its sprites, and on death shakes and fades out.
+		EnemyAnimTween.ResetDepth();
+		GameObject tweened = Make("TweenEnemy", null, typeof(kh));
+		EnemyAnimTween anim = Add<EnemyAnimTween>(tweened);
+		GameObject body = Make("Animation", tweened.transform, typeof(Fade));
+		anim.spriteOrder = new[] { Add<UISprite>(Make("Body", body.transform)), Add<UISprite>(Make("Head", body.transform)) };
+		anim.Init();
+		anim.PlayAnim(4);
+
+		// A particle group sorts its particles into its layer and goes after its time.
+		ParticleGroup particles = Add<ParticleGroup>(Make("Particles", null));
+		particles.sortingLayer = "FX";
+		GameObject spark = Make("Spark", particles.transform, typeof(ParticleSystem), typeof(Renderer));
+		particles.SetDuration(0.5f);
+		Killer killer = Add<Killer>(Make("Hit", null));
+		killer.time = 0.5f;
+		killer.deactivateOnly = true;
+
+		// Gauges and labels read the enemy, the spirit and the download.
+		EnemyController enemyController = Add<EnemyController>(Make("Boss", null));
+		enemyController.enabled = false;
+		enemyController.hpDisplay = 0.25f;
+		enemyController.atkCount = 3;
+		EnemyBarUpdater hp = Add<EnemyBarUpdater>(Make("Hp", null, typeof(UIFilledSprite)));
+		hp.Init(enemyController.transform);
+		EnemyBarUpdater counter = Add<EnemyBarUpdater>(Make("Counter", null, typeof(UILabel)));
+		counter.type = ENEMY_GAUGE_TYPE.COUNTER;
+		counter.Init(enemyController.transform);
+		manager.spirit = Add<SpiritController>(Make("Spirit", null));
+		manager.spirit.enabled = false;
+		manager.spirit.summonDisplay = 0.5f;
+		Add<SummonBarUpdater>(Make("Summon", null, typeof(UIFilledSprite)));
+		GameObject loading = Make("Loading", null, typeof(DataLoader), typeof(LoadingManager));
+		loading.GetComponent<DataLoader>().enabled = loading.GetComponent<LoadingManager>().enabled = false;
+		loading.GetComponent<DataLoader>().downloadingProgress = 0.42f;
+		loading.GetComponent<LoadingManager>().Init();
+		Add<ProgressUpdater>(Make("Progress", null, typeof(UILabel)));
+
+		EngineLoop.Run(4);
+		Assert.Equal("fx-3", sheet.GetComponent<UISprite>().spriteName);
+		Assert.Equal(new[] { 5, 55 }, Array.ConvertAll(parts, p => p.sortingOrder));
+		Assert.Equal("ENEMY", parts[1].sortingLayerName);
+		parts[1].transform.parent.SendMessage("LayerFront", 1);
+		Assert.Equal(70, parts[1].sortingOrder);
+		Assert.Equal(new[] { 100, 101 }, Array.ConvertAll(anim.spriteOrder, s => s.depth));
+		Assert.NotEqual(0f, tweened.transform.position.y);
+		Assert.InRange(anim.spriteOrder[1].alpha, 0.5f, 0.99f);
+		Assert.Equal("FX", spark.renderer.sortingLayerName);
+		Assert.Equal(0.25f, hp.GetComponent<UIFilledSprite>().fillAmount);
+		Assert.Equal("3", counter.GetComponent<UILabel>().text);
+		Assert.Equal(0.5f, GameObject.Find("Summon").GetComponent<UIFilledSprite>().fillAmount);
+		Assert.Equal("42%", GameObject.Find("Progress").GetComponent<UILabel>().text);
+		EngineLoop.Run(63);
+		Assert.Equal("fx-1", sheet.GetComponent<UISprite>().spriteName);
+		Assert.Equal("effect-atk-icon", icon.icon.spriteName);
+		Assert.Equal(0f, anim.spriteOrder[1].alpha, 0.01f);
+		Assert.Equal(0f, tweened.transform.position.y);
+		Assert.False(particles);
+		Assert.False(killer.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void LayoutHelpersPlaceAndSizeElementsFromTheScreenAndTheirContent()
+	{
+		Scene();
+		// A frame fits its content's height with a margin above and below.
+		Resizer resizer = Add<Resizer>(Make("Frame", null));
+		resizer.content = Make("Content", null).transform;
+		Make("Text", resizer.content, typeof(UISprite)).transform.localScale = new Vector3(100f, 50f, 1f);
+		resizer.rescaleList = new[] { Make("Back", null).transform };
+		resizer.repositionList = new[] { Make("Bottom", null).transform };
+		resizer.margin = 10f;
+
+		// A box stretches to its label's printed width.
+		ResizableTextBox box = Add<ResizableTextBox>(Make("Box", null));
+		box.label = Add<UILabel>(Make("Label", box.transform));
+		box.label.font = Add<UIFont>(Make("Font", null));
+		box.label.text = "Hello";
+		box.label.transform.localScale = new Vector3(20f, 20f, 1f);
+		box.margin = 10f;
+		box.boxLeft = new[] { Make("Left", box.transform).transform };
+		box.boxCenter = new[] { Make("Center", box.transform).transform };
+		box.boxRight = new[] { Make("Right", box.transform).transform };
+		box.resizeAtStart = true;
+
+		// An anchor takes its place and width from the screen, in the part its controller gives.
+		GameObject half = Make("Half", null);
+		half.SetActive(false);
+		ScreenAnchor anchor = Add<ScreenAnchor>(Make("Bar", half.transform));
+		anchor.anchor = new Vector3(0.5f, 0.25f, -1f);
+		anchor.handleParent = false;
+		anchor.strechX = true;
+		Add<ScreenAnchorController>(half).screenSize = new Vector2(0.5f, 1f);
+		half.SetActive(true);
+
+		// A camera too wide for its aspect is narrowed to a centred band.
+		Camera wide = Add<Camera>(Make("WideCamera", null));
+		Add<AspectRatioLimiter>(wide.gameObject).targetAspectRatio = 2f;
+
+		// A popup past the right edge of the screen is brought back inside it.
+		ViewportLimiter popup = Add<ViewportLimiter>(Make("Popup", null));
+		Make("Sprite", popup.transform, typeof(UISprite)).transform.localScale = new Vector3(100f, 100f, 1f);
+		popup.transform.localPosition = new Vector3(300f, 0f, 0f);
+
+		// A window frame takes the height of its size.
+		Window1 window = Add<Window1>(Make("Window", null));
+		window.heightAdjust = new[] { Make("Frame", window.transform).transform };
+		window.yPosAdjust = new[] { Make("Title", window.transform).transform };
+		window.resize("m");
+
+		// A background layer fills the screen with copies of its piece, and brings back to the
+		// left edge a copy that scrolls past the right one.
+		GameObject piece = Make("Hill", null);
+		piece.transform.localScale = new Vector3(0.3f, 0.1f, 1f);
+		Add<UISprite>(piece).pivot = UIWidget.Pivot.BottomLeft;
+		Replicator hills = Add<Replicator>(Make("Hills", null));
+		hills.source = new[] { piece.transform };
+		hills.randomMargin = false;
+		hills.cloudControlled = true;
+
+		// A list fills from its template, one row an entry, in order.
+		UITable table = Add<UITable>(Make("Table", null));
+		GameObject row = Make("List", table.transform, typeof(UILabel), typeof(Row));
+		row.SetActive(false);
+		YuGUIExpander lists = Add<YuGUIExpander>(table.gameObject);
+		lists.RefillWithData(table, new short[] { 7, 9, 8 });
+		lists.RefillWithData(table, new short[] { 5, 6 });
+
+		EngineLoop.Run(2);
+		Assert.Equal(70f, resizer.rescaleList[0].localScale.y);
+		Assert.Equal(-70f, resizer.repositionList[0].localPosition.y);
+		Assert.Equal(30f, resizer.transform.localPosition.y);
+		Assert.Equal(-45f, box.boxLeft[0].localPosition.x);
+		Assert.Equal(92f, box.boxCenter[0].localScale.x);
+		Assert.Equal(45f, box.boxRight[0].localPosition.x);
+		Assert.Equal(new Vector3(160f, 240f, -1f), anchor.transform.localPosition);
+		Assert.Equal(320f, anchor.transform.localScale.x);
+		Assert.Equal(0.125f, wide.rect.x);
+		Assert.Equal(0.75f, wide.rect.width);
+		Assert.Equal(218f, popup.transform.localPosition.x);
+		Assert.Equal(415f, window.heightAdjust[0].localScale.y);
+		Assert.Equal(-400f, window.yPosAdjust[0].localPosition.y);
+		Assert.Equal(new[] { 0f, 0.3f, 0.6f, 0.9f }, Xs(hills.transform));
+		Assert.Equal(new[] { "000List \"#5\"", "001List \"#6\"" }, Array.ConvertAll(Rows(table), t => t.name + " \"" + t.GetComponent<UILabel>().text + "\""));
+		Assert.Equal(-1f, Rows(table)[1].localPosition.y);
+
+		hills.transform.localPosition = new Vector3(0.2f, 0f, 0f);
+		EngineLoop.Run(1);
+		Assert.Equal(new[] { 0f, 0.2f, 0.5f, 0.8f }, Xs(hills.transform));
+	}
+
+	// The world x of each child, in order.
+	static float[] Xs(Transform parent)
+	{
+		float[] xs = new float[parent.childCount];
+		for (int i = 0; i < xs.Length; i++) xs[i] = (float)Math.Round(parent.GetChild(i).position.x, 3);
+		Array.Sort(xs);
+		return xs;
+	}
+
+	static Transform[] Rows(UITable table) { return table.children.FindAll(t => t.gameObject.activeSelf).ToArray(); }
+
+	// A list row as a menu's list item fills it.
+	class Row : MonoBehaviour
+	{
+		public void FillData(short id) { GetComponent<UILabel>().text = "#" + id; }
 	}
 }

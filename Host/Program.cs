@@ -6,8 +6,9 @@ using UnityEngine;
 /// <summary>
 /// The start: builds the scene, points the game at its server (the stand-in on a free loopback
 /// port unless --server URL is given), then runs the engine loop by the commands typed on
-/// standard input, one a line: tap NAME, type TEXT, key KEYCODE, wait SECONDS, screen, state, quit.
-/// --prefs FILE keeps PlayerPrefs in that file.
+/// standard input, one a line: tap NAME, type TEXT, key KEYCODE, wait SECONDS, pause true|false,
+/// screen, state, quit. --prefs FILE keeps PlayerPrefs in that file, --device ID is the device's
+/// id, --sdk turns the ad SDK on.
 /// </summary>
 public static class Program
 {
@@ -15,14 +16,17 @@ public static class Program
 	{
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
-		string server = null;
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		string server = null, prefs = null, device = "";
+		bool sdk = false;
+		for (int i = 0; i < args.Length; i++)
 		{
-			if (args[i] == "--server") server = args[i + 1];
-			else if (args[i] == "--prefs") PlayerPrefs.filePath = args[i + 1];
+			if (args[i] == "--sdk") sdk = true;
+			else if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
+			else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else if (args[i] == "--device" && i + 1 < args.Length) device = args[++i];
 			else
 			{
-				Console.Error.WriteLine("usage: Host [--server URL] [--prefs FILE]");
+				Console.Error.WriteLine("usage: Host [--server URL] [--prefs FILE] [--device ID] [--sdk]");
 				return 2;
 			}
 		}
@@ -32,7 +36,7 @@ public static class Program
 			stand = new GameServer.Server();
 			server = stand.Start(0);
 		}
-		Start(server);
+		Start(server, prefs, device, sdk);
 		string line;
 		while (!EngineLoop.quitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -45,12 +49,15 @@ public static class Program
 	}
 
 	/// <summary>
-	/// A fresh world with the scene built and its first frame run.
+	/// A fresh world with the scene built and its first frame run; PlayerPrefs kept in the prefs
+	/// file (null: in memory), the device's id, and the ad SDK on or off.
 	/// </summary>
-	public static void Start(string server)
+	public static void Start(string server, string prefs = null, string device = "", bool sdk = false)
 	{
 		EngineLoop.Reset();
-		Scene.Build(server.EndsWith("/") ? server : server + "/");
+		PlayerPrefs.filePath = prefs;
+		SystemInfo.deviceUniqueIdentifier = device;
+		Scene.Build(server.EndsWith("/") ? server : server + "/", sdk);
 		// As in a new process, the game's statics start again from their first values (some are
 		// worked out from the scene).
 		foreach (Type t in typeof(Manager).Assembly.GetTypes())
@@ -93,6 +100,10 @@ public static class Program
 			case "wait":
 				EngineLoop.RunFor(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 				return "";
+			case "pause":
+				EngineLoop.Pause(bool.Parse(arg));
+				EngineLoop.Step();
+				return "";
 			case "screen":
 				return EngineLoop.Dump();
 			case "state":
@@ -100,6 +111,6 @@ public static class Program
 			case "quit":
 				return null;
 		}
-		return "unknown command " + verb + " (tap NAME, type TEXT, key KEYCODE, wait SECONDS, screen, state, quit)\n";
+		return "unknown command " + verb + " (tap NAME, type TEXT, key KEYCODE, wait SECONDS, pause true|false, screen, state, quit)\n";
 	}
 }

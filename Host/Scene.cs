@@ -11,7 +11,7 @@ public static class Scene
 	/// <summary>
 	/// Builds the scene on an empty world; the first frame starts the managers.
 	/// </summary>
-	public static void Build(string rootUrl)
+	public static void Build(string rootUrl, bool sdk = false)
 	{
 		new GameObject("GameRoot");
 		GameObject main = new GameObject("Main Camera");
@@ -140,7 +140,7 @@ public static class Scene
 		loadingObject.AddComponent(typeof(DataLoader));
 		LoadingManager loading = (LoadingManager)loadingObject.AddComponent(typeof(LoadingManager));
 		loading.atlas = (UIAtlas)Child(ui, "Atlas").AddComponent(typeof(UIAtlas));
-		loading.useSDK = false;
+		loading.useSDK = sdk;
 
 		Manager manager = (Manager)Child(managers, "Manager").AddComponent(typeof(Manager));
 		manager.debugGacha = -1;

@@ -66,10 +66,13 @@ COMMON_94 DETAIL_BACK_HOME FRIEND_INVITE_2 GET_AP INHERIT_SESSION_CAUTION ITEM_S
 MAP_GO_OK MSG_SERVER_ERROR NEW_INVITE_SUBMIT_GENERIC_ERROR N_FRIEND_TODAY_CHALLENGE N_MAINTENANCE
 PD_BAN_USER_VIOLATED SAVE_SESSION_INVALID TEAM_EDITING""".split()
 WORDING = {
-    'ERROR_CONNECTION': 'Connection error: $', 'ERROR_MAINTENANCE': 'Under maintenance: $',
+    'ERROR_CONNECTION': 'Connection error: $',
     'N_MAINTENANCE': 'Under maintenance: $', 'INHERIT_SESSION_CAUTION': 'Transfer code valid until $',
     'PRESENT_ACCEPTED': 'Received: $', 'PRESENT_CONFIRM': 'Receive $?',
     'LOGIN_NAME_ASK_INVALID': 'This name can not be used.',
+    'ERROR_MAINTENANCE': 'The game can not be used now.', 'PD_BAN_USER_VIOLATED': 'This version can not be used: please update.',
+    'SAVE_SESSION_INVALID': 'Wrong ID or password.', 'COMMON_94': 'Quit the game?',
+    'MENU_TITLE_MENU': 'Menu',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

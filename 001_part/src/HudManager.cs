@@ -344,6 +344,15 @@ public class HudManager : Singleton<HudManager>
 				phase = STATE_PHASE.UPDATE;
 			}
 			break;
+		case HUD_STATE.INHERIT:
+			// After a transfer request: the focus callback it left runs (the window that asked is
+			// gone).
+			if (phase == STATE_PHASE.ENTRY)
+			{
+				phase = STATE_PHASE.UPDATE;
+				StartCoroutine_Auto(OnFocus(on: true));
+			}
+			break;
 		case HUD_STATE.FADEIN:
 			if (phase == STATE_PHASE.ENTRY)
 			{
@@ -2007,6 +2016,11 @@ public class HudManager : Singleton<HudManager>
 				break;
 			case HUD_CALLBACK.INITIALIZE:
 				StartCoroutine_Auto(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.INITIALIZE, HUD_STATE.NONE, LOADING_TYPE.NONE));
+				break;
+			case HUD_CALLBACK.MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK:
+				// The account was taken over: back to the title, from which the map is visited
+				// again as the other player.
+				Singleton<LoadingManager>.Instance.Load(LOADING_TYPE.SPLASH);
 				break;
 			case HUD_CALLBACK.EVENT_STAGE:
 			{

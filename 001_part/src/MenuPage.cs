@@ -96,6 +96,15 @@ public class MenuPage : MonoBehaviour
 		if (instance == this) stack.Clear();
 	}
 
+	/// <summary>
+	/// Shown, or shown again once a popup over it has gone: the transition that opened it is
+	/// over, as for the other windows.
+	/// </summary>
+	public virtual void OnFocus()
+	{
+		Singleton<HudManager>.Instance.transition = false;
+	}
+
 	public virtual void setTitleTxt(string txt)
 	{
 		title.text = txt;

@@ -40,6 +40,8 @@ public class ModalWindow : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator OnClose()
 	{
+		// The pages and menus in the window are told it closes, as HideImmediate tells them.
+		BroadcastMessage("OnMenuClose", SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(Utils.HUD_OPEN_SPEED);
 		Singleton<HudManager>.Instance.OnTweenNotify(8);
 	}

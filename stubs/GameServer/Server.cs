@@ -53,6 +53,12 @@ namespace GameServer
 		// once. None exist unless a test adds one.
 		public readonly HashSet<string> Receipts = new HashSet<string>();
 		public string Url { get; private set; }
+		// What every reply says until told otherwise (by a test, or --maintenance, --error and
+		// --flags when run alone): a maintenance window (start and end, Unix seconds; none while
+		// the end is 0), a header error code (8: the account is stopped), flags added to the
+		// header's (bit 2: the app's version is too old).
+		public int MaintenanceStart, MaintenanceEnd, ExtraFlags;
+		public byte ErrorCode;
 
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 		readonly Dictionary<string, Action<Request, Reply>> paths;
@@ -149,16 +155,21 @@ namespace GameServer
 				}
 			}
 
+			bool down = MaintenanceEnd != 0;
+			if (q.Error == 0 && !down)
+				q.Error = ErrorCode;
 			Reply records = new Reply();
-			if (q.Error == 0)
+			if (down)
+				records.I32(MaintenanceStart).I32(MaintenanceEnd);
+			else if (q.Error == 0)
 				handler(q, records);
 
 			Player p = q.Player;
-			Reply reply = new Reply().U8(0).U8(q.Error).I32(Now)
+			Reply reply = new Reply().U8(down ? 1 : 0).U8(down ? 0 : q.Error).I32(Now)
 				.I16(p == null ? 0 : p.Presents.Count).I16(p == null ? 0 : p.Requests.Count)
-				.I32(Flags()).I32(0);
+				.I32(Flags() | ExtraFlags).I32(0);
 			byte[] head = reply.ToArray();
-			byte[] rest = q.Error == 0 ? records.ToArray() : new byte[0];
+			byte[] rest = down || q.Error == 0 ? records.ToArray() : new byte[0];
 			if (q.Cookie != null)
 				context.Response.Headers.Add("Set-Cookie", "PHPSESSID=" + q.Cookie);
 			context.Response.ContentType = "application/octet-stream";
@@ -177,10 +188,28 @@ namespace GameServer
 		public static void Main(string[] args)
 		{
 			int port = 0;
-			for (int i = 0; i + 1 < args.Length; i++)
+			Server server = new Server();
+			for (int i = 0; i + 1 < args.Length; i++) {
 				if (args[i] == "--port")
 					port = int.Parse(args[i + 1]);
-			Console.WriteLine(new Server().Start(port));
+				else if (args[i] == "--maintenance") {
+					// A window of that many minutes, from now.
+					server.MaintenanceStart = server.Now;
+					server.MaintenanceEnd = server.Now + 60 * int.Parse(args[i + 1]);
+				} else if (args[i] == "--error")
+					server.ErrorCode = byte.Parse(args[i + 1]);
+				else if (args[i] == "--flags")
+					server.ExtraFlags = int.Parse(args[i + 1]);
+				else if (args[i] == "--player") {
+					// DEVICE=NAME: a registered player past the tutorial on that device.
+					string[] known = args[i + 1].Split('=');
+					Player p = server.World.NewPlayer(known[0]);
+					p.Registered = true;
+					p.Name = known[1];
+					p.Tutorial = 99;
+				}
+			}
+			Console.WriteLine(server.Start(port));
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

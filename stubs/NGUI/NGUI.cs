@@ -176,6 +176,14 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
+	// As NGUI does, the keys pressed this frame go to the selected object as OnKey (a slider
+	// steps with the arrows).
+	void Update()
+	{
+		if (selectedObject)
+			foreach (KeyCode key in Input.keys) selectedObject.SendMessage("OnKey", key, SendMessageOptions.DontRequireReceiver);
+	}
+
 	/// <summary>
 	/// The scene's root objects and the active objects under them, indented, with "label text"
 	/// and [sprite name].
@@ -278,6 +286,13 @@ public class UIInput : MonoBehaviour
 public class UISlider : MonoBehaviour
 {
 	public float sliderValue { get; set; }
+
+	// Selected, it steps by an eighth with the arrow keys, as NGUI's slider without steps does.
+	void OnKey(KeyCode key)
+	{
+		float step = key == KeyCode.RightArrow || key == KeyCode.UpArrow ? 0.125f : key == KeyCode.LeftArrow || key == KeyCode.DownArrow ? -0.125f : 0f;
+		sliderValue = Mathf.Clamp01(sliderValue + step);
+	}
 }
 
 public class UIDraggablePanel : MonoBehaviour

@@ -222,17 +222,24 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args)
 		{
 			this.className = className;
-			calls.Add("new " + className + "(" + string.Join(", ", args) + ")");
+			Record("new " + className + "(" + string.Join(", ", args) + ")");
 		}
 
 		private AndroidJavaObject() { }
 
 		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return Empty<T>(methodName); }
-		public void Call(string methodName, params object[] args) { calls.Add(className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-		public T GetStatic<T>(string fieldName) { calls.Add(className + "." + fieldName); return Empty<T>(fieldName); }
+		public void Call(string methodName, params object[] args) { Record(className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
+		public T GetStatic<T>(string fieldName) { Record(className + "." + fieldName); return Empty<T>(fieldName); }
 		// Nothing is held on the Java side.
 		public void Dispose() { }
 		public override string ToString() { return className; }
+
+		// No Java side: the call is kept and logged.
+		private static void Record(string call)
+		{
+			calls.Add(call);
+			Debug.Log("AndroidJava: " + call);
+		}
 
 		private T Empty<T>(string member)
 		{

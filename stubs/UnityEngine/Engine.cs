@@ -104,7 +104,11 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Escape = 27
+		Escape = 27,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276
 	}
 
 	/// <summary>
@@ -118,7 +122,7 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
 		private static Vector2 position, lastPosition;
 		private static bool down, wasDown;
-		private static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
 		public static int touchCount { get { return down || wasDown ? 1 : 0; } }
 		public static Vector3 mousePosition { get { return position; } }
@@ -206,7 +210,8 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return ""; } }
-		public static string deviceUniqueIdentifier { get { return ""; } }
+		// The device's id; "" unless the Host's --device gives another, to stand in for a second device.
+		public static string deviceUniqueIdentifier { get; set; } = "";
 	}
 
 	public static class Caching

@@ -101,6 +101,16 @@ namespace UnityEngine
 		/// <summary>Runs the frames that make up that many seconds (before timeScale).</summary>
 		public static void RunFor(float seconds) { Run(Mathf.CeilToInt(seconds / step - 0.001f)); }
 
+		/// <summary>
+		/// The app goes to the background (true) or comes back (false): OnApplicationPause to
+		/// every script, as Unity sends it.
+		/// </summary>
+		public static void Pause(bool paused)
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) go.BroadcastMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.pendingKeys.Add(key); }
 

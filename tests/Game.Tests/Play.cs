@@ -31,15 +31,15 @@ public abstract class Play : IDisposable
 
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
-	/// title to the home map, the login bonus closed.
+	/// title to the home map, the login bonus closed; on that device, with PlayerPrefs in that file.
 	/// </summary>
-	protected GameServer.Player Home(string name)
+	protected GameServer.Player Home(string name, string device = "", string prefs = null)
 	{
-		GameServer.Player known = server.World.NewPlayer("");
+		GameServer.Player known = server.World.NewPlayer(device);
 		known.Registered = true;
 		known.Name = name;
 		known.Tutorial = 99;
-		Program.Start(server.Url);
+		Program.Start(server.Url, prefs, device);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 1");
 		return known;
 	}

@@ -205,7 +205,8 @@ namespace UnityEngine
 		public GUIContent content = new GUIContent("");
 
 		public void SelectAll() { }
-		public void Copy() { }
+		// The device clipboard is ClipboardHelper's, in memory.
+		public void Copy() { ClipboardHelper.clipBoard = content.text; }
 		public void Paste() { }
 	}
 

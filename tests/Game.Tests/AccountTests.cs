@@ -13,6 +13,12 @@ public class AccountTests : Play
 		return Run(then);
 	}
 
+	private static void Transfer(string id, string password)
+	{
+		Menu("tap Inherit", "wait 1", "tap Transfer", "wait 1", "tap TransferId", "type " + id, "tap TransferPass", "type " + password,
+			"tap TransferOk", "wait 3");
+	}
+
 	[Fact]
 	public void ANewNameIsSentAndShownOnTheHomeMap()
 	{
@@ -36,13 +42,14 @@ public class AccountTests : Play
 	{
 		GameServer.Player alice = Home("Alice");
 		Assert.Contains("Id \"" + alice.InheritId + "\"", Menu("tap Inherit", "wait 1", "screen"));
+		Run("tap Copy");
+		Assert.Equal(alice.InheritId, ClipboardHelper.clipBoard);
 		Run("tap Pass", "type secret1", "tap Pass2", "type secret1", "tap Set", "wait 2");
 		Assert.Contains(Text.Get((int)TEXT.INHERIT_SESSION_CAUTION).Split('$')[0], Run("screen"));
 		Assert.Equal("secret1", alice.InheritPassword);
 
 		Home("Bob", "other");
-		Menu("tap Inherit", "wait 1", "tap Transfer", "wait 1", "tap TransferId", "type " + alice.InheritId, "tap TransferPass", "type secret1",
-			"tap TransferOk", "wait 3");
+		Transfer(alice.InheritId, "secret1");
 		Assert.NotNull(GameObject.Find("TapToStart"));
 		Run("tap TapToStart", "tap TapToStart", "wait 5");
 		Assert.Same(alice, server.PlayerOf("other"));
@@ -56,8 +63,7 @@ public class AccountTests : Play
 		alice.InheritPassword = "secret1";
 		alice.InheritExpire = int.MaxValue;
 		Home("Bob", "other");
-		Menu("tap Inherit", "wait 1", "tap Transfer", "wait 1", "tap TransferId", "type " + alice.InheritId, "tap TransferPass", "type secret2",
-			"tap TransferOk", "wait 3");
+		Transfer(alice.InheritId, "secret2");
 		Assert.Contains(Text.Get((int)TEXT.SAVE_SESSION_INVALID), Run("screen"));
 		Assert.Equal("Bob", server.PlayerOf("other").Name);
 	}

@@ -31,11 +31,12 @@ public abstract class Play : IDisposable
 
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
-	/// title to the home map, the login bonuses and the day's friend mission closed.
+	/// title to the home map, the login bonuses and the day's friend mission closed; on that
+	/// device, with PlayerPrefs in that file.
 	/// </summary>
-	protected GameServer.Player Home(string name)
+	protected GameServer.Player Home(string name, string device = "", string prefs = null)
 	{
-		GameServer.Player known = LoginBonuses(name);
+		GameServer.Player known = LoginBonuses(name, device, prefs);
 		Run("tap Right", "wait 1");
 		return known;
 	}
@@ -44,13 +45,13 @@ public abstract class Play : IDisposable
 	/// As Home, up to the day's friend mission, which shows once the day's and the campaign's
 	/// login bonuses are closed.
 	/// </summary>
-	protected GameServer.Player LoginBonuses(string name)
+	protected GameServer.Player LoginBonuses(string name, string device = "", string prefs = null)
 	{
-		GameServer.Player known = server.World.NewPlayer("");
+		GameServer.Player known = server.World.NewPlayer(device);
 		known.Registered = true;
 		known.Name = name;
 		known.Tutorial = 99;
-		Program.Start(server.Url);
+		Program.Start(server.Url, prefs, device);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 4", "tap LoginBonus(Clone)", "wait 1");
 		return known;
 	}

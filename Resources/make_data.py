@@ -69,10 +69,18 @@ COMMON_94 DETAIL_BACK_HOME FRIEND_INVITE_2 GET_AP INHERIT_SESSION_CAUTION ITEM_S
 MAP_GO_OK MSG_SERVER_ERROR NEW_INVITE_SUBMIT_GENERIC_ERROR N_FRIEND_TODAY_CHALLENGE N_MAINTENANCE
 PD_BAN_USER_VIOLATED SAVE_SESSION_INVALID TEAM_EDITING""".split()
 WORDING = {
-    'ERROR_CONNECTION': 'Connection error: $', 'ERROR_MAINTENANCE': 'Under maintenance: $',
+    'ERROR_CONNECTION': 'Connection error: $',
     'N_MAINTENANCE': 'Under maintenance: $', 'INHERIT_SESSION_CAUTION': 'Transfer code valid until $',
     'PRESENT_ACCEPTED': 'Received: $', 'PRESENT_CONFIRM': 'Receive $?',
     'LOGIN_NAME_ASK_INVALID': 'This name can not be used.',
+    'MENU_TITLE_FRIENDS': 'Friends', 'MENU_INVITE': 'Invite code', 'FRIENDSSEARCH': 'Keyword search', 'MENU_TITLE_MENU': 'Menu',
+    'FRIENDSSEARCH_RESULT_KEY': 'Keyword: $', 'N_FRIEND_TODAY_CHALLENGE': "Today's challenge: $",
+    'NEW_INVITE_SUBMIT_GENERIC_ERROR': 'This invite code can not be used.',
+    'TITLE_NOTIFICATION': 'News', 'MENU_NOTIFICATION': 'News', 'BUTTON_NOTIFICATION_DETAIL': 'All news', 'MENU_SERIAL': 'Serial code',
+    'BUTTON_OK': 'OK', 'BUTTON_YES': 'Yes', 'BUTTON_CLOSE': 'Close', 'BUTTON_BACK': 'Back', 'PRESENT': 'all the presents',
+    'PRESENT_GET_ALL': 'Receive all', 'PRESENT_GET_NO_UNIT': 'Receive all but units',
+    'ERROR_MAINTENANCE': 'The game can not be used now.', 'PD_BAN_USER_VIOLATED': 'This version can not be used: please update.',
+    'SAVE_SESSION_INVALID': 'Wrong ID or password.', 'COMMON_94': 'Quit the game?',
     'CANT_LEVELUP_REASON': 'Not enough crystals to level up.', 'CANT_LEVELUP_TITLE': 'This unit is at its highest level.',
 }
 def plain(name):

@@ -610,6 +610,12 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.NOTIFICATION:
 			StartCoroutine(Singleton<NetManager>.Instance.GetNotificationList());
 			break;
+		case BUTTON_ACTION.EVENT_LIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.EVENT_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.SHOW_DAILY_EVENT:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.DAILY_EVENT, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
 		case BUTTON_ACTION.GO_MAP:
 			Singleton<HudManager>.Instance.transition = true;
 			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.GO_MAP;
@@ -695,6 +701,30 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.FRIENDS_SEARCH_NOW:
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_SEARCH, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
+		case BUTTON_ACTION.FRIENDS_MENU:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_LIST_FIRST_ARRIVAL, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.FRIEND_GETLIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.FRIEND_ACCEPTLIST:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_REQUEST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.FRIEND_SEARCH:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_ID_SEARCH, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.N_CONFIRM_APPROV:
+			Show(MODAL_TYPE.N_CONFIRM_APPROV, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_CONFIRM_DISSOLVE:
+			Show(MODAL_TYPE.N_CONFIRM_DISSOLVE, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_CONFIRM_REJECT:
+			Show(MODAL_TYPE.N_CONFIRM_REJECT, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_CONFIRM_PREFER:
+			Show(MODAL_TYPE.N_CONFIRM_PREFER, Singleton<HudManager>.Instance.transform, true);
+			break;
 		case BUTTON_ACTION.VIEW_LIST:
 			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.VIEW_LIST;
 			Singleton<HudManager>.Instance.transition = true;
@@ -765,12 +795,19 @@ public class ModalManager : Singleton<ModalManager>
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.NEW_TUTORIAL, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.SERIAL:
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SERIAL_LIST, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		// SerialInput's OK sends this as (BUTTON_ACTION)41.
+		case BUTTON_ACTION.SERIAL_USED:
 		{
 			Singleton<NetManager>.Instance.input.Add(SerialInput.campaign);
 			Singleton<NetManager>.Instance.input.Add(SerialInput.serial);
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SERIAL_INPUT, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		}
+		case BUTTON_ACTION.MAIN_MENU:
+			MenuPage.Instantiate(MENUPAGE_TYPE.MAIN);
+			break;
 		case BUTTON_ACTION.INVITE:
 			MenuPage.Instantiate(MENUPAGE_TYPE.INVITE);
 			break;

@@ -27,6 +27,14 @@ public class ModalWindow : MonoBehaviour
 	}
 
 	/// <summary>
+	/// ModalManager.HideAll sends this to every window: it goes at once, without its action.
+	/// </summary>
+	public virtual void OnCloseImmediate()
+	{
+		Destroy(gameObject);
+	}
+
+	/// <summary>
 	/// ModalManager sends OnOpen to every window it opens, and OnClose when it starts closing one.
 	/// Once the window has come in, the manager is told it is shown (7) and the window beneath is
 	/// let go (10); once it has gone, that it is hidden (8), which pops it and runs OnAction.
@@ -40,6 +48,8 @@ public class ModalWindow : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator OnClose()
 	{
+		// The pages and menus in the window are told it closes, as HideImmediate tells them.
+		BroadcastMessage("OnMenuClose", SendMessageOptions.DontRequireReceiver);
 		yield return new WaitForSeconds(Utils.HUD_OPEN_SPEED);
 		Singleton<HudManager>.Instance.OnTweenNotify(8);
 	}

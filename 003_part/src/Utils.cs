@@ -837,8 +837,8 @@ public enum BUTTON_ACTION	// Enum: int
 	AP_SELECT,	// int, 121
 	BACK,	// int, 122
 	BACKGROUND_SHOP,	// int, 123
-	BackTitle,	// int, 124
-	BACK_GACHA,	// int, 125
+	BackTitle = PRESENT_BACK,	// N_Present: out of the present box, which the next opening fills afresh (124 unused)
+	BACK_GACHA = 125,	// int, 125
 	BACK_HOME,	// int, 126
 	BACK_TO_DESTINATION,	// int, 127
 	BILLING_BULLY,	// int, 128
@@ -852,8 +852,8 @@ public enum BUTTON_ACTION	// Enum: int
 	CONFIRM_CLEAR,	// int, 136
 	DATA_CLEAR,	// int, 137
 	DECK,	// int, 138
-	DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST,	// int, 139
-	DIALOG_LACK_DATA,	// int, 140
+	DIALOG_EVENT_CALLBACK_CHECK_FRIEND_REQUEST = LOGIN_BONUS,	// the next login bonus in the window (139 unused)
+	DIALOG_LACK_DATA = 140,	// int, 140
 	DIALOG_LACK_DATA_PICKUP,	// int, 141
 	DIALOG_NOT_MAKE_FRIEND,	// int, 142
 	EQUIP,	// int, 143
@@ -978,13 +978,13 @@ public enum BUTTON_ACTION	// Enum: int
 	CLOSE_ALL_PANELS = ALL_HIDE_MAP,
 	GACHA_LIST = GO_GACHA,
 	COG_RECEIVE = PRESENT_OK,	// Present queues id and flag, PRESENT_OK sends them
-	FRIEND_APPROV = FRIEND_REQUEST_RECEIVED,	// FriendsMenu asks; Execute opens the approve question
+	FRIEND_APPROV = N_CONFIRM_APPROV,	// FriendsMenu asks; N_F_C_APPROV's answer comes back through FriendsMenu.Update
 	FRIEND_APPROV_GOES = FRIENDS_APPROV,	// after the answer, the request
-	FRIEND_DISSOLVE = FRIENDS_DISSOLVE_REQ,
+	FRIEND_DISSOLVE = N_CONFIRM_DISSOLVE,
 	FRIEND_DISSOLVE_GOES = FRIENDS_DISSOLVE_EXECUTE,
-	FRIEND_REJECT = FRIENDS_REJECT_REQ,
+	FRIEND_REJECT = N_CONFIRM_REJECT,
 	FRIEND_REJECT_GOES = FRIENDS_REJECT_EXECUTE,
-	FRIEND_PREFER = FRIENDS_MAKE_REQ,
+	FRIEND_PREFER = N_CONFIRM_PREFER,
 	FRIEND_PREFER_GOES = FRIENDS_MAKE_EXECUTE,
 	GASHAPON_CONFIRM = GASHAPON_ONE_ORDER,	// GashaView with enough money: the draw question
 	GASHAPON_NOT_ENOUGH = GASHAPON_GO_EXCHANGE_MONEY,	// checkEnoughMoney compares money

@@ -226,12 +226,13 @@ namespace GameServer
 				r.List(World.NoticeBanners, b => r.N(b[0]).N(b[1]));
 		}
 
-		// A notice as a script: one text run a line, shown in order; an unknown id is empty.
+		// A notice as a script: one text run a line, shown in order, the last with the notice's link; an
+		// unknown id is empty.
 		void NoticeScript(Reply r, int id)
 		{
 			Notice n = World.Notices.Find(x => x.Id == id) ?? new Notice { Title = "", Lines = new string[0] };
 			r.U8(n.Type).W(n.Title);
-			r.List(n.Lines, line => r.W(line).U8(0x10).N("000000").N("#none"));
+			r.List(n.Lines, line => r.W(line).U8(0x10).N("000000").N(line == n.Lines[n.Lines.Length - 1] ? n.Link : "#none"));
 			r.I16(0);
 			r.List(Enumerable.Range(0, n.Lines.Length).ToList(), i => r.U8(0).U8(i));
 		}
@@ -512,13 +513,13 @@ namespace GameServer
 				.U8(pending == 0 && p.ApSent.GetValueOrDefault(o, -1) != Now / 86400 ? 1 : 0).U8(pending).U8(o.Spirit.Attribute));
 		}
 
-		// pending 1: already a friend, so no request can be made.
+		// pending 0: already a friend, so no request can be made (YuGUI.getIsFriendFromPending).
 		void SearchResult(Reply r, Player p, Other o)
 		{
 			if (o == null)
 				r.N("").W("").U8(0).W("").I16(0).U8(0).U8(0);
 			else
-				r.N(o.PublicId).W(o.Name).U8(o.Level).W(Ago(o.LastActive)).I16(o.Chara.Id).U8(p.Friends.Contains(o) ? 1 : 0).U8(o.Spirit.Attribute);
+				r.N(o.PublicId).W(o.Name).U8(o.Level).W(Ago(o.LastActive)).I16(o.Chara.Id).U8(p.Friends.Contains(o) ? 0 : 1).U8(o.Spirit.Attribute);
 		}
 
 		/// <summary>

@@ -186,6 +186,8 @@ namespace GameServer
 		public byte Type;
 		public bool Listed = true;
 		public string[] Lines;
+		// Where a tap on the last line leads (an in-game "#..." link or a web address).
+		public string Link = "#none";
 	}
 
 	public class HelpTopic
@@ -382,7 +384,7 @@ namespace GameServer
 		public const int MissionTarget = 10;
 		public readonly List<Notice> Notices;
 		public readonly int AgreementId = 5;
-		public readonly List<string[]> NoticeBanners = new List<string[]> { new[] { "static/banner_notice_1.png", "#gacha" } };
+		public readonly List<string[]> NoticeBanners = new List<string[]> { new[] { "static/banner_event_1.png", "#event" }, new[] { "static/banner_notice_1.png", "#gacha" } };
 		public readonly List<string> LoginBanners = new List<string> { "static/banner_login_1.png" };
 		public readonly List<HelpTopic> Help;
 		public readonly List<Episode> Story;
@@ -412,7 +414,7 @@ namespace GameServer
 				NewOther("10000004", "じろう", 20, 1001, 3001, 172800, "INV10000004", 0),
 				NewOther("10000005", "さくら", 5, 1002, 3003, 60, "INV10000005", 300),
 			};
-			Others[1].Keyword = "やまびこ";
+			Others[1].Keyword = "やまびこさん";
 			Others[2].Full = true;
 			Others[0].MissionCount = 3;
 
@@ -468,7 +470,7 @@ namespace GameServer
 			Notices = new List<Notice> {
 				new Notice { Id = 1, Title = "ようこそ", DisplayedAt = Start - 3 * 86400, Type = 0, Lines = new[] { "ことばで戦う冒険へようこそ。", "まずはクエストに挑戦しよう。" } },
 				new Notice { Id = 2, Title = "新しいガチャ", DisplayedAt = Start - 86400, Type = 1, Lines = new[] { "プレミアムガチャが登場しました。" } },
-				new Notice { Id = 3, Title = "週末キャンペーン", DisplayedAt = Start - 3600, Type = 1, Lines = new[] { "ログインするとプレゼントがもらえます。" } },
+				new Notice { Id = 3, Title = "週末キャンペーン", DisplayedAt = Start - 3600, Type = 1, Lines = new[] { "ログインするとプレゼントがもらえます。", "イベントはこちら" }, Link = "#event" },
 				new Notice { Id = 5, Title = "利用規約", Listed = false, Lines = new[] { "本サービスをご利用の前にお読みください。", "ご利用をもって同意したものとします。" } },
 				new Notice { Id = 6, Title = "特定商取引法に基づく表記", Listed = false, Lines = new[] { "販売価格は各商品に表示しています。" } },
 			};

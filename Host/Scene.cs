@@ -53,7 +53,7 @@ public static class Scene
 			"NotificationFriendHelp", "N_FriendSearch", "EquipMenu", "ListUnit", "RewardMenu", "GameOverMenu",
 			"SerialListMenu", "N_SerialInput", "N_Need_Money", "N_Gasha_go", "N_Gasha_exchange", "N_Gasha_BuyBall",
 			"N_Shop_buyBall", "N_Shop_exchange", "N_Shop_goBuyBall", "OverlimitMenu", "N_Friend_clearChallenge",
-			"N_Friend_todayChallenge", "N_Quest_Hiscore", "N_Quest_AP_short", "N_Quest_askedAP", "N_Quest_recoveredAP",
+			"N_Friend_todayChallenge", "N_Quest_Hiscore", "N_Quest_ItemSet", "N_Quest_AP_short", "N_Quest_askedAP", "N_Quest_recoveredAP",
 			"N_Q_wordlist", "N_Handicap", "N_Skill_explain", "N_GameOver", "N_COMM_ALERT", "N_F_C_APPROV",
 			"N_F_C_DISSOLVE", "N_F_C_PREFER", "N_F_C_REJECT", "N_FriendSendAP", "N_Q_F_prefer", "N_Q_F_prefer_max",
 			"FriendPickupMenu", "LibraryUnit", "LoginBonus" }).ToArray();

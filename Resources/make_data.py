@@ -23,6 +23,8 @@ def write(path, data):
 ASSETS = [
     (0, 'SettingsData'), (0, 'SkillsData'), (3, 'text'), (1, 'patterns'), (1, 'enemies'),
     (2, 'Thumbnails'), (3, 'menu'), (13, 'MainMap1'), (3, 'prologue'), (3, 'tutorial'),
+    (13, 'AreaMap1'), (13, 'AreaMap2'), (7, 'quest_1_1_1'), (7, 'quest_1_1_2'), (7, 'quest_1_2_1'), (11, '1'),
+    (9, 'Chara1'), (9, 'Chara2'), (9, 'Chara3'), (10, 'Spirit1'), (10, 'Spirit2'), (10, 'Spirit3'), (12, '1'), (12, '2'), (12, '3'),
 ]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
@@ -81,14 +83,43 @@ def enemies(records):
         out += u16(id) + u8(attr) + i32(hp) + u16(atk) + u16(dfn) + u8(turn) + u16(drop) + u16(view) + u8(scale)
     return out
 
+# A stage's quest file (Stage.Init/LoadHeader/Load): background, opening story, then one block
+# per quest, its size first. A quest: id, name, AP, handicap (type, param), the quest to clear
+# first, the first-clear reward (type, id, amount), hidden; the rest is the same for all.
+# A wave: enemy count (bit 7 marks the boss wave), skill rate, then per kind of enemy its id,
+# level, rate (0: a boss) and drop.
+WAVES = [(2, 0, [(1, 1, 100, 0)]), (0x81, 0, [(2, 1, 0, 0)])]
+def quest(id, name, ap, handicap, condition, reward, hidden=0):
+    body = i32(id) + wide(name) + u16(120) + u8(1) + u8(ap) + u8(0) + u8(0) + u8(1) + u8(handicap[0]) + u8(handicap[1])
+    body += i32(condition) + u8(1) + u8(1) + u8(reward[0]) + u16(reward[1]) + i32(reward[2]) + u8(20) * 4
+    body += u16(50) + u16(100) + u16(200) + u8(1) + u8(2) + u8(3) + narrow('') + narrow('') + u8(hidden) + u8(len(WAVES))
+    for count, rate, kinds in WAVES:
+        body += u8(len(kinds)) + u8(count) + u8(rate) + b''.join(u16(e) + u8(lv) + u8(r) + u8(d) for e, lv, r, d in kinds)
+    return u16(len(body) + 2) + body
+def stage(background, opening, quests):
+    return narrow(background) + narrow(opening) + u8(len(quests)) + b''.join(quest(*q) for q in quests)
+
+# The quests of each stage file (MapButton.load), with the ids, AP and rewards of the server's.
+QUESTS = {
+    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500)), (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1)),
+                    (10101003, 'The river', 3, (0, 0), 10101002, (2, 3002, 1))],
+    'quest_1_1_2': [(10102001, 'Veterans only', 5, (5, 3), 0, (1, 0, 1000)), (10102002, 'The hill', 5, (0, 0), 10102001, (0, 3, 30))],
+    'quest_1_2_1': [(10201001, 'Into the woods', 8, (0, 0), 0, (1, 0, 2000))],
+}
+
+# Menu entries with their own wording (the rest read "Menu n"): the handicap rules.
+MENU_WORDING = {182: 'No $ attribute in the party', 183: 'No $ weapon', 184: 'Player level $ or higher'}
+
 def patterns(rows):
     # Each pattern: Settings.patternStride (10) shorts, chances in hundredths.
     return b''.join(b''.join(u16(v) for v in row) for row in rows)
 
 write('packages.bytes', packages(ASSETS))
 write('Data/jp/text.bytes', table([plain(n) for n in TEXT]))
-write('Data/jp/menu.bytes', table(['Menu %d' % i for i in range(186)]))
+write('Data/jp/menu.bytes', table([MENU_WORDING.get(i, 'Menu %d' % i) for i in range(186)]))
 write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
 write('Data/jp/tutorial.bytes', table(['Tutorial %d' % i for i in range(200)]))
 write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0]]))
 write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 1, 2, 100)]))
+for name, quests in QUESTS.items():
+    write('Data/quests/%s.bytes' % name, stage('Background1', '', quests))

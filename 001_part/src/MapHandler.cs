@@ -32,13 +32,14 @@ public class MapHandler : MonoBehaviour
 	public Transform marker;
 
 	/// <summary>
-	/// The name shown is the label of the button's GenericButton. A new area forgets the stage
-	/// button, so its sub map points at the next stage.
+	/// The name shown is the text of the button's child "Label" (the GenericButton keeps no label,
+	/// which Start would fill from the text table). A new area forgets the stage button, so its
+	/// sub map points at the next stage.
 	/// </summary>
 	public virtual void OnButtonPressed(string button)
 	{
 		MapButton b = FindButton(button);
-		string name = (b.GetComponent("GenericButton") as GenericButton).label.text;
+		string name = (b.transform.FindChild("Label").GetComponent("UILabel") as UILabel).text;
 		isEvent = false;
 		if (b.type == MAP_TYPE.MAIN)
 		{

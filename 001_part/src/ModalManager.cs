@@ -272,6 +272,9 @@ public class ModalManager : Singleton<ModalManager>
 		case MODAL_TYPE.HANDICAP:
 			OpenWindow("N_Handicap", true);
 			break;
+		case MODAL_TYPE.N_QUEST_ITEMSET:
+			OpenWindow("N_Quest_ItemSet", true);
+			break;
 		case MODAL_TYPE.FRIEND_PICKUP:
 			OpenWindow("FriendPickupMenu");
 			break;
@@ -668,6 +671,18 @@ public class ModalManager : Singleton<ModalManager>
 			Singleton<NetManager>.Instance.input.Add(Stage.headers[Stage.currentQuest].id);
 			Singleton<NetManager>.Instance.input.Add(string.Empty);
 			StartCoroutine(StartQuest());
+			break;
+		case BUTTON_ACTION.N_QUEST_ITEMSET:
+			Show(MODAL_TYPE.N_QUEST_ITEMSET, Singleton<HudManager>.Instance.transform, true);
+			break;
+		case BUTTON_ACTION.N_QUEST_HISCORE:
+			// ListButton has queued the quest id.
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.QUEST_HISCORE, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			break;
+		case BUTTON_ACTION.DECK:
+			// The helper is chosen: the mission is mirrored, then the set selection opens.
+			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.MISSION;
+			Singleton<HudManager>.Instance.HideSubMenu(0);
 			break;
 		case BUTTON_ACTION.RESET_PRESENT:
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.PRESENTLIST, HUD_STATE.DONE, LOADING_TYPE.NONE));

@@ -34,10 +34,12 @@ public class N_Quest_Hiscore : MonoBehaviour
 	{
 		lbl_quest_name.text = Stage.headers[headIndex].name;
 		lbl_name_yours.text = Singleton<NetManager>.Instance.userName;
-		lbl_score_yours.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, Convert.ToInt32(Stage.headers[headIndex].score)), "pt");
+		// The player's own score is the one quest/highscore gave for the quest.
+		lbl_score_yours.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, Convert.ToInt32(Stage.GetNetScore(headIndex))), "pt");
 		var current_set = Singleton<NetManager>.Instance.db._status.status.current_set;
-		// The player's avatar is the unit id of the current set, used directly as a sprite name.
-		spr_ava_yours.spriteName = RuntimeServices.op_Addition(string.Empty, Singleton<NetManager>.Instance.db.units()[current_set].unit_id);
+		// The player's avatar is the unit id of the current set's chara, used directly as a sprite
+		// name.
+		spr_ava_yours.spriteName = RuntimeServices.op_Addition(string.Empty, Singleton<NetManager>.Instance.db.units()[(int)Singleton<NetManager>.Instance.db.sets()[current_set].chara_unit_id].unit_id);
 		lbl_name_world.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, data.best.name), "さん");
 		lbl_score_world.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, Convert.ToInt32(data.best.highscore)), "pt");
 		spr_ava_world.spriteName = RuntimeServices.op_Addition(string.Empty, Convert.ToInt32(data.best.avatar));

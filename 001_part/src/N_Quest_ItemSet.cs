@@ -69,7 +69,9 @@ public class N_Quest_ItemSet : MonoBehaviour
 
 	private void inputAddForNetMNG()
 	{
-		// Quest id first, then the item list; this order is what the network input expects.
+		// Quest id first, then the item list; this order is what the network input expects. They
+		// replace the quest id and empty list the AP check queued, as QuestStart reads the first two.
+		Singleton<NetManager>.Instance.input.Clear();
 		Singleton<NetManager>.Instance.input.Add(Stage.headers[Stage.currentQuest].id);
 		Singleton<NetManager>.Instance.input.Add(selection.Join(","));
 	}

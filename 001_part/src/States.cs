@@ -548,7 +548,8 @@ public enum MODAL_TYPE
 	EVENT_LIST,
 	GENERIC_POPUP,
 	HELP_L1,
-	HELP_L2
+	HELP_L2,
+	N_QUEST_ITEMSET
 }
 
 [Serializable]

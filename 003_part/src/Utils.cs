@@ -930,9 +930,9 @@ public enum BUTTON_ACTION	// Enum: int
 	NOTIFICATION,	// int, 214
 	N_QUEST_USEDAPF,	// int, 215
 	OPEN_ITEM_SHOP,	// int, 216
-	OPEN_POSSESION,	// int, 217
-	OPEN_TEAM_EDITING,	// int, 218
-	OVERLIMIT,	// int, 219
+	OPEN_POSSESION = N_QUEST_HISCORE,	// ListButton's ranking button: quest/scores
+	OPEN_TEAM_EDITING = AP_SELECT,	// a quest row: the helper list from friend/pickup
+	OVERLIMIT = 219,	// int, 219
 	PATCH_DOWNLOAD,	// int, 220
 	PREFER_FRIEND,	// int, 221
 	PREFER_FRIEND_MAX,	// int, 222
@@ -940,8 +940,8 @@ public enum BUTTON_ACTION	// Enum: int
 	PRESENT_OK,	// int, 224
 	QUEST,	// int, 225
 	QUESTLIST_TO_SELECT_SEASON_PARTNER_MENU,	// int, 226
-	QUEST_BATTLE_START,	// int, 227
-	QUEST_OK,	// int, 228
+	QUEST_BATTLE_START = QUEST_UNAVAILABLE,	// N_Quest_ItemSet start: the handicap check, then StartQuest
+	QUEST_OK = 228,	// int, 228
 	QUEST_RECOVER_AP,	// int, 229
 	QUEST_SETAP,	// int, 230
 	QUEST_UNAVAILABLE,	// int, 231
@@ -954,8 +954,8 @@ public enum BUTTON_ACTION	// Enum: int
 	SEND_FRIENDS,	// int, 238
 	SETTING,	// int, 239
 	SHOP_ABOUT_TRADING,	// int, 240
-	SHOP_VIEW,	// int, 241
-	SHOW_DAILY_EVENT,	// int, 242
+	SHOP_VIEW = GO_SHOP_COIN,	// N_Quest_AP_short with too few jewels: the jewel shop
+	SHOW_DAILY_EVENT = 242,	// int, 242
 	SHOW_RESULT_DETAIL,	// int, 243
 	SHOW_SKILL_EXPLAIN_STOCK,	// int, 244
 	SHOW_UNIT_SKILL_EXPLAIN,	// int, 245
@@ -1000,7 +1000,7 @@ public enum BUTTON_ACTION	// Enum: int
 	DIALOG_EVENT_CARD_RESULT = GASHAPON_DETAIL,	// the unit DrawLotteryCallback gave DetailUnit
 	DIALOG_INSUFFICENT_PAY = QUEST_USEAPF,	// too little AP: the AP-short window
 	NOT_ENOUGH_AP_MODAL_CLOSE = N_QUEST_USEDAPF,	// AP bought: the recovered window replaces it
-	QUEST_START_CONNECTION = QUEST_OK,	// questStartWithCheck; StartQuest follows
+	QUEST_START_CONNECTION = N_QUEST_ITEMSET,	// questStartWithCheck: the item window, then StartQuest
 	TUTORIAL_QUEST_START_CONNECTION = QUEST_OK,
 	HUDMANAGER_RETRY_CONNECTION_1 = MENU_RETRY,
 	QUIT = MENU_QUIT,
@@ -1101,8 +1101,8 @@ public enum CONNECTION_TYPE	// Enum: int
 	INITIALIZE,	// int, 84
 	NEW_TUTORIAL,	// int, 85
 	N_HELP_L2,	// int, 86
-	N_QUEST_SELECT_AP,	// int, 87
-	N_QUEST_SET_AP,	// int, 88
+	N_QUEST_SELECT_AP = PICKUP_FRIEND,	// AP_SELECT: the helper list
+	N_QUEST_SET_AP = 88,	// int, 88
 	N_QUEST_USE_AP,	// int, 89
 	N_UNIT_EVOLUTION,	// int, 90
 	N_VIEW_PARTY,	// int, 91

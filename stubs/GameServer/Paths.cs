@@ -301,6 +301,7 @@ namespace GameServer
 			p.SpendAp(quest.Ap, Now);
 			p.CurrentSet = q.Int("set");
 			p.Playing = quest.Id;
+			p.Helper = q["friend"];
 			Status(r, p);
 			r.W(quest.Special).List(bought, b => r.U8(b));
 			WordList(r);
@@ -694,7 +695,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The stages of the area being played (quests and quests cleared), every area with its
-		/// best player among the player and friends, then the 1-based area and stage to play next:
+		/// best player among the player and friends, then the 1-based stage and area to play next:
 		/// the first with a quest not cleared.
 		/// </summary>
 		void Flow(Reply r, Player p)
@@ -716,7 +717,7 @@ namespace GameServer
 				}
 				r.U8(qs.Count).U8(cleared(qs)).W(best.Item2).I16(best.Item3).I32(best.Item1);
 			});
-			r.U8(areas.IndexOf(area) + 1).U8(stages.IndexOf(stage) + 1);
+			r.U8(stages.IndexOf(stage) + 1).U8(areas.IndexOf(area) + 1);
 		}
 
 		void Products(Reply r, List<Product> products)

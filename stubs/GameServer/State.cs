@@ -257,8 +257,9 @@ namespace GameServer
 		public int LoginDays, Streak, LastLoginDay = -1, CampaignDays;
 		public int MissionCount;
 		public bool MissionCleared;
-		// The quest started and not yet cleared or failed.
+		// The quest started and not yet cleared or failed, and its helper's public id.
 		public int Playing;
+		public string Helper;
 		public int NextId = 1;
 
 		public const int UnitLimit = 50;

@@ -31,11 +31,11 @@ public abstract class Play : IDisposable
 
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
-	/// title to the home map, the login bonus closed.
+	/// title to the home map, the login bonus closed. A player the test has made already is kept.
 	/// </summary>
 	protected GameServer.Player Home(string name)
 	{
-		GameServer.Player known = server.World.NewPlayer("");
+		GameServer.Player known = server.PlayerOf("") ?? server.World.NewPlayer("");
 		known.Registered = true;
 		known.Name = name;
 		known.Tutorial = 99;

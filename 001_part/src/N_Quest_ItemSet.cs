@@ -94,6 +94,9 @@ public class N_Quest_ItemSet : MonoBehaviour
 			{
 				isAvailable = false;
 				QuestItemSelection.setAvailable(true);
+				// The AP check set transition for the start; going back, the screen beneath takes
+				// taps again.
+				Singleton<HudManager>.Instance.transition = false;
 				@delegate.SendMessage("OnCallGoBackSC");
 			}
 		}

@@ -102,6 +102,9 @@ public class QuestTests : Play
 		ToQuests(1, 1);
 		ToSets("02", "000");
 		Start();
+		// Back from the items, the set selection takes taps again.
+		Run("tap Back", "wait 2");
+		Assert.Contains("N_Quest_ItemSet(Clone)", Start());
 		string screen = Run("tap Slot1/Button", "tap Slot2/Button", "wait 1", "tap Slot2/Button", "tap Slot3/Button", "wait 1", "screen");
 		Assert.Contains("Money \"800\"", screen);
 		Run("tap Start", "wait 3");

@@ -32,7 +32,7 @@ public abstract class Play : IDisposable
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
 	/// title to the home map, the login bonuses and the day's friend mission closed; on that
-	/// device, with PlayerPrefs in that file.
+	/// device, with PlayerPrefs in that file. A player the test has made already is kept.
 	/// </summary>
 	protected GameServer.Player Home(string name, string device = "", string prefs = null)
 	{
@@ -47,7 +47,7 @@ public abstract class Play : IDisposable
 	/// </summary>
 	protected GameServer.Player LoginBonuses(string name, string device = "", string prefs = null)
 	{
-		GameServer.Player known = server.World.NewPlayer(device);
+		GameServer.Player known = server.PlayerOf(device) ?? server.World.NewPlayer(device);
 		known.Registered = true;
 		known.Name = name;
 		known.Tutorial = 99;

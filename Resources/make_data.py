@@ -83,6 +83,8 @@ WORDING = {
     'ERROR_MAINTENANCE': 'The game can not be used now.', 'PD_BAN_USER_VIOLATED': 'This version can not be used: please update.',
     'SAVE_SESSION_INVALID': 'Wrong ID or password.', 'COMMON_94': 'Quit the game?',
     'CANT_LEVELUP_REASON': 'Not enough crystals to level up.', 'CANT_LEVELUP_TITLE': 'This unit is at its highest level.',
+    'MENU_TITLE_EQUIP': 'Units', 'BUTTON_LEVELUP_SELECT': 'Level up', 'BUTTON_LEVELUP': 'Level up', 'BOOTOMPUP_COMMON_C': 'Yes',
+    'MENU_ENCYCLOPEDIA': 'Library', 'LIBRARY_BTN_CHAR': 'Characters', 'LIBRARY_BTN_WEPON': 'Weapons', 'LIBRARY_BTN_PET': 'Spirits',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

@@ -84,10 +84,15 @@ public class MenuPage : MonoBehaviour
 		return (stack.length > 0) ? (MENUPAGE_TYPE)stack[stack.length - 1] : (MENUPAGE_TYPE)(-1);
 	}
 
+	/// <summary>
+	/// A page opened in the window already shown (Back after a list's OK, LEVELUP_LIST) ends the
+	/// transition its caller started, as OnFocus does for the window's first page.
+	/// </summary>
 	public virtual Transform Open(MENUPAGE_TYPE type)
 	{
 		if (page != null) Destroy(page.gameObject);
 		page = Singleton<PrefabPool>.Instance.AddTo(type.ToString(), content, Vector3.one, Vector3.zero);
+		Singleton<HudManager>.Instance.transition = false;
 		return page;
 	}
 

@@ -12,8 +12,8 @@ public class UnitTests : Play
 		Run("tap Units", "wait 3", "tap Set1/Chara/Select", "wait 2", "tap 0_03_List/Select", "wait 1", "tap Ok", "wait 3");
 		// The bowman takes the bow: a new character of another weapon type resets the weapon.
 		Assert.Equal(new[] { 3, 4, 2 }, new int[] { p.Sets[0].Chara, p.Sets[0].Weapon, p.Sets[0].Spirit });
-		Run("tap MenuClose", "wait 2", "tap Units", "wait 3");
-		Assert.Contains("Chara\n                Image [1002]", Run("screen"));
+		Assert.DoesNotContain("EQUIP_MENU", Run("tap MenuClose", "wait 2", "screen"));
+		Assert.Contains("Chara\n                Image [1002]", Run("tap Units", "wait 3", "screen"));
 	}
 
 	[Fact]

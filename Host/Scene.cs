@@ -123,7 +123,12 @@ public static class Scene
 		PrologueManager prologue = (PrologueManager)Child(managers, "PrologueManager").AddComponent(typeof(PrologueManager));
 		prologue.cam = main.camera;
 		GameObject prologueRoot = new GameObject("Prologue");
-		prologueRoot.AddComponent(typeof(Animator));
+		// The "Prologue" clip's events step the scene: a text each 4.5 s, then the fight.
+		Animator prologueClip = (Animator)prologueRoot.AddComponent(typeof(Animator));
+		prologueClip.events = Array.ConvertAll(new[] { 1f, 5.5f, 10f, 14.5f, 19f, 23.5f, 28f },
+			t => new AnimationEvent { state = "Prologue", time = t, functionName = "PrologueNext" });
+		prologueRoot.AddComponent(typeof(AnimationUtils));
+		prologueRoot.AddComponent(typeof(kh));
 		prologueRoot.SetActive(false);
 		prologue.root = prologueRoot.transform;
 		prologue.flame = Child(prologue.root, "Flame").transform;

@@ -93,16 +93,52 @@ namespace UnityEngine
 		public bool IsName(string name) { return this.name == name; }
 	}
 
+	/// <summary>
+	/// An animation event of a state's clip: at that time the message goes to the object's scripts.
+	/// </summary>
+	[Serializable]
+	public class AnimationEvent
+	{
+		public string state;
+		public float time;
+		public string functionName;
+	}
+
 	public class Animator : Behaviour
 	{
 		public float speed { get; set; }
 		public int layerCount { get { return 1; } }
 
+		/// <summary>
+		/// The animation events of the controller's clips (the scene or the prefab gives them):
+		/// while a state plays, on an active object with the animator enabled, each of its events
+		/// fires once its time is reached.
+		/// </summary>
+		public AnimationEvent[] events = new AnimationEvent[0];
+		private string playing;
+		private float time;
+
 		public void SetLayerWeight(int layerIndex, float weight) { }
 
-		public void Play(string stateName) { }
-		public void Play(string stateName, int layer) { }
-		public void Play(string stateName, int layer, float normalizedTime) { }
+		public void Play(string stateName)
+		{
+			playing = stateName;
+			time = 0f;
+			if (events.Length > 0 && !EngineLoop.animators.Contains(this)) EngineLoop.animators.Add(this);
+		}
+
+		public void Play(string stateName, int layer) { Play(stateName); }
+		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
+
+		// A frame of the state playing: the events passed in it, in order.
+		internal void Animate(float deltaTime)
+		{
+			if (!enabled || !gameObject.activeInHierarchy) return;
+			float from = time;
+			time += deltaTime;
+			foreach (AnimationEvent e in events)
+				if (e.state == playing && e.time > from && e.time <= time && !destroyed) gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public void SetTrigger(string name) { }
 		public void SetBool(string name, bool value) { }

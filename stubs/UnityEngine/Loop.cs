@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
+		internal static List<Animator> animators = new List<Animator>();
 		private static List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
 		private static Dictionary<string, Type> types = new Dictionary<string, Type>();
 		private static Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
@@ -40,6 +41,7 @@ namespace UnityEngine
 			objects.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
+			animators.Clear();
 			doomed.Clear();
 			frameCount = 0;
 			quitRequested = false;
@@ -54,8 +56,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: time advances, pending scripts Start, then Update, coroutines, LateUpdate,
-		/// and the objects destroyed during the frame go.
+		/// One frame: time advances, pending scripts Start, then Update, coroutines, animation
+		/// events, LateUpdate, and the objects destroyed during the frame go.
 		/// </summary>
 		public static void Step()
 		{
@@ -79,6 +81,8 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && Ready(c)) Advance(c);
+			animators.RemoveAll(a => a.destroyed);
+			foreach (Animator a in animators.ToArray()) a.Animate(Time.deltaTime);
 			Each("LateUpdate");
 			foreach (KeyValuePair<Object, double> d in doomed.ToArray())
 			{

@@ -23,6 +23,8 @@ def write(path, data):
 ASSETS = [
     (0, 'SettingsData'), (0, 'SkillsData'), (3, 'text'), (1, 'patterns'), (1, 'enemies'),
     (2, 'Thumbnails'), (3, 'menu'), (13, 'MainMap1'), (3, 'prologue'), (3, 'tutorial'),
+    (4, 'story_1_1_1_a_script'), (3, 'story_1_1_1_a'), (4, 'story_1_1_1_b_script'), (3, 'story_1_1_1_b'),
+    (7, 'quest_1_1_1'), (11, '1'), (5, 'Chara1'), (5, 'Chara2'),
 ]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
@@ -85,7 +87,66 @@ def patterns(rows):
     # Each pattern: Settings.patternStride (10) shorts, chances in hundredths.
     return b''.join(b''.join(u16(v) for v in row) for row in rows)
 
+# A quest file (Stage.Init/LoadHeader/Load): the background, the stage's opening story, then per
+# quest its block (u16 size first) and its waves of (enemy id, three bytes).
+def quest_file(background, opening, quests):
+    out = narrow(background) + narrow(opening) + u8(len(quests))
+    for id, name, opening, ending, waves in quests:
+        block = i32(id) + wide(name) + u16(60) + u8(1) + u8(3) + u8(0) + u8(0) + u8(0) + u8(0) + u8(0) + i32(0)
+        block += u8(1) + u8(1) + u8(0) + u16(0) + i32(0) + u8(25) + u8(25) + u8(25) + u8(25)
+        block += u16(10) + u16(100) + u16(200) + u8(0) + u8(0) + u8(0) + narrow(opening) + narrow(ending) + u8(0)
+        block += u8(len(waves))
+        for wave in waves:
+            block += u8(len(wave)) + u8(0) + u8(0) + b''.join(u16(e) + u8(0) + u8(0) + u8(0) for e in wave)
+        out += u16(len(block) + 2) + block
+    return out
+
+# A story script (StoryLoading, StoryManager.Load/Exec): its text file, its background ("" keeps
+# the one shown), its musics, its avatars (kind 0 Chara, 1 Enemy, 2 Spirit; id), then commands:
+# the STORY_COMMAND value, negative to run the next command on the next frame, and its operands.
+PLACE, MOVE, SHOW, WAIT, SHOW_SIMPLE, JUMP, STATE, END, SHOW_NEXT = 0, 1, 2, 4, 7, 8, 15, 21, 25
+def packed(f): return int(f) << 4 | int(round(f * 10)) % 10
+def script(text, background, musics, avatars, commands):
+    out = narrow(text) + narrow(background) + u8(len(musics)) + b''.join(narrow(m) for m in musics)
+    out += u8(len(avatars)) + b''.join(u8(kind) + u8(id) for kind, id in avatars)
+    return out + b''.join(bytes(v & 0xFF for v in command) for command in commands)
+
+# A story's lines in the layout of its STORY_* enum (003_part/src): NAME to NAME_MAX is one
+# speech over several boxes; each line is worded from its name.
+def lines(story, layout):
+    out = []
+    for name, last in layout:
+        n = (last or len(out)) - len(out) + 1
+        out += ['%s %s%s' % (story, name.replace('_', ' ').capitalize(), '' if n == 1 else ' (%d/%d)' % (i + 1, n)) for i in range(n)]
+    return out
+STORY_1_1_1_A = [('NARRATOR_1', 1), ('SERIF_1', 0), ('SERIF_2', 0), ('SERIF_3', 0), ('SERIF_4', 7), ('SERIF_5', 0),
+    ('SERIF_6', 0), ('SERIF_7', 0), ('SERIF_8', 13), ('SERIF_9', 0), ('SERIF_10', 16), ('SERIF_11', 0), ('SERIF_12', 19)]
+STORY_1_1_1_B = [('SERIF_1', 1), ('SERIF_2', 0), ('SERIF_3', 4)]
+# The speech of each line: (speaker avatar, line) for SHOW, the speaker again for SHOW_NEXT.
+def speeches(layout, speakers, first=0):
+    out, line = [], first
+    for (name, last), who in zip(layout, speakers):
+        out.append((SHOW, who, line))
+        for more in range(line + 1, (last or line) + 1): out.append((SHOW_NEXT, who, more))
+        line = (last or line) + 1
+    return out
+
 write('packages.bytes', packages(ASSETS))
+write('Data/quests/quest_1_1_1.bytes', quest_file('Background1', '', [
+    (10101001, 'Quest 1-1-1', 'story_1_1_1_a', 'story_1_1_1_b', [[1]]),
+    (10101002, 'Quest 1-1-2', '', '', [[1], [2]]),
+    (10101003, 'Quest 1-1-3', '', '', [[1, 2], [2]])]))
+# The first quest's opening, which a new player sees after the prologue: its end starts the
+# tutorial (END 1), then the quest (END 0); played from the story menu, both lead back there.
+talk = speeches(STORY_1_1_1_A[1:], [0, 1] * 6, 2)
+write('Data/story/story_1_1_1_a_script.bytes', script('story_1_1_1_a', 'Background1', ['Field2'], [(0, 1), (0, 2)],
+    [(SHOW_SIMPLE, 0), (SHOW_SIMPLE, 1), (PLACE, 0, -2), (PLACE, 1, 2), (-MOVE, 0, packed(0.5), -1), (WAIT, packed(0.5))]
+    + talk[:6] + [(-STATE, 1, 1), (JUMP, 1)] + talk[6:] + [(-END, 1), (END, 0)]))
+write('Data/jp/story_1_1_1_a.bytes', table(lines('Story 1-1-1 a', STORY_1_1_1_A)))
+# Its ending, back to where the player goes after the quest (END 2).
+write('Data/story/story_1_1_1_b_script.bytes', script('story_1_1_1_b', '', [], [(0, 1), (0, 2)],
+    [(PLACE, 0, -1), (PLACE, 1, 1)] + speeches(STORY_1_1_1_B, [1, 0, 1]) + [(END, 2)]))
+write('Data/jp/story_1_1_1_b.bytes', table(lines('Story 1-1-1 b', STORY_1_1_1_B)))
 write('Data/jp/text.bytes', table([plain(n) for n in TEXT]))
 write('Data/jp/menu.bytes', table(['Menu %d' % i for i in range(186)]))
 write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))

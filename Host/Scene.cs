@@ -56,15 +56,16 @@ public static class Scene
 			"N_Friend_todayChallenge", "N_Quest_Hiscore", "N_Quest_AP_short", "N_Quest_askedAP", "N_Quest_recoveredAP",
 			"N_Q_wordlist", "N_Handicap", "N_Skill_explain", "N_GameOver", "N_COMM_ALERT", "N_F_C_APPROV",
 			"N_F_C_DISSOLVE", "N_F_C_PREFER", "N_F_C_REJECT", "N_FriendSendAP", "N_Q_F_prefer", "N_Q_F_prefer_max",
-			"FriendPickupMenu", "LibraryUnit", "LoginBonus" }).ToArray();
+			"FriendPickupMenu", "LibraryUnit", "LoginBonus",
+			// The tutorial's guides, on the menus and in battle.
+			"HintSaki", "HintTap", "HintTapDown", "HintHere", "HintHereUp", "HintNext", "HintGacha", "HintFlick" }).ToArray();
 		pool.splashList = new[] { "Title" };
 		pool.menuList = new[] { "MainHeader", "MainFooter", "MainMap", "SubMap", "QuestList", "QuestTitle", "ListTable",
 			"ListItem", "CharaSetViews", "Window1", "QuestFriendPickup", "QuestFriendPickupMenu", "EquipMenuContent",
 			"GashaponMenuContent", "OverlimitContent", "OverlimitEffect", "OverlimitFX", "LevelUpFX", "RankUpFX",
-			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "Stars", "LoginBonusEffect" };
+			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "Stars", "LoginBonusEffect", "TipBox" };
 		pool.gameList = new[] { "ReadyBox", "GoBox", "GameOverBox", "StageClearBox", "Target", "Treasure", "Confettis",
-			"HealEffect", "Hint", "HintArrow", "HintFlick", "HintGacha", "HintHere", "HintHereUp", "HintNext", "HintSaki",
-			"HintTap", "HintTapDown", "Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
+			"HealEffect", "Hint", "HintArrow", "Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
 			"ComboOrb", "EffectIcon", "Enemy", "EnemyGauge", "Explosion", "Freeze", "IceBarrier", "IceExplosion",
 			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText" };
 		pool.storyList = new[] { "SkipButton", "VSound" };

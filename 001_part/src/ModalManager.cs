@@ -594,6 +594,7 @@ public class ModalManager : Singleton<ModalManager>
 			Singleton<NetManager>.Instance.OpenBrowser(Singleton<NetManager>.Instance.officialWebsite);
 			break;
 		case BUTTON_ACTION.BILLING_HELP:
+		case BUTTON_ACTION.INQUIRY:
 			Singleton<NetManager>.Instance.OpenBrowser(Singleton<NetManager>.Instance.inquiryWebsite);
 			break;
 		case BUTTON_ACTION.INHERIT:
@@ -718,7 +719,7 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.STORY_MAIN:
 			Singleton<NetManager>.Instance.input.Clear();
 			Singleton<NetManager>.Instance.input.Add("story");
-			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.STORY;
+			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.STORY_MENU;
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.PARTYEDIT, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.STORY_CHAPTER:

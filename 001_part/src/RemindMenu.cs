@@ -34,13 +34,13 @@ public class RemindMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only value 1 starts an action (INQUIRY); other buttons do nothing here.
+	/// Only the inquiry button starts an action; other buttons do nothing here.
 	/// </summary>
 	public virtual void OnPressBtn(string act_type)
 	{
 		int num = UnityBuiltins.parseInt(act_type);
 		int num2 = num;
-		if (num2 == 1)
+		if (num2 == (int)ACT_RIMIND_M.INQUIRY)
 		{
 			Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.INQUIRY);
 		}

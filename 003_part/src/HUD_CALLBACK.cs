@@ -1,6 +1,6 @@
 /// <summary>
-/// Callback ids for HUD menus. Values run 0 to 98 with no gaps, so a new id takes 99; a name set
-/// to another member shares its value.
+/// Callback ids for HUD menus. Values run 0 to 98, so a new id takes 99; a name set to another
+/// member shares its value.
 /// </summary>
 [System.Serializable]
 public enum HUD_CALLBACK
@@ -73,10 +73,6 @@ public enum HUD_CALLBACK
 	REBOOT	= 57,
 	LOAD_EVENT	= 58,
 	LOAD_SET	= 59,
-	BACK_FORMATION	= 60,
-	BACK_MISSION	= 61,
-	BACK_RECRUIT	= 62,
-	BACK_STORE	= 63,
 	CHANGED_EQUIP	= 64,
 	COMMAND_IDLE	= 65,
 	CONNECTION	= 66,
@@ -85,14 +81,12 @@ public enum HUD_CALLBACK
 	EVENT_STAGE	= 69,
 	EVOLUTION_Q	= 70,
 	FRIEND_REQUEST	= 71,
-	GALLERY	= 72,
 	GO_ADVENTURE	= 73,
 	GO_GASHAPON	= 74,
 	GO_HOME	= 75,
 	INITIALIZE	= 76,
 	LACK_DATA	= 77,
 	LACK_DATA_PICKUP	= 78,
-	LOG	= 79,
 	LOGIN_BONUS_END	= 80,
 	MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK	= 81,
 	MENU	= 82,
@@ -107,8 +101,6 @@ public enum HUD_CALLBACK
 	RESTART	= 91,
 	RETURN_TO_GAME	= 92,
 	SEND_FRIENDS	= 93,
-	SETTING	= 94,
-	START	= 95,
 	SYNCHRONIZE	= 96,
 	SYNCHRONIZE_SCENE	= 97,
 	VIEW_LIST	= 98,
@@ -120,4 +112,12 @@ public enum HUD_CALLBACK
 	SHOW_DIALOG	= STORY,	// the daily event's opening story, as EVENT_STAGE does
 	ON_QUEST_RELATED_STORY_END	= EVENT_VERIFY,
 	PICK_MAP_STAGE	= EVENT_VERIFY,	// after a stage's opening story
+	BACK_RECRUIT	= MENU,	// back from a story played from the menu: the main map
+	BACK_FORMATION	= MENU1,	// the sub map
+	BACK_STORE	= QUEST1,	// the quest list
+	BACK_MISSION	= QUEST4,	// the set selection
+	START	= BACK_RECRUIT,	// back from the prologue played from the menu
+	SETTING	= BACK_FORMATION,
+	LOG	= BACK_STORE,
+	GALLERY	= BACK_MISSION,
 }

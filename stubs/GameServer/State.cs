@@ -480,8 +480,8 @@ namespace GameServer
 			};
 
 			Story = new List<Episode> {
-				new Episode { Chapter = 1, Number = 1, Title = "はじまり", Story = "story1_1" },
-				new Episode { Chapter = 1, Number = 2, Title = "旅立ち", Story = "story1_2", Quest = 10101003 },
+				new Episode { Chapter = 1, Number = 1, Title = "はじまり", Story = "story_1_1_1_a|story_1_1_1_b" },
+				new Episode { Chapter = 1, Number = 2, Title = "旅立ち", Story = "story_1_1_1_b", Quest = 10101003 },
 			};
 
 			string[] days = { "日", "月", "火", "水", "木", "金", "土" };

@@ -65,7 +65,8 @@ public static class Scene
 			"GashaponMenuContent", "OverlimitContent", "OverlimitEffect", "OverlimitFX", "LevelUpFX", "RankUpFX",
 			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "Stars", "LoginBonusEffect", "TipBox" };
 		pool.gameList = new[] { "ReadyBox", "GoBox", "GameOverBox", "StageClearBox", "Target", "Treasure", "Confettis",
-			"HealEffect", "Hint", "HintArrow", "Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
+			"HealEffect", "Hint", "HintArrow",
+			"Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
 			"ComboOrb", "EffectIcon", "Enemy", "EnemyGauge", "Explosion", "Freeze", "IceBarrier", "IceExplosion",
 			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText" };
 		pool.storyList = new[] { "SkipButton", "VSound" };

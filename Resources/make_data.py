@@ -88,11 +88,11 @@ def patterns(rows):
     return b''.join(b''.join(u16(v) for v in row) for row in rows)
 
 # A quest file (Stage.Init/LoadHeader/Load): the background, the stage's opening story, then per
-# quest its block (u16 size first) and its waves of (enemy id, three bytes).
+# quest its block (u16 size first; the quest to clear first) and its waves of (enemy id, three bytes).
 def quest_file(background, opening, quests):
     out = narrow(background) + narrow(opening) + u8(len(quests))
-    for id, name, opening, ending, waves in quests:
-        block = i32(id) + wide(name) + u16(60) + u8(1) + u8(3) + u8(0) + u8(0) + u8(0) + u8(0) + u8(0) + i32(0)
+    for id, name, condition, opening, ending, waves in quests:
+        block = i32(id) + wide(name) + u16(60) + u8(1) + u8(3) + u8(0) + u8(0) + u8(0) + u8(0) + u8(0) + i32(condition)
         block += u8(1) + u8(1) + u8(0) + u16(0) + i32(0) + u8(25) + u8(25) + u8(25) + u8(25)
         block += u16(10) + u16(100) + u16(200) + u8(0) + u8(0) + u8(0) + narrow(opening) + narrow(ending) + u8(0)
         block += u8(len(waves))
@@ -117,7 +117,8 @@ def lines(story, layout):
     out = []
     for name, last in layout:
         n = (last or len(out)) - len(out) + 1
-        out += ['%s %s%s' % (story, name.replace('_', ' ').capitalize(), '' if n == 1 else ' (%d/%d)' % (i + 1, n)) for i in range(n)]
+        said = '%s %s' % (story, name.replace('_', ' ').capitalize())
+        out += [said if n == 1 else '%s (%d/%d)' % (said, i + 1, n) for i in range(n)]
     return out
 STORY_1_1_1_A = [('NARRATOR_1', 1), ('SERIF_1', 0), ('SERIF_2', 0), ('SERIF_3', 0), ('SERIF_4', 7), ('SERIF_5', 0),
     ('SERIF_6', 0), ('SERIF_7', 0), ('SERIF_8', 13), ('SERIF_9', 0), ('SERIF_10', 16), ('SERIF_11', 0), ('SERIF_12', 19)]
@@ -132,10 +133,16 @@ def speeches(layout, speakers, first=0):
     return out
 
 write('packages.bytes', packages(ASSETS))
+write('Data/jp/text.bytes', table([plain(n) for n in TEXT]))
+write('Data/jp/menu.bytes', table(['Menu %d' % i for i in range(186)]))
+write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
+write('Data/jp/tutorial.bytes', table(['Tutorial %d' % i for i in range(200)]))
+write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0]]))
+write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 1, 2, 100)]))
 write('Data/quests/quest_1_1_1.bytes', quest_file('Background1', '', [
-    (10101001, 'Quest 1-1-1', 'story_1_1_1_a', 'story_1_1_1_b', [[1]]),
-    (10101002, 'Quest 1-1-2', '', '', [[1], [2]]),
-    (10101003, 'Quest 1-1-3', '', '', [[1, 2], [2]])]))
+    (10101001, 'Quest 1-1-1', 0, 'story_1_1_1_a', 'story_1_1_1_b', [[1]]),
+    (10101002, 'Quest 1-1-2', 10101001, '', '', [[1], [2]]),
+    (10101003, 'Quest 1-1-3', 10101002, '', '', [[1, 2], [2]])]))
 # The first quest's opening, which a new player sees after the prologue: its end starts the
 # tutorial (END 1), then the quest (END 0); played from the story menu, both lead back there.
 talk = speeches(STORY_1_1_1_A[1:], [0, 1] * 6, 2)
@@ -147,9 +154,3 @@ write('Data/jp/story_1_1_1_a.bytes', table(lines('Story 1-1-1 a', STORY_1_1_1_A)
 write('Data/story/story_1_1_1_b_script.bytes', script('story_1_1_1_b', '', [], [(0, 1), (0, 2)],
     [(PLACE, 0, -1), (PLACE, 1, 1)] + speeches(STORY_1_1_1_B, [1, 0, 1]) + [(END, 2)]))
 write('Data/jp/story_1_1_1_b.bytes', table(lines('Story 1-1-1 b', STORY_1_1_1_B)))
-write('Data/jp/text.bytes', table([plain(n) for n in TEXT]))
-write('Data/jp/menu.bytes', table(['Menu %d' % i for i in range(186)]))
-write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
-write('Data/jp/tutorial.bytes', table(['Tutorial %d' % i for i in range(200)]))
-write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0]]))
-write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 1, 2, 100)]))

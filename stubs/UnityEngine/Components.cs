@@ -137,7 +137,8 @@ namespace UnityEngine
 			float from = time;
 			time += deltaTime;
 			foreach (AnimationEvent e in events)
-				if (e.state == playing && e.time > from && e.time <= time && !destroyed) gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+				if (e.state == playing && e.time > from && e.time <= time && !destroyed)
+					gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public void SetTrigger(string name) { }

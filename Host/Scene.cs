@@ -34,7 +34,9 @@ public static class Scene
 		list.AddComponent(typeof(UIDraggablePanel));
 		GameObject head = Child(ui, "HeadPanel");
 		head.AddComponent(typeof(UIPanel));
-		((Tweener)head.AddComponent(typeof(Tweener))).commands = new TweenCommand[0];
+		// Its sequence 0 (HideSubMenu) lets HudManager take down the sub menu and take focus (11).
+		((Tweener)head.AddComponent(typeof(Tweener))).commands = new[] {
+			new TweenCommand { command = TWEEN_COMMAND.NOTIFY, param = 11 }, new TweenCommand { command = TWEEN_COMMAND.YIELD } };
 		Child(ui, "Clouds");
 		Child(ui, "TextBgPanel");
 		Child(ui, "MenuPanel");
@@ -88,6 +90,7 @@ public static class Scene
 
 		ModalManager modal = (ModalManager)Child(managers, "ModalManager").AddComponent(typeof(ModalManager));
 		modal.textParent = new Transform[] { Child(ui, "TextPanel0").transform, Child(ui, "TextPanel1").transform, Child(ui, "TextPanel2").transform };
+		foreach (Transform panel in modal.textParent) panel.gameObject.AddComponent(typeof(UIPanel));
 		modal.textBgParent = GameObject.Find("TextBgPanel").transform;
 		modal.headerParent = Child(ui, "HeaderPanel").transform;
 		modal.cam = cam;

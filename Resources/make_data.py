@@ -23,6 +23,7 @@ def write(path, data):
 ASSETS = [
     (0, 'SettingsData'), (0, 'SkillsData'), (3, 'text'), (1, 'patterns'), (1, 'enemies'),
     (2, 'Thumbnails'), (3, 'menu'), (13, 'MainMap1'), (3, 'prologue'), (3, 'tutorial'),
+    (5, 'Chara2'), (5, 'Chara3'), (5, 'Spirit2'), (5, 'Spirit3'), (12, '3'),
 ]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)

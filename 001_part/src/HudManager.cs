@@ -650,6 +650,7 @@ public class HudManager : Singleton<HudManager>
 		case CONNECTION_TYPE.EQUIP_UPDATE:
 			yield return StartCoroutine(Singleton<NetManager>.Instance.EquipUpdate());
 			break;
+		case CONNECTION_TYPE.GASHAPON:
 		case CONNECTION_TYPE.DRAW_LOTTERY:
 			yield return StartCoroutine(Singleton<NetManager>.Instance.DrawLottery());
 			break;
@@ -1957,6 +1958,9 @@ public class HudManager : Singleton<HudManager>
 				break;
 			case HUD_CALLBACK.SHOP:
 				Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.BACKGROUND_SHOP);
+				break;
+			case HUD_CALLBACK.GO_GASHAPON:
+				StartCoroutine_Auto(RequestConnection(CONNECTION_TYPE.GASHAPON_LIST, HUD_STATE.NONE, LOADING_TYPE.NONE));
 				break;
 			case HUD_CALLBACK.STORY_MENU:
 				MenuPage.Instantiate(MENUPAGE_TYPE.STORY);

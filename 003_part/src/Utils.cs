@@ -956,8 +956,8 @@ public enum BUTTON_ACTION	// Enum: int
 	SHOP_ABOUT_TRADING,	// int, 240
 	SHOP_VIEW,	// int, 241
 	SHOW_DAILY_EVENT,	// int, 242
-	SHOW_RESULT_DETAIL,	// int, 243
-	SHOW_SKILL_EXPLAIN_STOCK,	// int, 244
+	SHOW_RESULT_DETAIL = GASHAPON_SKIP,	// DrawLotteryCallback: the unit is drawn, on to the gacha scene
+	SHOW_SKILL_EXPLAIN_STOCK = 244,	// int, 244
 	SHOW_UNIT_SKILL_EXPLAIN,	// int, 245
 	SKIP_LOGIN,	// int, 246
 	SKIP_TUTORIAL,	// int, 247

@@ -37,7 +37,7 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
 		public Vector3 WorldToViewportPoint(Vector3 position) { return position; }
 		public Vector3 ViewportToWorldPoint(Vector3 position) { return position; }
-		public Vector3 ScreenToViewportPoint(Vector3 position) { return position; }
+		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3((position.x / Screen.width - rect.x) / rect.width, (position.y / Screen.height - rect.y) / rect.height, position.z); }
 	}
 
 	public class Renderer : Component

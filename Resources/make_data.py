@@ -71,6 +71,8 @@ WORDING = {
     'N_MAINTENANCE': 'Under maintenance: $', 'INHERIT_SESSION_CAUTION': 'Transfer code valid until $',
     'PRESENT_ACCEPTED': 'Received: $', 'PRESENT_CONFIRM': 'Receive $?',
     'LOGIN_NAME_ASK_INVALID': 'This name can not be used.',
+    'MENU_TITLE_GSHAPON': 'Gacha', 'MENU_TITLE_SHOP': 'Shop', 'GASHAPON_PLAY_GASHAPON': 'Draw',
+    'GASHAPON_ABOUT_THIS_GASHAPON': 'About this gacha', 'SHOP_BUY_BALL': 'Buy jewels', 'SHOP_EXCHANGE_MONEY': 'Jewels for money',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

@@ -713,7 +713,7 @@ public class ModalManager : Singleton<ModalManager>
 			break;
 		case BUTTON_ACTION.EXCHANGE_COIN:
 			Shop.setDispStateExchange();
-			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SHOP_EXCHANGE, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.CONNECTION_EXCHANGE_INFO, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.STORY_MAIN:
 			Singleton<NetManager>.Instance.input.Clear();
@@ -796,7 +796,7 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.GO_SHOP_MONEY:
 			Shop.setDispStateExchange();
 			MenuPage.Instantiate(MENUPAGE_TYPE.SHOP);
-			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SHOP_EXCHANGE, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.CONNECTION_EXCHANGE_INFO, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.EQUIP_EXECUTE:
 			// Nothing is sent unless the equipment has changed. Otherwise the set, character,

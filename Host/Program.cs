@@ -49,7 +49,10 @@ public static class Program
 	/// </summary>
 	public static void Start(string server)
 	{
+		// The --prefs file outlives the fresh world, as PlayerPrefs outlive a restart.
+		string prefs = PlayerPrefs.filePath;
 		EngineLoop.Reset();
+		PlayerPrefs.filePath = prefs;
 		Scene.Build(server.EndsWith("/") ? server : server + "/");
 		// As in a new process, the game's statics start again from their first values (some are
 		// worked out from the scene).

@@ -19,6 +19,9 @@ public class GachaShopTests : Play
 		UITexture row = (UITexture)GameObject.Find("List/101List").GetComponent(typeof(UITexture));
 		Assert.EndsWith("static/banner_gacha_s_2_2.png", row.mainTexture.name);
 		Assert.Contains("Price \"1000銭\"", Run("tap PageBack", "wait 1", "screen"));
+		string home = Run("tap PageClose", "wait 2", "screen");
+		Assert.Contains("MapButton1", home);
+		Assert.DoesNotContain("Views", home);
 	}
 
 	[Fact]

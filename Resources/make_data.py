@@ -26,6 +26,7 @@ ASSETS = [
     (13, 'AreaMap1'), (13, 'AreaMap2'), (7, 'quest_1_1_1'), (7, 'quest_1_1_2'), (7, 'quest_1_2_1'), (11, '1'),
     (9, 'Chara1'), (9, 'Chara2'), (9, 'Chara3'), (10, 'Spirit1'), (10, 'Spirit2'), (10, 'Spirit3'), (12, '1'), (12, '2'), (12, '3'),
     (4, 'story_1_1_1_a_script'), (3, 'story_1_1_1_a'), (4, 'story_1_1_1_b_script'), (3, 'story_1_1_1_b'), (5, 'Chara1'), (5, 'Chara2'),
+    (5, 'Chara3'), (5, 'Spirit2'), (5, 'Spirit3'),
 ]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
@@ -81,6 +82,8 @@ WORDING = {
     'PRESENT_GET_ALL': 'Receive all', 'PRESENT_GET_NO_UNIT': 'Receive all but units',
     'ERROR_MAINTENANCE': 'The game can not be used now.', 'PD_BAN_USER_VIOLATED': 'This version can not be used: please update.',
     'SAVE_SESSION_INVALID': 'Wrong ID or password.', 'COMMON_94': 'Quit the game?',
+    'MENU_TITLE_GSHAPON': 'Gacha', 'MENU_TITLE_SHOP': 'Shop', 'GASHAPON_PLAY_GASHAPON': 'Draw',
+    'GASHAPON_ABOUT_THIS_GASHAPON': 'About this gacha', 'SHOP_BUY_BALL': 'Buy jewels', 'SHOP_EXCHANGE_MONEY': 'Jewels for money',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

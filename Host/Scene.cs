@@ -34,7 +34,9 @@ public static class Scene
 		list.AddComponent(typeof(UIDraggablePanel));
 		GameObject head = Child(ui, "HeadPanel");
 		head.AddComponent(typeof(UIPanel));
-		((Tweener)head.AddComponent(typeof(Tweener))).commands = new TweenCommand[0];
+		// Its sequence 0 (HideSubMenu) lets HudManager take down the sub menu and take focus (11).
+		((Tweener)head.AddComponent(typeof(Tweener))).commands = new[] {
+			new TweenCommand { command = TWEEN_COMMAND.NOTIFY, param = 11 }, new TweenCommand { command = TWEEN_COMMAND.YIELD } };
 		Child(ui, "Clouds");
 		Child(ui, "TextBgPanel");
 		Child(ui, "MenuPanel");
@@ -56,15 +58,17 @@ public static class Scene
 			"N_Friend_todayChallenge", "N_Quest_Hiscore", "N_Quest_ItemSet", "N_Quest_AP_short", "N_Quest_askedAP", "N_Quest_recoveredAP",
 			"N_Q_wordlist", "N_Handicap", "N_Skill_explain", "N_GameOver", "N_COMM_ALERT", "N_F_C_APPROV",
 			"N_F_C_DISSOLVE", "N_F_C_PREFER", "N_F_C_REJECT", "N_FriendSendAP", "N_Q_F_prefer", "N_Q_F_prefer_max",
-			"FriendPickupMenu", "LibraryUnit", "LoginBonus" }).ToArray();
+			"FriendPickupMenu", "LibraryUnit", "LoginBonus",
+			// The tutorial's guides, on the menus and in battle.
+			"HintSaki", "HintTap", "HintTapDown", "HintHere", "HintHereUp", "HintNext", "HintGacha", "HintFlick" }).ToArray();
 		pool.splashList = new[] { "Title" };
 		pool.menuList = new[] { "MainHeader", "MainFooter", "MainMap", "SubMap", "QuestList", "QuestTitle", "ListTable",
 			"ListItem", "CharaSetViews", "Window1", "QuestFriendPickup", "QuestFriendPickupMenu", "EquipMenuContent",
 			"GashaponMenuContent", "OverlimitContent", "OverlimitEffect", "OverlimitFX", "LevelUpFX", "RankUpFX",
-			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "Stars", "LoginBonusEffect" };
+			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "Stars", "LoginBonusEffect", "TipBox" };
 		pool.gameList = new[] { "ReadyBox", "GoBox", "GameOverBox", "StageClearBox", "Target", "Treasure", "Confettis",
-			"HealEffect", "Hint", "HintArrow", "HintFlick", "HintGacha", "HintHere", "HintHereUp", "HintNext", "HintSaki",
-			"HintTap", "HintTapDown", "Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
+			"HealEffect", "Hint", "HintArrow",
+			"Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
 			"ComboOrb", "EffectIcon", "Enemy", "EnemyGauge", "Explosion", "Freeze", "IceBarrier", "IceExplosion",
 			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText" };
 		pool.storyList = new[] { "SkipButton", "VSound" };
@@ -88,8 +92,7 @@ public static class Scene
 
 		ModalManager modal = (ModalManager)Child(managers, "ModalManager").AddComponent(typeof(ModalManager));
 		modal.textParent = new Transform[] { Child(ui, "TextPanel0").transform, Child(ui, "TextPanel1").transform, Child(ui, "TextPanel2").transform };
-		// The windows' panels: a window's position on screen is worked out up to its panel.
-		foreach (Transform t in modal.textParent) t.gameObject.AddComponent(typeof(UIPanel));
+		foreach (Transform panel in modal.textParent) panel.gameObject.AddComponent(typeof(UIPanel));
 		modal.textBgParent = GameObject.Find("TextBgPanel").transform;
 		modal.headerParent = Child(ui, "HeaderPanel").transform;
 		modal.cam = cam;
@@ -125,7 +128,12 @@ public static class Scene
 		PrologueManager prologue = (PrologueManager)Child(managers, "PrologueManager").AddComponent(typeof(PrologueManager));
 		prologue.cam = main.camera;
 		GameObject prologueRoot = new GameObject("Prologue");
-		prologueRoot.AddComponent(typeof(Animator));
+		// The "Prologue" clip's events step the scene: a text each 4.5 s, then the fight.
+		Animator prologueClip = (Animator)prologueRoot.AddComponent(typeof(Animator));
+		prologueClip.events = Array.ConvertAll(new[] { 1f, 5.5f, 10f, 14.5f, 19f, 23.5f, 28f },
+			t => new AnimationEvent { state = "Prologue", time = t, functionName = "PrologueNext" });
+		prologueRoot.AddComponent(typeof(AnimationUtils));
+		prologueRoot.AddComponent(typeof(kh));
 		prologueRoot.SetActive(false);
 		prologue.root = prologueRoot.transform;
 		prologue.flame = Child(prologue.root, "Flame").transform;

@@ -597,6 +597,7 @@ public class ModalManager : Singleton<ModalManager>
 			Singleton<NetManager>.Instance.OpenBrowser(Singleton<NetManager>.Instance.officialWebsite);
 			break;
 		case BUTTON_ACTION.BILLING_HELP:
+		case BUTTON_ACTION.INQUIRY:
 			Singleton<NetManager>.Instance.OpenBrowser(Singleton<NetManager>.Instance.inquiryWebsite);
 			break;
 		case BUTTON_ACTION.INHERIT:
@@ -765,12 +766,12 @@ public class ModalManager : Singleton<ModalManager>
 			break;
 		case BUTTON_ACTION.EXCHANGE_COIN:
 			Shop.setDispStateExchange();
-			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SHOP_EXCHANGE, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.CONNECTION_EXCHANGE_INFO, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.STORY_MAIN:
 			Singleton<NetManager>.Instance.input.Clear();
 			Singleton<NetManager>.Instance.input.Add("story");
-			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.STORY;
+			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.STORY_MENU;
 			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.PARTYEDIT, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.STORY_CHAPTER:
@@ -855,7 +856,7 @@ public class ModalManager : Singleton<ModalManager>
 		case BUTTON_ACTION.GO_SHOP_MONEY:
 			Shop.setDispStateExchange();
 			MenuPage.Instantiate(MENUPAGE_TYPE.SHOP);
-			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.SHOP_EXCHANGE, HUD_STATE.DONE, LOADING_TYPE.NONE));
+			StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.CONNECTION_EXCHANGE_INFO, HUD_STATE.DONE, LOADING_TYPE.NONE));
 			break;
 		case BUTTON_ACTION.LIB_BACK_EQUIP:
 		case BUTTON_ACTION.EQUIP_EXECUTE:

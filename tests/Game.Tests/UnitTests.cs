@@ -13,7 +13,8 @@ public class UnitTests : Play
 		// The bowman takes the bow: a new character of another weapon type resets the weapon.
 		Assert.Equal(new[] { 3, 4, 2 }, new int[] { p.Sets[0].Chara, p.Sets[0].Weapon, p.Sets[0].Spirit });
 		Assert.DoesNotContain("EQUIP_MENU", Run("tap MenuClose", "wait 2", "screen"));
-		Assert.Contains("Chara\n                Image [1002]", Run("tap Units", "wait 3", "screen"));
+		Run("tap Units", "wait 3");
+		Assert.Equal("1002", ((UISprite)GameObject.Find("Set1/Chara/Image").GetComponent(typeof(UISprite))).spriteName);
 	}
 
 	[Fact]
@@ -37,7 +38,7 @@ public class UnitTests : Play
 		Home("Hanako");
 		Run("tap Units", "wait 3", "tap Set1/Chara/Detail/Info", "wait 2", "tap Menus/SkillDetail", "wait 2");
 		string screen = Run("screen");
-		Assert.Contains("N_Skill_explain(Clone)\n      Chara [1001]\n      Name \"見習い剣士\"", screen);
+		Assert.Matches(@"N_Skill_explain\(Clone\)\n\s+Chara \[1001\]\n\s+Name ""見習い剣士""", screen);
 		// Words up to the character's level show plain, the later ones greyed.
 		Assert.Contains("Name \"[000000]犬[000000]\"", screen);
 		Assert.Contains("Name \"[666666]太陽[666666]\"", screen);
@@ -75,10 +76,10 @@ public class UnitTests : Play
 	{
 		Home("Hanako");
 		string screen = Run("tap Library", "wait 2", "screen");
-		Assert.Contains("000List\n                Image [1001]", screen);
-		Assert.Contains("001List\n                Image [1002]", screen);
+		Assert.Matches(@"000List\n\s+Image \[1001\]", screen);
+		Assert.Matches(@"001List\n\s+Image \[1002\]", screen);
 		// A spirit's cost is SkillsData's cost less its skill level.
 		Assert.Contains("Cost \"9\"", Run("tap TabPet", "wait 1", "tap Pet/Table/000List/Select", "wait 2", "screen"));
-		Assert.Contains("Pet\n            Table\n              000List\n                Image [3001]", Run("tap Menus/Footer/Back", "wait 2", "screen"));
+		Assert.Matches(@"Pet\n\s+Table\n\s+000List\n\s+Image \[3001\]", Run("tap Menus/Footer/Back", "wait 2", "screen"));
 	}
 }

@@ -65,12 +65,12 @@ public static class Scene
 		pool.menuList = new[] { "MainHeader", "MainFooter", "MainMap", "SubMap", "QuestList", "QuestTitle", "ListTable",
 			"ListItem", "CharaSetViews", "Window1", "QuestFriendPickup", "QuestFriendPickupMenu", "EquipMenuContent",
 			"GashaponMenuContent", "OverlimitContent", "OverlimitEffect", "OverlimitFX", "LevelUpFX", "RankUpFX",
-			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "Stars", "LoginBonusEffect", "TipBox" };
+			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "LoginBonusEffect", "TipBox" };
 		pool.gameList = new[] { "ReadyBox", "GoBox", "GameOverBox", "StageClearBox", "Target", "Treasure", "Confettis",
 			"HealEffect", "Hint", "HintArrow",
 			"Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
 			"ComboOrb", "EffectIcon", "Enemy", "EnemyGauge", "Explosion", "Freeze", "IceBarrier", "IceExplosion",
-			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText" };
+			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText", "Stars" };
 		pool.storyList = new[] { "SkipButton", "VSound" };
 		pool.gachaList = new[] { "3DScene", "GachaUI", "SkipButton", "Coin" };
 		pool.prologueList = new[] { "PrologueScene", "SkipButton" };
@@ -103,6 +103,7 @@ public static class Scene
 		hud.foregroundFilter = Filter(ui, "ForegroundFilter");
 		hud.backgroundFilter = Filter(ui, "BackgroundFilter");
 		hud.hudParent = Child(ui, "Hud").transform;
+		hud.hudParent.gameObject.AddComponent(typeof(UIPanel));
 		hud.menuParent = Child(ui, "Menu").transform;
 		hud.menuRoot = hud.menuParent;
 		hud.storyParent = Child(ui, "Story").transform;
@@ -120,7 +121,23 @@ public static class Scene
 		hud.filter = flash.transform;
 
 		Child(managers, "TimeManager").AddComponent(typeof(TimeManager));
-		Child(managers, "EffectManager").AddComponent(typeof(EffectManager));
+		// The effects of each attribute (FIRE to LIGHT), art loaded from Resources/Local/effects.
+		EffectManager effects = (EffectManager)Child(managers, "EffectManager").AddComponent(typeof(EffectManager));
+		Func<string, string[]> six = n => Enumerable.Range(1, 6).Select(i => n + i).ToArray();
+		effects.genericEffects = six("Impact");
+		effects.swordEffects = six("SwordImpact");
+		effects.hammerEffects = six("HammerImpact");
+		effects.spearEffects = six("SpearImpact");
+		effects.bowEffects = six("BowImpact");
+		effects.gunEffects = six("GunImpact");
+		effects.muzzleEffects = six("Muzzle");
+		effects.summonGenerics = six("SummonGeneric");
+		effects.summonEffect = "SummonReady";
+		effects.summonHit = "SummonHit";
+		effects.summonHitInverse = "SummonHitInverse";
+		effects.noAttributeEffect = "ImpactNone";
+		effects.lastAttackEffect = "LastAttack";
+		effects.cam = main.camera;
 		Child(managers, "WordEffect").AddComponent(typeof(WordEffect));
 		Child(managers, "BillingManager").AddComponent(typeof(BillingManager));
 		GameObject gacha = Child(managers, "GachaManager");
@@ -154,6 +171,7 @@ public static class Scene
 
 		Manager manager = (Manager)Child(managers, "Manager").AddComponent(typeof(Manager));
 		manager.debugGacha = -1;
+		manager.wave = (WaveController)Child(managers, "WaveController").AddComponent(typeof(WaveController));
 	}
 
 	// The names of the enums' members after NONE (the first), distinct.

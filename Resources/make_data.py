@@ -2,7 +2,7 @@
 """Writes the game's binary data files under Resources/ in the layouts their readers read
 (003_part/src/DataLoader.cs, 001_part/src/Text.cs, 003_part/src/Stage.cs; little-endian, game
 strings with a one-byte length). Run from anywhere: python3 Resources/make_data.py"""
-import os, struct
+import json, os, struct
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 
@@ -27,6 +27,7 @@ ASSETS = [
     (9, 'Chara1'), (9, 'Chara2'), (9, 'Chara3'), (10, 'Spirit1'), (10, 'Spirit2'), (10, 'Spirit3'), (12, '1'), (12, '2'), (12, '3'),
     (4, 'story_1_1_1_a_script'), (3, 'story_1_1_1_a'), (4, 'story_1_1_1_b_script'), (3, 'story_1_1_1_b'), (5, 'Chara1'), (5, 'Chara2'),
     (5, 'Chara3'), (5, 'Spirit2'), (5, 'Spirit3'),
+    (6, 'Enemy1'), (6, 'Enemy2'), (10, 'Spirit6'), (5, 'Spirit1'), (5, 'Spirit6'), (8, '1'),
 ]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
@@ -100,7 +101,7 @@ def enemies(records):
 # first, the first-clear reward (type, id, amount), hidden; the rest is the same for all.
 # A wave: enemy count (bit 7 marks the boss wave), skill rate, then per kind of enemy its id,
 # level, rate (0: a boss) and drop.
-WAVES = [(2, 0, [(1, 1, 100, 0)]), (0x81, 0, [(2, 1, 0, 0)])]
+WAVES = [(2, 0, [(1, 1, 100, 1)]), (0x81, 0, [(2, 1, 0, 1)])]
 def quest(id, name, ap, handicap, condition, reward, hidden=0, opening='', ending=''):
     body = i32(id) + wide(name) + u16(120) + u8(1) + u8(ap) + u8(0) + u8(0) + u8(1) + u8(handicap[0]) + u8(handicap[1])
     body += i32(condition) + u8(1) + u8(1) + u8(reward[0]) + u16(reward[1]) + i32(reward[2]) + u8(20) * 4
@@ -161,7 +162,11 @@ write('packages.bytes', packages(ASSETS))
 write('Data/jp/text.bytes', table([plain(n) for n in TEXT]))
 write('Data/jp/menu.bytes', table([MENU_WORDING.get(i, 'Menu %d' % i) for i in range(186)]))
 write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
-write('Data/jp/tutorial.bytes', table(['Tutorial %d' % i for i in range(200)]))
+# The tutorial's texts: first the letters of its battles' grids (TUTORIAL.FIXED_LETTERS_1 and 2), one
+# a cell row by row from the bottom; the first battle's guided words are いか (cells 23, 21) and
+# あかるい (cells 14, 21, 16, 23).
+FIXED_LETTERS = ['ねこうましかさるくまうしたぬあきるつはなえかびい', 'いぬねことりうまうしさるくまきつねたぬきうさぎ']
+write('Data/jp/tutorial.bytes', table(FIXED_LETTERS + ['Tutorial %d' % i for i in range(2, 200)]))
 write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0]]))
 write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 1, 2, 100)]))
 for name, quests in QUESTS.items():
@@ -177,3 +182,9 @@ write('Data/jp/story_1_1_1_a.bytes', table(lines('Story 1-1-1 a', STORY_1_1_1_A)
 write('Data/story/story_1_1_1_b_script.bytes', script('story_1_1_1_b', '', [], [(0, 1), (0, 2)],
     [(PLACE, 0, -1), (PLACE, 1, 1)] + speeches(STORY_1_1_1_B, [1, 0, 1]) + [(END, 2)]))
 write('Data/jp/story_1_1_1_b.bytes', table(lines('Story 1-1-1 b', STORY_1_1_1_B)))
+
+# The skills (SkillsData.skillList, by skill id - 1): a summon costs cost - levelModifier x level; the
+# first also raises the attack; there are as many as the tutorial's friend's skill id (57).
+skills = [{'conditions': [], 'effects': [{'type': 'ATTACK', 'param': {'type': 'PERCENTAGE', 'param1': 10}}], 'cost': 100, 'levelModifier': 1}]
+skills += [{'conditions': [], 'effects': [], 'cost': 100, 'levelModifier': 1}] * 56
+write('Data/SkillsData.json', ('{\n  "wordList": [],\n  "skillList": [\n    %s\n  ]\n}\n' % ',\n    '.join(json.dumps(k) for k in skills)).encode())

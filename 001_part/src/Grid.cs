@@ -488,26 +488,31 @@ public partial class Grid : MonoBehaviour
     {
         // The buffer is replaced by the dictionary's converted form before anything else, so
         // wordNum and the loop below work on that result rather than on the tiles as picked.
+        lastResult = result;
         buffer = Dictionary.ConvertBuffer(buffer, result);
 
         wordNum = buffer.length;
+        // Hit or miss, the selection is over: a miss lets its tiles go at once.
         if (!result)
         {
-            this.ConvertChars(); yield break;
+            this.ConvertChars(); Reset(); yield break;
         }
 
         foreach (GridContent __c in buffer)
         {
-            // Each tile of the word leaves the statistics with its letter and takes a new one.
+            // Each tile of the word gives its colour's orb, leaves the statistics with its letter
+            // and takes a new one.
             var stack = __c.stack;
             var item = __c.item;
 
+            DeleteBonusCharacters(stack, item);
             RemoveFromStats(__c);
             stackList[stack].itemList[item].ForceItem();
             // The short wait spreads the per-tile updates over successive frames instead of doing
             // them all at once.
             yield return new WaitForSeconds(0.01f);
         }
+        Reset();
     }
 
     public virtual void RemoveFromStats(GridContent c)

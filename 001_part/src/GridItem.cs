@@ -531,7 +531,8 @@ public class GridItem : MonoBehaviour
 	
 	/// <summary>
 	/// Gives the tile a new letter in place and shows it unselected: the next letter that a
-	/// dictionary word lacks on the grid (Grid.FindAdditionnalChar), else a random one.
+	/// dictionary word lacks on the grid (Grid.FindAdditionnalChar), else a random one; and maybe a
+	/// colour.
 	/// </summary>
 	public virtual void ForceItem()
 	{
@@ -545,6 +546,8 @@ public class GridItem : MonoBehaviour
 		}
 		grid.content[stack.index, index] = v;
 		grid.statistics[v - Hiragana.HIRAGANA_START].Add(new GridContent(v, stack.index, index));
+		// As a new tile does, it may take a colour.
+		grid.CheckMissingBonus(stack.index, index);
 		Reset();
 		ForceChange();
 	}

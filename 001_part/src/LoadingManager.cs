@@ -342,6 +342,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 			else manager.wave.dropped = false;
 		}
 		hud.lastMenuPage = MENU_PAGE.NULL;
+		Singleton<WordEffect>.Instance.Init();
 		Transform parent = hud.topGauge.FindChild("Drops");
 		// The Drops children alternate, and the count labels are at odd indexes 1, 3 and 5.
 		for (int i = 0; i < 3; i++)((UILabel)((Component)parent.GetChild(i * 2 + 1)).GetComponent("UILabel")).text = string.Empty + hud.dropCount[i];

@@ -293,6 +293,8 @@ public class Manager : Singleton<Manager>
     public virtual void PerformAttack(){
         if(Singleton<WordEffect>.Instance.IsAvailable()){
             hud.timer.StopTimer();
+            // The word's big letters wait while its effects load, then fly to the character.
+            hud.AddBigWord();
             StartCoroutine(Singleton<WordEffect>.Instance.Load());
         }
         else{

@@ -148,8 +148,8 @@ public class WaveController : MonoBehaviour
     			wave = arr;
     			if(Stage.current.type == 1)
     			{	
-    				count = (int)wave.Shift();
-    				skill_rate = (int)wave.Shift();
+    				count = RuntimeServices.UnboxInt32(wave.Shift());
+    				skill_rate = RuntimeServices.UnboxInt32(wave.Shift());
 					
 					// Bit 7 of the count flags a boss wave and the low 7 bits are the enemy count,
 					// so 130 means a boss wave of 2 enemies.
@@ -184,8 +184,8 @@ public class WaveController : MonoBehaviour
 					{
 						root[i] = new EnemyDescriptor();
 						root[i].id = (int)wave.Shift();
-						root[i].level = (int)wave.Shift();
-						root[i].rate = (int)wave.Shift();
+						root[i].level = RuntimeServices.UnboxInt32(wave.Shift());
+						root[i].rate = RuntimeServices.UnboxInt32(wave.Shift());
 						root[i] = Stage.GetEnemyParams(root[i]);
 						// A rate of 0 marks a boss type, which is placed by slot index rather than
 						// rolled.
@@ -197,7 +197,7 @@ public class WaveController : MonoBehaviour
 							root[i].rate = root[i].rate + cumulative;
 							cumulative = root[i].rate;
 						}
-						root[i].drop = (int)wave.Shift();
+						root[i].drop = RuntimeServices.UnboxInt32(wave.Shift());
 					}
 
 					for(int i = 0; i < count; i++)

@@ -272,10 +272,10 @@ public enum WORDEFFECT_TYPE{
 	SPEED_DOWN,
 	SPEED_RATE_TEXT,
 	SPEED_UP,
-	STASIS,
 	STOP,
 	STUN,
 	TIME,
 	TREASURE_CRYSTAL,
 	VAMPIRE,
+	STASIS = FREEZE,	// an enemy's freezing attack: the ice barrier over the grid
 }

@@ -15,7 +15,7 @@ public enum GAME_STATE
 	NEXT_ENEMY	= 8,
 	STORY	= 9,
 	ANIMATION	= 10,
-	ATTACKER_SETUP	= 11,
+	ATTACKER_SETUP	= GAME_OVER,	// the attack buffer hands the character its attack: GAME_OVER runs EnemyDamage
 	BATTLE_LOSE	= 12,
 	BATTLE_WIN	= 13,
 	BOOT	= 14,
@@ -24,7 +24,7 @@ public enum GAME_STATE
 	GAME_OVER	= 17,
 	NEXT_WAVE	= 18,
 	QUEST_SELECT	= 19,
-	TEASET	= 20,
+	TEASET	= QUEST_SELECT,	// a battle loaded: the party walks in
 	TITLE	= 21,
 	START	= GAME,
 	RESULT	= BATTLE_LOSE,	// a resumed battle without HP

@@ -21,10 +21,10 @@ public enum NOTIFICATION
 	BEGIN_FEVER	= 14,
 	ENEMY_ATTACK	= 15,
 	INPUT_UNLOCK	= 16,
-	KILLED	= 17,
-	LOADED	= 18,
-	ON_FOCUSED	= 19,
-	ON_UNFOCUSED	= 20,
+	KILLED	= OPEN_HUD,	// a killed enemy is gone: the grid hidden by the wave's last blow comes back
+	LOADED	= ZOOM_TO_TARGET,	// a special word's effects are loaded: the camera goes to its target
+	ON_FOCUSED	= BATTLE_END,	// the camera is on the target: the word's effects play
+	ON_UNFOCUSED	= BEGIN_FEVER,	// the camera is back: the timer and the grid return
 	OPEN_HUD	= 21,
 	REFRESH	= 22,
 	START_TIMER	= 23,

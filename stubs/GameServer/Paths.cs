@@ -495,13 +495,14 @@ namespace GameServer
 
 		// ---- friends
 
-		// Friends, then up to three other players as candidates, each with their chara's stats.
+		// Friends, then up to three other players as candidates, each with their chara's stats and
+		// the spirit they lend (its prefab is the friend spirit of the battle).
 		void FriendPickup(Request q, Reply r)
 		{
 			Player p = q.Player;
 			List<Other> candidates = World.Others.Where(o => !p.Friends.Contains(o)).Take(3).ToList();
 			Action<Other, int> helper = (o, flag) => r.N(o.PublicId).W(o.Name).U8(o.Level).W(Ago(o.LastActive)).I16(o.Chara.Id)
-				.N(o.Chara.Prefab).U8(o.Spirit.Attribute).U8(o.Chara.SkillId).I16(UnitMaster.Grown(o.Chara.Hp, o.Level))
+				.N(o.Spirit.Prefab).U8(o.Spirit.Attribute).U8(o.Chara.SkillId).I16(UnitMaster.Grown(o.Chara.Hp, o.Level))
 				.I16(UnitMaster.Grown(o.Chara.Attack, o.Level)).I16(UnitMaster.Grown(o.Chara.Defense, o.Level))
 				.I16(UnitMaster.Grown(o.Chara.Heal, o.Level)).U8(0).U8(flag).W(o.Spirit.Name).W(o.Spirit.Description);
 			r.List(p.Friends, o => helper(o, 1)).List(candidates, o => helper(o, 0));
@@ -753,7 +754,7 @@ namespace GameServer
 
 		void WordList(Reply r)
 		{
-			r.List(World.Words, w => r.U8(w.Lv).W(w.Key).W(w.Text).U8(0).I16(0).N("").W(""));
+			r.List(World.Words, w => r.U8(w.Lv).W(w.Key).W(w.Text).U8(w.Target).I16(w.Effect).N(w.Param).W(""));
 		}
 
 		// Row k: the crystals, level and stats after k + 1 more levels, as far as the level cap

@@ -213,10 +213,17 @@ namespace GameServer
 		public int Weekday = -1;
 	}
 
+	/// <summary>
+	/// A special word: its level, reading and writing, and the effect it plays in battle (target,
+	/// effect and its parameters, as WORDEFFECT_TARGET, WORDEFFECT_TYPE and the effect's config).
+	/// </summary>
 	public class Word
 	{
 		public byte Lv;
 		public string Key, Text;
+		public byte Target = 8;
+		public short Effect = 4;
+		public string Param = "1,4";
 	}
 
 	/// <summary>

@@ -174,7 +174,7 @@ public class UICamera : MonoBehaviour
 
 	internal static bool Tap(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = GameObject.Find(name) ?? Under(name);
 		if (go == null || !Array.Exists(Cameras(), c => (c.eventReceiverMask & (1 << go.layer)) != 0)) return false;
 		Vector3 p = go.transform.position;
 		lastTouchPosition = new Vector2(Screen.width / 2f + p.x, Screen.height / 2f + p.y);
@@ -195,6 +195,21 @@ public class UICamera : MonoBehaviour
 		EngineLoop.Step();
 		hoveredObject = null;
 		return true;
+	}
+
+	// A name no object has may be the text of a label: the tap goes where it is drawn, to the
+	// first active object with an enabled collider at that point (a letter tile's).
+	private static GameObject Under(string text)
+	{
+		foreach (GameObject l in EngineLoop.objects.ToArray())
+		{
+			if (!l || !l.activeInHierarchy || !l.components.Exists(c => c is UILabel && ((UILabel)c).text == text)) continue;
+			Vector3 p = l.transform.position;
+			foreach (GameObject go in EngineLoop.objects.ToArray())
+				if (go && go.activeInHierarchy && go.components.Exists(c => c is Collider && ((Collider)c).enabled)
+					&& Mathf.Abs(go.transform.position.x - p.x) < 0.01f && Mathf.Abs(go.transform.position.y - p.y) < 0.01f) return go;
+		}
+		return null;
 	}
 
 	// As NGUI does, the keys pressed this frame go to the selected object as OnKey (a slider
@@ -229,6 +244,8 @@ public class UICamera : MonoBehaviour
 		{
 			UILabel label = c as UILabel;
 			UISprite sprite = c as UISprite;
+			// A disabled widget draws nothing.
+			if (!((UIWidget)c).enabled) continue;
 			if (label != null && label.text != null && label.text.Trim('\0', ' ') != "")
 			{
 				line.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
@@ -236,7 +253,8 @@ public class UICamera : MonoBehaviour
 			}
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			{
-				line.Append(" [").Append(sprite.spriteName).Append(']');
+				// A filled sprite (a gauge) shows how full it is.
+				line.Append(" [").Append(sprite.spriteName).Append(c is UIFilledSprite ? " " + Mathf.Round(sprite.fillAmount * 100) + "%" : "").Append(']');
 				draws = true;
 			}
 		}

@@ -102,6 +102,12 @@ namespace UnityEngine
 		public string state;
 		public float time;
 		public string functionName;
+		// The string the message takes, as Unity's stringParameter (null: none).
+		public string stringParameter;
+		// Given a parameter, the event fires only while that animator parameter (SetInteger,
+		// SetBool as 1 or 0) is at least the value: the clip the controller's transitions pick.
+		public string parameter;
+		public int value;
 	}
 
 	public class Animator : Behaviour
@@ -117,6 +123,7 @@ namespace UnityEngine
 		public AnimationEvent[] events = new AnimationEvent[0];
 		private string playing;
 		private float time;
+		private Dictionary<string, int> parameters = new Dictionary<string, int>();
 
 		public void SetLayerWeight(int layerIndex, float weight) { }
 
@@ -136,14 +143,16 @@ namespace UnityEngine
 			if (!enabled || !gameObject.activeInHierarchy) return;
 			float from = time;
 			time += deltaTime;
+			int set;
 			foreach (AnimationEvent e in events)
-				if (e.state == playing && e.time > from && e.time <= time && !destroyed)
-					gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+				if (e.state == playing && e.time > from && e.time <= time && !destroyed
+					&& (e.parameter == null || parameters.TryGetValue(e.parameter, out set) && set >= e.value))
+					gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public void SetTrigger(string name) { }
-		public void SetBool(string name, bool value) { }
-		public void SetInteger(string name, int value) { }
+		public void SetBool(string name, bool value) { parameters[name] = value ? 1 : 0; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { }
 	}
 

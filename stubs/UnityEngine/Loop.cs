@@ -312,7 +312,8 @@ namespace UnityEngine
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				found = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (found != null && typeof(Component).IsAssignableFrom(found))
+				// A component class, or an interface the game's components implement (AnimatedObject).
+				if (found != null && (typeof(Component).IsAssignableFrom(found) || found.IsInterface))
 				{
 					types[name] = found;
 					return found;

@@ -179,7 +179,7 @@ public class QuestTests : Play
 		Assert.Equal(17, p.Ap);
 		Assert.Equal("いぬ", Singleton<WordEffect>.Instance.hint);
 		// The battle scene loads.
-		Assert.Equal(HUD_STATE.LOADING, Singleton<HudManager>.Instance.state);
+		Assert.True(Singleton<Manager>.Instance.started);
 		Assert.True(Singleton<HudManager>.Instance.hudParent.gameObject.activeSelf);
 	}
 

@@ -26,6 +26,11 @@ public static class Scene
 		UICamera cam = (UICamera)gui.AddComponent(typeof(UICamera));
 		cam.eventReceiverMask = -1;
 		gui.AddComponent(typeof(CameraInput));
+		// The windows' UI camera: layer 10 (the windows a battle opens) stays tappable while the
+		// HUD locks the GUI camera (CameraInput.LockInput).
+		GameObject windows = Child(ui, "WindowCamera");
+		windows.AddComponent(typeof(Camera));
+		((UICamera)windows.AddComponent(typeof(UICamera))).eventReceiverMask = 1 << 10;
 		Transform grid = Child(ui, "GridPanel").transform;
 		Child(grid, "Game");
 		Child(grid, "Splash");

@@ -79,7 +79,7 @@ WORDING = {
     'FRIENDSSEARCH_RESULT_KEY': 'Keyword: $', 'N_FRIEND_TODAY_CHALLENGE': "Today's challenge: $",
     'NEW_INVITE_SUBMIT_GENERIC_ERROR': 'This invite code can not be used.',
     'TITLE_NOTIFICATION': 'News', 'MENU_NOTIFICATION': 'News', 'BUTTON_NOTIFICATION_DETAIL': 'All news', 'MENU_SERIAL': 'Serial code',
-    'BUTTON_OK': 'OK', 'BUTTON_YES': 'Yes', 'BUTTON_CLOSE': 'Close', 'BUTTON_BACK': 'Back', 'PRESENT': 'all the presents',
+    'BUTTON_OK': 'OK', 'BUTTON_YES': 'Yes', 'BUTTON_GIVEUP': 'Give up', 'BUTTON_CLOSE': 'Close', 'BUTTON_BACK': 'Back', 'PRESENT': 'all the presents',
     'PRESENT_GET_ALL': 'Receive all', 'PRESENT_GET_NO_UNIT': 'Receive all but units',
     'ERROR_MAINTENANCE': 'The game can not be used now.', 'PD_BAN_USER_VIOLATED': 'This version can not be used: please update.',
     'SAVE_SESSION_INVALID': 'Wrong ID or password.', 'COMMON_94': 'Quit the game?',
@@ -104,7 +104,7 @@ def enemies(records):
 WAVES = [(2, 0, [(1, 1, 100, 1)]), (0x81, 0, [(2, 1, 0, 1)])]
 def quest(id, name, ap, handicap, condition, reward, hidden=0, opening='', ending=''):
     body = i32(id) + wide(name) + u16(120) + u8(1) + u8(ap) + u8(0) + u8(0) + u8(1) + u8(handicap[0]) + u8(handicap[1])
-    body += i32(condition) + u8(1) + u8(1) + u8(reward[0]) + u16(reward[1]) + i32(reward[2]) + u8(20) * 4
+    body += i32(condition) + u8(1) + u8(1) + u8(reward[0]) + u16(reward[1]) + i32(reward[2]) + u8(5) + u8(2) + u8(5) + u8(5)
     body += u16(50) + u16(100) + u16(200) + u8(1) + u8(2) + u8(3) + narrow(opening) + narrow(ending) + u8(hidden) + u8(len(WAVES))
     for count, rate, kinds in WAVES:
         body += u8(len(kinds)) + u8(count) + u8(rate) + b''.join(u16(e) + u8(lv) + u8(r) + u8(d) for e, lv, r, d in kinds)

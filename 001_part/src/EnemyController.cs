@@ -423,12 +423,13 @@ public class EnemyController : MonoBehaviour {
 			}
 			if(phase == STATE_PHASE.RUN) {
 				// flag is set only on the frame the walk-in timer reaches zero, so idle and the
-				// attack notification fire once, on arrival.
+				// notification fire once, on arrival: the wave is in, the grid hidden by the last
+				// wave's final blow comes back (ATTACK is each character impact's).
 				if(flag) {			
 					gauge.BroadcastMessage("StartSequence",0);
 					anim.PlayAnim((int)ENEMY_ANIM.IDLE);
 					SetState(ENEMY_STATE.IDLE);
-					manager.OnNotify(NOTIFICATION.ATTACK);
+					manager.OnNotify(NOTIFICATION.OPEN_HUD);
 				}
 			}
 			

@@ -538,6 +538,9 @@ public class GridItem : MonoBehaviour
 	{
 		GridContent c = grid.FindAdditionnalChar() as GridContent;
 		int v = (c != null) ? c.val : Hiragana.Shuffle(1)[0];
+		// During the tutorial a tile takes its cell's fixed letter again, as Grid.CreateGrid gives it.
+		if (TutorialManager.activated && TutorialManager.fixedWords != null && TutorialManager.fixedWords.length > 0)
+			v = System.Convert.ToInt32(TutorialManager.fixedWords[(index * grid.cols + stack.index) % TutorialManager.fixedWords.length]);
 		if (c != null)
 		{
 			// Placed, so the next call moves on to the word's next missing letter.

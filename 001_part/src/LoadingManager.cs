@@ -343,6 +343,9 @@ public class LoadingManager : Singleton<LoadingManager> {
 		}
 		hud.lastMenuPage = MENU_PAGE.NULL;
 		Singleton<WordEffect>.Instance.Init();
+		// The item bar takes the quest's battle item: the HP recovery bought before the quest.
+		ItemList.hpAtStart = Singleton<NetManager>.Instance.CheckFlag((int)QUEST_ITEM_TYPE.HP_RECOVER);
+		((ItemList)Object.FindObjectOfType(typeof(ItemList))).Init();
 		Transform parent = hud.topGauge.FindChild("Drops");
 		// The Drops children alternate, and the count labels are at odd indexes 1, 3 and 5.
 		for (int i = 0; i < 3; i++)((UILabel)((Component)parent.GetChild(i * 2 + 1)).GetComponent("UILabel")).text = string.Empty + hud.dropCount[i];

@@ -41,7 +41,7 @@ public class ModalWindow : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnOpen()
 	{
-		yield return new WaitForSeconds(Utils.HUD_OPEN_SPEED);
+		yield return StartCoroutine(Slide());
 		Singleton<HudManager>.Instance.OnTweenNotify(7);
 		Singleton<HudManager>.Instance.OnTweenNotify(10);
 	}
@@ -50,7 +50,15 @@ public class ModalWindow : MonoBehaviour
 	{
 		// The pages and menus in the window are told it closes, as HideImmediate tells them.
 		BroadcastMessage("OnMenuClose", SendMessageOptions.DontRequireReceiver);
-		yield return new WaitForSeconds(Utils.HUD_OPEN_SPEED);
+		yield return StartCoroutine(Slide());
 		Singleton<HudManager>.Instance.OnTweenNotify(8);
+	}
+
+	// The window slides in or out as NGUI's tweens do, in real time, so a window opened while the
+	// game is paused (the pause menu) comes and goes.
+	private System.Collections.IEnumerator Slide()
+	{
+		float end = Time.realtimeSinceStartup + Utils.HUD_OPEN_SPEED;
+		while (Time.realtimeSinceStartup < end) yield return null;
 	}
 }

@@ -21,7 +21,7 @@ public enum NOTIFICATION
 	BEGIN_FEVER	= 14,
 	ENEMY_ATTACK	= 15,
 	INPUT_UNLOCK	= 16,
-	KILLED	= OPEN_HUD,	// a killed enemy is gone: the grid hidden by the wave's last blow comes back
+	KILLED	= 17,
 	LOADED	= ZOOM_TO_TARGET,	// a special word's effects are loaded: the camera goes to its target
 	ON_FOCUSED	= BATTLE_END,	// the camera is on the target: the word's effects play
 	ON_UNFOCUSED	= BEGIN_FEVER,	// the camera is back: the timer and the grid return

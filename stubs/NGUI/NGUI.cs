@@ -216,7 +216,8 @@ public class UICamera : MonoBehaviour
 	// steps with the arrows).
 	void Update()
 	{
-		if (selectedObject)
+		// As NGUI's, the first UI camera takes the keys.
+		if (selectedObject && Cameras()[0] == this)
 			foreach (KeyCode key in Input.keys) selectedObject.SendMessage("OnKey", key, SendMessageOptions.DontRequireReceiver);
 	}
 

@@ -129,6 +129,9 @@ namespace UnityEngine
 
 		public void Play(string stateName)
 		{
+			// A state without events of its own is a pose on another layer (a hit reaction): the
+			// clip playing goes on.
+			if (playing != null && !Array.Exists(events, e => e.state == stateName)) return;
 			playing = stateName;
 			time = 0f;
 			if (events.Length > 0 && !EngineLoop.animators.Contains(this)) EngineLoop.animators.Add(this);

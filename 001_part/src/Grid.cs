@@ -508,11 +508,15 @@ public partial class Grid : MonoBehaviour
             DeleteBonusCharacters(stack, item);
             RemoveFromStats(__c);
             stackList[stack].itemList[item].ForceItem();
+            CheckSurrounding(stack, item);
             // The short wait spreads the per-tile updates over successive frames instead of doing
             // them all at once.
             yield return new WaitForSeconds(0.01f);
         }
         Reset();
+        // With the chain on, words that the new letters make with their neighbours go on by
+        // themselves.
+        PurgeSurrounding();
     }
 
     public virtual void RemoveFromStats(GridContent c)

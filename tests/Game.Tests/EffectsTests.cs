@@ -22,6 +22,8 @@ public class EffectsTests
 	static Manager Scene()
 	{
 		EngineLoop.Reset();
+		// No box left open by a test played before (a battle's tutorial).
+		MsgBox.activated = false;
 		Make("Main Camera", null, typeof(Camera));
 		Make("TimeManager", null, typeof(TimeManager));
 		Manager manager = Add<Manager>(Make("Manager", null));

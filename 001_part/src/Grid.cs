@@ -486,9 +486,9 @@ public partial class Grid : MonoBehaviour
 
     public virtual System.Collections.IEnumerator Clean(bool result)
     {
+        lastResult = result;
         // The buffer is replaced by the dictionary's converted form before anything else, so
         // wordNum and the loop below work on that result rather than on the tiles as picked.
-        lastResult = result;
         buffer = Dictionary.ConvertBuffer(buffer, result);
 
         wordNum = buffer.length;

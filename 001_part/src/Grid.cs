@@ -486,28 +486,37 @@ public partial class Grid : MonoBehaviour
 
     public virtual System.Collections.IEnumerator Clean(bool result)
     {
+        lastResult = result;
         // The buffer is replaced by the dictionary's converted form before anything else, so
         // wordNum and the loop below work on that result rather than on the tiles as picked.
         buffer = Dictionary.ConvertBuffer(buffer, result);
 
         wordNum = buffer.length;
+        // Hit or miss, the selection is over: a miss lets its tiles go at once.
         if (!result)
         {
-            this.ConvertChars(); yield break;
+            this.ConvertChars(); Reset(); yield break;
         }
 
         foreach (GridContent __c in buffer)
         {
-            // Each tile of the word leaves the statistics with its letter and takes a new one.
+            // Each tile of the word gives its colour's orb, leaves the statistics with its letter
+            // and takes a new one.
             var stack = __c.stack;
             var item = __c.item;
 
+            DeleteBonusCharacters(stack, item);
             RemoveFromStats(__c);
             stackList[stack].itemList[item].ForceItem();
+            CheckSurrounding(stack, item);
             // The short wait spreads the per-tile updates over successive frames instead of doing
             // them all at once.
             yield return new WaitForSeconds(0.01f);
         }
+        Reset();
+        // With the chain on, words that the new letters make with their neighbours go on by
+        // themselves.
+        PurgeSurrounding();
     }
 
     public virtual void RemoveFromStats(GridContent c)

@@ -531,12 +531,16 @@ public class GridItem : MonoBehaviour
 	
 	/// <summary>
 	/// Gives the tile a new letter in place and shows it unselected: the next letter that a
-	/// dictionary word lacks on the grid (Grid.FindAdditionnalChar), else a random one.
+	/// dictionary word lacks on the grid (Grid.FindAdditionnalChar), else a random one; and maybe a
+	/// colour.
 	/// </summary>
 	public virtual void ForceItem()
 	{
 		GridContent c = grid.FindAdditionnalChar() as GridContent;
 		int v = (c != null) ? c.val : Hiragana.Shuffle(1)[0];
+		// During the tutorial a tile takes its cell's fixed letter again, as Grid.CreateGrid gives it.
+		if (TutorialManager.activated && TutorialManager.fixedWords != null && TutorialManager.fixedWords.length > 0)
+			v = System.Convert.ToInt32(TutorialManager.fixedWords[(index * grid.cols + stack.index) % TutorialManager.fixedWords.length]);
 		if (c != null)
 		{
 			// Placed, so the next call moves on to the word's next missing letter.
@@ -545,6 +549,8 @@ public class GridItem : MonoBehaviour
 		}
 		grid.content[stack.index, index] = v;
 		grid.statistics[v - Hiragana.HIRAGANA_START].Add(new GridContent(v, stack.index, index));
+		// As a new tile does, it may take a colour.
+		grid.CheckMissingBonus(stack.index, index);
 		Reset();
 		ForceChange();
 	}

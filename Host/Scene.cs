@@ -69,13 +69,13 @@ public static class Scene
 		pool.splashList = new[] { "Title" };
 		pool.menuList = new[] { "MainHeader", "MainFooter", "MainMap", "SubMap", "QuestList", "QuestTitle", "ListTable",
 			"ListItem", "CharaSetViews", "Window1", "QuestFriendPickup", "QuestFriendPickupMenu", "EquipMenuContent",
-			"GashaponMenuContent", "OverlimitContent", "OverlimitEffect", "OverlimitFX", "LevelUpFX", "RankUpFX",
+			"GashaponMenuContent", "OverlimitContent", "OverlimitEffect", "OverlimitFX", "LevelUpFX",
 			"NewUnitFX", "CrystalParticle", "CrystalParticle2", "LoginBonusEffect", "TipBox" };
 		pool.gameList = new[] { "ReadyBox", "GoBox", "GameOverBox", "StageClearBox", "Target", "Treasure", "Confettis",
 			"HealEffect", "Hint", "HintArrow",
 			"Damage", "BigWord", "FX_explode", "OverlayEffect", "Orb", "DrainOrb", "UnitOrb",
 			"ComboOrb", "EffectIcon", "Enemy", "EnemyGauge", "Explosion", "Freeze", "IceBarrier", "IceExplosion",
-			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText", "Stars" };
+			"IceSparkle", "Kurayami", "Land", "Paralysis", "Poison", "Splatter", "Trigger", "AtrophyCurtain", "CurseText", "Stars", "RankUpFX" };
 		pool.storyList = new[] { "SkipButton", "VSound" };
 		pool.gachaList = new[] { "3DScene", "GachaUI", "SkipButton", "Coin" };
 		pool.prologueList = new[] { "PrologueScene", "SkipButton" };

@@ -88,6 +88,8 @@ WORDING = {
     'MENU_ENCYCLOPEDIA': 'Library', 'LIBRARY_BTN_CHAR': 'Characters', 'LIBRARY_BTN_WEPON': 'Weapons', 'LIBRARY_BTN_PET': 'Spirits',
     'MENU_TITLE_GSHAPON': 'Gacha', 'MENU_TITLE_SHOP': 'Shop', 'GASHAPON_PLAY_GASHAPON': 'Draw',
     'GASHAPON_ABOUT_THIS_GASHAPON': 'About this gacha', 'SHOP_BUY_BALL': 'Buy jewels', 'SHOP_EXCHANGE_MONEY': 'Jewels for money',
+    'BUTTON_NO': 'No', 'BUTTON_CONTINUE': 'Continue', 'BUTTON_BUY_JEWEL': 'Buy jewels', 'GAMEOVER_MAIN': 'Game over',
+    'GAMEOVER_SUB': 'Continue for $ jewels?',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())
@@ -117,7 +119,7 @@ def stage(background, opening, quests):
 
 # The quests of each stage file (MapButton.load), with the ids, AP and rewards of the server's.
 QUESTS = {
-    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500)), (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1)),
+    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500), 0, '', 'story_1_1_1_b'), (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1)),
                     (10101003, 'The river', 3, (0, 0), 10101002, (2, 3002, 1))],
     'quest_1_1_2': [(10102001, 'Veterans only', 5, (5, 3), 0, (1, 0, 1000)), (10102002, 'The hill', 5, (0, 0), 10102001, (0, 3, 30))],
     'quest_1_2_1': [(10201001, 'Into the woods', 8, (0, 0), 0, (1, 0, 2000))],
@@ -125,6 +127,9 @@ QUESTS = {
 
 # Menu entries with their own wording (the rest read "Menu n"): the handicap rules.
 MENU_WORDING = {182: 'No $ attribute in the party', 183: 'No $ weapon', 184: 'Player level $ or higher'}
+# The tips a game over leaves on the menu (TipBox): titles 111 to 131, texts 134 to 154.
+MENU_WORDING.update({i: 'Tip %d' % (i - 110) for i in range(111, 132)})
+MENU_WORDING.update({i: 'Tip %d text' % (i - 133) for i in range(134, 155)})
 
 def patterns(rows):
     # Each pattern: Settings.patternStride (10) shorts, chances in hundredths.
@@ -181,7 +186,7 @@ write('Data/story/story_1_1_1_a_script.bytes', script('story_1_1_1_a', 'Backgrou
     [(SHOW_SIMPLE, 0), (SHOW_SIMPLE, 1), (PLACE, 0, -2), (PLACE, 1, 2), (-MOVE, 0, packed(0.5), -1), (WAIT, packed(0.5))]
     + talk[:6] + [(-STATE, 1, 1), (JUMP, 1)] + talk[6:] + [(-END, 1), (END, 0)]))
 write('Data/jp/story_1_1_1_a.bytes', table(lines('Story 1-1-1 a', STORY_1_1_1_A)))
-# Its ending, back to where the player goes after the quest (END 2).
+# Its ending, once the quest is cleared, back to where the player goes after the quest (END 2).
 write('Data/story/story_1_1_1_b_script.bytes', script('story_1_1_1_b', '', [], [(0, 1), (0, 2)],
     [(PLACE, 0, -1), (PLACE, 1, 1)] + speeches(STORY_1_1_1_B, [1, 0, 1]) + [(END, 2)]))
 write('Data/jp/story_1_1_1_b.bytes', table(lines('Story 1-1-1 b', STORY_1_1_1_B)))

@@ -1144,6 +1144,15 @@ public class ModalManager : Singleton<ModalManager>
 					{
 						Singleton<ModalManager>.Instance.Show(MODAL_TYPE.N_Q_FRIEND_PREFER_CONFIRM, Singleton<HudManager>.Instance.transform, true);
 					}
+					else if (action == BUTTON_ACTION.PREFER_FRIEND)
+					{
+						// RewardMenu.preferFriend has queued the helper's public id.
+						StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.FRIEND_QUEST_REFER, HUD_STATE.DONE, LOADING_TYPE.NONE));
+					}
+					else if (action == BUTTON_ACTION.PREFER_FRIEND_MAX)
+					{
+						Singleton<ModalManager>.Instance.Show(MODAL_TYPE.N_Q_F_PREFER_MAX, Singleton<HudManager>.Instance.transform, true);
+					}
 					else if (action == BUTTON_ACTION.QUEST_RECOVER_AP)
 					{
 						StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.N_QUEST_AP_RECOVER, HUD_STATE.DONE, LOADING_TYPE.NONE));

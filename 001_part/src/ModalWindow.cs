@@ -12,6 +12,10 @@ public class ModalWindow : MonoBehaviour
 
 	private bool closing;
 
+	// A popup that asks over a window waiting for its answer (the befriend question over the reward
+	// screen) leaves that window shown.
+	public bool overWindow;
+
 	public virtual void OnButtonPressed(BUTTON_ACTION pressed)
 	{
 		// One window closes once, whatever is pressed while it goes.
@@ -37,13 +41,14 @@ public class ModalWindow : MonoBehaviour
 	/// <summary>
 	/// ModalManager sends OnOpen to every window it opens, and OnClose when it starts closing one.
 	/// Once the window has come in, the manager is told it is shown (7) and the window beneath is
-	/// let go (10); once it has gone, that it is hidden (8), which pops it and runs OnAction.
+	/// let go (10), unless this one is over it; once it has gone, that it is hidden (8), which pops
+	/// it and runs OnAction.
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnOpen()
 	{
 		yield return StartCoroutine(Slide());
 		Singleton<HudManager>.Instance.OnTweenNotify(7);
-		Singleton<HudManager>.Instance.OnTweenNotify(10);
+		if (!overWindow) Singleton<HudManager>.Instance.OnTweenNotify(10);
 	}
 
 	public virtual System.Collections.IEnumerator OnClose()

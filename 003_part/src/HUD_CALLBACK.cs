@@ -99,7 +99,7 @@ public enum HUD_CALLBACK
 	QUEST1	= 89,
 	QUEST4	= 90,
 	RESTART	= 91,
-	RETURN_TO_GAME	= 92,
+	RETURN_TO_GAME	= SYNCHRONIZE_SCENE,	// a battle a killed app left: the db, then the battle again
 	SEND_FRIENDS	= 93,
 	SYNCHRONIZE	= 96,
 	SYNCHRONIZE_SCENE	= 97,

@@ -41,5 +41,5 @@ public enum HUD_STATE
 	ANIME_CLOSE	= VICTORY,	// after STAGE_CLEAR: the clear box and rewards
 	AFTER_SPLASH	= SPLASH,
 	TEASER	= READY,	// a fresh battle starts with the ready box
-	IN_GAME	= INPUT,	// a resumed battle goes straight to input
+	IN_GAME	= GO,	// a resumed battle: Go!, and the manager plays again
 }

@@ -889,8 +889,8 @@ public enum BUTTON_ACTION	// Enum: int
 	FRIEND_GETLIST,	// int, 173
 	FRIEND_REQUEST_RECEIVED,	// int, 174
 	FRIEND_SEARCH,	// int, 175
-	GAMEOVER,	// int, 176
-	GASHAPON_DETAIL,	// int, 177
+	GAMEOVER = RETIRE_QUEST,	// RewardMenu.questEnd after a game over: back to the menu
+	GASHAPON_DETAIL = 177,	// int, 177
 	GASHAPON_DETAILINFO,	// int, 178
 	GASHAPON_GO_BUY_COIN,	// int, 179
 	GASHAPON_GO_EXCHANGE_MONEY,	// int, 180
@@ -903,8 +903,8 @@ public enum BUTTON_ACTION	// Enum: int
 	GO_MAP,	// int, 187
 	GO_MONEY,	// int, 188
 	GO_QUEST,	// int, 189
-	GO_QUEST_RESULT,	// int, 190
-	GO_SHOP_COIN,	// int, 191
+	GO_QUEST_RESULT = FINISH_QUEST,	// RewardMenu.questEnd: the ending story, then the map
+	GO_SHOP_COIN = 191,	// int, 191
 	GO_SHOP_COIN_BACK,	// int, 192
 	GO_SHOP_MONEY,	// int, 193
 	GO_TO_TITLE,	// int, 194

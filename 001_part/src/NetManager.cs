@@ -1021,6 +1021,7 @@ public class NetManager : Singleton<NetManager>{
             output.Add(fail.user_growth.before);
             output.Add(fail.user_growth.after);
             output.Add(fail.user_growth.levelup);
+            input.Clear();
          }
          // The game-over menu opens even when the server reports failure. In that case output is
          // left empty.

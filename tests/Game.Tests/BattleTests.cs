@@ -37,31 +37,6 @@ public class BattleTests : Play
 		return s;
 	}
 
-	// A word of the dictionary, not a special one, that the grid holds, its letters all different
-	// (plain: of at most four letters, the tiles the taps take without colours); else a shuffle.
-	private static string Word(bool plain = false)
-	{
-		for (int i = 0; i < 8; i++, Run("tap Reload", "wait 3"))
-			foreach (string w in Dictionary.words)
-				if (w.Length >= 2 && w.Distinct().Count() == w.Length && !Dictionary.wordlist.ContainsKey(w) && w.All(c => Tile(c) >= 0)
-					&& (!plain || w.Length <= 4 && w.All(c => H.grid.GetBonus(Tile(c) / 4, Tile(c) % 4) < 0))) return w;
-		return null;
-	}
-
-	// The tile a tap on the letter takes (the first made: column by column), as column * 4 + row.
-	private static int Tile(char c)
-	{
-		for (int x = 0; x < H.grid.cols; x++) for (int y = 0; y < H.grid.rows; y++) if (H.grid.content[x, y] == c) return x * 4 + y;
-		return -1;
-	}
-
-	// Taps the word's letters on the grid, then the attack button.
-	private static void Attack(string word)
-	{
-		foreach (char c in word) Run("tap " + c);
-		Run("tap Attack");
-	}
-
 	private static string Hp(EnemyController e)
 	{
 		return "Hp [enemy-hp " + Mathf.Round(e.hpDisplay * 100) + "%]";

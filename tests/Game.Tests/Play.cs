@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -54,5 +55,33 @@ public abstract class Play : IDisposable
 		Program.Start(server.Url, prefs, device);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 4", "tap LoginBonus(Clone)", "wait 1");
 		return known;
+	}
+
+	private static Grid G { get { return Singleton<HudManager>.Instance.grid; } }
+
+	// A word of the dictionary, not a special one, that the battle's grid holds, its letters all
+	// different (plain: of at most four letters, the tiles the taps take without colours); else a
+	// shuffle.
+	protected static string Word(bool plain = false)
+	{
+		for (int i = 0; i < 8; i++, Run("tap Reload", "wait 3"))
+			foreach (string w in Dictionary.words)
+				if (w.Length >= 2 && w.Distinct().Count() == w.Length && !Dictionary.wordlist.ContainsKey(w) && w.All(c => Tile(c) >= 0)
+					&& (!plain || w.Length <= 4 && w.All(c => G.GetBonus(Tile(c) / 4, Tile(c) % 4) < 0))) return w;
+		return null;
+	}
+
+	// The tile a tap on the letter takes (the first made: column by column), as column * 4 + row.
+	protected static int Tile(char c)
+	{
+		for (int x = 0; x < G.cols; x++) for (int y = 0; y < G.rows; y++) if (G.content[x, y] == c) return x * 4 + y;
+		return -1;
+	}
+
+	// Taps the word's letters on the grid, then the attack button.
+	protected static void Attack(string word)
+	{
+		foreach (char c in word) Run("tap " + c);
+		Run("tap Attack");
 	}
 }

@@ -1,0 +1,187 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The end of a quest, from its battle by taps, as the Host joins the game: the stage clear and
+// its rewards, the defeat, the helper's friend request and what follows the results; then a
+// battle that a killed app left, resumed.
+public class QuestEndTests : Play
+{
+	private static Manager M { get { return Singleton<Manager>.Instance; } }
+	private static HudManager H { get { return Singleton<HudManager>.Instance; } }
+
+	// From the home map into the battle of stage 1-1's first quest, with the helper of that row.
+	private static void Battle(string helper = "000")
+	{
+		Run("tap MapButton1", "wait 2", "tap MapButton1", "wait 3", "tap 02ListItem(Clone)/Quest", "wait 3",
+			"tap " + helper + "QuestFriendPickup(Clone)/Pick", "wait 3", "tap StartQuest", "wait 2", "tap Start", "wait 5");
+	}
+
+	// The fight cut short: the enemies left at 1 HP fall to a word, until the waves to go (all:
+	// none) are left; then the clear box and the reward screen, its gauge run and chests opened.
+	private static string Win(int waves = 0)
+	{
+		for (int i = 0; i < 6 && M.started && (waves == 0 || Stage.currentEnemy < 2); i++, Run("wait 6"))
+		{
+			foreach (EnemyController e in M.wave.enemies) if (e != null) e.hpAmount = 1;
+			Attack(Word());
+		}
+		return Run("wait 8", "screen");
+	}
+
+	// The party left at 1 HP, turns go by until an enemy strikes; then the game-over window.
+	private static string Lose()
+	{
+		for (int i = 0; i < 6 && M.started; i++)
+		{
+			Parameters.hpAmount = 1;
+			Run("tap Reload", "wait 4");
+		}
+		return Run("wait 3", "screen");
+	}
+
+	[Fact]
+	public void AClearedQuestIsReportedAndTheRewardScreenShowsTheExperienceTheLevelUpAndTheChests()
+	{
+		GameServer.Player p = server.World.NewPlayer("");
+		p.Exp = 80;
+		Home("Hanako");
+		Battle();
+		string screen = Win();
+		// The stage's id, score, experience and money, in the order quest/clear reads them.
+		Assert.Equal(0, p.Playing);
+		Assert.Contains(10101001, p.Cleared);
+		Assert.Equal(Parameters.scoreAmount, p.Scores[10101001]);
+		Assert.Equal(new[] { 2, 30, 1500 }, new[] { p.Level, p.Exp, p.Money });
+		Assert.Contains("RewardMenu(Clone)", screen);
+		Assert.Contains("Level \"2\"\n      Gauge [exp-gauge 15%]", screen);
+		Assert.Contains("Exp \"50\"", screen);
+		Assert.Contains("Label \"500Present money\"", screen);
+		Assert.Equal(H.drops.length, Regex.Matches(screen, "Amount \"[0-9]+銭\"").Count);
+		// The quest's ending story, then the quest list with the new totals.
+		Assert.Contains("Story 1-1-1 b", Run("tap Skip", "wait 3", "screen"));
+		screen = Run("tap SkipButton(Clone)", "wait 6", "screen");
+		Assert.Contains("QuestList(Clone)", screen);
+		Assert.Contains("Level \"2\"", screen);
+		Assert.Contains("Money \"1500\"", screen);
+	}
+
+	[Fact]
+	public void ALostBattleGoesOnForJewelsThenGivesUpWithTheExperienceOfItsWavesDone()
+	{
+		GameServer.Player p = Home("Hanako");
+		Battle();
+		Assert.Contains("Continue\n        Label \"Continue\"", Lose());
+		Run("tap Continue", "wait 3");
+		Assert.Equal(5, p.Jewel);
+		Assert.Equal(5, Singleton<NetManager>.Instance.db.status().jewel);
+		Assert.Equal(Parameters.hp, Parameters.hpAmount);
+		Assert.Equal(HUD_STATE.INPUT, H.state);
+		// The first wave done, the boss wins.
+		Win(1);
+		Lose();
+		Assert.Contains("GameOverMenu(Clone)", Run("tap GiveUp", "wait 3", "screen"));
+		Assert.Equal(new[] { 0, 25 }, new[] { p.Playing, p.Exp });
+		string screen = Run("tap Skip", "wait 4", "screen");
+		Assert.Contains("QuestList(Clone)", screen);
+		Assert.Contains("TipBox(Clone)", screen);
+		Assert.False(StateRecorder.ReloadNeeded());
+	}
+
+	[Fact]
+	public void WithTooFewJewelsToGoOnTheGameOverOffersTheShop()
+	{
+		GameServer.Player p = server.World.NewPlayer("");
+		p.Jewel = 4;
+		Home("Hanako");
+		Battle();
+		string screen = Lose();
+		Assert.DoesNotContain("Label \"Continue\"", screen);
+		Assert.Contains("Buy\n        Label \"Buy jewels\"", screen);
+		Assert.Contains("SHOP(Clone)", Run("tap Buy", "wait 3", "screen"));
+		Assert.Equal(new[] { 4, 10101001 }, new[] { p.Jewel, p.Playing });
+	}
+
+	[Fact]
+	public void AHelperWhoIsNoFriendIsAskedAfterTheResultsAndGetsTheRequest()
+	{
+		GameServer.Player p = Home("Hanako");
+		Battle("003");
+		Win();
+		Assert.Contains("Message \"さくらさんにフレンド申請をしますか？\"", Run("tap Skip", "wait 1", "screen"));
+		string screen = Run("tap Yes", "wait 4", "tap SkipButton(Clone)", "wait 6", "screen");
+		Assert.Contains(p.Friends, o => o.Name == "さくら");
+		Assert.Contains("QuestList(Clone)", screen);
+	}
+
+	[Fact]
+	public void AHelperWhoseFriendListIsFullGetsNoRequest()
+	{
+		GameServer.Player p = Home("Hanako");
+		Battle("002");
+		Win();
+		string screen = Run("tap Skip", "wait 1", "tap Yes", "wait 2", "screen");
+		Assert.Contains("Message \"さんのフレンドが上限のため申請を送れません。\"", screen);
+		Assert.DoesNotContain(p.Friends, o => o.Name == "じろう");
+		Assert.Contains("QuestList(Clone)", Run("tap Ok", "wait 4", "tap SkipButton(Clone)", "wait 6", "screen"));
+	}
+
+	[Fact]
+	public void AfterTheResultsComeTheNewUnitTheBrokenLimitTheMissionClearedTheEndingStoryAndTheMap()
+	{
+		GameServer.Player p = server.World.NewPlayer("");
+		p.MissionCount = 6;
+		server.World.Quest(10101001).Reward = new GameServer.Reward(2, 1001, 1, "見習い剣士");
+		Home("Hanako");
+		Battle();
+		// A chest of the battle holds a spirit the player has not met.
+		H.drops.Add(new TreasureContent { type = (int)TREASURE_TYPE.ITEM, param = 3003, color = 1 });
+		Win();
+		Assert.Contains("Story 1-1-1 b", Run("tap Skip", "wait 3", "screen"));
+		Assert.Contains("Title \"風の精\"", Run("tap SkipButton(Clone)", "wait 6", "screen"));
+		Assert.Contains("New unit!", Run("screen"));
+		string screen = Run("tap MenuClose", "wait 3", "screen");
+		Assert.Contains("Title \"見習い剣士\"", screen);
+		Assert.Contains("Limit broken!", screen);
+		Assert.Contains("Title \"今日の課題クリア！\"", Run("tap MenuClose", "wait 3", "screen"));
+		screen = Run("tap Right", "wait 3", "screen");
+		Assert.DoesNotContain("N_Generic", screen);
+		Assert.Contains("QuestList(Clone)", screen);
+		Assert.True(p.MissionCleared);
+		Assert.Equal(1, p.Units.Find(u => u.Master.Id == 1001).Overlimit);
+	}
+
+	[Fact]
+	public void ABattleAKilledAppLeftIsResumedAtTheNextStartWithTheSamePrefs()
+	{
+		string prefs = Path.GetTempFileName();
+		File.Delete(prefs);
+		try
+		{
+			Home("Hanako", "", prefs);
+			Battle();
+			Attack(Word());
+			// The app goes to the background, which records the battle, and is killed there.
+			Run("wait 6", "pause true");
+			int[,] grid = (int[,])H.grid.content.Clone();
+			float[] hp = M.wave.enemies.Select(e => e.hpAmount).ToArray();
+			int score = Parameters.scoreAmount;
+			Program.Start(server.Url, prefs);
+			Run("wait 10");
+			Assert.Equal(grid, H.grid.content);
+			Assert.Equal(hp, M.wave.enemies.Select(e => e.hpAmount));
+			Assert.Equal(score, Parameters.scoreAmount);
+			Assert.Equal(GAME_STATE.GAME, M.state);
+			// The battle goes on: a word hits.
+			Attack(Word());
+			Run("wait 6");
+			Assert.True(M.wave.enemies.Sum(e => e.hpAmount) < hp.Sum());
+		}
+		finally
+		{
+			File.Delete(prefs);
+		}
+	}
+}

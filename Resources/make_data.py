@@ -105,13 +105,15 @@ def enemies(records):
 # per quest, its size first. A quest: id, name, AP, handicap (type, param), the quest to clear
 # first, the first-clear reward (type, id, amount), hidden; the rest is the same for all.
 # A wave: enemy count (bit 7 marks the boss wave), skill rate, then per kind of enemy its id,
-# level, rate (0: a boss) and drop.
+# level, rate (0: a boss) and drop pattern.
 WAVES = [(2, 0, [(1, 1, 100, 1)]), (0x81, 0, [(2, 1, 0, 1)])]
-def quest(id, name, ap, handicap, condition, reward, hidden=0, opening='', ending=''):
+# The practice quest's boss always drops a unit chest (pattern 2): the unit of its prefab's drops.
+UNIT_DROP = [WAVES[0], (0x81, 0, [(2, 1, 0, 2)])]
+def quest(id, name, ap, handicap, condition, reward, hidden=0, opening='', ending='', waves=WAVES):
     body = i32(id) + wide(name) + u16(120) + u8(1) + u8(ap) + u8(0) + u8(0) + u8(1) + u8(handicap[0]) + u8(handicap[1])
     body += i32(condition) + u8(1) + u8(1) + u8(reward[0]) + u16(reward[1]) + i32(reward[2]) + u8(5) + u8(2) + u8(5) + u8(5)
-    body += u16(50) + u16(100) + u16(200) + u8(1) + u8(2) + u8(3) + narrow(opening) + narrow(ending) + u8(hidden) + u8(len(WAVES))
-    for count, rate, kinds in WAVES:
+    body += u16(50) + u16(100) + u16(200) + u8(1) + u8(2) + u8(3) + narrow(opening) + narrow(ending) + u8(hidden) + u8(len(waves))
+    for count, rate, kinds in waves:
         body += u8(len(kinds)) + u8(count) + u8(rate) + b''.join(u16(e) + u8(lv) + u8(r) + u8(d) for e, lv, r, d in kinds)
     return u16(len(body) + 2) + body
 def stage(background, opening, quests):
@@ -119,7 +121,7 @@ def stage(background, opening, quests):
 
 # The quests of each stage file (MapButton.load), with the ids, AP and rewards of the server's.
 QUESTS = {
-    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500), 0, '', 'story_1_1_1_b'), (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1)),
+    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500), 0, '', 'story_1_1_1_b'), (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1), 0, '', '', UNIT_DROP),
                     (10101003, 'The river', 3, (0, 0), 10101002, (2, 3002, 1))],
     'quest_1_1_2': [(10102001, 'Veterans only', 5, (5, 3), 0, (1, 0, 1000)), (10102002, 'The hill', 5, (0, 0), 10102001, (0, 3, 30))],
     'quest_1_2_1': [(10201001, 'Into the woods', 8, (0, 0), 0, (1, 0, 2000))],
@@ -175,8 +177,9 @@ write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
 # あかるい (cells 14, 21, 16, 23).
 FIXED_LETTERS = ['ねこうましかさるくまうしたぬあきるつはなえかびい', 'いぬねことりうまうしさるくまきつねたぬきうさぎ']
 write('Data/jp/tutorial.bytes', table(FIXED_LETTERS + ['Tutorial %d' % i for i in range(2, 200)]))
-write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0]]))
-write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 1, 2, 100)]))
+# Pattern 2: a unit chest (TREASURE_TYPE.ITEM) for sure. The boss's drop 0 keeps its prefab's unit.
+write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0], [0, 0, 0, 0, 0, 0, 0, 0, 0, 10000]]))
+write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 0, 2, 100)]))
 for name, quests in QUESTS.items():
     write('Data/quests/%s.bytes' % name, stage('Background1', '', quests))
 # The first quest's opening, which a new player sees after the prologue: its end starts the

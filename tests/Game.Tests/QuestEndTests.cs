@@ -12,10 +12,11 @@ public class QuestEndTests : Play
 	private static Manager M { get { return Singleton<Manager>.Instance; } }
 	private static HudManager H { get { return Singleton<HudManager>.Instance; } }
 
-	// From the home map into the battle of stage 1-1's first quest, with the helper of that row.
-	private static void Battle(string helper = "000")
+	// From the home map into the battle of a quest of stage 1-1 (the row of the first, at first),
+	// with the helper of that row.
+	private static void Battle(string helper = "000", string quest = "02")
 	{
-		Run("tap MapButton1", "wait 2", "tap MapButton1", "wait 3", "tap 02ListItem(Clone)/Quest", "wait 3",
+		Run("tap MapButton1", "wait 2", "tap MapButton1", "wait 3", "tap " + quest + "ListItem(Clone)/Quest", "wait 3",
 			"tap " + helper + "QuestFriendPickup(Clone)/Pick", "wait 3", "tap StartQuest", "wait 2", "tap Start", "wait 5");
 	}
 
@@ -129,28 +130,29 @@ public class QuestEndTests : Play
 	}
 
 	[Fact]
-	public void AfterTheResultsComeTheNewUnitTheBrokenLimitTheMissionClearedTheEndingStoryAndTheMap()
+	public void AfterTheResultsComeTheNewUnitTheBrokenLimitTheMissionClearedAndTheMap()
 	{
+		// The practice quest: its first clear gives a spirit the player has not met, its boss a
+		// chest with one the player has.
 		GameServer.Player p = server.World.NewPlayer("");
+		p.Cleared.Add(10101001);
 		p.MissionCount = 6;
-		server.World.Quest(10101001).Reward = new GameServer.Reward(2, 1001, 1, "見習い剣士");
+		server.World.Quest(10101002).Reward = new GameServer.Reward(2, 3003, 1, "風の精");
 		Home("Hanako");
-		Battle();
-		// A chest of the battle holds a spirit the player has not met.
-		H.drops.Add(new TreasureContent { type = (int)TREASURE_TYPE.ITEM, param = 3003, color = 1 });
-		Win();
-		Assert.Contains("Story 1-1-1 b", Run("tap Skip", "wait 3", "screen"));
-		Assert.Contains("Title \"風の精\"", Run("tap SkipButton(Clone)", "wait 6", "screen"));
-		Assert.Contains("New unit!", Run("screen"));
-		string screen = Run("tap MenuClose", "wait 3", "screen");
-		Assert.Contains("Title \"見習い剣士\"", screen);
+		Battle("000", "01");
+		Assert.Contains("Icon [3001]", Win());
+		string screen = Run("tap Skip", "wait 3", "screen");
+		Assert.Contains("Title \"風の精\"", screen);
+		Assert.Contains("New unit!", screen);
+		screen = Run("tap MenuClose", "wait 3", "screen");
+		Assert.Contains("Title \"火の精\"", screen);
 		Assert.Contains("Limit broken!", screen);
 		Assert.Contains("Title \"今日の課題クリア！\"", Run("tap MenuClose", "wait 3", "screen"));
 		screen = Run("tap Right", "wait 3", "screen");
 		Assert.DoesNotContain("N_Generic", screen);
 		Assert.Contains("QuestList(Clone)", screen);
 		Assert.True(p.MissionCleared);
-		Assert.Equal(1, p.Units.Find(u => u.Master.Id == 1001).Overlimit);
+		Assert.Equal(1, p.Units.Find(u => u.Master.Id == 3001).Overlimit);
 	}
 
 	[Fact]

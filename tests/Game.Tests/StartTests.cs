@@ -26,17 +26,17 @@ public class StartTests : Play
 	{
 		Register("Taro");
 		// The prologue and the first quest's story skipped; the tutorial's battle: its boxes, the
-		// guided words いか, the word it shows erased, あかるい twice, then うま until the end.
+		// guided words いか, the word it shows erased, あかるい, then うま until the end.
 		Run("tap SkipButton(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 5", "tap STORY_TEXT(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 11",
 			"tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 3", "tap HINT_BOX(Clone)", "wait 1", "tap い", "tap か", "tap Attack", "wait 3");
 		for (int i = 0; i < 5; i++) Run("tap HINT_BOX(Clone)", "wait 2");
 		for (int i = 0; i < 6; i++) Run("tap Erase");
-		Run("wait 2", "tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 4", "tap HINT_BOX(Clone)", "wait 1");
-		for (int i = 0; i < 2; i++) Run("tap あ", "tap か", "tap る", "tap い", "tap Attack", "wait 4");
-		foreach (int boxes in new[] { 2, 2, 0, 1, 0 })
+		Run("wait 2", "tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 4", "tap HINT_BOX(Clone)", "wait 1",
+			"tap あ", "tap か", "tap る", "tap い", "tap Attack", "wait 8", "tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 6");
+		foreach (int boxes in new[] { 2, 0, 1, 0 })
 		{
 			for (int i = 0; i < boxes; i++) Run("tap HINT_BOX(Clone)", "wait 2");
-			Run("tap う", "tap ま", "tap Attack", "wait 4");
+			Assert.Equal("", Run("tap う", "tap ま", "tap Attack", "wait 4"));
 		}
 		Assert.Equal(HUD_STATE.VICTORY, Singleton<HudManager>.Instance.state);
 		// The results, the quest's ending story, and the home map, where the tutorial goes on.

@@ -371,6 +371,7 @@ public class WaveController : MonoBehaviour
                 // Reloaded enemies get back the hp and attack counter saved by Dump for the same
                 // slot.
                 e.hpAmount = rt_data[enemyRemaining].hpAmount;
+                e.hpAmountVirtual = e.hpAmount;
                 e.atkCount = (int)rt_data[enemyRemaining].atkCount;
             }
             // The first live enemy becomes the manager's current target.

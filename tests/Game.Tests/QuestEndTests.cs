@@ -176,10 +176,13 @@ public class QuestEndTests : Play
 			Assert.Equal(hp, M.wave.enemies.Select(e => e.hpAmount));
 			Assert.Equal(score, Parameters.scoreAmount);
 			Assert.Equal(GAME_STATE.GAME, M.state);
-			// The battle goes on: a word hits.
+			// The battle goes on: a word hits, and the enemy's bar shows what it has left.
+			EnemyController target = M.enemy;
+			float left = target.hpAmount;
 			Attack(Word());
-			Run("wait 6");
-			Assert.True(M.wave.enemies.Sum(e => e.hpAmount) < hp.Sum());
+			string screen = Run("wait 6", "screen");
+			Assert.True(target.hpAmount < left);
+			Assert.Contains("Hp [enemy-hp " + Mathf.Round(target.hpAmount / target.hp * 100) + "%]", screen);
 		}
 		finally
 		{

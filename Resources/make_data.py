@@ -103,7 +103,8 @@ def enemies(records):
 
 # A stage's quest file (Stage.Init/LoadHeader/Load): background, opening story, then one block
 # per quest, its size first. A quest: id, name, AP, handicap (type, param), the quest to clear
-# first, the first-clear reward (type, id, amount), hidden; the rest is the same for all.
+# first, the first-clear reward (type, id, amount), hidden, its opening and ending stories, its
+# waves; the rest is the same for all.
 # A wave: enemy count (bit 7 marks the boss wave), skill rate, then per kind of enemy its id,
 # level, rate (0: a boss) and drop pattern.
 WAVES = [(2, 0, [(1, 1, 100, 1)]), (0x81, 0, [(2, 1, 0, 1)])]
@@ -121,7 +122,8 @@ def stage(background, opening, quests):
 
 # The quests of each stage file (MapButton.load), with the ids, AP and rewards of the server's.
 QUESTS = {
-    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500), 0, '', 'story_1_1_1_b'), (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1), 0, '', '', UNIT_DROP),
+    'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500), 0, '', 'story_1_1_1_b'),
+                    (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1), 0, '', '', UNIT_DROP),
                     (10101003, 'The river', 3, (0, 0), 10101002, (2, 3002, 1))],
     'quest_1_1_2': [(10102001, 'Veterans only', 5, (5, 3), 0, (1, 0, 1000)), (10102002, 'The hill', 5, (0, 0), 10102001, (0, 3, 30))],
     'quest_1_2_1': [(10201001, 'Into the woods', 8, (0, 0), 0, (1, 0, 2000))],

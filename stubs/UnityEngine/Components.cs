@@ -28,7 +28,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; }
 		public float fieldOfView { get; set; }
 		public Color backgroundColor { get; set; }
-		public int cullingMask { get; set; }
 		public float depth { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public bool orthographic { get; set; }
@@ -77,7 +76,6 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get { return false; } }
 		public float startSize { get; set; }
 
 		public void Play() { }
@@ -87,7 +85,6 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		public float normalizedTime;
 		public string name;
 
 		public bool IsName(string name) { return this.name == name; }
@@ -153,7 +150,6 @@ namespace UnityEngine
 					gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-		public void SetTrigger(string name) { }
 		public void SetBool(string name, bool value) { parameters[name] = value ? 1 : 0; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { }
@@ -164,7 +160,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; }
 		public bool loop { get; set; }
-		public bool isPlaying { get { return false; } }
 
 		public void Play() { }
 		public void Stop() { }
@@ -207,15 +202,12 @@ namespace UnityEngine
 
 		public Color color { get; set; }
 		public Texture mainTexture { get; set; }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; }
 	}
 
 	public class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; }
 		public Color[] colors { get; set; }
-		public Vector2[] uv { get; set; }
 		public int[] triangles { get; set; }
 	}
 
@@ -256,7 +248,6 @@ namespace UnityEngine
 		public void SelectAll() { }
 		// The device clipboard is ClipboardHelper's, in memory.
 		public void Copy() { ClipboardHelper.clipBoard = content.text; }
-		public void Paste() { }
 	}
 
 	/// <summary>

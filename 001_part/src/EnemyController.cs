@@ -423,8 +423,7 @@ public class EnemyController : MonoBehaviour {
 			}
 			if(phase == STATE_PHASE.RUN) {
 				// flag is set only on the frame the walk-in timer reaches zero, so idle and the
-				// notification fire once, on arrival: the wave is in, the grid hidden by the last
-				// wave's final blow comes back (ATTACK is each character impact's).
+				// OPEN_HUD notification fire once, on arrival.
 				if(flag) {			
 					gauge.BroadcastMessage("StartSequence",0);
 					anim.PlayAnim((int)ENEMY_ANIM.IDLE);

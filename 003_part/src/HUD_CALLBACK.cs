@@ -1,6 +1,6 @@
 /// <summary>
-/// Callback ids for HUD menus. Values run 0 to 97 (79, 80, 94 and 95 unused), so a new id takes
-/// 98; a name set to another member shares its value.
+/// Callback ids for HUD menus. Values run 0 to 97 (60 to 63, 72, 79, 80, 92, 94 and 95 unused), so
+/// a new id takes 98; a name set to another member shares its value.
 /// </summary>
 [System.Serializable]
 public enum HUD_CALLBACK

@@ -29,14 +29,6 @@ public class BattleTests : Play
 		return p;
 	}
 
-	// The grid's letters, row by row from the bottom.
-	private static string Letters()
-	{
-		string s = "";
-		for (int y = 0; y < H.grid.rows; y++) for (int x = 0; x < H.grid.cols; x++) s += (char)H.grid.content[x, y];
-		return s;
-	}
-
 	private static string Hp(EnemyController e)
 	{
 		return "Hp [enemy-hp " + Mathf.Round(e.hpDisplay * 100) + "%]";
@@ -227,21 +219,6 @@ public class BattleTests : Play
 		Assert.False(M.started);
 		Assert.Contains("QuestList(Clone)", screen);
 		Assert.Equal(10101001, p.Playing);
-	}
-
-	[Fact]
-	public void ANewPlayersFirstBattleIsTheTutorialsOnItsFixedLetters()
-	{
-		Program.Start(server.Url);
-		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 2", "tap Accept", "wait 1", "tap Right", "wait 1", "tap Close", "wait 1",
-			"tap NameInput", "type Taro", "tap Ok", "wait 3", "tap SkipButton(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 5",
-			"tap STORY_TEXT(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 11");
-		Assert.Equal(TUTO_PHASE.START, TutorialManager.instance.phase);
-		Assert.Equal(Text.Fetch(0), Letters());
-		// Its boxes read, the guided word いか (cells 23 and 21) hits for the tutorial's fixed 30%.
-		Run("tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 3", "tap HINT_BOX(Clone)", "wait 1", "tap い", "tap か", "tap Attack", "wait 3");
-		Assert.Equal(TUTO_PHASE.PANEL, TutorialManager.instance.phase);
-		Assert.Equal(210, M.wave.enemies[1].hpAmount);
 	}
 
 	[Fact]

@@ -40,6 +40,8 @@ public class EffectsTests
 		spin.rotationSpeedX = 0f;
 		spin.rotationSpeedZ = 90f;
 		SM_randomScale grow = Add<SM_randomScale>(Make("Grow", null));
+		grow.minScale = 3f;
+		grow.maxScale = 4f;
 		SM_randomRotation turn = Add<SM_randomRotation>(Make("Turn", null));
 		turn.rotationMaxY = 0f;
 		turn.rotationMaxZ = 90f;
@@ -124,7 +126,7 @@ public class EffectsTests
 		Assert.Equal(53.13f, tail.transform.eulerAngles.z, 0.01f);
 		Assert.Equal(10f, bone.transform.eulerAngles.x, 0.01f);
 		Assert.Equal(90f, spin.transform.eulerAngles.z, 0.5f);
-		Assert.InRange(grow.transform.localScale.x, 1f, 2f);
+		Assert.InRange(grow.transform.localScale.x, 3f, 4f);
 		Assert.Equal(grow.transform.localScale.x, grow.transform.localScale.z);
 		Assert.NotEqual(0f, turn.transform.eulerAngles.z);
 		Assert.Equal(130f, cloud.transform.localPosition.x, 0.1f);

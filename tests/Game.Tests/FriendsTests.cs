@@ -62,7 +62,7 @@ public class FriendsTests : Play
 	public void AFoundFriendIsNotAskedAgain()
 	{
 		Home("Hanako");
-		Search("10000002");
+		Assert.Contains("\"たろう\"", Search("10000002"));
 		Assert.DoesNotContain("N_F_C_PREFER", Screen("tap Prefer", "wait 1"));
 	}
 

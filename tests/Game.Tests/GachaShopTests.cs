@@ -50,7 +50,12 @@ public class GachaShopTests : Play
 		GameServer.Player p = Home("Hanako");
 		Run("tap ShopButton", "wait 2", "tap Balls/Table/0List", "wait 1");
 		Assert.Contains("Object \"x5個\"", Run("screen"));
+		TextWriter error = System.Console.Error;
+		StringWriter log = new StringWriter();
+		System.Console.SetError(log);
 		Run("tap Yes", "wait 2");
+		System.Console.SetError(error);
+		Assert.Contains("Purchase failed: ", log.ToString());
 		Assert.Equal(10, p.Jewel);
 		Assert.Contains("Jewel \"10\"", Run("screen"));
 		Assert.Equal(0, PlayerPrefs.GetInt("purchase_save"));

@@ -10,7 +10,6 @@ public class NetManagerSendTests
 	[Fact]
 	public void SendPostsTheFormAndTakesTheSessionCookie()
 	{
-		EngineLoop.Reset();
 		BinaryLoader.Clean();
 		List<string> seen = new List<string>();
 		string url;
@@ -27,16 +26,9 @@ public class NetManagerSendTests
 		}, out url);
 		try
 		{
-			PrefabPool pool = (PrefabPool)new GameObject("PrefabPool").AddComponent(typeof(PrefabPool));
-			pool.globalList = new[] { "Connecting" };
-			pool.StartCoroutine(pool.Load(POOLS.GLOBAL));
-			new GameObject("TimeManager").AddComponent(typeof(TimeManager));
-			GameObject netObject = new GameObject("NetManager");
-			new GameObject("Push").transform.parent = netObject.transform;
-			NetManager net = (NetManager)netObject.AddComponent(typeof(NetManager));
-			net.rootUrl = url;
-			net.db = new DB();
-			EngineLoop.Step();
+			Program.Start(url);
+			NetManager net = Singleton<NetManager>.Instance;
+			lock (seen) seen.Clear();
 
 			WWWForm form = new WWWForm();
 			form.AddField("name", "Taro");

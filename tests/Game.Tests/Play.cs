@@ -57,7 +57,26 @@ public abstract class Play : IDisposable
 		return known;
 	}
 
+	/// <summary>
+	/// Starts the game for a new player, who agrees to the terms, registers under that name and
+	/// is in the prologue.
+	/// </summary>
+	protected void Register(string name)
+	{
+		Program.Start(server.Url);
+		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 2", "tap Accept", "wait 1", "tap Right", "wait 1", "tap Close", "wait 1",
+			"tap NameInput", "type " + name, "tap Ok", "wait 3");
+	}
+
 	private static Grid G { get { return Singleton<HudManager>.Instance.grid; } }
+
+	// The grid's letters, row by row from the bottom.
+	protected static string Letters()
+	{
+		string s = "";
+		for (int y = 0; y < G.rows; y++) for (int x = 0; x < G.cols; x++) s += (char)G.content[x, y];
+		return s;
+	}
 
 	// A word of the dictionary, not a special one, that the battle's grid holds, its letters all
 	// different (plain: of at most four letters, the tiles the taps take without colours); else a

@@ -5,30 +5,23 @@ using Xunit;
 // screens, driven by the Host's own commands.
 public class StartTests : Play
 {
-	private void Register(string name)
-	{
-		Program.Start(server.Url);
-		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 2", "tap Accept", "wait 1", "tap Right", "wait 1", "tap Close", "wait 1",
-			"tap NameInput", "type " + name, "tap Ok", "wait 3");
-	}
-
-	[Fact]
-	public void ANewPlayerAgreesRegistersAndSeesThePrologue()
-	{
-		Register("Taro");
-		Assert.Equal("Taro", server.PlayerOf("").Name);
-		Assert.True(server.PlayerOf("").Registered);
-		Assert.True(PrologueManager.activated);
-	}
-
 	[Fact]
 	public void ANewPlayerPlaysTheTutorialsFirstBattleAndReachesTheHomeMap()
 	{
 		Register("Taro");
 		// The prologue and the first quest's story skipped; the tutorial's battle: its boxes, the
 		// guided words いか, the word it shows erased, あかるい, then うま until the end.
-		Run("tap SkipButton(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 5", "tap STORY_TEXT(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 11",
-			"tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 3", "tap HINT_BOX(Clone)", "wait 1", "tap い", "tap か", "tap Attack", "wait 3");
+		Run("tap SkipButton(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 5", "tap STORY_TEXT(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 11");
+		Assert.True(StoryManager.AlreadySeen("story_1_1_1_a"));
+		Assert.True(TutorialManager.activated);
+		Assert.Equal(10101001, server.PlayerOf("").Playing);
+		Assert.Equal(0, server.PlayerOf("").Tutorial);
+		Assert.Equal(TUTO_PHASE.START, TutorialManager.instance.phase);
+		Assert.Equal(Text.Fetch(0), Letters());
+		// Its boxes read, the guided word いか (cells 23 and 21) hits for the tutorial's fixed 30%.
+		Run("tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 3", "tap HINT_BOX(Clone)", "wait 1", "tap い", "tap か", "tap Attack", "wait 3");
+		Assert.Equal(TUTO_PHASE.PANEL, TutorialManager.instance.phase);
+		Assert.Equal(210, Singleton<Manager>.Instance.wave.enemies[1].hpAmount);
 		for (int i = 0; i < 5; i++) Run("tap HINT_BOX(Clone)", "wait 2");
 		for (int i = 0; i < 6; i++) Run("tap Erase");
 		Run("wait 2", "tap HINT_BOX(Clone)", "wait 2", "tap HINT_BOX(Clone)", "wait 4", "tap HINT_BOX(Clone)", "wait 1",

@@ -7,14 +7,6 @@ using Xunit;
 // through the Host as a player would.
 public class StoryTests : Play
 {
-	// A new player agrees, registers and is in the prologue.
-	private void NewPlayer()
-	{
-		Program.Start(server.Url);
-		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 2", "tap Accept", "wait 1", "tap Right", "wait 1", "tap Close", "wait 1",
-			"tap NameInput", "type Taro", "tap Ok", "wait 3");
-	}
-
 	// The text of the message box shown, or null.
 	private static string Box()
 	{
@@ -36,7 +28,10 @@ public class StoryTests : Play
 	[Fact]
 	public void TheProloguePlaysByItsAnimationThenTheFirstStoryStarts()
 	{
-		NewPlayer();
+		Register("Taro");
+		Assert.Equal("Taro", server.PlayerOf("").Name);
+		Assert.True(server.PlayerOf("").Registered);
+		Assert.True(PrologueManager.activated);
 		// The clip's events show the texts one after another, then the fight begins (phase 7).
 		List<string> shown = new List<string>();
 		for (int i = 0; i < 26; i++, Run("wait 1"))
@@ -52,7 +47,7 @@ public class StoryTests : Play
 	[Fact]
 	public void TheStoryPlaysLineByLineThenTheTutorialStartsItsQuest()
 	{
-		NewPlayer();
+		Register("Taro");
 		Run("tap SkipButton(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 5");
 		List<string> lines = new List<string>();
 		for (int i = 0; i < (int)STORY_1_1_1_A.END; i++) lines.Add(Text.Fetch(i));
@@ -62,17 +57,6 @@ public class StoryTests : Play
 		Assert.Equal(TUTO_PHASE.START, TutorialManager.instance.phase);
 		Assert.Equal(10101001, server.PlayerOf("").Playing);
 		Assert.Equal(HUD_STATE.LOADING, Singleton<HudManager>.Instance.state);
-	}
-
-	[Fact]
-	public void ANewPlayerSkipsThePrologueAndTheStory()
-	{
-		NewPlayer();
-		Run("tap SkipButton(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 5", "tap STORY_TEXT(Clone)", "wait 1", "tap SkipButton(Clone)", "wait 3");
-		Assert.True(StoryManager.AlreadySeen("story_1_1_1_a"));
-		Assert.True(TutorialManager.activated);
-		Assert.Equal(10101001, server.PlayerOf("").Playing);
-		Assert.Equal(0, server.PlayerOf("").Tutorial);
 	}
 
 	[Fact]

@@ -15,7 +15,6 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
-		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		string server = null, prefs = null, device = "";
 		bool sdk = false;
 		for (int i = 0; i < args.Length; i++)
@@ -44,6 +43,8 @@ public static class Program
 			if (output == null) break;
 			Console.Write(output);
 		}
+		// quit, or the end of the input: the app quits as Unity's does (OnApplicationQuit, PlayerPrefs saved).
+		if (!EngineLoop.quitRequested) Application.Quit();
 		if (stand != null) stand.Stop();
 		return 0;
 	}

@@ -81,7 +81,10 @@ public class UISprite : UIWidget
 {
 	public string spriteName { get; set; }
 	public UIAtlas atlas { get; set; }
-	public float fillAmount { get; set; } = 1f;
+	private float mFillAmount = 1f;
+
+	// As NGUI's, kept within 0..1.
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
 public class UIFilledSprite : UISprite
@@ -176,6 +179,8 @@ public class UICamera : MonoBehaviour
 	{
 		GameObject go = GameObject.Find(name) ?? Under(name);
 		if (go == null || !Array.Exists(Cameras(), c => (c.eventReceiverMask & (1 << go.layer)) != 0)) return false;
+		// NGUI presses nothing whose colliders are all disabled.
+		if (go.components.Exists(c => c is Collider) && !go.components.Exists(c => c is Collider && ((Collider)c).enabled)) return false;
 		Vector3 p = go.transform.position;
 		lastTouchPosition = new Vector2(Screen.width / 2f + p.x, Screen.height / 2f + p.y);
 		hoveredObject = go;
@@ -254,8 +259,8 @@ public class UICamera : MonoBehaviour
 			}
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			{
-				// A filled sprite (a gauge) shows how full it is.
-				line.Append(" [").Append(sprite.spriteName).Append(c is UIFilledSprite ? " " + Mathf.Round(sprite.fillAmount * 100) + "%" : "").Append(']');
+				// A filled sprite (a gauge), or one partly filled, shows how full it is.
+				line.Append(" [").Append(sprite.spriteName).Append(c is UIFilledSprite || sprite.fillAmount < 1f ? " " + Mathf.Round(sprite.fillAmount * 100) + "%" : "").Append(']');
 				draws = true;
 			}
 		}

@@ -131,7 +131,7 @@ namespace UnityEngine
 		/// <summary>
 		/// A tap on the active object of that name or path, as NGUI's UICamera delivers it:
 		/// OnPress(true) on one frame, OnPress(false) and OnClick on the next. False when there
-		/// is no such object or no UICamera takes events on its layer.
+		/// is no such object, no UICamera takes events on its layer or its colliders are all disabled.
 		/// </summary>
 		public static bool Tap(string name) { return UICamera.Tap(name); }
 
@@ -251,7 +251,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The message to every script on the object: a method of that name taking the value,
-		/// or taking nothing. True when some script has one.
+		/// or taking nothing. As in Unity, a message without a value (null) calls no method that
+		/// takes one: it logs an error. True when some script has one.
 		/// </summary>
 		internal static bool Deliver(GameObject go, string method, object value)
 		{
@@ -272,13 +273,17 @@ namespace UnityEngine
 					continue;
 				}
 				Type p = chosen.GetParameters()[0].ParameterType;
+				if (value == null)
+				{
+					Debug.LogError("Failed to call function " + method + " of class " + b.GetType().Name + "\nCalling function " + method + " with no parameters but the function requires 1.");
+					continue;
+				}
 				if (!Accepts(p, value))
 				{
 					Debug.LogError("Failed to call function " + method + " of class " + b.GetType().Name + " with a " + value.GetType().Name);
 					continue;
 				}
-				object arg = value == null ? (p.IsValueType ? Activator.CreateInstance(p) : null)
-					: p.IsInstanceOfType(value) ? value : p.IsEnum ? Enum.ToObject(p, value) : Convert.ChangeType(value, p);
+				object arg = p.IsInstanceOfType(value) ? value : p.IsEnum ? Enum.ToObject(p, value) : Convert.ChangeType(value, p);
 				Invoke(b, chosen, new object[] { arg });
 			}
 			return received;

@@ -124,11 +124,11 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
 		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
 	}
 
 	public class Behaviour : Component
@@ -289,7 +289,9 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		// The game's SendMessage("X", 0), written in UnityScript with 0 as the value, binds here in C#
+		// (a literal 0 converts to any enum); no caller passes RequireReceiver itself, so it is that 0.
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, options == SendMessageOptions.RequireReceiver ? (object)0 : null, options); }
 
 		/// <summary>
 		/// Calls the method of that name on every script of an active object (disabled scripts
@@ -304,7 +306,8 @@ namespace UnityEngine
 
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		// As SendMessage's: a caller's 0 is the value.
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, options == SendMessageOptions.RequireReceiver ? (object)0 : null, options); }
 
 		/// <summary>
 		/// As SendMessage, on this object and its active children.

@@ -41,7 +41,7 @@ namespace GameServer
 				{ "quest/fail", QuestFail },
 				{ "quest/use_continue", QuestContinue },
 				{ "equip/set", EquipSet },
-				{ "equip/wordlist", (q, r) => WordList(r) },
+				{ "equip/wordlist", (q, r) => WordList(r, q.Int("chara")) },
 				{ "equip/simulate", (q, r) => Simulate(r, q.Player, q.Player.Units.Find(u => u.Id == q.Int("id")), new List<string>()) },
 				{ "equip/levelup", EquipLevelUp },
 				{ "present/getlist", PresentList },
@@ -285,7 +285,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Spends the quest's AP and the money of the items chosen, and returns the status, the
-		/// quest's special word, the items bought (QUEST_ITEM_TYPE - 1) and the word list.
+		/// quest's special word, the items bought (QUEST_ITEM_TYPE - 1) and the word list of the
+		/// set's chara.
 		/// </summary>
 		void QuestStart(Request q, Reply r)
 		{
@@ -306,14 +307,15 @@ namespace GameServer
 			p.Helper = q["friend"];
 			Status(r, p);
 			r.W(quest.Special).List(bought, b => r.U8(b));
-			WordList(r);
+			WordList(r, p.Avatar);
 		}
 
 		/// <summary>
 		/// Clears the quest started: adds the experience and money sent, keeps the best score,
 		/// marks the quest cleared (10101003 clears its practice quest 10101002 too, as the client
-		/// does), gives the first-clear reward and the unit drops ("type|unit id"), and counts the
-		/// friend mission. A quest not started fails with success 0.
+		/// does), gives the first-clear reward and the chests' contents ("type|param", as
+		/// TREASURE_TYPE: 1, 3 and 6 money, 7 to 9 crystals, 10 the unit of that id), and counts
+		/// the friend mission. A quest not started fails with success 0.
 		/// </summary>
 		void QuestClear(Request q, Reply r)
 		{
@@ -344,8 +346,15 @@ namespace GameServer
 			List<byte> fresh = new List<byte>();
 			foreach (string drop in (q["drops"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) {
 				string[] part = drop.Split('|');
-				short id;
-				if (part.Length == 2 && short.TryParse(part[1], out id) && World.Masters.ContainsKey(id)) {
+				int type, param;
+				if (part.Length != 2 || !int.TryParse(part[0], out type) || !int.TryParse(part[1], out param))
+					continue;
+				short id = (short)param;
+				if (type == 1 || type == 3 || type == 6)
+					p.Money += param;
+				else if (type >= 7 && type <= 9)
+					p.Crystal += param;
+				else if (type == 10 && World.Masters.ContainsKey(id)) {
 					int known = growth.New.Count;
 					p.AddUnit(World.Masters[id], 1, growth);
 					drops.Add(id);
@@ -748,14 +757,16 @@ namespace GameServer
 
 		void Overlimit(Reply r, Growth g)
 		{
-			r.List(g.Broken, b => r.I16(b[0]).I16(b[1]).I16(b[2]).I16(b[2]));
+			r.List(g.Broken, b => r.I16(b[0]).I16(b[1]).I16(b[2]).I16(b[3]));
 			r.List(g.Converted, id => r.I16(id));
 			r.List(g.New, n => r.I16(n[0]).I16(n[1]));
 		}
 
-		void WordList(Reply r)
+		// The words the unit of that master id learns as it levels, with their explanations: a
+		// chara's (as equip/levelup teaches them); weapons and spirits learn none.
+		void WordList(Reply r, int unit)
 		{
-			r.List(World.Words, w => r.U8(w.Lv).W(w.Key).W(w.Text).U8(w.Target).I16(w.Effect).N(w.Param).W(""));
+			r.List(unit / 1000 == 1 ? World.Words : new List<Word>(), w => r.U8(w.Lv).W(w.Key).W(w.Text).U8(w.Target).I16(w.Effect).N(w.Param).W(w.Description));
 		}
 
 		// Row k: the crystals, level and stats after k + 1 more levels, as far as the level cap

@@ -189,8 +189,11 @@ namespace GameServer
 		{
 			int port = 0;
 			Server server = new Server();
-			for (int i = 0; i + 1 < args.Length; i++) {
-				if (args[i] == "--port")
+			// Each option takes a value; an unknown one, or one without its value, gets the usage.
+			for (int i = 0; i < args.Length; i += 2) {
+				if (i + 1 == args.Length)
+					Usage();
+				else if (args[i] == "--port")
 					port = int.Parse(args[i + 1]);
 				else if (args[i] == "--maintenance") {
 					// A window of that many minutes, from now.
@@ -207,10 +210,17 @@ namespace GameServer
 					p.Registered = true;
 					p.Name = known[1];
 					p.Tutorial = 99;
-				}
+				} else
+					Usage();
 			}
 			Console.WriteLine(server.Start(port));
 			Thread.Sleep(Timeout.Infinite);
+		}
+
+		static void Usage()
+		{
+			Console.Error.WriteLine("usage: GameServer [--port N] [--maintenance MINUTES] [--error CODE] [--flags N] [--player DEVICE=NAME]...");
+			Environment.Exit(2);
 		}
 	}
 }

@@ -111,8 +111,9 @@ namespace GameServer
 	}
 
 	/// <summary>
-	/// What putting units into the stock did: limit breaks (master id, before, after), units
-	/// already at the limit (converted), and new units (master id, level).
+	/// What putting units into the stock did: limit breaks (master id, level cap before and after,
+	/// limit breaks now), units already at the limit (converted), and new units (master id, level
+	/// cap), as the pages that show them read them.
 	/// </summary>
 	public class Growth
 	{
@@ -217,7 +218,8 @@ namespace GameServer
 
 	/// <summary>
 	/// A special word: its level, reading and writing, and the effect it plays in battle (target,
-	/// effect and its parameters, as WORDEFFECT_TARGET, WORDEFFECT_TYPE and the effect's config).
+	/// effect and its parameters, as WORDEFFECT_TARGET, WORDEFFECT_TYPE and the effect's config),
+	/// with the explanation the skill popup shows.
 	/// </summary>
 	public class Word
 	{
@@ -226,6 +228,7 @@ namespace GameServer
 		public byte Target = 8;
 		public short Effect = 4;
 		public string Param = "1,4";
+		public string Description = "敵全員にことばの力の効果を与える。";
 	}
 
 	/// <summary>
@@ -299,10 +302,11 @@ namespace GameServer
 			if (own == null) {
 				Units.Add(new Unit { Id = NextId++, Master = m, Level = (byte)level });
 				Seen.Add(m.Id);
-				growth.New.Add(new short[] { m.Id, (short)level });
+				growth.New.Add(new short[] { m.Id, m.LevelMax });
 			} else if (own.Overlimit < 5) {
-				growth.Broken.Add(new short[] { m.Id, own.Overlimit, (short)(own.Overlimit + 1) });
+				short before = own.LevelMax;
 				own.Overlimit++;
+				growth.Broken.Add(new short[] { m.Id, before, own.LevelMax, own.Overlimit });
 			} else {
 				growth.Converted.Add(m.Id);
 			}
@@ -375,6 +379,7 @@ namespace GameServer
 	{
 		public readonly int Start = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		public readonly Dictionary<string, Player> Accounts = new Dictionary<string, Player>();
+		int accountsMade;
 		public readonly Dictionary<short, UnitMaster> Masters = new Dictionary<short, UnitMaster>();
 		public readonly List<Other> Others;
 		public readonly List<Quest> Quests;
@@ -417,10 +422,10 @@ namespace GameServer
 				Masters[m.Id] = m;
 
 			Others = new List<Other> {
-				NewOther("10000002", "たろう", 12, 1002, 3002, 600, "INV10000002", 800),
-				NewOther("10000003", "はなこ", 8, 1003, 3003, 7200, "INV10000003", 1200),
-				NewOther("10000004", "じろう", 20, 1001, 3001, 172800, "INV10000004", 0),
-				NewOther("10000005", "さくら", 5, 1002, 3003, 60, "INV10000005", 300),
+				NewOther("100000000002", "たろう", 12, 1002, 3002, 600, "INV10000002", 800),
+				NewOther("100000000003", "はなこ", 8, 1003, 3003, 7200, "INV10000003", 1200),
+				NewOther("100000000004", "じろう", 20, 1001, 3001, 172800, "INV10000004", 0),
+				NewOther("100000000005", "さくら", 5, 1002, 3003, 60, "INV10000005", 300),
 			};
 			Others[1].Keyword = "やまびこさん";
 			Others[2].Full = true;
@@ -526,8 +531,9 @@ namespace GameServer
 		/// </summary>
 		public Player NewPlayer(string device)
 		{
-			int n = Accounts.Count + 1;
-			Player p = new Player { Device = device, PublicId = (20000000 + n).ToString(), InviteId = "INV" + (20000000 + n),
+			// Public ids are 12 digits, as the title lays them out, and none is given twice.
+			long n = 200000000000 + ++accountsMade;
+			Player p = new Player { Device = device, PublicId = n.ToString(), InviteId = "INV" + n,
 				InheritId = Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant() };
 			Growth ignored = new Growth();
 			foreach (short id in new short[] { 1001, 2001, 3001, 1002, 2002 })

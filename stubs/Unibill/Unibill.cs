@@ -1,4 +1,4 @@
-// Stand-in for the Unibill billing plug-in: a store with its own small list of items where no
+// Stand-in for the Unibill billing plug-in: a store offering the game server's jewel packs where no
 // purchase is ever paid. Only a test's own call (CompleteNextPurchaseForTest) makes the next
 // purchase complete.
 using System;
@@ -32,10 +32,11 @@ public static class Unibiller
 	public static event Action<PurchasableItem> onPurchaseFailed;
 	public static event Action<bool> onTransactionsRestored;
 
+	// The game's server's jewel packs, in its order (BillingManager buys the item of the pack's id).
 	private static PurchasableItem[] items = {
-		new PurchasableItem { Id = "jewel_1", name = "jewel_1", localizedTitle = "Jewels x1" },
-		new PurchasableItem { Id = "jewel_5", name = "jewel_5", localizedTitle = "Jewels x5" },
-		new PurchasableItem { Id = "jewel_12", name = "jewel_12", localizedTitle = "Jewels x12" }
+		new PurchasableItem { Id = "jewel_5", name = "jewel_5", localizedTitle = "勾玉5個" },
+		new PurchasableItem { Id = "jewel_30", name = "jewel_30", localizedTitle = "勾玉30個" },
+		new PurchasableItem { Id = "jewel_65", name = "jewel_65", localizedTitle = "勾玉65個" }
 	};
 	private static Dictionary<string, int> bought = new Dictionary<string, int>();
 	private static string testReceipt;

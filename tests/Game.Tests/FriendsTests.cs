@@ -21,7 +21,7 @@ public class FriendsTests : Play
 	public void TheFriendsMenuApprovesRejectsAndDissolves()
 	{
 		GameServer.Player me = Home("Hanako");
-		me.Requests.Add(server.World.Other("10000005"));
+		me.Requests.Add(server.World.Other("100000000005"));
 		Assert.Contains("\"たろう\"", Screen("tap Friends", "wait 2"));
 		Assert.Contains("\"さくら\"", Screen("tap TabAccept", "wait 2"));
 
@@ -42,7 +42,7 @@ public class FriendsTests : Play
 	public void AFriendIsFoundByIdAndAskedAndTheOwnIdIsCopied()
 	{
 		GameServer.Player me = Home("Hanako");
-		Assert.Contains("\"さくら\"", Search("10000005"));
+		Assert.Contains("\"さくら\"", Search("100000000005"));
 		Assert.Contains("\"さくらさんにフレンド申請をしますか？\"", Screen("tap Prefer", "wait 1"));
 		Run("tap Red", "wait 2", "tap CopyId");
 		Assert.Contains("さくら", me.Friends.Select(f => f.Name));
@@ -51,7 +51,7 @@ public class FriendsTests : Play
 
 	[Theory]
 	[InlineData("99999999", "該当するプレイヤーが見つかりませんでした")]
-	[InlineData("2000.0001", "自分自身は検索できません。")]
+	[InlineData("2000.0000.0001", "自分自身は検索できません。")]
 	public void AnUnknownIdOrTheOwnIdGetsTheGamesAlert(string id, string alert)
 	{
 		Home("Hanako");
@@ -62,7 +62,7 @@ public class FriendsTests : Play
 	public void AFoundFriendIsNotAskedAgain()
 	{
 		Home("Hanako");
-		Search("10000002");
+		Search("100000000002");
 		Assert.DoesNotContain("N_F_C_PREFER", Screen("tap Prefer", "wait 1"));
 	}
 
@@ -85,7 +85,7 @@ public class FriendsTests : Play
 	{
 		GameServer.Player me = Home("Hanako");
 		Assert.Contains("\"たろうさんにおにぎり(５AP)をプレゼントしました。\"", Screen("tap Friends", "wait 2", "tap Base", "wait 2"));
-		Assert.Contains(server.World.Other("10000002"), me.ApSent.Keys);
+		Assert.Contains(server.World.Other("100000000002"), me.ApSent.Keys);
 	}
 
 	[Fact]

@@ -156,7 +156,7 @@ public class GameServerTests : IDisposable
 		GameServer.Player p = Login("phone");
 		Assert.Equal(0, Success("quest/clear", "qid", "10101001", "score", "900", "exp", "150", "money", "300"));
 		var start = Ask("quest/start", b => Tuple.Create(BinaryLoader.get_db_status(b), BinaryLoader.get_quest_start(b), BinaryLoader.get_equip_wordlist(b)),
-			"qid", "10101001", "items", "1,2", "set", "0", "friend", "10000002");
+			"qid", "10101001", "items", "1,2", "set", "0", "friend", "100000000002");
 		Assert.Equal(17, start.Item1.status.ap);
 		Assert.Equal(700, start.Item1.status.money);
 		Assert.Equal(new byte[] { 0, 1 }, start.Item2.items);
@@ -164,8 +164,8 @@ public class GameServerTests : IDisposable
 
 		var clear = Ask("quest/clear", b => BinaryLoader.get_success(b).success == 1 ? Tuple.Create(BinaryLoader.get_db_flow(b), BinaryLoader.get_db_status(b),
 			BinaryLoader.get_db_units(b), BinaryLoader.get_quest_clear(b), BinaryLoader.get_overlimit(b), BinaryLoader.get_friend_mission(b)) : null,
-			"qid", "10101001", "score", "900", "exp", "150", "money", "300", "drops", "1|3002,2|50", "mw", "", "sw", "");
-		Assert.Equal(1500, clear.Item2.status.money);
+			"qid", "10101001", "score", "900", "exp", "150", "money", "300", "drops", "10|3002,1|50", "mw", "", "sw", "");
+		Assert.Equal(1550, clear.Item2.status.money);
 		Assert.Equal(p.Money, clear.Item2.status.money);
 		Assert.Equal(2, clear.Item2.status.level);
 		Assert.Equal(new byte[] { 0, 25, 1 }, new[] { clear.Item4.user_growth.before, clear.Item4.user_growth.after, clear.Item4.user_growth.levelup });
@@ -198,7 +198,7 @@ public class GameServerTests : IDisposable
 	public void FriendsListsRequestsSearchAddRemoveSendPickupAndInvite()
 	{
 		GameServer.Player p = Login("phone");
-		Assert.Equal(new[] { "10000002" }, Ask("friend/getlist", BinaryLoader.get_friend_getlist).friends.Select(f => f.public_id));
+		Assert.Equal(new[] { "100000000002" }, Ask("friend/getlist", BinaryLoader.get_friend_getlist).friends.Select(f => f.public_id));
 		Assert.Equal(1, header.request_count);
 		Assert.Equal(1, Ask("friend/getrequest", BinaryLoader.get_friend_getlist).friends[0].pending);
 
@@ -207,27 +207,27 @@ public class GameServerTests : IDisposable
 		Assert.Equal(2, Success("friend/add", "friend", "99999999"));
 		Assert.Equal(0, Success("friend/remove", "friend", "99999999"));
 
-		var found = Ask("friend/search", b => BinaryLoader.get_success(b).success == 1 ? BinaryLoader.get_friend_search(b).result.name : null, "friend", "10000005");
+		var found = Ask("friend/search", b => BinaryLoader.get_success(b).success == 1 ? BinaryLoader.get_friend_search(b).result.name : null, "friend", "100000000005");
 		Assert.Equal("さくら", found);
-		Assert.Equal(1, Success("friend/add", "friend", "10000005"));
-		Assert.Equal(1, Success("friend/add", "friend", "10000003"));
+		Assert.Equal(1, Success("friend/add", "friend", "100000000005"));
+		Assert.Equal(1, Success("friend/add", "friend", "100000000003"));
 		Assert.Equal(0, header.request_count);
-		Assert.Equal(0, Success("friend/add", "friend", "10000004"));
-		Assert.Equal(1, Success("friend/remove", "friend", "10000005"));
-		Assert.Equal(1, Success("friend/send", "friend", "10000002"));
-		Assert.Equal(0, Success("friend/send", "friend", "10000002"));
+		Assert.Equal(0, Success("friend/add", "friend", "100000000004"));
+		Assert.Equal(1, Success("friend/remove", "friend", "100000000005"));
+		Assert.Equal(1, Success("friend/send", "friend", "100000000002"));
+		Assert.Equal(0, Success("friend/send", "friend", "100000000002"));
 		var list = Ask("friend/getlist", BinaryLoader.get_friend_getlist).friends;
-		Assert.Equal(new[] { "10000002", "10000003" }, list.Select(f => f.public_id));
+		Assert.Equal(new[] { "100000000002", "100000000003" }, list.Select(f => f.public_id));
 		Assert.Equal(0, list[0].ticket_available);
 
 		var pickup = Ask("friend/pickup", BinaryLoader.get_friend_pickup);
 		Assert.Equal(2, pickup.friends.Length);
-		Assert.Equal(new[] { "10000004", "10000005" }, pickup.candidates.Select(c => c.public_id));
+		Assert.Equal(new[] { "100000000004", "100000000005" }, pickup.candidates.Select(c => c.public_id));
 
 		// The keyword meet-up: no partner waits on this one; one waits on the other.
 		Assert.Equal(string.Empty, Ask("friend/init", BinaryLoader.get_friend_search, "key", "なし").result.public_id);
-		Assert.Equal("10000003", Ask("friend/search", BinaryLoader.get_friend_search, "key", "やまびこさん").result.public_id);
-		Assert.Equal(0, Ask("friend/add", BinaryLoader.get_friend_search, "friend", "10000003", "key", "やまびこさん").result.pending);
+		Assert.Equal("100000000003", Ask("friend/search", BinaryLoader.get_friend_search, "key", "やまびこさん").result.public_id);
+		Assert.Equal(0, Ask("friend/add", BinaryLoader.get_friend_search, "friend", "100000000003", "key", "やまびこさん").result.pending);
 		Ask("friend/close", b => 0);
 		Assert.Equal(string.Empty, p.Keyword);
 

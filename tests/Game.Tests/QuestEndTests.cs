@@ -55,7 +55,8 @@ public class QuestEndTests : Play
 		Assert.Equal(0, p.Playing);
 		Assert.Contains(10101001, p.Cleared);
 		Assert.Equal(Parameters.scoreAmount, p.Scores[10101001]);
-		Assert.Equal(new[] { 2, 30, 1500 }, new[] { p.Level, p.Exp, p.Money });
+		// The money: 1000, the first clear's 500 and the chests' 100 and 200.
+		Assert.Equal(new[] { 2, 30, 1800 }, new[] { p.Level, p.Exp, p.Money });
 		Assert.Contains("RewardMenu(Clone)", screen);
 		Assert.Contains("Level \"2\"\n      Gauge [exp-gauge 15%]", screen);
 		Assert.Contains("Exp \"50\"", screen);
@@ -66,7 +67,7 @@ public class QuestEndTests : Play
 		screen = Run("tap SkipButton(Clone)", "wait 6", "screen");
 		Assert.Contains("QuestList(Clone)", screen);
 		Assert.Contains("Level \"2\"", screen);
-		Assert.Contains("Money \"1500\"", screen);
+		Assert.Contains("Money \"1800\"", screen);
 	}
 
 	[Fact]
@@ -103,6 +104,9 @@ public class QuestEndTests : Play
 		Assert.Contains("Buy\n        Label \"Buy jewels\"", screen);
 		Assert.Contains("SHOP(Clone)", Run("tap Buy", "wait 3", "screen"));
 		Assert.Equal(new[] { 4, 10101001 }, new[] { p.Jewel, p.Playing });
+		// The store's purchase fails unpaid: back from it, the window's buttons keep their labels.
+		Run("tap Balls/Table/0List", "wait 1", "tap Yes", "wait 2", "tap MenuClose", "wait 2");
+		Assert.Contains("Buy\n        Label \"Buy jewels\"", Run("screen"));
 	}
 
 	[Fact]
@@ -144,9 +148,11 @@ public class QuestEndTests : Play
 		string screen = Run("tap Skip", "wait 3", "screen");
 		Assert.Contains("Title \"風の精\"", screen);
 		Assert.Contains("New unit!", screen);
+		Assert.Contains("Level \"1/20\"", screen);
 		screen = Run("tap MenuClose", "wait 3", "screen");
 		Assert.Contains("Title \"火の精\"", screen);
 		Assert.Contains("Limit broken!", screen);
+		Assert.Contains("Level \"1/25\"", screen);
 		Assert.Contains("Title \"今日の課題クリア！\"", Run("tap MenuClose", "wait 3", "screen"));
 		screen = Run("tap Right", "wait 3", "screen");
 		Assert.DoesNotContain("N_Generic", screen);

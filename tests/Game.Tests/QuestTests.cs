@@ -72,11 +72,11 @@ public class QuestTests : Play
 		Assert.Contains("Name \"たろう\"", screen);
 		Assert.Contains("Name \"じろう\"", screen);
 		screen = Run("tap 001QuestFriendPickup(Clone)/Pick", "wait 3", "screen");
-		Assert.NotEqual("10000003", Singleton<NetManager>.Instance.recommendedFriend);
+		Assert.NotEqual("100000000003", Singleton<NetManager>.Instance.recommendedFriend);
 		Assert.Contains("HelperTitle \"はなこの式神\"", screen);
 		Start();
 		Run("tap Start", "wait 3");
-		Assert.Equal("10000003", p.Helper);
+		Assert.Equal("100000000003", p.Helper);
 	}
 
 	[Fact]

@@ -42,6 +42,8 @@ public class UnitTests : Play
 		// Words up to the character's level show plain, the later ones greyed.
 		Assert.Contains("Name \"[000000]犬[000000]\"", screen);
 		Assert.Contains("Name \"[666666]太陽[666666]\"", screen);
+		// Each with its explanation.
+		Assert.DoesNotContain("??????", screen);
 	}
 
 	[Fact]

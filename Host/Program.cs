@@ -8,7 +8,8 @@ using UnityEngine;
 /// port unless --server URL is given), then runs the engine loop by the commands typed on
 /// standard input, one a line: tap NAME, type TEXT, key KEYCODE, pinch PIXELS, wait SECONDS,
 /// pause true|false, screen, state, quit. --prefs FILE keeps PlayerPrefs in that file, --device ID
-/// is the device's id, --sdk turns the ad SDK on.
+/// is the device's id, --sdk turns the ad SDK on, --release makes it a release build (its data
+/// downloaded in packages from the server).
 /// </summary>
 public static class Program
 {
@@ -17,16 +18,17 @@ public static class Program
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		string server = null, prefs = null, device = "";
-		bool sdk = false;
+		bool sdk = false, release = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--sdk") sdk = true;
+			else if (args[i] == "--release") release = true;
 			else if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
 			else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
 			else if (args[i] == "--device" && i + 1 < args.Length) device = args[++i];
 			else
 			{
-				Console.Error.WriteLine("usage: Host [--server URL] [--prefs FILE] [--device ID] [--sdk]");
+				Console.Error.WriteLine("usage: Host [--server URL] [--prefs FILE] [--device ID] [--sdk] [--release]");
 				return 2;
 			}
 		}
@@ -36,7 +38,7 @@ public static class Program
 			stand = new GameServer.Server();
 			server = stand.Start(0);
 		}
-		Start(server, prefs, device, sdk);
+		Start(server, prefs, device, sdk, release);
 		string line;
 		while (!EngineLoop.quitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -50,14 +52,14 @@ public static class Program
 
 	/// <summary>
 	/// A fresh world with the scene built and its first frame run; PlayerPrefs kept in the prefs
-	/// file (null: in memory), the device's id, and the ad SDK on or off.
+	/// file (null: in memory), the device's id, the ad SDK on or off, a release build or not.
 	/// </summary>
-	public static void Start(string server, string prefs = null, string device = "", bool sdk = false)
+	public static void Start(string server, string prefs = null, string device = "", bool sdk = false, bool release = false)
 	{
 		EngineLoop.Reset();
 		PlayerPrefs.filePath = prefs;
 		SystemInfo.deviceUniqueIdentifier = device;
-		Scene.Build(server.EndsWith("/") ? server : server + "/", sdk);
+		Scene.Build(server.EndsWith("/") ? server : server + "/", sdk, release);
 		// As in a new process, the game's statics start again from their first values (some are
 		// worked out from the scene).
 		foreach (Type t in typeof(Manager).Assembly.GetTypes())

@@ -9,9 +9,10 @@ using UnityEngine;
 public static class Scene
 {
 	/// <summary>
-	/// Builds the scene on an empty world; the first frame starts the managers.
+	/// Builds the scene on an empty world; the first frame starts the managers. A release build
+	/// loads its data from the packages of the server at rootUrl (its package host too).
 	/// </summary>
-	public static void Build(string rootUrl, bool sdk = false)
+	public static void Build(string rootUrl, bool sdk = false, bool release = false)
 	{
 		new GameObject("GameRoot");
 		GameObject main = new GameObject("Main Camera");
@@ -164,12 +165,13 @@ public static class Scene
 		Child(netObject.transform, "Push").AddComponent(typeof(FelloPush));
 		NetManager net = (NetManager)netObject.AddComponent(typeof(NetManager));
 		net.rootUrl = rootUrl;
+		net.packageUrl = rootUrl;
 		net.db = new DB();
 		net.friendData = new UnitDescriptor();
 		net.publicIdLbl = (UILabel)Child(ui, "PublicId").AddComponent(typeof(UILabel));
 
 		GameObject loadingObject = Child(managers, "LoadingManager");
-		loadingObject.AddComponent(typeof(DataLoader));
+		((DataLoader)loadingObject.AddComponent(typeof(DataLoader))).RELEASE = release;
 		LoadingManager loading = (LoadingManager)loadingObject.AddComponent(typeof(LoadingManager));
 		loading.atlas = (UIAtlas)Child(ui, "Atlas").AddComponent(typeof(UIAtlas));
 		loading.useSDK = sdk;

@@ -19,7 +19,8 @@ def write(path, data):
         f.write(data)
 
 # DataLoader's package list: u16 packages; each u16 assets, u16 version, u8 build, then per
-# asset u8 type (ASSET_TYPE) and its name.
+# asset u8 type (ASSET_TYPE) and its name. A package for each type, its assets those named here
+# and every file under Data/ (data_files), each once.
 ASSETS = [
     (0, 'SettingsData'), (0, 'SkillsData'), (3, 'text'), (1, 'patterns'), (1, 'enemies'),
     (2, 'Thumbnails'), (3, 'menu'), (13, 'MainMap1'), (3, 'prologue'), (3, 'tutorial'),
@@ -30,10 +31,28 @@ ASSETS = [
     (6, 'Enemy1'), (6, 'Enemy2'), (10, 'Spirit6'), (5, 'Spirit1'), (5, 'Spirit6'), (8, '1'),
 ]
 def packages(assets):
-    out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
-    for kind, name in assets:
-        out += u8(kind) + narrow(name)
+    kinds = sorted(set(kind for kind, name in assets))
+    out = u16(len(kinds))
+    for k in kinds:
+        names = list(dict.fromkeys(name for kind, name in assets if kind == k))
+        out += u16(len(names)) + u16(1) + u8(0) + b''.join(u8(k) + narrow(n) for n in names)
     return out
+
+# The type of each folder under Data/ (as DataLoader.LoadData reads them: a prefab of type 2 in
+# a folder named after itself, 0 and 1 at the top), and what GetFullName puts around a name.
+FOLDERS = {'jp': 3, 'story': 4, 'avatars': 5, 'enemies': 6, 'quests': 7, 'effects': 8, 'characters': 9,
+           'spirits': 10, 'backgrounds': 11, 'weapons': 12, 'maps': 13}
+FULL_NAMES = {5: ('', '_Avatar'), 8: ('Effect', ''), 11: ('Background', ''), 12: ('Weapon', '')}
+def data_files():
+    found = []
+    for folder, dirs, files in sorted(os.walk(os.path.join(HERE, 'Data'))):
+        sub = os.path.relpath(folder, os.path.join(HERE, 'Data'))
+        for f in sorted(files):
+            name, ext = os.path.splitext(f)
+            kind = (0 if ext == '.json' else 1) if sub == '.' else 2 if sub == name else FOLDERS[sub]
+            prefix, suffix = FULL_NAMES.get(kind, ('', ''))
+            found.append((kind, name[len(prefix):len(name) - len(suffix)]))
+    return found
 
 # Text.Init / Text.Load: u16 count, then each entry as a wide string.
 def table(strings):
@@ -170,7 +189,6 @@ def speeches(layout, speakers, first=0):
         line = (last or line) + 1
     return out
 
-write('packages.bytes', packages(ASSETS))
 write('Data/jp/text.bytes', table([plain(n) for n in TEXT]))
 write('Data/jp/menu.bytes', table([MENU_WORDING.get(i, 'Menu %d' % i) for i in range(186)]))
 write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
@@ -205,3 +223,6 @@ skills = [{'conditions': [], 'conditionOp': 'AND', 'duration': 0, 'cost': 10, 'l
            'effects': [{'target': 'SPIRIT', 'type': 'ATTACK', 'param': {'type': 'FIXED', 'param1': 1.5}}]}]
 skills += [{'conditions': [], 'effects': [], 'cost': 100, 'levelModifier': 1}] * 55
 write('Data/SkillsData.json', ('{\n  "wordList": [],\n  "skillList": [\n    %s\n  ]\n}\n' % ',\n    '.join(json.dumps(k) for k in skills)).encode())
+
+# Last, once every data file is written.
+write('packages.bytes', packages(ASSETS + data_files()))

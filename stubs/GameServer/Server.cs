@@ -58,6 +58,10 @@ namespace GameServer
 		// the end is 0), a header error code (8: the account is stopped), flags added to the
 		// header's (bit 2: the app's version is too old).
 		public int MaintenanceStart, MaintenanceEnd, ExtraFlags;
+		// The time the packages were last updated (Unix seconds; --package-time), announced in
+		// every reply's header: a game that got its package list before it updates its data.
+		// None while 0.
+		public int PackageTime;
 		public byte ErrorCode;
 
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
@@ -128,6 +132,8 @@ namespace GameServer
 		void Answer(HttpListenerContext context)
 		{
 			string path = context.Request.Url.AbsolutePath.TrimStart('/');
+			if (context.Request.HttpMethod == "GET" && Package(path, context.Response))
+				return;
 			Action<Request, Reply> handler;
 			if (context.Request.HttpMethod != "POST" || !paths.TryGetValue(path, out handler)) {
 				context.Response.StatusCode = 404;
@@ -167,7 +173,7 @@ namespace GameServer
 			Player p = q.Player;
 			Reply reply = new Reply().U8(down ? 1 : 0).U8(down ? 0 : q.Error).I32(Now)
 				.I16(p == null ? 0 : p.Presents.Count).I16(p == null ? 0 : p.Requests.Count)
-				.I32(Flags() | ExtraFlags).I32(0);
+				.I32(Flags() | ExtraFlags).I32(PackageTime);
 			byte[] head = reply.ToArray();
 			byte[] rest = down || q.Error == 0 ? records.ToArray() : new byte[0];
 			if (q.Cookie != null)
@@ -200,6 +206,8 @@ namespace GameServer
 					server.ErrorCode = byte.Parse(args[i + 1]);
 				else if (args[i] == "--flags")
 					server.ExtraFlags = int.Parse(args[i + 1]);
+				else if (args[i] == "--package-time")
+					server.PackageTime = int.Parse(args[i + 1]);
 				else if (args[i] == "--player") {
 					// DEVICE=NAME: a registered player past the tutorial on that device.
 					string[] known = args[i + 1].Split('=');

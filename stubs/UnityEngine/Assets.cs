@@ -22,6 +22,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		private static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		// The files an asset may be, in the order they are looked for.
+		private static readonly string[] extensions = { ".bytes", ".txt", ".json", ".prefab" };
 		private static string mFolder;
 
 		public static string folder
@@ -34,37 +36,56 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			Type type = systemTypeInstance;
-			string file = Path.Combine(folder, path), name = Path.GetFileName(path);
+			string file = Path.Combine(folder, path);
 			Object asset;
 			if (!loaded.TryGetValue(path, out asset))
 			{
-				string text = File.Exists(file + ".bytes") ? file + ".bytes" : File.Exists(file + ".txt") ? file + ".txt" : null;
-				Type data = text == null && File.Exists(file + ".json") ? Array.Find(AllTypes(), t => t.Name == name && typeof(ScriptableObject).IsAssignableFrom(t)) : null;
-				if (text != null)
-				{
-					TextAsset t = new TextAsset();
-					t.bytes = File.ReadAllBytes(text);
-					t.text = Encoding.UTF8.GetString(t.bytes);
-					asset = t;
-				}
-				else if (data != null) asset = Fill((Object)Activator.CreateInstance(data), File.ReadAllText(file + ".json"));
-				else if (File.Exists(file + ".prefab")) asset = Assets.Prefab(name, File.ReadAllText(file + ".prefab"));
-				else
-				{
-					asset = new GameObject(name, false);
-					((GameObject)asset).placeholder = true;
-				}
-				asset.name = name;
+				string extension = Array.Find(extensions, e => File.Exists(file + e));
+				asset = Make(Path.GetFileName(path), extension, extension == null ? null : File.ReadAllBytes(file + extension));
 				loaded[path] = asset;
 			}
+			return As(asset, systemTypeInstance);
+		}
+
+		/// <summary>
+		/// The asset that a file of Resources/ with that extension and content gives (see Load);
+		/// a blank placeholder for no extension.
+		/// </summary>
+		internal static Object Make(string name, string extension, byte[] content)
+		{
+			Type data = extension == ".json" ? Array.Find(AllTypes(), t => t.Name == name && typeof(ScriptableObject).IsAssignableFrom(t)) : null;
+			Object asset;
+			if (extension == ".bytes" || extension == ".txt")
+			{
+				TextAsset t = new TextAsset();
+				t.bytes = content;
+				t.text = Encoding.UTF8.GetString(t.bytes);
+				asset = t;
+			}
+			else if (data != null) asset = Fill((Object)Activator.CreateInstance(data), Encoding.UTF8.GetString(content));
+			else if (extension == ".prefab") asset = Assets.Prefab(name, Encoding.UTF8.GetString(content));
+			else
+			{
+				asset = new GameObject(name, false);
+				((GameObject)asset).placeholder = true;
+			}
+			asset.name = name;
+			return asset;
+		}
+
+		/// <summary>
+		/// The asset as the type asked for: a prefab's component, art of that kind; null when it
+		/// is none.
+		/// </summary>
+		internal static Object As(Object asset, Type type)
+		{
 			if (type.IsInstanceOfType(asset)) return asset;
 			if (!(asset is GameObject) || typeof(TextAsset).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type)) return null;
 			if (typeof(Component).IsAssignableFrom(type)) return ((GameObject)asset).GetComponent(type);
 			// Other art (a sound, a sprite) is a blank one of its kind.
 			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object art = (Object)Activator.CreateInstance(type);
-			art.name = name;
+			art.name = asset.name;
 			return art;
 		}
 

@@ -3,6 +3,8 @@
 // Android bridge.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -223,15 +225,44 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A downloaded bundle can't be read here: its assets load as Resources.Load gives them
-	/// (data from Resources/, art as placeholders), and it lists none.
+	/// A package as the package host stand-in (stubs/GameServer) sends it: a zip archive with an
+	/// entry for each asset, named after it, holding its Resources/ file (name.bytes, .txt, .json
+	/// or .prefab), or empty and without extension for art Resources/ doesn't hold (a blank
+	/// placeholder). An asset loads as Resources.Load gives such a file; one the package lacks,
+	/// as null.
 	/// </summary>
 	public class AssetBundle : Object
 	{
-		public Object Load(string name, Type type) { return Resources.Load(name, type); }
-		public Object[] LoadAll() { return new Object[0]; }
-		// Nothing of the bundle is held.
-		public void Unload(bool unloadAllLoadedObjects) { }
+		// Each asset's file: its extension ("" for none) and content, made an asset when loaded.
+		private Dictionary<string, KeyValuePair<string, byte[]>> files = new Dictionary<string, KeyValuePair<string, byte[]>>();
+		private Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+		internal AssetBundle(byte[] bytes)
+		{
+			using (ZipArchive zip = new ZipArchive(new MemoryStream(bytes)))
+			{
+				foreach (ZipArchiveEntry e in zip.Entries)
+				{
+					MemoryStream content = new MemoryStream();
+					using (Stream s = e.Open()) s.CopyTo(content);
+					files[Path.GetFileNameWithoutExtension(e.Name)] = new KeyValuePair<string, byte[]>(Path.GetExtension(e.Name), content.ToArray());
+				}
+			}
+		}
+
+		public Object Load(string name, Type type)
+		{
+			KeyValuePair<string, byte[]> file;
+			if (!files.TryGetValue(name, out file)) return null;
+			Object asset;
+			if (!loaded.TryGetValue(name, out asset))
+				loaded[name] = asset = Resources.Make(name, file.Key == "" ? null : file.Key, file.Value);
+			return Resources.As(asset, type);
+		}
+
+		public Object[] LoadAll() { return new List<string>(files.Keys).ConvertAll(n => Load(n, typeof(Object))).ToArray(); }
+		// The loaded assets stay with those who hold them.
+		public void Unload(bool unloadAllLoadedObjects) { files.Clear(); loaded.Clear(); }
 	}
 
 	public class GUIContent

@@ -225,11 +225,33 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get; set; } = "";
 	}
 
+	/// <summary>
+	/// The packages WWW.LoadFromCacheOrDownload downloaded, by URL and version, in memory until
+	/// CleanCache (or the world's reset).
+	/// </summary>
 	public static class Caching
 	{
-		public static long spaceOccupied { get { return 0; } }
+		private static Dictionary<string, byte[]> kept = new Dictionary<string, byte[]>();
 
-		public static bool CleanCache() { return true; }
-		public static bool IsVersionCached(string url, int version) { return false; }
+		public static long spaceOccupied
+		{
+			get
+			{
+				long size = 0;
+				lock (kept) foreach (byte[] b in kept.Values) size += b.Length;
+				return size;
+			}
+		}
+
+		public static bool CleanCache() { lock (kept) kept.Clear(); return true; }
+		public static bool IsVersionCached(string url, int version) { return Kept(url, version) != null; }
+
+		internal static byte[] Kept(string url, int version)
+		{
+			byte[] b;
+			lock (kept) return kept.TryGetValue(version + " " + url, out b) ? b : null;
+		}
+
+		internal static void Keep(string url, int version, byte[] bytes) { lock (kept) kept[version + " " + url] = bytes; }
 	}
 }

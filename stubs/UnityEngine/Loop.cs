@@ -29,7 +29,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Empties the scene (its objects count as destroyed, without callbacks) and starts the
-		/// clock, input, PlayerPrefs, Resources and the device stand-ins afresh.
+		/// clock, input, PlayerPrefs, Resources, the cache and the device stand-ins afresh.
 		/// </summary>
 		public static void Reset()
 		{
@@ -50,6 +50,7 @@ namespace UnityEngine
 			UICamera.Reset();
 			PlayerPrefs.Reset();
 			Resources.Reset();
+			Caching.CleanCache();
 			Unibiller.Reset();
 			AndroidJavaObject.calls.Clear();
 			Random.seed = 0;

@@ -30,9 +30,10 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The request runs in the background from the constructor on: a GET, or a POST when data is
-	/// given, with the headers passed (Cookie, User-Agent, ...). isDone turns true when it ends;
-	/// error is null on success and a message on failure or a non-2xx status. Texture and
-	/// asset bundle are blank placeholders.
+	/// given, with the headers passed (Cookie, User-Agent, ...). isDone is false in the frame it
+	/// started and true from the next on, the loop waiting there for the request's end, so runs
+	/// repeat exactly; error is null on success and a message on failure or a non-2xx status. The
+	/// texture is a blank placeholder; the asset bundle opens the bytes (see AssetBundle).
 	/// </summary>
 	public sealed class WWW : IDisposable
 	{
@@ -42,6 +43,8 @@ namespace UnityEngine
 		private byte[] body = new byte[0];
 		private string failure;
 		private Dictionary<string, string> received = new Dictionary<string, string>();
+		private int frame = EngineLoop.frameCount;
+		private AssetBundle bundle;
 
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
@@ -67,17 +70,35 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return request.IsCompleted; } }
+		public bool isDone { get { if (EngineLoop.frameCount <= frame) return false; request.Wait(); return true; } }
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public Dictionary<string, string> responseHeaders { get { return isDone ? received : new Dictionary<string, string>(); } }
-		public AssetBundle assetBundle { get { AssetBundle b = new AssetBundle(); b.name = url; return b; } }
+		public AssetBundle assetBundle { get { if (bundle == null && isDone && failure == null) { bundle = new AssetBundle(body); bundle.name = url; } return bundle; } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(0, 0); t.name = url; return t; } }
 		public Texture2D textureNonReadable { get { return texture; } }
 
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		/// <summary>
+		/// The package kept in Caching for that URL and version, else a GET of it, kept there once
+		/// it has come.
+		/// </summary>
+		public static WWW LoadFromCacheOrDownload(string url, int version)
+		{
+			byte[] kept = Caching.Kept(url, version);
+			if (kept != null) return new WWW(url, kept);
+			WWW download = new WWW(url);
+			download.request = download.request.ContinueWith(t => { if (download.failure == null) Caching.Keep(url, version, download.body); });
+			return download;
+		}
+
+		private WWW(string url, byte[] kept)
+		{
+			this.url = url;
+			body = kept;
+			request = Task.CompletedTask;
+		}
 
 		// Nothing is held once the request has ended.
 		public void Dispose() { }

@@ -33,11 +33,12 @@ public abstract class Play : IDisposable
 	/// <summary>
 	/// Starts the game for a registered player who has done the tutorial and brings it from the
 	/// title to the home map, the login bonuses and the day's friend mission closed; on that
-	/// device, with PlayerPrefs in that file. A player the test has made already is kept.
+	/// device, with PlayerPrefs in that file, as a release build or not. A player the test has
+	/// made already is kept.
 	/// </summary>
-	protected GameServer.Player Home(string name, string device = "", string prefs = null)
+	protected GameServer.Player Home(string name, string device = "", string prefs = null, bool release = false)
 	{
-		GameServer.Player known = LoginBonuses(name, device, prefs);
+		GameServer.Player known = LoginBonuses(name, device, prefs, release);
 		Run("tap Right", "wait 1");
 		return known;
 	}
@@ -46,13 +47,13 @@ public abstract class Play : IDisposable
 	/// As Home, up to the day's friend mission, which shows once the day's and the campaign's
 	/// login bonuses are closed.
 	/// </summary>
-	protected GameServer.Player LoginBonuses(string name, string device = "", string prefs = null)
+	protected GameServer.Player LoginBonuses(string name, string device = "", string prefs = null, bool release = false)
 	{
 		GameServer.Player known = server.PlayerOf(device) ?? server.World.NewPlayer(device);
 		known.Registered = true;
 		known.Name = name;
 		known.Tutorial = 99;
-		Program.Start(server.Url, prefs, device);
+		Program.Start(server.Url, prefs, device, release: release);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "tap LoginBonus(Clone)", "wait 4", "tap LoginBonus(Clone)", "wait 1");
 		return known;
 	}

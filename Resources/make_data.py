@@ -28,6 +28,8 @@ ASSETS = [
     (4, 'story_1_1_1_a_script'), (3, 'story_1_1_1_a'), (4, 'story_1_1_1_b_script'), (3, 'story_1_1_1_b'), (5, 'Chara1'), (5, 'Chara2'),
     (5, 'Chara3'), (5, 'Spirit2'), (5, 'Spirit3'),
     (6, 'Enemy1'), (6, 'Enemy2'), (10, 'Spirit6'), (5, 'Spirit1'), (5, 'Spirit6'), (8, '1'),
+    (7, 'event1'), (7, 'daily0'), (7, 'daily1'), (7, 'daily2'), (7, 'daily3'), (7, 'daily4'), (7, 'daily5'), (7, 'daily6'),
+    (4, 'story_1_1_2_a_script'), (3, 'story_1_1_2_a'),
 ]
 def packages(assets):
     out = u16(1) + u16(len(assets)) + u16(1) + u8(0)
@@ -90,6 +92,8 @@ WORDING = {
     'GASHAPON_ABOUT_THIS_GASHAPON': 'About this gacha', 'SHOP_BUY_BALL': 'Buy jewels', 'SHOP_EXCHANGE_MONEY': 'Jewels for money',
     'BUTTON_NO': 'No', 'BUTTON_CONTINUE': 'Continue', 'BUTTON_BUY_JEWEL': 'Buy jewels', 'GAMEOVER_MAIN': 'Game over',
     'GAMEOVER_SUB': 'Continue for $ jewels?',
+    'MAP_GO_OK': 'OK', 'MSG_SERVER_ERROR': 'OK', 'BUTTON_RETRY': 'Retry', 'ITEM_LABEL_1': 'Jewel', 'PRESENT_MONEY': ' money',
+    'DETAIL_BACK_HOME': 'Back to the home map?',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())
@@ -125,9 +129,16 @@ QUESTS = {
     'quest_1_1_1': [(10101001, 'First steps', 3, (0, 0), 0, (1, 0, 500), 0, '', 'story_1_1_1_b'),
                     (10101002, 'Practice', 3, (0, 0), 10101001, (0, 1, 1), 0, '', '', UNIT_DROP),
                     (10101003, 'The river', 3, (0, 0), 10101002, (2, 3002, 1))],
-    'quest_1_1_2': [(10102001, 'Veterans only', 5, (5, 3), 0, (1, 0, 1000)), (10102002, 'The hill', 5, (0, 0), 10102001, (0, 3, 30))],
+    'quest_1_1_2': [(10102001, 'Veterans only', 5, (5, 3), 0, (1, 0, 1000), 0, 'story_1_1_2_a'),
+                    (10102002, 'The hill', 5, (0, 0), 10102001, (0, 3, 30))],
     'quest_1_2_1': [(10201001, 'Into the woods', 8, (0, 0), 0, (1, 0, 2000))],
 }
+# The event's and each weekday's stage (the stand-in's event list names them event1, daily0 for
+# Sunday to daily6): one quest each, its id the stage's id x 1000 + 1; the stand-in charges a quest
+# its catalogue lacks 3 AP and gives it no first-clear reward.
+QUESTS['event1'] = [(101001, 'Spring event', 3, (0, 0), 0, (1, 0, 0))]
+DAYS = ['Sunday', 'Monday', 'Tuesday', 'Wednesday', 'Thursday', 'Friday', 'Saturday']
+QUESTS.update({'daily%d' % d: [((200 + d) * 1000 + 1, DAYS[d] + ' quest', 3, (0, 0), 0, (1, 0, 0))] for d in range(7)})
 
 # Menu entries with their own wording (the rest read "Menu n"): the handicap rules.
 MENU_WORDING = {182: 'No $ attribute in the party', 183: 'No $ weapon', 184: 'Player level $ or higher'}
@@ -161,6 +172,7 @@ def lines(story, layout):
 STORY_1_1_1_A = [('NARRATOR_1', 1), ('SERIF_1', 0), ('SERIF_2', 0), ('SERIF_3', 0), ('SERIF_4', 7), ('SERIF_5', 0),
     ('SERIF_6', 0), ('SERIF_7', 0), ('SERIF_8', 13), ('SERIF_9', 0), ('SERIF_10', 16), ('SERIF_11', 0), ('SERIF_12', 19)]
 STORY_1_1_1_B = [('SERIF_1', 1), ('SERIF_2', 0), ('SERIF_3', 4)]
+STORY_1_1_2_A = [('SERIF_1', 0), ('SERIF_2', 3)]
 # The speech of each line: (speaker avatar, line) for SHOW, the speaker again for SHOW_NEXT.
 def speeches(layout, speakers, first=0):
     out, line = [], first
@@ -191,10 +203,15 @@ write('Data/story/story_1_1_1_a_script.bytes', script('story_1_1_1_a', 'Backgrou
     [(SHOW_SIMPLE, 0), (SHOW_SIMPLE, 1), (PLACE, 0, -2), (PLACE, 1, 2), (-MOVE, 0, packed(0.5), -1), (WAIT, packed(0.5))]
     + talk[:6] + [(-STATE, 1, 1), (JUMP, 1)] + talk[6:] + [(-END, 1), (END, 0)]))
 write('Data/jp/story_1_1_1_a.bytes', table(lines('Story 1-1-1 a', STORY_1_1_1_A)))
-# Its ending, once the quest is cleared, back to where the player goes after the quest (END 2).
-write('Data/story/story_1_1_1_b_script.bytes', script('story_1_1_1_b', '', [], [(0, 1), (0, 2)],
+# Its ending, once the quest is cleared, back to where the player goes after the quest (END 2); it
+# is the story menu's episode 2 too, so it sets its background as a story played from there must.
+write('Data/story/story_1_1_1_b_script.bytes', script('story_1_1_1_b', 'Background1', [], [(0, 1), (0, 2)],
     [(PLACE, 0, -1), (PLACE, 1, 1)] + speeches(STORY_1_1_1_B, [1, 0, 1]) + [(END, 2)]))
 write('Data/jp/story_1_1_1_b.bytes', table(lines('Story 1-1-1 b', STORY_1_1_1_B)))
+# Quest 10102001's opening, before its first start, then the quest (END 0).
+write('Data/story/story_1_1_2_a_script.bytes', script('story_1_1_2_a', 'Background1', [], [(0, 1), (0, 2)],
+    [(PLACE, 0, -1), (PLACE, 1, 1)] + speeches(STORY_1_1_2_A, [0, 1]) + [(END, 0)]))
+write('Data/jp/story_1_1_2_a.bytes', table(lines('Story 1-1-2 a', STORY_1_1_2_A)))
 
 # The skills (SkillsData.skillList, by skill id - 1): a summon costs cost - levelModifier x level;
 # 1 (characters and weapons) raises the attack, 2 (spirits) the summon's; there are as many as the

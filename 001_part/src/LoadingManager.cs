@@ -386,10 +386,12 @@ public class LoadingManager : Singleton<LoadingManager> {
 		((Behaviour)manager.chara).enabled = true;
 		((Behaviour)manager.spirit).enabled = true;
 		((Behaviour)manager.friendSpirit).enabled = true;
+		// The tutorial's table also holds the quests' own hints (PreBattleTutorial), so every battle
+		// loads it.
+		yield return StartCoroutine(loader.RetrieveData("tutorial"));
+		TextAsset ta = loader.LoadData("tutorial") as TextAsset;
+		Text.Load(ta.bytes);
 		if (TutorialManager.activated) {
-			yield return StartCoroutine(loader.RetrieveData("tutorial"));
-			TextAsset ta = loader.LoadData("tutorial") as TextAsset;
-			Text.Load(ta.bytes);
 			TutorialManager.SetScene();
 			TutorialManager.started = true;
 		}

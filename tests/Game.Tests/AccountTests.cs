@@ -105,7 +105,7 @@ public class AccountTests : Play
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5", "pause true");
 		Assert.Equal((int)Utils.IDLE_FPS, Application.targetFrameRate);
 		double due = (Singleton<NetManager>.Instance.felloPush.scheduled["ap_max"].Value - DateTime.UtcNow).TotalSeconds;
-		Assert.InRange(due, 10 * Settings.apRecoveryTime - 60, 10 * Settings.apRecoveryTime);
+		Assert.InRange(due, 10 * GameServer.Player.ApRecoveryTime - 60, 10 * GameServer.Player.ApRecoveryTime);
 		Run("pause false");
 		Assert.Empty(Singleton<NetManager>.Instance.felloPush.scheduled);
 		Assert.Equal((int)Utils.MENU_FPS, Application.targetFrameRate);

@@ -109,7 +109,12 @@ public class BattleTests : Play
 		float[] hp = M.wave.enemies.Select(e => e.hpAmount).ToArray();
 		int turns = M.wave.enemies[0].atkCount;
 		Attack(miss);
-		Run("wait 2");
+		// The Miss box shows, then hides.
+		UILabel box = (UILabel)H.missBox.GetComponent(typeof(UILabel));
+		Run("wait 0.5");
+		Assert.Equal(1f, box.color.a);
+		Run("wait 1.5");
+		Assert.Equal(0f, box.color.a);
 		Assert.Equal(1, H.statMissCount);
 		Assert.Equal(1, H.statSuccessCount);
 		Assert.Equal(hp, M.wave.enemies.Select(e => e.hpAmount).ToArray());

@@ -59,7 +59,7 @@ public class QuestEndTests : Play
 		Assert.Contains("RewardMenu(Clone)", screen);
 		Assert.Contains("Level \"2\"\n      Gauge [exp-gauge 15%]", screen);
 		Assert.Contains("Exp \"50\"", screen);
-		Assert.Contains("Label \"500Present money\"", screen);
+		Assert.Contains("Label \"500 money\"", screen);
 		Assert.Equal(H.drops.length, Regex.Matches(screen, "Amount \"[0-9]+銭\"").Count);
 		// The quest's ending story, then the quest list with the new totals.
 		Assert.Contains("Story 1-1-1 b", Run("tap Skip", "wait 3", "screen"));
@@ -103,6 +103,20 @@ public class QuestEndTests : Play
 		Assert.Contains("Buy\n        Label \"Buy jewels\"", screen);
 		Assert.Contains("SHOP(Clone)", Run("tap Buy", "wait 3", "screen"));
 		Assert.Equal(new[] { 4, 10101001 }, new[] { p.Jewel, p.Playing });
+	}
+
+	[Fact]
+	public void TheContinueItemBoughtForTheQuestGoesOnByItselfAtTheDefeat()
+	{
+		GameServer.Player p = Home("Hanako");
+		// Slot 7 of the item window holds the continue item.
+		Run("tap MapButton1", "wait 2", "tap MapButton1", "wait 3", "tap 02ListItem(Clone)/Quest", "wait 3",
+			"tap 000QuestFriendPickup(Clone)/Pick", "wait 3", "tap StartQuest", "wait 2", "tap Slot7/Button", "tap Start", "wait 5");
+		Parameters.hpAmount = 1;
+		for (int i = 0; i < 6 && Parameters.hpAmount == 1; i++) Run("tap Reload", "wait 4");
+		Assert.DoesNotContain("N_GameOver", Run("wait 3", "screen"));
+		Assert.Equal(Parameters.hp, Parameters.hpAmount);
+		Assert.Equal(10, p.Jewel);
 	}
 
 	[Fact]

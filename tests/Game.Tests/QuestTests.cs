@@ -156,6 +156,8 @@ public class QuestTests : Play
 		GameServer.Player p = server.World.NewPlayer("");
 		p.Level = (short)level;
 		Home("Hanako");
+		// The quest's opening story seen, the start goes straight on.
+		PlayerPrefs.SetInt("story_1_1_2_a", 1);
 		ToQuests(1, 2);
 		ToSets("01", "000");
 		Start();
@@ -164,6 +166,18 @@ public class QuestTests : Play
 		Assert.Equal(level < 3, ((UILabel)GameObject.Find("N_Handicap(Clone)/Unclear").GetComponent(typeof(UILabel))).enabled);
 		Run("tap N_Handicap(Clone)/Start", "wait 3");
 		Assert.Equal(playing, p.Playing);
+	}
+
+	[Fact]
+	public void AQuestsFirstStartPlaysItsOpeningStoryThenShowsItsHintInTheBattle()
+	{
+		server.World.NewPlayer("").Level = 3;
+		Home("Hanako");
+		ToQuests(1, 2);
+		ToSets("01", "000");
+		Start();
+		Assert.Contains("Text \"Story 1-1-2 a Serif 1\"", Run("tap Start", "wait 2", "tap N_Handicap(Clone)/Start", "wait 6", "screen"));
+		Assert.Contains("INGAME_BLACKBOARD_BOX(Clone)\n      text \"Tutorial 150\"", Run("tap SkipButton(Clone)", "wait 12", "screen"));
 	}
 
 	[Fact]

@@ -66,7 +66,7 @@ public class RewardsTests : Play
 		p.Tutorial = 99;
 		Program.Start(server.Url);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5");
-		Assert.Contains("500Present money[-]プレゼントしたよ！", Run("screen"));
+		Assert.Contains("500 money[-]プレゼントしたよ！", Run("screen"));
 		Run("tap LoginBonus(Clone)", "wait 2");
 		Assert.Contains("\"3回目\"", Run("screen"));
 		Run("tap LoginBonus(Clone)", "wait 2");
@@ -104,17 +104,24 @@ public class RewardsTests : Play
 	}
 
 	[Fact]
-	public void TheEventListAndTheDayOfWeekButtonPickTheirStages()
+	public void TheEventListAndTheDayOfWeekButtonPickTheirStagesWhoseQuestStarts()
 	{
-		Home("Hanako");
+		// The stage's quest list, its quest and helper, the set selection and the item window's start.
+		string[] start = { "wait 2", "tap 00ListItem(Clone)/Quest", "wait 3", "tap 000QuestFriendPickup(Clone)/Pick", "wait 3", "tap StartQuest", "wait 2",
+			"tap Start", "wait 3" };
+		GameServer.Player p = Home("Hanako");
 		Run("tap Event", "wait 2", "tap Banner1", "wait 1");
 		Assert.True(MapHandler.isEvent);
 		Assert.Equal("event1", MapHandler.selectedStage);
+		Run(start);
+		Assert.Equal(101001, p.Playing);
 
 		Home("Hanako");
 		Run("tap Daily", "wait 2");
 		GameServer.GameEvent daily = server.World.Events.Find(e => e.Weekday == (int)System.DateTimeOffset.UtcNow.DayOfWeek);
 		Assert.Equal(daily.Load, MapHandler.selectedStage);
 		Assert.Equal(daily.StageId, MapHandler.selectedStageId);
+		Run(start);
+		Assert.Equal(daily.StageId * 1000 + 1, p.Playing);
 	}
 }

@@ -43,17 +43,23 @@ public class StartTests : Play
 		string screen = Run("wait 8", "tap Skip", "wait 3", "tap SkipButton(Clone)", "wait 8", "screen");
 		Assert.Contains("MainMap1(Clone)", screen);
 		Assert.Contains("BLACKBOARD_BOX(Clone)", screen);
+		Assert.Contains("HintSaki(Clone) [hint-saki]", screen);
+		// The lesson locks the buttons it does not point at.
+		Assert.DoesNotContain("MenuPage(Clone)", Run("tap GachaButton", "wait 2", "screen"));
 		Assert.Equal(TUTO_PHASE.MAINMAP, TutorialManager.instance.phase);
 		Assert.Contains(10101001, server.PlayerOf("").Cleared);
 		Assert.Equal(1, server.PlayerOf("").Tutorial);
 	}
 
 	[Fact]
-	public void AnEmptyNameIsRefusedWithTheGamesMessage()
+	public void AnEmptyNameIsNotSentAndATooLongOneIsRefusedWithTheGamesMessage()
 	{
 		Register("");
+		string refused = "\"" + Text.Get((int)TEXT.LOGIN_NAME_ASK_INVALID) + "\"";
+		Assert.DoesNotContain(refused, Run("screen"));
+		Run("tap NameInput", "type Taro Yamada", "tap Ok", "wait 3");
 		Assert.False(server.PlayerOf("").Registered);
-		Assert.Contains("\"" + Text.Get((int)TEXT.LOGIN_NAME_ASK_INVALID) + "\"", Run("screen"));
+		Assert.Contains(refused, Run("screen"));
 	}
 
 	[Fact]

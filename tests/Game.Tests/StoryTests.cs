@@ -98,6 +98,20 @@ public class StoryTests : Play
 	}
 
 	[Fact]
+	public void AnEpisodeOfOneStoryEndsBackInItsListAndAQuestStartsAfterIt()
+	{
+		GameServer.Player p = server.World.NewPlayer("");
+		p.Cleared.Add(10101003);
+		Home("Hanako");
+		Run("tap MenuButton", "wait 1", "tap MenuStory", "wait 2", "tap StoryMain", "wait 1", "tap 00list", "wait 2", "tap 01list", "wait 5");
+		Assert.Equal("story_1_1_1_b", StoryManager.storyName);
+		Assert.Contains("STORY_EPISODE(Clone)", Run("tap SkipButton(Clone)", "wait 8", "screen"));
+		Run("tap MenuClose", "wait 2", "tap MapButton1", "wait 2", "tap MapButton1", "wait 3", "tap 02ListItem(Clone)/Quest", "wait 3",
+			"tap 000QuestFriendPickup(Clone)/Pick", "wait 3", "tap StartQuest", "wait 2", "tap Start", "wait 3");
+		Assert.Equal(10101001, p.Playing);
+	}
+
+	[Fact]
 	public void TheProloguePlaysAgainFromTheStoryMenuAndGoesBackThere()
 	{
 		Home("Hanako");

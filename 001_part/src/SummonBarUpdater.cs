@@ -12,8 +12,6 @@ public class SummonBarUpdater : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		// The HUD is built before the battle spawns the spirits, as SummonButton allows for.
-		if ((friend ? Singleton<Manager>.Instance.friendSpirit : Singleton<Manager>.Instance.spirit) == null) return;
 		// Shows the friend spirit's gauge or the player's, picked by the inspector flag.
 		if (friend)
 			gauge.fillAmount = Singleton<Manager>.Instance.friendSpirit.summonDisplay;

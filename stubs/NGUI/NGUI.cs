@@ -250,8 +250,8 @@ public class UICamera : MonoBehaviour
 		{
 			UILabel label = c as UILabel;
 			UISprite sprite = c as UISprite;
-			// A disabled widget draws nothing.
-			if (!((UIWidget)c).enabled) continue;
+			// A disabled widget, or a wholly transparent one, draws nothing.
+			if (!((UIWidget)c).enabled || ((UIWidget)c).color.a <= 0f) continue;
 			if (label != null && label.text != null && label.text.Trim('\0', ' ') != "")
 			{
 				line.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');

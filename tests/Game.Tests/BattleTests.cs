@@ -183,10 +183,13 @@ public class BattleTests : Play
 		// An enemy at half its HP or less breathes ice when its turn comes.
 		for (int i = 0; i < 6 && M.enemy.hpAmount > 150; i++, Run("wait 6")) Attack(Word());
 		float hp = Parameters.hpAmount;
-		for (int i = 0; i < 10 && GameObject.Find("IceBarrier(Clone)") == null; i++) Run("tap Reload", "wait 4");
+		// The screen each second: the skill's name shows on the gauge, then hides.
+		string seen = "";
+		for (int i = 0; i < 10 && GameObject.Find("IceBarrier(Clone)") == null; i++) seen += Run("tap Reload", "wait 1", "screen", "wait 1", "screen", "wait 1", "screen", "wait 1", "screen");
 		Assert.True(Parameters.hpAmount < hp);
+		Assert.Contains("Label \"Ice breath\"", seen);
 		string screen = Run("screen");
-		Assert.Contains("Label \"Ice breath\"", screen);
+		Assert.DoesNotContain("Ice breath", screen);
 		Assert.Contains("EffectIcon(Clone)\n      Bg [effect-ice-pop]", screen);
 		for (int i = 0; i < 32; i++) Run("tap IceBarrier(Clone)");
 		Assert.NotNull(GameObject.Find("IceBarrier(Clone)"));

@@ -117,8 +117,9 @@ public class Combo : MonoBehaviour {
 			}
 		}
 		
-		foreach( int i in garbage){
-			timers.RemoveAt(i);
+		// From the last, so that the indexes still to go do not shift.
+		for(int g = garbage.length - 1; g >= 0; g--){
+			timers.RemoveAt((int)garbage[g]);
 		}
 		garbage.Clear();
 		

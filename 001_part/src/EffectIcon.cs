@@ -150,6 +150,8 @@ public void RemoveEffectAt ( int idx ){
 }
 
 public void OnChange (){
+	// The last effect gone (the ice broken), the icon goes at the frame's end: nothing to show.
+	if ( list.length == 0 ) return;
 	// Wraps back to the first effect after the last, e.g. with 3 effects the pointer runs 0, 1, 2,
 	// 0.
 	if ( pointer < list.length - 1 ) pointer++;

@@ -77,6 +77,8 @@ public class GashaponMenu : MonoBehaviour
 		// Each fill adds a new content instance under TextBgPanel and replaces the stored
 		// reference.
 		content = Singleton<PrefabPool>.Instance.AddTo("GashaponMenuContent", GameObject.Find("TextBgPanel").transform, Vector3.one, Vector2.zero );
+		// Kept as the submenu, as the other submenus are, so that HideSubMenu finds it.
+		Singleton<PrefabPool>.Instance.KeepHandle(content, "submenu");
 		content.SendMessage("fill");
 	}
 

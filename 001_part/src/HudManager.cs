@@ -2022,12 +2022,8 @@ public class HudManager : Singleton<HudManager>
 				Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.DIALOG_LACK_DATA_PICKUP);
 				break;
 			case HUD_CALLBACK.INITIALIZE:
-				StartCoroutine_Auto(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.INITIALIZE, HUD_STATE.NONE, LOADING_TYPE.NONE));
-				break;
-			case HUD_CALLBACK.MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK:
-				// The account was taken over: back to the title, from which the map is visited
-				// again as the other player.
-				Singleton<LoadingManager>.Instance.Load(LOADING_TYPE.SPLASH);
+				// As at the start: app/init, then the title, whose tap brings the player's home map.
+				StartCoroutine_Auto(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.INITIALIZE, HUD_STATE.NONE, LOADING_TYPE.SPLASH));
 				break;
 			case HUD_CALLBACK.EVENT_STAGE:
 			{

@@ -15,7 +15,7 @@ public class ModalManager : Singleton<ModalManager>
 	[NonSerialized]
 	public static int layer;
 
-	private UnityScript.Lang.Array stack;
+	public UnityScript.Lang.Array stack;
 
 	private UnityEngine.Transform caller;
 
@@ -640,6 +640,11 @@ public class ModalManager : Singleton<ModalManager>
 			{
 				Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.GO_ADVENTURE;
 			}
+			Singleton<HudManager>.Instance.HideSubMenu(0);
+			break;
+		case BUTTON_ACTION.BACK:
+			// The set selection's back: its quest list again.
+			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.BACK_STORE;
 			Singleton<HudManager>.Instance.HideSubMenu(0);
 			break;
 		case BUTTON_ACTION.GO_HOME:

@@ -56,6 +56,11 @@ public class ModalWindow : MonoBehaviour
 		// The pages and menus in the window are told it closes, as HideImmediate tells them.
 		BroadcastMessage("OnMenuClose", SendMessageOptions.DontRequireReceiver);
 		yield return StartCoroutine(Slide());
+		// Hidden takes the stack's top off: this window, while still on it, goes to the top, so that
+		// one opened while it went stays.
+		int count = Singleton<ModalManager>.Instance.stack.length;
+		Singleton<ModalManager>.Instance.stack.Remove(transform);
+		if (Singleton<ModalManager>.Instance.stack.length < count) Singleton<ModalManager>.Instance.stack.Push(transform);
 		Singleton<HudManager>.Instance.OnTweenNotify(8);
 	}
 

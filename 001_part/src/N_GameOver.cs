@@ -96,8 +96,10 @@ public class N_GameOver : MonoBehaviour {
             StartCoroutine(Singleton<HudManager>.Instance.RequestConnection(CONNECTION_TYPE.NAME_CONTINUE,HUD_STATE.NONE,LOADING_TYPE.NONE));
             break;
          case (int)ACT_N_GAMEOVER.BTN_GREEN_BUY:
-            // Flags the shop trip so OnFocus refreshes the balance when the player comes back.
+            // Flags the shop trip: this window goes, and the shop's close opens it again with the
+            // balance then held (Shop.OnMenuClose).
             afterShop = true;
+            Singleton<ModalManager>.Instance.Hide();
             Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.JEWEL_TRADE);
             break;
       }

@@ -134,6 +134,14 @@ public class pagingSlider : MonoBehaviour
 			}
 			this.timer = 0;
 			this.idle = true;
+			// With a callback it is a carousel: the pages moved go to it, which fills its views
+			// again around the one reached, and the target goes back to the page it left.
+			if (this.callback != string.Empty)
+			{
+				int moved = this.calcPagePos((int)this.target.localPosition.x, this.unitWidth) - this.page;
+				this.target.localPosition = new Vector3((float)(this.unitWidth * this.page * -1), this.target.localPosition.y, this.target.localPosition.z);
+				this.SendMessage(this.callback, moved);
+			}
 			this.page = this.calcPagePos((int)this.target.localPosition.x, this.unitWidth);
 		}
 	}

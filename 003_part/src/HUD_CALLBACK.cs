@@ -81,14 +81,14 @@ public enum HUD_CALLBACK
 	EVENT_STAGE	= 69,
 	EVOLUTION_Q	= 70,
 	FRIEND_REQUEST	= 71,
-	GO_ADVENTURE	= 73,
+	GO_ADVENTURE	= MENU1,	// GO_QUEST: the quest list's area map (73 unused)
 	GO_GASHAPON	= 74,
 	GO_HOME	= 75,
 	INITIALIZE	= 76,
 	LACK_DATA	= 77,
 	LACK_DATA_PICKUP	= 78,
 	LOGIN_BONUS_END	= FRIEND_REQUEST,	// LoginBonus closed: FRIEND_REQUEST shows the next bonus, or the day's mission
-	MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK	= 81,
+	MAIN_MAP_ON_FIRST_VISIT_PLAY_PACK	= INITIALIZE,	// an account taken over: app/init again, as that player (81 unused)
 	MENU	= 82,
 	MENU1	= 83,
 	MENU2	= 84,

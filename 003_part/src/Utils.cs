@@ -925,8 +925,8 @@ public enum BUTTON_ACTION	// Enum: int
 	MENU_QUIT,	// int, 209
 	MENU_RETRY,	// int, 210
 	MENU_TITLE,	// int, 211
-	MODAL_CLOSE,	// int, 212
-	NEED_COIN,	// int, 213
+	MODAL_CLOSE = GO_MAP,	// SubMap's back key: the main map (212 unused)
+	NEED_COIN = 213,	// int, 213
 	NOTIFICATION,	// int, 214
 	N_QUEST_USEDAPF,	// int, 215
 	OPEN_ITEM_SHOP,	// int, 216
@@ -939,7 +939,7 @@ public enum BUTTON_ACTION	// Enum: int
 	PRESENT_BACK,	// int, 223
 	PRESENT_OK,	// int, 224
 	QUEST,	// int, 225
-	QUESTLIST_TO_SELECT_SEASON_PARTNER_MENU,	// int, 226
+	QUESTLIST_TO_SELECT_SEASON_PARTNER_MENU = GO_QUEST,	// QuestList's back key: the area map (226 unused)
 	QUEST_BATTLE_START = QUEST_UNAVAILABLE,	// N_Quest_ItemSet start: the handicap check, then StartQuest
 	QUEST_OK = 228,	// int, 228
 	QUEST_RECOVER_AP,	// int, 229

@@ -223,7 +223,7 @@ public class BattleTests : Play
 		Assert.DoesNotContain("MenuPause(Clone)", Run("tap Resume", "wait 1", "screen"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(TimeManager.paused);
-		string screen = Run("tap PauseButton", "wait 1", "tap Retire", "wait 8", "screen");
+		string screen = Run("tap PauseButton", "wait 1", "tap Retire", "wait 1", "tap Right", "wait 8", "screen");
 		Assert.False(M.started);
 		Assert.Contains("QuestList(Clone)", screen);
 		Assert.Equal(10101001, p.Playing);

@@ -156,6 +156,26 @@ public class QuestEndTests : Play
 	}
 
 	[Fact]
+	public void ABattleGivenUpFromThePauseMenuIsNotResumed()
+	{
+		string prefs = Path.GetTempFileName();
+		File.Delete(prefs);
+		try
+		{
+			Home("Hanako", "", prefs);
+			Battle();
+			Run("tap PauseButton", "wait 1", "tap Retire", "wait 1", "tap Right", "wait 8");
+			Program.Start(server.Url, prefs);
+			Run("wait 10");
+			Assert.False(M.started);
+		}
+		finally
+		{
+			File.Delete(prefs);
+		}
+	}
+
+	[Fact]
 	public void ABattleAKilledAppLeftIsResumedAtTheNextStartWithTheSamePrefs()
 	{
 		string prefs = Path.GetTempFileName();

@@ -96,6 +96,29 @@ public class QuestTests : Play
 	}
 
 	[Fact]
+	public void TheNextSetChosenIsTheOneTheQuestStartsWith()
+	{
+		GameServer.Player p = Home("Hanako");
+		ToQuests(1, 1);
+		ToSets("02", "000");
+		Assert.Contains("Set1\n          Title \"Charaset2\"", Run("tap ArrowRight", "wait 1", "screen"));
+		Start();
+		Run("tap Start", "wait 3");
+		Assert.Equal(1, p.CurrentSet);
+	}
+
+	[Fact]
+	public void TheBackKeyGoesFromTheSetsToTheQuestsTheStagesAndTheAreas()
+	{
+		Home("Hanako");
+		ToQuests(1, 1);
+		ToSets("02", "000");
+		Assert.Contains("QuestList(Clone)", Run("key Escape", "wait 3", "screen"));
+		Assert.Contains("SubMap(Clone)", Run("key Escape", "wait 3", "screen"));
+		Assert.Contains("MainMap1(Clone)", Run("key Escape", "wait 3", "screen"));
+	}
+
+	[Fact]
 	public void TheItemsChosenAreBoughtWithTheQuest()
 	{
 		GameServer.Player p = Home("Hanako");

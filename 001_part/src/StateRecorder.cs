@@ -223,9 +223,8 @@ public class StateRecorder
         Debug.Log("CLEARING STATE");
 
         // Only the flag is reset; the rec_ keys stay in PlayerPrefs and are overwritten by the
-        // next Record. Written at once, as Record's are, so a killed app does not resume it.
+        // next Record.
         PlayerPrefs.SetInt("rec_session", 0);
-        PlayerPrefs.Save();
     }
     
     public static bool ReloadNeeded()

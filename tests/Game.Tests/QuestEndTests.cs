@@ -184,10 +184,20 @@ public class QuestEndTests : Play
 		{
 			Home("Hanako", "", prefs);
 			Battle();
+			Attack(Word());
+			Run("wait 6");
+			int[,] grid = (int[,])H.grid.content.Clone();
+			Assert.True(Parameters.scoreAmount > 0);
 			Run("tap PauseButton", "wait 1", "tap Retire", "wait 1", "tap Right", "wait 8");
+			// The Host's quit; the next start is not the battle given up, nor the same quest started again.
+			Application.Quit();
 			Program.Start(server.Url, prefs);
 			Run("wait 10");
 			Assert.False(M.started);
+			Home("Hanako", "", prefs);
+			Battle();
+			Assert.Equal(0, Parameters.scoreAmount);
+			Assert.NotEqual(grid, H.grid.content);
 		}
 		finally
 		{

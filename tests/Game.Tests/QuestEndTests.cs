@@ -106,7 +106,10 @@ public class QuestEndTests : Play
 		Assert.Equal(new[] { 4, 10101001 }, new[] { p.Jewel, p.Playing });
 		// The store's purchase fails unpaid: back from it, the window's buttons keep their labels.
 		Run("tap Balls/Table/0List", "wait 1", "tap Yes", "wait 2", "tap MenuClose", "wait 2");
-		Assert.Contains("Buy\n        Label \"Buy jewels\"", Run("screen"));
+		screen = Run("screen");
+		Assert.Contains("Buy\n        Label \"Buy jewels\"", screen);
+		Assert.Single(Regex.Matches(screen, "N_GameOver"));
+		Assert.Contains("GameOverMenu(Clone)", Run("tap GiveUp", "wait 3", "screen"));
 	}
 
 	[Fact]

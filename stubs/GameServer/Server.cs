@@ -227,7 +227,7 @@ namespace GameServer
 
 		static void Usage()
 		{
-			Console.Error.WriteLine("usage: GameServer [--port N] [--maintenance MINUTES] [--error CODE] [--flags N] [--player DEVICE=NAME]...");
+			Console.Error.WriteLine("usage: GameServer [--port N] [--maintenance MINUTES] [--error CODE] [--flags N] [--package-time T] [--player DEVICE=NAME]...");
 			Environment.Exit(2);
 		}
 	}

@@ -16,7 +16,7 @@ namespace GameServer
 		// The package host's paths served, in order ("data/pkg.dat", "data/0.a.dat", ...).
 		public readonly List<string> Fetched = new List<string>();
 		// Resources/ beside Game.csproj, from the current directory or the program's upwards.
-		public string ResourcesFolder = Path.Combine(Root(Directory.GetCurrentDirectory()) ?? Root(AppContext.BaseDirectory) ?? ".", "Resources");
+		readonly string ResourcesFolder = Path.Combine(Root(Directory.GetCurrentDirectory()) ?? Root(AppContext.BaseDirectory) ?? ".", "Resources");
 
 		// Where each ASSET_TYPE lies under Resources/Data, as DataLoader.LoadData finds it when
 		// RELEASE is false (2, a prefab, in a folder named after itself).

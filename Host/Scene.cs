@@ -35,7 +35,10 @@ public static class Scene
 		Transform grid = Child(ui, "GridPanel").transform;
 		Child(grid, "Game");
 		Child(grid, "Splash");
-		GameObject list = Child(ui, "ListPanel");
+		// The menus the tutorial locks and unlocks (HudManager.menuRoot): the lists, the header and
+		// footer, the main map; the windows stay outside.
+		Transform menus = Child(ui, "Menus").transform;
+		GameObject list = Child(menus, "ListPanel");
 		list.AddComponent(typeof(UIPanel));
 		list.AddComponent(typeof(UIDraggablePanel));
 		GameObject head = Child(ui, "HeadPanel");
@@ -44,7 +47,13 @@ public static class Scene
 		((Tweener)head.AddComponent(typeof(Tweener))).commands = new[] {
 			new TweenCommand { command = TWEEN_COMMAND.NOTIFY, param = 11 }, new TweenCommand { command = TWEEN_COMMAND.YIELD } };
 		Child(ui, "Clouds");
-		Child(ui, "TextBgPanel");
+		// Behind the menus' contents, the tutorial's button (enableId 7): unavailable until its gacha
+		// lesson enables it, then it goes on (TUTORIAL_AUTOPROCEED).
+		GenericButton next = (GenericButton)Child(Child(ui, "TextBgPanel").transform, "TutorialButton").AddComponent(typeof(GenericButton));
+		next.action = BUTTON_ACTION.TUTORIAL_AUTOPROCEED;
+		next.allowUnavailability = true;
+		next.availabledAtStart = false;
+		next.enableId = 7;
 		Child(ui, "MenuPanel");
 
 		Transform managers = new GameObject("Managers").transform;
@@ -100,7 +109,7 @@ public static class Scene
 		modal.textParent = new Transform[] { Child(ui, "TextPanel0").transform, Child(ui, "TextPanel1").transform, Child(ui, "TextPanel2").transform };
 		foreach (Transform panel in modal.textParent) panel.gameObject.AddComponent(typeof(UIPanel));
 		modal.textBgParent = GameObject.Find("TextBgPanel").transform;
-		modal.headerParent = Child(ui, "HeaderPanel").transform;
+		modal.headerParent = Child(menus, "HeaderPanel").transform;
 		modal.cam = cam;
 
 		GameObject hudObject = Child(managers, "HudManager");
@@ -110,8 +119,8 @@ public static class Scene
 		hud.backgroundFilter = Filter(ui, "BackgroundFilter");
 		hud.hudParent = Child(ui, "Hud").transform;
 		hud.hudParent.gameObject.AddComponent(typeof(UIPanel));
-		hud.menuParent = Child(ui, "Menu").transform;
-		hud.menuRoot = hud.menuParent;
+		hud.menuParent = Child(menus, "Menu").transform;
+		hud.menuRoot = menus;
 		hud.storyParent = Child(ui, "Story").transform;
 		hud.splashParent = Child(ui, "SplashRoot").transform;
 		hud.fontParent = Child(ui, "Fonts").transform;

@@ -132,7 +132,9 @@ def enemies(records):
 # level, rate (0: a boss) and drop pattern.
 WAVES = [(2, 0, [(1, 1, 100, 1)]), (0x81, 0, [(2, 1, 0, 1)])]
 # The practice quest's boss always drops a unit chest (pattern 2): the unit of its prefab's drops.
-UNIT_DROP = [WAVES[0], (0x81, 0, [(2, 1, 0, 2)])]
+# It is the tutorial's second and third battle, one wave of one enemy (3): the script awaits its
+# attack, and its summon brings it down, which ends the battle.
+UNIT_DROP = [(0x81, 0, [(3, 1, 0, 2)])]
 def quest(id, name, ap, handicap, condition, reward, hidden=0, opening='', ending='', waves=WAVES):
     body = i32(id) + wide(name) + u16(120) + u8(1) + u8(ap) + u8(0) + u8(0) + u8(1) + u8(handicap[0]) + u8(handicap[1])
     body += i32(condition) + u8(1) + u8(1) + u8(reward[0]) + u16(reward[1]) + i32(reward[2]) + u8(5) + u8(2) + u8(5) + u8(5)
@@ -206,12 +208,14 @@ write('Data/jp/menu.bytes', table([MENU_WORDING.get(i, 'Menu %d' % i) for i in r
 write('Data/jp/prologue.bytes', table(['Prologue %d' % i for i in range(18)]))
 # The tutorial's texts: first the letters of its battles' grids (TUTORIAL.FIXED_LETTERS_1 and 2), one
 # a cell row by row from the bottom; the first battle's guided words are いか (cells 23, 21) and
-# あかるい (cells 14, 21, 16, 23).
-FIXED_LETTERS = ['ねこうましかさるくまうしたぬあきるつはなえかびい', 'いぬねことりうまうしさるくまきつねたぬきうさぎ']
+# あかるい (cells 14, 21, 16, 23); the third battle's shown word is たぬき (cells 14, 20, 9) and its
+# special word ねこ (cells 19, 4), the quest's at the server, its only ね and こ.
+FIXED_LETTERS = ['ねこうましかさるくまうしたぬあきるつはなえかびい', 'いかとりこうまうしきさるくまたつはめへねぬさぎび']
 write('Data/jp/tutorial.bytes', table(FIXED_LETTERS + ['Tutorial %d' % i for i in range(2, 200)]))
 # Pattern 2: a unit chest (TREASURE_TYPE.ITEM) for sure. The boss's drop 0 keeps its prefab's unit.
 write('Data/patterns.bytes', patterns([[5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0], [0, 0, 0, 0, 0, 0, 0, 0, 0, 10000]]))
-write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 0, 2, 100)]))
+write('Data/enemies.bytes', enemies([(1, 1, 300, 20, 10, 3, 1, 1, 100), (2, 2, 500, 30, 15, 3, 0, 2, 100),
+                                   (3, 2, 120, 30, 15, 3, 0, 2, 100)]))
 for name, quests in QUESTS.items():
     write('Data/quests/%s.bytes' % name, stage('Background1', '', quests))
 # The first quest's opening, which a new player sees after the prologue: its end starts the

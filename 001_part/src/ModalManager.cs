@@ -679,6 +679,7 @@ public class ModalManager : Singleton<ModalManager>
 				StartCoroutine(StartQuest());
 			}
 			break;
+		case BUTTON_ACTION.END_QUEST:
 		case BUTTON_ACTION.QUEST_OK:
 			Singleton<NetManager>.Instance.input.Add(Stage.headers[Stage.currentQuest].id);
 			Singleton<NetManager>.Instance.input.Add(string.Empty);

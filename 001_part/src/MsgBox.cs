@@ -6,8 +6,7 @@ using UnityEngine;
 /// (Text.Fetch). The prefab is named after its MESSAGE_TYPE. A tap tells once per text that it has
 /// been read: tutorial boxes raise TEXT_OVER and story boxes let the story go on, each staying
 /// until the next box or Close; a battle hint closes. A box told SetDuration closes by itself.
-/// While lockClose is set, the box is neither replaced nor closed, and the next text is written
-/// into it.
+/// While lockClose is set, the box is not replaced: the next text is written into it.
 /// </summary>
 [System.Serializable]
 public class MsgBox : MonoBehaviour
@@ -56,7 +55,6 @@ public class MsgBox : MonoBehaviour
 	public static void Close()
 	{
 		if (lastInstance == null) return;
-		if ((lastInstance.GetComponent("MsgBox") as MsgBox).lockClose) return;
 		Object.Destroy(lastInstance.gameObject);
 		lastInstance = null;
 		activated = false;

@@ -21,7 +21,6 @@ public enum HUD_STATE
 	ATTACK_WAIT	= 14,
 	COMBO_INIT	= 15,
 	FADEIN	= 16,
-	FEVER	= 17,
 	GACHA	= 18,
 	HIDE	= 19,
 	INGAME	= 20,
@@ -42,4 +41,5 @@ public enum HUD_STATE
 	AFTER_SPLASH	= SPLASH,
 	TEASER	= READY,	// a fresh battle starts with the ready box
 	IN_GAME	= GO,	// a resumed battle: Go!, and the manager plays again
+	FEVER	= INPUT,	// after a summon: the grid takes words again
 }

@@ -28,7 +28,7 @@ public class QuestTests : Play
 	{
 		Home("Hanako");
 		string screen = Run("tap MapButton2", "wait 2", "screen");
-		Assert.Contains("SubMap(Clone)\n      Title \"Dark Woods\"", screen);
+		Assert.Contains("SubMap(Clone)\n        Title \"Dark Woods\"", screen);
 		Assert.Contains("Label \"Stage 2-1\"", screen);
 		Assert.DoesNotContain("MainMap1", screen);
 		Assert.Equal(HUD_CALLBACK.NONE, Singleton<HudManager>.Instance.callbackOnFocus);
@@ -42,7 +42,7 @@ public class QuestTests : Play
 		p.Scores[10101001] = 900;
 		Home("Hanako");
 		string screen = ToQuests(1, 1);
-		Assert.Contains("QuestList(Clone)\n      Title \"Stage 1-1\"", screen);
+		Assert.Contains("QuestList(Clone)\n        Title \"Stage 1-1\"", screen);
 		Assert.Contains("02_lbl_Stage \"｢First steps｣\"", screen);
 		Assert.Contains("02_lbl_Stage \"｢Practice｣\"", screen);
 		Assert.DoesNotContain("The river", screen);
@@ -87,8 +87,8 @@ public class QuestTests : Play
 		Home("Hanako");
 		ToQuests(1, 1);
 		string screen = ToSets("02", "000");
-		Assert.Contains("Set1\n          Title \"Charaset2\"\n          Hp \"128\"", screen);
-		Assert.Contains("Name \"" + server.World.MissionName + "\"\n        Target \"10\"\n        Value \"3\"", screen);
+		Assert.Contains("Set1\n            Title \"Charaset2\"\n            Hp \"128\"", screen);
+		Assert.Contains("Name \"" + server.World.MissionName + "\"\n          Target \"10\"\n          Value \"3\"", screen);
 		Start();
 		Run("tap Start", "wait 3");
 		Assert.Equal(1, p.CurrentSet);
@@ -101,7 +101,7 @@ public class QuestTests : Play
 		GameServer.Player p = Home("Hanako");
 		ToQuests(1, 1);
 		ToSets("02", "000");
-		Assert.Contains("Set1\n          Title \"Charaset2\"", Run("tap ArrowRight", "wait 1", "screen"));
+		Assert.Contains("Set1\n            Title \"Charaset2\"", Run("tap ArrowRight", "wait 1", "screen"));
 		Start();
 		Run("tap Start", "wait 3");
 		Assert.Equal(1, p.CurrentSet);

@@ -97,7 +97,9 @@ public static class Program
 				EngineLoop.Step();
 				return "";
 			case "key":
-				EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+				KeyCode key;
+				if (!Enum.TryParse(arg, true, out key) || !Enum.IsDefined(typeof(KeyCode), key)) break;
+				EngineLoop.PressKey(key);
 				EngineLoop.Step();
 				return "";
 			case "pinch":

@@ -111,8 +111,9 @@ WORDING = {
     'GASHAPON_ABOUT_THIS_GASHAPON': 'About this gacha', 'SHOP_BUY_BALL': 'Buy jewels', 'SHOP_EXCHANGE_MONEY': 'Jewels for money',
     'BUTTON_NO': 'No', 'BUTTON_CONTINUE': 'Continue', 'BUTTON_BUY_JEWEL': 'Buy jewels', 'GAMEOVER_MAIN': 'Game over',
     'GAMEOVER_SUB': 'Continue for $ jewels?',
-    'MAP_GO_OK': 'OK', 'MSG_SERVER_ERROR': 'OK', 'BUTTON_RETRY': 'Retry', 'ITEM_LABEL_1': 'Jewel', 'PRESENT_MONEY': ' money',
-    'DETAIL_BACK_HOME': 'Back to the home map?',
+    'MAP_GO_OK': 'Go ahead', 'MSG_SERVER_ERROR': 'OK', 'BUTTON_RETRY': 'Retry', 'ITEM_LABEL_1': 'Jewel', 'PRESENT_MONEY': '銭',
+    'DETAIL_BACK_HOME': 'Back to the home map?', 'BUTTON_START': 'Start', 'INHERIT_ID': 'Your ID', 'INHERIT_DESC': 'Set a password',
+    'BUTTON_SETTING': 'Set', 'BUTTON_COPY': 'Copy', 'INHERIT_CAUTION': 'Keep your ID and password safe.', 'INHERIT_TRANSFER_TITLE': 'Transfer',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

@@ -1,5 +1,5 @@
 /// <summary>
-/// Callback ids for HUD menus. Values run 0 to 97 (60 to 63, 72, 79, 80, 92, 94 and 95 unused), so
+/// Callback ids for HUD menus. Values run 0 to 97 (60 to 63, 72, 73, 79 to 81, 92, 94 and 95 unused), so
 /// a new id takes 98; a name set to another member shares its value.
 /// </summary>
 [System.Serializable]

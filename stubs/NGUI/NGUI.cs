@@ -326,6 +326,12 @@ public class UIInput : MonoBehaviour
 	{
 		if (current) current.text += typed;
 	}
+
+	// Selected, it erases its last character with the backspace key, as NGUI's input does.
+	void OnKey(KeyCode key)
+	{
+		if (key == KeyCode.Backspace && mText.Length > 0) text = mText.Substring(0, mText.Length - 1);
+	}
 }
 
 public class UISlider : MonoBehaviour

@@ -99,8 +99,8 @@ public class TweenPosition : UITweener
 
 public class TweenScale : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
 
 	protected override void OnUpdate(float f) { transform.localScale = from * (1f - f) + to * f; }
 }
@@ -116,8 +116,8 @@ public class TweenRotation : UITweener
 /// <summary>The colour of the widget on the object, or else of its renderer's material.</summary>
 public class TweenColor : UITweener
 {
-	public Color from;
-	public Color to;
+	public Color from = Color.white;
+	public Color to = Color.white;
 
 	protected override void OnUpdate(float f)
 	{

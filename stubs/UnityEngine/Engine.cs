@@ -104,6 +104,7 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
+		Backspace = 8,
 		Escape = 27,
 		UpArrow = 273,
 		DownArrow = 274,

@@ -60,7 +60,7 @@ public class QuestEndTests : Play
 		Assert.Contains("RewardMenu(Clone)", screen);
 		Assert.Contains("Level \"2\"\n      Gauge [exp-gauge 15%]", screen);
 		Assert.Contains("Exp \"50\"", screen);
-		Assert.Contains("Label \"500 money\"", screen);
+		Assert.Contains("Label \"500銭\"", screen);
 		Assert.Equal(H.drops.length, Regex.Matches(screen, "Amount \"[0-9]+銭\"").Count);
 		// The quest's ending story, then the quest list with the new totals.
 		Assert.Contains("Story 1-1-1 b", Run("tap Skip", "wait 3", "screen"));

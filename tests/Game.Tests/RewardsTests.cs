@@ -66,7 +66,7 @@ public class RewardsTests : Play
 		p.Tutorial = 99;
 		Program.Start(server.Url);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5");
-		Assert.Contains("500 money[-]プレゼントしたよ！", Run("screen"));
+		Assert.Contains("500銭[-]プレゼントしたよ！", Run("screen"));
 		Run("tap LoginBonus(Clone)", "wait 2");
 		Assert.Contains("\"3回目\"", Run("screen"));
 		Run("tap LoginBonus(Clone)", "wait 2");

@@ -114,6 +114,20 @@ WORDING = {
     'MAP_GO_OK': 'Go ahead', 'MSG_SERVER_ERROR': 'OK', 'BUTTON_RETRY': 'Retry', 'ITEM_LABEL_1': 'Jewel', 'PRESENT_MONEY': '銭',
     'DETAIL_BACK_HOME': 'Back to the home map?', 'BUTTON_START': 'Start', 'INHERIT_ID': 'Your ID', 'INHERIT_DESC': 'Set a password',
     'BUTTON_SETTING': 'Set', 'BUTTON_COPY': 'Copy', 'INHERIT_CAUTION': 'Keep your ID and password safe.', 'INHERIT_TRANSFER_TITLE': 'Transfer',
+    'AGREEMENT': 'The terms of use have changed: please read them and accept them to play on.', 'BUTTON_AGREEMENT': 'Terms of use',
+    'BUTTON_AGREEMENT_ACCEPT': 'Accept', 'BUTTON_AGREEMENT_REFUSE': 'Refuse', 'AGREEMENT_CONFIRM': 'Accept the terms of use?',
+    'AGREEMENT_ALERT': 'You can play once you accept the terms of use.', 'CAUTION': 'Take a rest now and then while you play.',
+    'INPUT_NAME_TITLE': 'Your name', 'INPUT_NAME_DESC': 'What shall we call you?', 'MENU_STORY': 'Story so far',
+    'MENU_CHANGE_NAME': 'Change name', 'MENU_OPTION': 'Options', 'MENU_INHERIT': 'Transfer', 'MENU_HELP': 'Help',
+    'INHERIT_TRANSFER': 'Transfer data here', 'BUTTON_CANCEL': 'Cancel', 'CHARASET': 'Set ', 'BUTTON_CHANGE': 'Change',
+    'CHANGENAME_NAME': 'New name', 'CHANGENAME_CAUTION': 'Your friends see the name you choose.', 'FRIENDSSEARCH_TITLE': 'Search',
+    'FRIENDSSEARCH_HELP': 'Type a friend key, or a name to match word for word.', 'FRIENDSSEARCH_RESULT_TITLE': 'Search result',
+    'SEARCH_END': 'End search', 'REGISTER_COMPLETED': 'Already a friend', 'REGISTER_UNREQUESTED': 'Not a friend yet',
+    'FRIENDSMENU_BUTTON_ADD': 'Add friend', 'BUTTON_ON': 'On', 'BUTTON_OFF': 'Off', 'OPTION_RECOVER_AP': 'When AP is full',
+    'OPTION_NOTICE': 'When a present arrives', 'OPTION_NOTICE_FRIENDS': 'When a friend invites you', 'OPTION_BGM': 'BGM',
+    'OPTION_SE': 'SE', 'STORY_BTN_MAIN': 'Main story', 'STORY_BTN_PROLOGUE': 'Prologue', 'REMIND_REMIND': 'Info',
+    'REMIND_INQUIRY': 'Contact us', 'REMIND_TERMSOFSERVICE': 'Terms of use', 'REMIND_CREDIT': 'Credits', 'REMIND_RIGHT': 'Rights',
+    'FRIEND_INVITE_2': 'OK',
 }
 def plain(name):
     return WORDING.get(name, name.replace('_', ' ').capitalize())

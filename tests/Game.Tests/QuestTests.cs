@@ -87,7 +87,7 @@ public class QuestTests : Play
 		Home("Hanako");
 		ToQuests(1, 1);
 		string screen = ToSets("02", "000");
-		Assert.Contains("Set1\n            Title \"Charaset2\"\n            Hp \"128\"", screen);
+		Assert.Contains("Set1\n            Title \"" + Text.Get((int)TEXT.CHARASET) + "2\"\n            Hp \"128\"", screen);
 		Assert.Contains("Name \"" + server.World.MissionName + "\"\n          Target \"10\"\n          Value \"3\"", screen);
 		Start();
 		Run("tap Start", "wait 3");
@@ -101,7 +101,7 @@ public class QuestTests : Play
 		GameServer.Player p = Home("Hanako");
 		ToQuests(1, 1);
 		ToSets("02", "000");
-		Assert.Contains("Set1\n            Title \"Charaset2\"", Run("tap ArrowRight", "wait 1", "screen"));
+		Assert.Contains("Set1\n            Title \"" + Text.Get((int)TEXT.CHARASET) + "2\"", Run("tap ArrowRight", "wait 1", "screen"));
 		Start();
 		Run("tap Start", "wait 3");
 		Assert.Equal(1, p.CurrentSet);

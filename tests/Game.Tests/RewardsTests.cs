@@ -64,9 +64,15 @@ public class RewardsTests : Play
 		GameServer.Player p = server.World.NewPlayer("");
 		p.Registered = true;
 		p.Tutorial = 99;
+		// The third day in a row: the two days before it stamped, the days after it not.
+		p.Streak = 2;
+		p.LastLoginDay = (int)(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400) - 1;
 		Program.Start(server.Url);
 		Run("wait 3", "tap TapToStart", "tap TapToStart", "wait 5");
-		Assert.Contains("500銭[-]プレゼントしたよ！", Run("screen"));
+		string screen = Run("screen");
+		Assert.Contains("500銭[-]プレゼントしたよ！", screen);
+		Assert.Contains("Day2\n          Day \"2\"\n          Stamped", screen);
+		Assert.DoesNotContain("Day4\n          Day \"4\"\n          Stamped", screen);
 		Run("tap LoginBonus(Clone)", "wait 2");
 		Assert.Contains("\"3回目\"", Run("screen"));
 		Run("tap LoginBonus(Clone)", "wait 2");

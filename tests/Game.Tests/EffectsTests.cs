@@ -22,8 +22,10 @@ public class EffectsTests
 	static Manager Scene()
 	{
 		EngineLoop.Reset();
-		// No box left open by a test played before (a battle's tutorial).
+		// No box, story or moving parallax left by a test played before, as a fresh start has.
 		MsgBox.activated = false;
+		StoryManager.activated = false;
+		Parallax.moving = false;
 		Make("Main Camera", null, typeof(Camera));
 		Make("TimeManager", null, typeof(TimeManager));
 		Manager manager = Add<Manager>(Make("Manager", null));

@@ -485,6 +485,7 @@ public class CharaController : MonoBehaviour
 	{
 		poison.Stop();
 		poisonTimer = 0;
+		poisoned = false;
 		
 		HudManager.Instance.grid.Atrophy(false);
 		
@@ -508,9 +509,9 @@ public class CharaController : MonoBehaviour
 	{
 		int i = 0;
 		
-		// skillIgnoreState is a percent chance (0 to 100) to resist; it is checked for removals as
-		// well as additions, so a removal can also be ignored.
-		if (skillIgnoreState != -1 && Random.Range(0, 100) < skillIgnoreState) return;
+		// skillIgnoreState is a percent chance (0 to 100) to resist; it is checked for additions
+		// only, so a removal always applies.
+		if (on && skillIgnoreState != -1 && Random.Range(0, 100) < skillIgnoreState) return;
 		
 		switch (effect.type)
 		{
@@ -977,9 +978,9 @@ public class CharaController : MonoBehaviour
 		// A swDamageTarget of NONE matches every attribute, so the buff applies regardless of the
 		// incoming attribute.
 		if ((swDamageTarget == attribute || swDamageTarget == ATTRIBUTE_TYPE.NONE) && swDamageModifier < 1f) dmgIn *= swDamageModifier;
-		// swDamageLevelModifier is negative in this branch, so subtracting level times it raises
-		// the damage; a level-10 player with modifier -2 turns 75 into 95.
-		if (swDamageLevelTarget == attribute && swDamageLevelModifier < 0) dmgIn -= (Singleton<NetManager>.Instance.db.status().level * swDamageLevelModifier);
+		// swDamageLevelModifier is negative in this branch, so adding level times it lowers
+		// the damage; a level-10 player with modifier -2 turns 75 into 55.
+		if (swDamageLevelTarget == attribute && swDamageLevelModifier < 0) dmgIn += (Singleton<NetManager>.Instance.db.status().level * swDamageLevelModifier);
 		if (skillDamageModifierPercentage < 1f)
 		dmgIn *= skillDamageModifierPercentage;
 		if (skillDamageModifierValue < 0) 

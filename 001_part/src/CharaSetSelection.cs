@@ -199,9 +199,10 @@ public class CharaSetSelection : MonoBehaviour {
 	public virtual void Reload(){
 		validSets = Singleton< NetManager >.Instance.db.GetValidSets();
 		int cnt = 0;
-		// Matches against pointer, which here is already a position rather than a set id.
+		int currentSet = Singleton< HudManager >.Instance.selectedSet;
+		// Matches against the currently selected set id and turns it into its position.
 		foreach(int iter in validSets){
-			if(iter == pointer)
+			if(iter == currentSet)
 				pointer = cnt;
 			
 			cnt +=1;

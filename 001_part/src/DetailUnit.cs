@@ -508,7 +508,7 @@ public class DetailUnit : MonoBehaviour
     public virtual void OnLevelupMinus()
     {
         currentLevel--;
-        if(currentLevel < 0) currentLevel = 0;
+        if(currentLevel < 1) currentLevel = 1;
         FillLevelUp();
     }
 

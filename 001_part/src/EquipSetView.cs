@@ -39,8 +39,8 @@ public class EquipSetView : MonoBehaviour {
 
 	public void FillData(int seq){
 		int len = Singleton<NetManager>.Instance.db._units.sets.Length;
-		// Since seq == len passes this check, callers must keep seq below the set count.
-		if(seq <= len){
+		// Only seq values below the set count are filled.
+		if(seq < len){
 
 		mSet = Singleton<NetManager>.Instance.db.sets()[seq];
 		charId	= mSet.chara_unit_id;	// Charaid

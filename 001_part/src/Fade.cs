@@ -104,15 +104,33 @@ public class Fade : MonoBehaviour
 
 	public virtual void FadeIn(float duration, int notification)
 	{
+		action = 0;
 		// A zero duration applies the end state at once, because a timer of 0 would never run in
 		// Update and timerMax would divide by zero.
 		if (duration == 0f)
 		{
-			float num = defaultAlpha;
-			Color color = base.renderer.material.color;
-			float num2 = (color.a = num);
-			Color color2 = (base.renderer.material.color = color);
+			if (useMaterialAlpha)
+			{
+				float num = defaultAlpha;
+				Color color = base.renderer.material.color;
+				float num2 = (color.a = num);
+				Color color2 = (base.renderer.material.color = color);
+			}
+			else
+			{
+				Component[] componentsInChildren = GetComponentsInChildren(typeof(UISprite));
+				for (int i = 0; i < componentsInChildren.Length; i++)
+				{
+					Color color3 = ((UIWidget)(UISprite)componentsInChildren[i]).color;
+					color3.a = 1f;
+					((UIWidget)(UISprite)componentsInChildren[i]).color = color3;
+				}
+			}
 			base.renderer.enabled = true;
+			if (notification > -1)
+			{
+				Singleton<Manager>.Instance.OnNotify((NOTIFICATION)notification);
+			}
 			return;
 		}
 		timer = duration;
@@ -127,9 +145,14 @@ public class Fade : MonoBehaviour
 
 	public virtual void FadeOut(float duration, int notification)
 	{
+		action = 0;
 		if (duration == 0f)
 		{
 			base.renderer.enabled = false;
+			if (notification > -1)
+			{
+				Singleton<Manager>.Instance.OnNotify((NOTIFICATION)notification);
+			}
 			return;
 		}
 		timer = duration;
@@ -145,7 +168,10 @@ public class Fade : MonoBehaviour
 	public virtual void FadeInOut(float duration, int notification)
 	{
 		FadeIn(duration, notification);
-		action = 1;
+		if (duration != 0f)
+		{
+			action = 1;
+		}
 	}
 
 	public virtual void SetColor(Color param)

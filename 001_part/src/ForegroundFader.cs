@@ -33,7 +33,7 @@ public class ForegroundFader : MonoBehaviour {
             this.to = 0;
             this.on = false;
         }
-        else if((!Singleton<Manager>.Instance.started || Parallax.moving) && !this.on) {
+        else if(!StoryManager.activated && (!Singleton<Manager>.Instance.started || Parallax.moving) && !this.on) {
             this.timer = this.duration;
             this.from = this.alpha;
             this.to = 1;

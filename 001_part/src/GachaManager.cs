@@ -154,7 +154,7 @@ public class GachaManager : Singleton<GachaManager>
 			backRatio += Time.deltaTime;
 			// Eases rotate from prev by -prev, using backRatio as time. backRatio grows by
 			// deltaTime until it reaches 1, so the return lasts about one second.
-			rotate = CUtils.BounceOut(backRatio, prev, -prev, 2);
+			rotate = CUtils.BounceOut(backRatio, prev, -prev, 1);
 		}
 	}
 
@@ -300,7 +300,7 @@ public class GachaManager : Singleton<GachaManager>
 				effect.gameObject.SetActive(true);
 				effect.BroadcastMessage("StartSequence", 0);
 				Singleton<SoundManager>.Instance.PlaySoundLoop(SE.SYSTEM_GACHA_WIND_END);
-				locked = false;
+				locked = true;
 				yield return new WaitForSeconds(0.5f);
 				effect2.gameObject.SetActive(true);
 				ui.BroadcastMessage("StartSequence", 2);

@@ -39,6 +39,7 @@ public class GashaView : MonoBehaviour
 			yu.switchBtn(btn_goGasha, false);
 			yu.switchDisp(lbl_complete, true);
 		}else{
+			yu.switchBtn(btn_goGasha, true);
 			yu.switchDisp(lbl_complete, false);
 		}
 	}

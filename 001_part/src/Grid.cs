@@ -313,18 +313,16 @@ public partial class Grid : MonoBehaviour
 
         var i = -1;
 
-        if (all)
-        {
-            bonus[0].Clear();
-            bonus[1].Clear();
-            bonus[2].Clear();
-            bonus[3].Clear();
-        }
+        bonus[0].Clear();
+        bonus[1].Clear();
+        bonus[2].Clear();
+        bonus[3].Clear();
 
         for (var j = 0; j < rows * cols; j++)
         {
             // Stage.PickupBonus is rolled once per cell; -1 leaves that cell without a bonus, any
             // other value is used directly as the list index 0 to 3.
+            if (!all && stackList[j % cols].itemList[j / cols].clicked) continue;
             i = System.Convert.ToInt32(Stage.PickupBonus());
             if (i != -1) bonus[i].Add(j);
         }

@@ -127,9 +127,9 @@ public class GridItem : MonoBehaviour
 			updatePosTimer = updatePosTimer - TimeManager.deltaTime;
 			// Eases from updatePos to y as the timer runs down; the final frame snaps to y exactly
 			// below.
-			y = Utils.Interpolate(updatePos, this.y, 1 - Mathf.Sin(updatePosTimer / updatePosTimerMax * Mathf.PI/2));
+			var v = Utils.Interpolate(updatePos, this.y, 1 - Mathf.Sin(updatePosTimer / updatePosTimerMax * Mathf.PI/2));
 			Vector3 pos = transform.parent.localPosition;
-			pos.y = y;
+			pos.y = v;
 			transform.parent.localPosition = pos;
 			
 			if (updatePosTimer <= 0)

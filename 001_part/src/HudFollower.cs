@@ -67,6 +67,7 @@ public class HudFollower : MonoBehaviour {
                 // x = 10000 moves the element off screen without destroying it.
                 pos.x = 10000;
                 this.transform.localPosition = pos;
+                return;
             }
         }
         if(this.@object == null) {

@@ -117,6 +117,7 @@ public class ListButton : MonoBehaviour
 			{
 				dragging = true;
 				pressing = false;
+				bg.color = Color.white;
 			}
 		}
 	}
@@ -135,6 +136,7 @@ public class ListButton : MonoBehaviour
 		}
 		else if (pressing)
 		{
+			bg.color = Color.white;
 			// The quest's AP cost is compared with the player's maximum AP, not the current AP;
 			// above it, the item shop popup opens.
 			if (Stage.headers[index].ap > Singleton<NetManager>.Instance.db.status().ap_max)
@@ -159,8 +161,8 @@ public class ListButton : MonoBehaviour
 					HudManager.selected_quest_ap = Stage.headers[index].ap;
 					Singleton<SoundManager>.Instance.PlayButton(11);
 					Singleton<ModalManager>.Instance.Execute(BUTTON_ACTION.OPEN_TEAM_EDITING);
-					// The grey press tint is removed only when the quest opens; the other paths
-					// leave it grey.
+					// The grey press tint is removed on every release; the quest path also clears
+					// it here.
 					bg.color = Color.white;
 				}
 				else

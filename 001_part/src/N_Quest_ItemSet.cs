@@ -156,6 +156,7 @@ public class N_Quest_ItemSet : MonoBehaviour
 		// Back key closes the popup except during a transition or the tutorial.
 		if (!Singleton<HudManager>.Instance.transition && !TutorialManager.activated && Input.GetKeyDown(KeyCode.Escape))
 		{
+			QuestItemSelection.setAvailable(true);
 			Singleton<ModalManager>.Instance.Hide();
 		}
 	}

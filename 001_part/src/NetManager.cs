@@ -309,6 +309,8 @@ public class NetManager : Singleton<NetManager>{
             string[] cookies = w.responseHeaders["SET-COOKIE"].Split(";"[0]);
 				foreach (string cookie in cookies) {
 					string[] pair = cookie.Split("="[0]);
+					if (pair.Length < 2)
+						continue;
 					pair[0] = pair[0].Trim();
 					pair[1] = pair[1].Trim();
 					if (pair[0] == "PHPSESSID") {

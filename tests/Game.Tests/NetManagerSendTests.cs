@@ -21,7 +21,7 @@ public class NetManagerSendTests
 			// no flags, no package update.
 			byte[] reply = new byte[18];
 			BitConverter.GetBytes(1500000000).CopyTo(reply, 2);
-			c.Response.Headers.Add("Set-Cookie", "PHPSESSID=abc123");
+			c.Response.Headers.Add("Set-Cookie", "PHPSESSID=abc123; path=/; HttpOnly");
 			c.Response.OutputStream.Write(reply, 0, reply.Length);
 		}, out url);
 		try

@@ -49,6 +49,7 @@ public class OpenClose : MonoBehaviour {
         // The story layout has priority and is applied every frame.
         if(StoryManager.activated) {
             this.transform.localPosition = this.storyPosition;
+            this.lastFactor = float.NaN;
             if(this.useScale == true) {
                 float newScale = this.storyScale;
                 Vector3 scale = this.transform.localScale;

@@ -295,9 +295,9 @@ public class Projectile : MonoBehaviour
 		else
 		{
 			targetAtStart = base.transform.position;
-			// With no target, the end point is a direction scaled by strength in world space, not
-			// offset from the current position.
-			targetAtEnd = base.transform.TransformDirection(initialDirection) * strength;
+			// With no target, the end point is the current position offset by the world-space
+			// direction scaled by strength.
+			targetAtEnd = base.transform.position + base.transform.TransformDirection(initialDirection) * strength;
 		}
 		posAtStart = base.transform.position;
 	}

@@ -160,9 +160,12 @@ public class RewardMenu : MonoBehaviour {
 		expLabel.text = "0";
 		targetLabel.text = "" + (Singleton<NetManager>.Instance.db.status().target-Singleton<NetManager>.Instance.db.status().exp);
 		
-		user_old_exp 			= System.Convert.ToSingle(Singleton<NetManager>.Instance.output[4]);
-		user_new_exp 			= System.Convert.ToSingle(Singleton<NetManager>.Instance.output[5]);
-		int level_up_counter 	= System.Convert.ToInt32(Singleton<NetManager>.Instance.output[6]);
+		int level_up_counter 	= 0;
+		if (Singleton<NetManager>.Instance.output.length > 6) {
+			user_old_exp 			= System.Convert.ToSingle(Singleton<NetManager>.Instance.output[4]);
+			user_new_exp 			= System.Convert.ToSingle(Singleton<NetManager>.Instance.output[5]);
+			level_up_counter 		= System.Convert.ToInt32(Singleton<NetManager>.Instance.output[6]);
+		}
 		// Each level-up adds 100 so the bar can animate past full; old 80, new 30, one level-up
 		// gives 80 to 130.
 		user_new_exp			+= (level_up_counter * 100);

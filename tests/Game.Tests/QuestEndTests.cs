@@ -113,6 +113,19 @@ public class QuestEndTests : Play
 	}
 
 	[Fact]
+	public void AGiveUpThatTheServerRefusesStillRunsTheResults()
+	{
+		GameServer.Player p = Home("Hanako");
+		Battle();
+		Lose();
+		// The server no longer knows the quest: quest/fail answers failure, with no growth.
+		p.Playing = 0;
+		string screen = Run("tap GiveUp", "wait 3", "screen");
+		Assert.Contains("GameOverMenu(Clone)", screen);
+		Assert.Contains("Level \"1\"", screen);
+	}
+
+	[Fact]
 	public void TheContinueItemBoughtForTheQuestGoesOnByItselfAtTheDefeat()
 	{
 		GameServer.Player p = Home("Hanako");

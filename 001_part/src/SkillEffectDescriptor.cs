@@ -312,7 +312,7 @@ using UnityScript.Lang;
 			case SKILL_EFFECT_TYPES.HMM:
 				break;
 			case SKILL_EFFECT_TYPES.ADD_COMBO:
-				((MonoBehaviour)(object)this).StartCoroutine(Singleton<HudManager>.Instance.AddCombo((int)this.param.GetValue()));
+				Singleton<HudManager>.Instance.StartCoroutine(Singleton<HudManager>.Instance.AddCombo((int)this.param.GetValue()));
 				break;
 			case SKILL_EFFECT_TYPES.IN_COLOR_RATE:
 				Stage.increaseColorRate = this.param.GetValue(bonus);

@@ -156,6 +156,7 @@ public class SoundManager : Singleton<SoundManager>
     {
         // Starts a one-second fade-out handled in Update, after which the loop source is stopped.
         looptimer = 1f;
+        loopduration = 1f;
     }
 	
 	public virtual void PlaySoundThenBGM(int sndId, string bgmName)

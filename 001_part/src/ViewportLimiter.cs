@@ -27,8 +27,8 @@ public class ViewportLimiter : MonoBehaviour
 	public virtual void Update()
 	{
 		Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(this.transform);
-		// The left check scales bounds by SCREEN_RATIO. The right check scales only in the
-		// correction.
+		// The left check scales bounds by SCREEN_RATIO. The right check scales them the same
+		// way.
 		if (!((float)this.transform.localPosition.x + bounds.min.x * Utils.SCREEN_RATIO() >= (float)(-this.halfWidth)))
 		{
 			float num = (float)this.transform.localPosition.x + -((float)this.transform.localPosition.x + bounds.min.x * Utils.SCREEN_RATIO()) - (float)this.halfWidth + (float)this.margin;
@@ -41,7 +41,7 @@ public class ViewportLimiter : MonoBehaviour
 			Vector3 vector4 = vector3 = vector2;
 			this.transform.localPosition = vector3;
 		}
-		else if (!((float)this.transform.localPosition.x + bounds.max.x <= (float)this.halfWidth))
+		else if (!((float)this.transform.localPosition.x + bounds.max.x * Utils.SCREEN_RATIO() <= (float)this.halfWidth))
 		{
 			float num3 = (float)this.transform.localPosition.x - ((float)this.transform.localPosition.x + bounds.max.x * Utils.SCREEN_RATIO() - (float)this.halfWidth + (float)this.margin);
 			Vector3 localPosition2 = this.transform.localPosition;

@@ -206,8 +206,8 @@ public class WaveController : MonoBehaviour
 						// i only spawns if i is less than count.
 						if(bosses.Contains(i))
 						{
-							root[bosses.IndexOf(i)].boss = 1;
-							toSpawn.Add(root[bosses.IndexOf(i)]);
+							root[i].boss = 1;
+							toSpawn.Add(root[i]);
 						}
 						else
 						{

@@ -59,7 +59,7 @@ public class Window1 : MonoBehaviour
 		{
 			// Items are moved to minus the preset height without the offset, for example "m" gives
 			// -400.
-			uaa.localPosition = new Vector3(uaa.position.x, (heightSet[index] * (-1)), uaa.position.z); // ウィンドウタイトルは　heightset の定数をそのまま採用する。
+			uaa.localPosition = new Vector3(uaa.localPosition.x, (heightSet[index] * (-1)), uaa.localPosition.z); // ウィンドウタイトルは　heightset の定数をそのまま採用する。
 		}
 	}
 	

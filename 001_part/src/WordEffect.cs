@@ -244,9 +244,8 @@ public class WordEffect : Singleton<WordEffect>
 			{
 				string key="Effect"+effect.param;
 				yield return StartCoroutine(Singleton<LoadingManager>.Instance.loader.RetrieveData(key));
-				// Hashtable.Add throws on a key already present, so two FX effects with the same
-				// param in one list would fail here.
-				effects.Add(key,Singleton<LoadingManager>.Instance.loader.LoadData(key));
+				// Assigning by key keeps one entry when two FX effects in one list share a param.
+				effects[key]=Singleton<LoadingManager>.Instance.loader.LoadData(key);
 			}
 		}
 		// The package is closed and LOADED is sent only after every FX prefab has been retrieved.

@@ -582,9 +582,10 @@ public class SpiritController : MonoBehaviour
 				yield return new WaitForSeconds(0.5f);
 
 				// If the battle has not started, the sequence is cancelled. The dimming is undone
-				// and the gauge shown again, but summonExec stays true.
+				// and the gauge shown again, and summonExec is cleared.
 				if (!Manager.Instance.started)
 				{
+					summonExec = false;
 					Manager.Instance.chara.Summon(false);
 					Colorizer.Colorize(Colorizer.DefaultColor(), 0.5f);
 					HudManager.Instance.summonButton.parent.BroadcastMessage("ShowSummonGauge", friend);

@@ -184,10 +184,12 @@ public class DataLoader : MonoBehaviour {
 			var w = new WWW(urlRoot + "data/pkg.dat");
 			yield return w;
 			
-			// A failed request is only logged; parsing still goes on with whatever bytes came
+			// A failed request is logged and parsing is skipped, since no usable bytes came
 			// back.
 			if(w.error != null) {
 				Debug.LogError("Failed to get package list.");	
+				w.Dispose();
+				yield break;
 			}		
 			pack = w.bytes;
 			w.Dispose();

@@ -123,21 +123,21 @@ public class Utils : MonoBehaviour {
 	
 	public static float EaseIn(float start, float end, float ratio) {
 		if(end >= start) {
-			return end * ratio * ratio + start;
+			return (end - start) * ratio * ratio + start;
 		} else {
 			// When the range decreases, the ratio is mirrored so that the shape runs from the
 			// other end.
 			ratio = 1 - ratio;
-			return -start * ratio * (ratio - 2) + end;
+			return -(start - end) * ratio * (ratio - 2) + end;
 		}
 	}
 	
 	public static float EaseOut(float start, float end, float ratio) {
 		if(end >= start) {
-			return -end * ratio * (ratio - 2) + start;
+			return -(end - start) * ratio * (ratio - 2) + start;
 		} else {
 			ratio = 1 - ratio;
-			return start * ratio * ratio + end;
+			return (start - end) * ratio * ratio + end;
 		}
 	}
 	

@@ -472,7 +472,7 @@ public class FriendsMenu : MonoBehaviour
 	}
 
     public static void OnPressPrefer( BinaryLoader.friend_search_struct0 s ) {
-		// Requests go out only while pending is below 1; any pending state blocks a new request.
+		// Requests go out only while pending is 1 or more; below 1 the player is already a friend.
 		if(!getIsFriendFromPending(s.pending)){
 			send_friend_id = s.public_id;
 			send_friend_name = s.name;

@@ -163,7 +163,8 @@ public class Manager : Singleton<Manager>
             if (phase == STATE_PHASE.INIT)
             {
                 phase = STATE_PHASE.WAIT;
-                // Applies a single non-player hit with divide 1, once on entering GAME_OVER.
+                // Runs the player's attack with divide 1 (the two-argument form passes playerAttack
+                // true), once on entering GAME_OVER.
                 EnemyDamage(1, enemy);
             }
             if (phase == STATE_PHASE.WAIT)

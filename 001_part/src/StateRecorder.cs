@@ -174,8 +174,7 @@ public class StateRecorder
         friendSpiritSummon = PlayerPrefs.GetFloat("rec_f_summon");
         Singleton<NetManager>.Instance.friendData = (UnitDescriptor)PlayerPrefsSerializer.Load("rec_f_data");
 
-        // The loaded array becomes one element of a new UnityScript array rather than being spread
-        // into it.
+        // A UnityScript array made from the loaded array takes its elements, one each.
         Dictionary.wordkeys = new UnityScript.Lang.Array(new object[] { PlayerPrefsSerializer.Load("rec_dico_wordkeys") });
         Dictionary.Restore((BinaryLoader.equip_wordlist_struct0[])PlayerPrefsSerializer.Load("rec_dico_wordlist"));
         N_Skill_explain.wData = (BinaryLoader.equip_wordlist_data)PlayerPrefsSerializer.Load("rec_dico_wdata");

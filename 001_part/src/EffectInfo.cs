@@ -55,10 +55,9 @@ public class EffectInfo : MonoBehaviour
 			base.transform.position = Singleton<Manager>.Instance.enemy.centerOfMass.position;
 			// Snaps to the enemy centre but puts y at zero, so the effect sits on the ground
 			// plane. ENEMY_COM keeps the full centre of mass.
-			int num = 0;
-			UnityEngine.Vector3 position = base.transform.position;
-			float num2 = (position.y = num);
-			UnityEngine.Vector3 vector = (base.transform.position = position);
+			UnityEngine.Vector3 pos = base.transform.position;
+			pos.y = 0;
+			base.transform.position = pos;
 		}
 		else if (position == EFFECT_POSITION_TYPE.ENEMY_COM)
 		{
@@ -67,10 +66,9 @@ public class EffectInfo : MonoBehaviour
 		else if (position == EFFECT_POSITION_TYPE.PLAYER)
 		{
 			base.transform.position = Singleton<Manager>.Instance.chara.centerOfMass.position;
-			int num = 0;
-			UnityEngine.Vector3 position2 = base.transform.position;
-			float num3 = (position2.y = num);
-			UnityEngine.Vector3 vector3 = (base.transform.position = position2);
+			UnityEngine.Vector3 pos = base.transform.position;
+			pos.y = 0;
+			base.transform.position = pos;
 		}
 		else if (position == EFFECT_POSITION_TYPE.PLAYER_COM)
 		{
@@ -126,10 +124,9 @@ public class EffectInfo : MonoBehaviour
 		{
 			// The timer runs down, so this lerp moves from "from" toward "to". At half time x is
 			// 0.
-			float num = Mathf.Lerp(to, from, timer / duration);
-			UnityEngine.Vector3 position = base.transform.position;
-			float num2 = (position.x = num);
-			UnityEngine.Vector3 vector = (base.transform.position = position);
+			UnityEngine.Vector3 pos = base.transform.position;
+			pos.x = Mathf.Lerp(to, from, timer / duration);
+			base.transform.position = pos;
 		}
 		if (!(timer <= 0f))
 		{

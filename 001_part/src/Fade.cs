@@ -28,7 +28,6 @@ public class Fade : MonoBehaviour
 		if (!(timer <= 0f))
 		{
 			timer -= Time.deltaTime;
-			int num;
 			if (useMaterialAlpha)
 			{
 				Color color;
@@ -36,22 +35,19 @@ public class Fade : MonoBehaviour
 				{
 					// Material fades go up to defaultAlpha. Sprite fades always run between 0 and
 					// 1.
-					float num2 = Mathf.SmoothStep(0f, defaultAlpha, 1f - timer / timerMax);
 					color = base.renderer.material.color;
-					float num3 = (color.a = num2);
-					Color color2 = (base.renderer.material.color = color);
+					color.a = Mathf.SmoothStep(0f, defaultAlpha, 1f - timer / timerMax);
+					base.renderer.material.color = color;
 				}
 				else
 				{
-					float num4 = Mathf.SmoothStep(defaultAlpha, 0f, 1f - timer / timerMax);
 					color = base.renderer.material.color;
-					float num5 = (color.a = num4);
-					Color color3 = (base.renderer.material.color = color);
+					color.a = Mathf.SmoothStep(defaultAlpha, 0f, 1f - timer / timerMax);
+					base.renderer.material.color = color;
 				}
 			}
 			else
 			{
-				num = 0;
 				Component[] componentsInChildren = GetComponentsInChildren(typeof(UISprite));
 				int i = 0;
 				for (int length = componentsInChildren.Length; i < length; i++)
@@ -59,17 +55,15 @@ public class Fade : MonoBehaviour
 					Color color;
 					if (direction)
 					{
-						float num6 = Mathf.SmoothStep(0f, 1f, 1f - timer / timerMax);
-						color = ((UIWidget)(UISprite)componentsInChildren[i]).color;
-						float num7 = (color.a = num6);
-						Color color4 = (((UIWidget)(UISprite)componentsInChildren[i]).color = color);
+						color = ((UISprite)componentsInChildren[i]).color;
+						color.a = Mathf.SmoothStep(0f, 1f, 1f - timer / timerMax);
+						((UISprite)componentsInChildren[i]).color = color;
 					}
 					else
 					{
-						float num8 = Mathf.SmoothStep(1f, 0f, 1f - timer / timerMax);
-						color = ((UIWidget)(UISprite)componentsInChildren[i]).color;
-						float num9 = (color.a = num8);
-						Color color5 = (((UIWidget)(UISprite)componentsInChildren[i]).color = color);
+						color = ((UISprite)componentsInChildren[i]).color;
+						color.a = Mathf.SmoothStep(1f, 0f, 1f - timer / timerMax);
+						((UISprite)componentsInChildren[i]).color = color;
 					}
 				}
 			}
@@ -111,19 +105,18 @@ public class Fade : MonoBehaviour
 		{
 			if (useMaterialAlpha)
 			{
-				float num = defaultAlpha;
 				Color color = base.renderer.material.color;
-				float num2 = (color.a = num);
-				Color color2 = (base.renderer.material.color = color);
+				color.a = defaultAlpha;
+				base.renderer.material.color = color;
 			}
 			else
 			{
 				Component[] componentsInChildren = GetComponentsInChildren(typeof(UISprite));
 				for (int i = 0; i < componentsInChildren.Length; i++)
 				{
-					Color color3 = ((UIWidget)(UISprite)componentsInChildren[i]).color;
-					color3.a = 1f;
-					((UIWidget)(UISprite)componentsInChildren[i]).color = color3;
+					Color color = ((UISprite)componentsInChildren[i]).color;
+					color.a = 1f;
+					((UISprite)componentsInChildren[i]).color = color;
 				}
 			}
 			base.renderer.enabled = true;
@@ -186,10 +179,9 @@ public class Fade : MonoBehaviour
 		timer = 0f;
 		timerMax = 0f;
 		base.renderer.material.color = Color.white;
-		float num = 0f;
 		Color color = base.renderer.material.color;
-		float num2 = (color.a = num);
-		Color color2 = (base.renderer.material.color = color);
+		color.a = 0f;
+		base.renderer.material.color = color;
 		base.renderer.enabled = false;
 	}
 

@@ -32,15 +32,9 @@ public class Slasher : MonoBehaviour
 		{
 			this.timer -= TimeManager.deltaTime;
 			// Eases from startPos to the far end as the timer runs down to 0.
-			float num = Utils.EaseOut(this.startPos, this.startPos + (float)this.direction * this.distance, 1f - this.timer / this.duration);
 			Vector3 position = this.transform.position;
-			float num2 = num;
-			Vector3 vector3 = position;
-			Vector3 vector = vector3;
-			vector.y = num2;
-			Vector3 vector2;
-			Vector3 vector4 = vector2 = vector;
-			this.transform.position = vector2;
+			position.y = Utils.EaseOut(this.startPos, this.startPos + (float)this.direction * this.distance, 1f - this.timer / this.duration);
+			this.transform.position = position;
 		}
 	}
 
@@ -50,14 +44,8 @@ public class Slasher : MonoBehaviour
 		this.timer = this.duration;
 		// Starts half a distance behind, so the motion is centred on the current y.
 		this.startPos = this.transform.position.y - (float)this.direction * this.distance * 0.5f;
-		float num = this.startPos;
 		Vector3 position = this.transform.position;
-		float num2 = num;
-		Vector3 vector = position;
-		Vector3 vector2 = vector;
-		vector2.y = num2;
-		Vector3 vector3;
-		Vector3 vector4 = vector3 = vector2;
-		this.transform.position = vector3;
+		position.y = this.startPos;
+		this.transform.position = position;
 	}
 }

@@ -82,19 +82,17 @@ public class kc : MonoBehaviour
 				Destroy(gameObject);
 			}
 			alpha = 0f;
-			float num = alpha;
-			Color color = ((UIWidget)sprite).color;
-			float num2 = (color.a = num);
-			Color color2 = (((UIWidget)sprite).color = color);
+			Color color = sprite.color;
+			color.a = alpha;
+			sprite.color = color;
 		}
 		// With no events, the sprite alpha was set to 0 above. Otherwise it is written only when
 		// the product is greater than 0.
 		if (alpha > 0f)
 		{
-			float num3 = alpha;
-			Color color3 = ((UIWidget)sprite).color;
-			float num4 = (color3.a = num3);
-			Color color4 = (((UIWidget)sprite).color = color3);
+			Color color = sprite.color;
+			color.a = alpha;
+			sprite.color = color;
 		}
 	}
 

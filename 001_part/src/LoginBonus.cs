@@ -133,36 +133,36 @@ public class LoginBonus : MonoBehaviour
 	{
 		if (type == 0)
 		{
-			((UISprite)(((Component)parent.FindChild("Item")).GetComponent("UISprite") as UISprite)).spriteName = RuntimeServices.op_Addition("item-", id);
-			((Behaviour)(((Component)parent.FindChild("Item")).GetComponent("UISprite") as UISprite)).enabled = true;
+			(parent.FindChild("Item").GetComponent("UISprite") as UISprite).spriteName = RuntimeServices.op_Addition("item-", id);
+			(parent.FindChild("Item").GetComponent("UISprite") as UISprite).enabled = true;
 			if (amount > 0)
 			{
-				((UILabel)(((Component)parent.FindChild("Amount")).GetComponent("UILabel") as UILabel)).text = RuntimeServices.op_Addition("x", amount);
+				(parent.FindChild("Amount").GetComponent("UILabel") as UILabel).text = RuntimeServices.op_Addition("x", amount);
 			}
 		}
 		else if (type == 1)
 		{
-			((UISprite)(((Component)parent.FindChild("Item")).GetComponent("UISprite") as UISprite)).spriteName = "money";
-			((Behaviour)(((Component)parent.FindChild("Item")).GetComponent("UISprite") as UISprite)).enabled = true;
+			(parent.FindChild("Item").GetComponent("UISprite") as UISprite).spriteName = "money";
+			(parent.FindChild("Item").GetComponent("UISprite") as UISprite).enabled = true;
 			if (amount > 0)
 			{
-				((UILabel)(((Component)parent.FindChild("Amount")).GetComponent("UILabel") as UILabel)).text = RuntimeServices.op_Addition("x", amount);
+				(parent.FindChild("Amount").GetComponent("UILabel") as UILabel).text = RuntimeServices.op_Addition("x", amount);
 			}
 		}
 		else if (type == 2)
 		{
-			((UISprite)(((Component)parent.FindChild("Icon")).GetComponent("UISprite") as UISprite)).spriteName = RuntimeServices.op_Addition(string.Empty, id);
-			((Behaviour)(((Component)parent.FindChild("Icon")).GetComponent("UISprite") as UISprite)).enabled = true;
+			(parent.FindChild("Icon").GetComponent("UISprite") as UISprite).spriteName = RuntimeServices.op_Addition(string.Empty, id);
+			(parent.FindChild("Icon").GetComponent("UISprite") as UISprite).enabled = true;
 		}
 		else
 		{
-			((UILabel)(((Component)parent.FindChild("Day")).GetComponent("UILabel") as UILabel)).text = RuntimeServices.op_Addition(string.Empty, amount);
+			(parent.FindChild("Day").GetComponent("UILabel") as UILabel).text = RuntimeServices.op_Addition(string.Empty, amount);
 		}
 	}
 
 	public virtual IEnumerator displayNormalDialog()
 	{
-		effect = Singleton<PrefabPool>.Instance.AddTo(rD_LB.login_bonus.effect, ((Component)this).transform.parent);
+		effect = Singleton<PrefabPool>.Instance.AddTo(rD_LB.login_bonus.effect, transform.parent);
 		topLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[ffe89a]", GetName((int)rD_LB.login_bonus.type, (int)rD_LB.login_bonus.id, rD_LB.login_bonus.amount, rD_LB.login_bonus.reward_name)), "[-]プレゼントしたよ！");
 		SetIcon(topContent, (int)rD_LB.login_bonus.type, (int)rD_LB.login_bonus.id, (int)rD_LB.login_bonus.amount);
 		bottomLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(rD_RB.renzoku_bonus.days, "日間連続ログインで[ffe89a]"), GetName((int)rD_RB.renzoku_bonus.type, (int)rD_RB.renzoku_bonus.id, rD_RB.renzoku_bonus.amount, rD_RB.renzoku_bonus.reward_name)), "[-]プレゼント！");
@@ -177,15 +177,14 @@ public class LoginBonus : MonoBehaviour
 			// its tween.
 			if (num < current)
 			{
-				((Behaviour)(((Component)days[num].Find("Stamped")).GetComponent("Tweener") as MonoBehaviour)).enabled = false;
-				float a = 1f;
-				Color color = ((UIWidget)(((Component)days[num].Find("Stamped")).GetComponent("UISprite") as UISprite)).color;
-				float r = color.a = a;
-				((UIWidget)(((Component)days[num].Find("Stamped")).GetComponent("UISprite") as UISprite)).color = color;
+				(days[num].Find("Stamped").GetComponent("Tweener") as MonoBehaviour).enabled = false;
+				Color color = (days[num].Find("Stamped").GetComponent("UISprite") as UISprite).color;
+				color.a = 1f;
+				(days[num].Find("Stamped").GetComponent("UISprite") as UISprite).color = color;
 			}
 			else if (num > current)
 			{
-				((Behaviour)(((Component)days[num].Find("Stamped")).GetComponent("Tweener") as MonoBehaviour)).enabled = false;
+				(days[num].Find("Stamped").GetComponent("Tweener") as MonoBehaviour).enabled = false;
 			}
 			SetIcon(days[num], -1, 0, num + 1);
 			days[num].gameObject.SetActive(true);
@@ -193,20 +192,18 @@ public class LoginBonus : MonoBehaviour
 		}
 		// The stamp is moved over today's cell only after the grid has appeared.
 		yield return new WaitForSeconds(1.2f);
-		float r2;
-		float num2 = r2 = bottomContent.localPosition.x + days[current].localPosition.x;
 		Vector3 vector = stamp.localPosition;
-		vector.x = r2;
+		vector.x = bottomContent.localPosition.x + days[current].localPosition.x;
 		stamp.localPosition = vector;
-		((Component)((Component)this).transform).BroadcastMessage("StartSequence", 0);
+		transform.BroadcastMessage("StartSequence", 0);
 		// On the last remaining day the streak reward is also granted and shown on the back panel.
 		if (rD_RB.renzoku_bonus.remaining == 1)
 		{
 			yield return new WaitForSeconds(1f);
 			backLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[ffe89a]", GetName((int)rD_RB.renzoku_bonus.type, (int)rD_RB.renzoku_bonus.id, rD_RB.renzoku_bonus.amount, rD_RB.renzoku_bonus.reward_name)), "[-]プレゼントしたよ！");
 			SetIcon(backContent, (int)rD_RB.renzoku_bonus.type, (int)rD_RB.renzoku_bonus.id, rD_RB.renzoku_bonus.amount);
-			((Component)((Component)this).transform).BroadcastMessage("StartSequence", 1);
-			((Component)backContent).gameObject.SetActive(true);
+			transform.BroadcastMessage("StartSequence", 1);
+			backContent.gameObject.SetActive(true);
 		}
 		// Set only after the sequence has started, so an early tap cannot close it.
 		skippable = true;
@@ -214,7 +211,7 @@ public class LoginBonus : MonoBehaviour
 
 	public virtual IEnumerator displayCampaignDialog()
 	{
-		effect = Singleton<PrefabPool>.Instance.AddTo(rD_CP.effect, ((Component)this).transform.parent);
+		effect = Singleton<PrefabPool>.Instance.AddTo(rD_CP.effect, transform.parent);
 		topLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[ffe89a]", rD_CP.description), "[-]\n");
 		// pointer is both the index of today's reward and the stamped-day count, so it must be
 		// below days.
@@ -228,28 +225,25 @@ public class LoginBonus : MonoBehaviour
 		{
 			if (num < current)
 			{
-				((Behaviour)(((Component)days[num].Find("Stamped")).GetComponent("Tweener") as MonoBehaviour)).enabled = false;
-				float a = 1f;
-				Color color = ((UIWidget)(((Component)days[num].Find("Stamped")).GetComponent("UISprite") as UISprite)).color;
-				float r = color.a = a;
-				((UIWidget)(((Component)days[num].Find("Stamped")).GetComponent("UISprite") as UISprite)).color = color;
+				(days[num].Find("Stamped").GetComponent("Tweener") as MonoBehaviour).enabled = false;
+				Color color = (days[num].Find("Stamped").GetComponent("UISprite") as UISprite).color;
+				color.a = 1f;
+				(days[num].Find("Stamped").GetComponent("UISprite") as UISprite).color = color;
 			}
 			else if (num > current)
 			{
-				((Behaviour)(((Component)days[num].Find("Stamped")).GetComponent("Tweener") as MonoBehaviour)).enabled = false;
+				(days[num].Find("Stamped").GetComponent("Tweener") as MonoBehaviour).enabled = false;
 			}
-			((UILabel)(((Component)days[num].Find("Label")).GetComponent("UILabel") as UILabel)).text = RuntimeServices.op_Addition(num + 1, "回目");
+			(days[num].Find("Label").GetComponent("UILabel") as UILabel).text = RuntimeServices.op_Addition(num + 1, "回目");
 			SetIcon(days[num], (int)rewards[num].type, (int)rewards[num].id, (int)rewards[num].amount);
 			days[num].gameObject.SetActive(true);
 			num++;
 		}
 		yield return new WaitForSeconds(1.2f);
-		float r2;
-		float num2 = r2 = bottomContent.localPosition.x + days[current].localPosition.x;
 		Vector3 vector = stamp.localPosition;
-		vector.x = r2;
+		vector.x = bottomContent.localPosition.x + days[current].localPosition.x;
 		stamp.localPosition = vector;
-		((Component)((Component)this).transform).BroadcastMessage("StartSequence", 0);
+		transform.BroadcastMessage("StartSequence", 0);
 		skippable = true;
 	}
 

@@ -16,7 +16,7 @@ public class QuestFriendPickup : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		yu = (YuGUI)((Component)transform).GetComponent("YuGUI");
+		yu = (YuGUI)GetComponent("YuGUI");
 	}
 
 	public virtual void Start()
@@ -35,39 +35,33 @@ public class QuestFriendPickup : MonoBehaviour
 	/// </summary>
 	public virtual void fill()
 	{
-		int num = ((Array)helpD.friends).Length;
-		int num2 = ((Array)helpD.candidates).Length;
-		for (int i = 0; i < num; i++)
+		int friendCount = helpD.friends.Length;
+		int candidateCount = helpD.candidates.Length;
+		for (int i = 0; i < friendCount; i++)
 		{
-			Transform transform;
-			Transform val = transform = (Transform)UnityEngine.Object.Instantiate((UnityEngine.Object)tmp_helper);
-			val.parent = ((Component)tbl_helper).transform;
-			val.localScale = Vector3.one;
-			float num3 = -0.1f;
-			Vector3 localPosition = val.localPosition;
-			float z = localPosition.z = num3;
-			Vector3 vector = localPosition;
-			val.localPosition = vector;
-			((Component)val).gameObject.SetActive(true);
-			((UnityEngine.Object)val).name = RuntimeServices.op_Addition(i.ToString("D3"), ((UnityEngine.Object)this).name);
-			((Component)val).SendMessage("fillData_helper_f_list", (object)helpD.friends[i]);
+			Transform helper = (Transform)UnityEngine.Object.Instantiate(tmp_helper);
+			helper.parent = tbl_helper.transform;
+			helper.localScale = Vector3.one;
+			Vector3 localPosition = helper.localPosition;
+			localPosition.z = -0.1f;
+			helper.localPosition = localPosition;
+			helper.gameObject.SetActive(true);
+			helper.name = i.ToString("D3") + name;
+			helper.SendMessage("fillData_helper_f_list", helpD.friends[i]);
 		}
-		for (int j = 0; j < num2; j++)
+		for (int j = 0; j < candidateCount; j++)
 		{
-			Transform transform2;
-			Transform val2 = transform2 = (Transform)UnityEngine.Object.Instantiate((UnityEngine.Object)tmp_helper);
-			val2.parent = ((Component)tbl_helper).transform;
-			val2.localScale = Vector3.one;
-			float num4 = -0.1f;
-			Vector3 localPosition2 = val2.localPosition;
-			float z2 = localPosition2.z = num4;
-			Vector3 vector2 = localPosition2;
-			val2.localPosition = vector2;
-			((Component)val2).gameObject.SetActive(true);
-			((UnityEngine.Object)val2).name = RuntimeServices.op_Addition((j + num).ToString("D3"), ((UnityEngine.Object)this).name);
-			((Component)val2).SendMessage("fillData_helper_c_list", (object)helpD.candidates[j]);
+			Transform helper = (Transform)UnityEngine.Object.Instantiate(tmp_helper);
+			helper.parent = tbl_helper.transform;
+			helper.localScale = Vector3.one;
+			Vector3 localPosition = helper.localPosition;
+			localPosition.z = -0.1f;
+			helper.localPosition = localPosition;
+			helper.gameObject.SetActive(true);
+			helper.name = (j + friendCount).ToString("D3") + name;
+			helper.SendMessage("fillData_helper_c_list", helpD.candidates[j]);
 		}
-		((UITable)tbl_helper).Reposition();
+		tbl_helper.Reposition();
 	}
 
 	public virtual void Main()

@@ -90,7 +90,7 @@ public class TutorialManager : MonoBehaviour
                     // Wait one frame so the grid reset has taken effect before every tile is
                     // locked.
                     yield return null;
-                    Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                    Singleton<HudManager>.Instance.grid.Lock(true, null);
                     UICamera.stickyPress = false;
                     ((PauseButton)Singleton<HudManager>.Instance.topGauge.FindChild("PauseButton").GetComponent("PauseButton")).Activate(false);
                 }
@@ -98,7 +98,7 @@ public class TutorialManager : MonoBehaviour
                 {
                     if (trigger == TUTO_TRIGGER.GAME_ENTER_WAIT)
                     {
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
                         yield return new WaitForSeconds(1f);
                         TutorialManager.cancel = true;
                         TutorialManager.itemLock = true;
@@ -117,7 +117,7 @@ public class TutorialManager : MonoBehaviour
                             if (this.txtPointer == 1)
                             {
                                 yield return new WaitForSeconds(0.5f);
-                                Singleton<HudManager>.Instance.grid.Darken(false, (Array)null);
+                                Singleton<HudManager>.Instance.grid.Darken(false, null);
                                 MsgBox.CreateInstance(3, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
                             }
                             else
@@ -125,8 +125,8 @@ public class TutorialManager : MonoBehaviour
                                 if (this.txtPointer == 2)
                                 {
                                     Singleton<HudManager>.Instance.grid.Reset();
-                                    Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                                    Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                                    Singleton<HudManager>.Instance.grid.Darken(true, null);
+                                    Singleton<HudManager>.Instance.grid.Lock(true, null);
                                     yield return new WaitForSeconds(0.5f);
                                     // Each tile is blinked by toggling Darken with 0.1 s gaps:
                                     // undarkened, darkened, undarkened again. This draws the eye
@@ -192,19 +192,19 @@ public class TutorialManager : MonoBehaviour
             {
                 if (trigger == TUTO_TRIGGER.ATTACK)
                 {
-                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                    Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
-                    Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                    if (this.arrow != null)
+                        UnityEngine.Object.Destroy(this.arrow.gameObject);
+                    Singleton<HudManager>.Instance.grid.Lock(true, null);
+                    Singleton<HudManager>.Instance.grid.Darken(true, null);
                 }
                 else
                 {
                     if (trigger == TUTO_TRIGGER.GAME_ENTER_WAIT)
                     {
-                        if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                            UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                        Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                        if (this.arrow != null)
+                            UnityEngine.Object.Destroy(this.arrow.gameObject);
+                        Singleton<HudManager>.Instance.grid.Lock(true, null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
                         yield return new WaitForSeconds(1.5f);
                         MsgBox.CreateInstance(5, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
                     }
@@ -271,9 +271,9 @@ public class TutorialManager : MonoBehaviour
                         {
                             if (trigger == TUTO_TRIGGER.CLEAR_ALL_CHAR)
                             {
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                                Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
+                                Singleton<HudManager>.Instance.grid.Darken(true, null);
                                 yield return new WaitForSeconds(0.6f);
                                 MsgBox.CreateInstance(11, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
                                 // The phase changes only after the hint is created. Triggers that
@@ -384,8 +384,8 @@ public class TutorialManager : MonoBehaviour
                             Singleton<HudManager>.Instance.grid.stackList[3].itemList[3].Lock(true);
                             Singleton<HudManager>.Instance.grid.stackList[4].itemList[2].Lock(true);
                             Singleton<HudManager>.Instance.grid.stackList[5].itemList[3].Lock(true);
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
                         }
                     }
                 }
@@ -395,20 +395,20 @@ public class TutorialManager : MonoBehaviour
             {
                 if (trigger == TUTO_TRIGGER.ATTACK)
                 {
-                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                    if (this.arrow != null)
+                        UnityEngine.Object.Destroy(this.arrow.gameObject);
                 }
                 else
                 {
                     if (trigger == TUTO_TRIGGER.ENEMY_DEAD)
                     {
-                        if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                            UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                        if (this.arrow != null)
+                            UnityEngine.Object.Destroy(this.arrow.gameObject);
                         // hold is set before the hint so that no player attack fires while the
                         // explanation is on screen.
                         TutorialManager.hold = true;
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
+                        Singleton<HudManager>.Instance.grid.Lock(true, null);
                         yield return new WaitForSeconds(2f);
                         MsgBox.CreateInstance(14, MESSAGE_TYPE.HINT_BOX, new Vector2(0.0f, Utils.GetY(-0.3f)));
                     }
@@ -448,10 +448,10 @@ public class TutorialManager : MonoBehaviour
                     {
                         if (this.txtPointer == 2)
                         {
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                            Singleton<HudManager>.Instance.grid.Darken(false, (Array)null);
-                            Singleton<HudManager>.Instance.grid.Lock(false, (Array)null);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
+                            Singleton<HudManager>.Instance.grid.Darken(false, null);
+                            Singleton<HudManager>.Instance.grid.Lock(false, null);
                         }
                         else
                         {
@@ -487,8 +487,8 @@ public class TutorialManager : MonoBehaviour
                     this.txtPointer = 0;
                     // Disable every main-map menu and header control, then re-enable below only
                     // the one button the lesson points at.
-                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", (object)false);
-                    Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", (object)false);
+                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", false);
+                    Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", false);
                     yield return new WaitForSeconds(1.5f);
                     TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(0.05f)));
                     MsgBox.ornament = 0;
@@ -521,8 +521,8 @@ public class TutorialManager : MonoBehaviour
                                     MsgBox.Close();
                                     Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("EnableButton", (object)0);
                                     this.arrow = this.HintTap(new Vector2(Utils.GetFrameX(-0.23f), Utils.GetY(-0.37f)));
-                                    if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                        UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                                    if (TutorialManager.chibi != null)
+                                        UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                                 }
                             }
                         }
@@ -532,19 +532,19 @@ public class TutorialManager : MonoBehaviour
                         if (trigger == TUTO_TRIGGER.EQUIP_MENU)
                         {
                             Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("DisableButton", (object)0);
-                            Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", (object)1);
-                            Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", (object)6);
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                            Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", 1);
+                            Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", 6);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
                             MsgBox.Close();
-                            if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                            if (TutorialManager.chibi != null)
+                                UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                             this.phase = TUTO_PHASE.EQUIP;
                             // The follow-up step is queued by hand with exec set, so it runs on
                             // the next Update under the new EQUIP phase.
                             this.exec = true;
                             this.txtPointer = 0;
-                            this.triggers.Add((object)TUTO_TRIGGER.TUTO_PHASE_CHANGE);
+                            this.triggers.Add(TUTO_TRIGGER.TUTO_PHASE_CHANGE);
                             // Exit immediately so this coroutine does nothing more under the phase
                             // it just changed.
                             yield break;
@@ -570,8 +570,8 @@ public class TutorialManager : MonoBehaviour
                         this.txtPointer++;
                         if (this.txtPointer == 1)
                         {
-                            if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                            if (TutorialManager.chibi != null)
+                                UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                             MsgBox.Close();
                             this.arrow = this.HintTap2(new Vector2(Utils.GetFrameX(0.0f), Utils.GetY(-0.1f)));
                         }
@@ -580,10 +580,10 @@ public class TutorialManager : MonoBehaviour
                     {
                         if (trigger == TUTO_TRIGGER.UNIT_LIST)
                         {
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                            Singleton<ModalManager>.Instance.window.BroadcastMessage("EnableButton", (object)1);
-                            Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", (object)5);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
+                            Singleton<ModalManager>.Instance.window.BroadcastMessage("EnableButton", 1);
+                            Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", 5);
                             yield return new WaitForSeconds(0.1f);
                             this.arrow = this.HintTap2Down(new Vector2(Utils.GetFrameX(-0.35f), Utils.GetY(-0.15f)));
                         } 
@@ -591,13 +591,13 @@ public class TutorialManager : MonoBehaviour
                         {
                             if (trigger == TUTO_TRIGGER.UNIT_SELECTED)
                             {
-                                Singleton<ModalManager>.Instance.window.BroadcastMessage("EnableButton", (object)5);
+                                Singleton<ModalManager>.Instance.window.BroadcastMessage("EnableButton", 5);
                                 // Wait one frame between enabling button 5 and disabling button 1,
                                 // so the enable is processed first.
                                 yield return null;
-                                Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", (object)1);
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", 1);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
                                 yield return new WaitForSeconds(0.1f);
                                 this.arrow = this.HintTap2(new Vector2(Utils.GetFrameX(0.35f), Utils.GetY(-0.32f)));
                             }
@@ -609,10 +609,10 @@ public class TutorialManager : MonoBehaviour
                                     // ModalManager. This requires an object named TextBgPanel to
                                     // exist when EQUIP_MENU fires in this phase, or Find returns
                                     // null.
-                                    GameObject.Find("TextBgPanel").transform.BroadcastMessage("DisableButton", (object)1);
-                                    GameObject.Find("TextBgPanel").transform.BroadcastMessage("DisableButton", (object)7);
-                                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                    GameObject.Find("TextBgPanel").transform.BroadcastMessage("DisableButton", 1);
+                                    GameObject.Find("TextBgPanel").transform.BroadcastMessage("DisableButton", 7);
+                                    if (this.arrow != null)
+                                        UnityEngine.Object.Destroy(this.arrow.gameObject);
                                     yield return new WaitForSeconds(0.3f);
                                     TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(0.07f)));
                                     MsgBox.CreateInstance(161, MESSAGE_TYPE.BLACKBOARD_BOX, new Vector2(0.0f, Utils.GetY(0.25f)));
@@ -636,9 +636,9 @@ public class TutorialManager : MonoBehaviour
                     {
                         if (this.txtPointer == 2)
                         {
-                            if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
-                            Singleton<ModalManager>.Instance.window.BroadcastMessage("EnableButton", (object)6);
+                            if (TutorialManager.chibi != null)
+                                UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
+                            Singleton<ModalManager>.Instance.window.BroadcastMessage("EnableButton", 6);
                             MsgBox.Close();
                             this.arrow = this.HintTap2(new Vector2(-Utils.GetFrameX(0.4f), -Utils.GetY(0.32f)));
                         }
@@ -648,17 +648,17 @@ public class TutorialManager : MonoBehaviour
                 {
                     if (trigger == TUTO_TRIGGER.MENU_OVER)
                     {
-                        if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                            UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                        Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("EnableButton", (object)2);
+                        if (this.arrow != null)
+                            UnityEngine.Object.Destroy(this.arrow.gameObject);
+                        Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("EnableButton", 2);
                         Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)0);
                     }
                     else
                     {
                         if (trigger == TUTO_TRIGGER.MAP_BUTTON_PRESSED)
                         {
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
                             this.phase = TUTO_PHASE.NEXT_QUEST;
                             this.txtPointer = 0;
                         }
@@ -670,30 +670,30 @@ public class TutorialManager : MonoBehaviour
             {
                 if (trigger == TUTO_TRIGGER.MAP_LOADED)
                 {
-                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)3);
+                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 3);
                     yield return new WaitForSeconds(1f);
                 }
                 else
                 {
                     if (trigger == TUTO_TRIGGER.MAP_BUTTON_PRESSED)
                     {
-                        if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                            UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                        if (this.arrow != null)
+                            UnityEngine.Object.Destroy(this.arrow.gameObject);
                     }
                     else
                     {
                         if (trigger == TUTO_TRIGGER.QUEST_LIST_LOADED)
                         {
-                            Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)3);
+                            Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 3);
                             yield return new WaitForSeconds(0.5f);
                         }
                         else
                         {
                             if (trigger == TUTO_TRIGGER.FRIEND)
                             {
-                                Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)8);
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 8);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
                                 Singleton<Manager>.Instance.inputLocked = false;
                                 TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(-0.1f)));
                                 MsgBox.CreateInstance(165, MESSAGE_TYPE.BLACKBOARD_BOX, new Vector2(0.0f, Utils.GetY(-0.25f)));
@@ -702,11 +702,11 @@ public class TutorialManager : MonoBehaviour
                             {
                                 if (trigger == TUTO_TRIGGER.CHARASET_LOADED)
                                 {
-                                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)3);
-                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)4);
-                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)8);
+                                    if (this.arrow != null)
+                                        UnityEngine.Object.Destroy(this.arrow.gameObject);
+                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 3);
+                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 4);
+                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 8);
                                     yield return new WaitForSeconds(0.5f);
                                     TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(-0.1f)));
                                     MsgBox.CreateInstance(163, MESSAGE_TYPE.BLACKBOARD_BOX, new Vector2(0.0f, Utils.GetY(-0.25f)));
@@ -726,16 +726,16 @@ public class TutorialManager : MonoBehaviour
                                             if (this.txtPointer == 2)
                                                 this.arrow = this.HintFlick(Vector2.zero);
                                         }
-                                        if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                            UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                                        if (TutorialManager.chibi != null)
+                                            UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                                         MsgBox.Close();
                                     }
                                     else
                                     {
                                         if (trigger == TUTO_TRIGGER.CHARASET_FLICKED)
                                         {
-                                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                            if (this.arrow != null)
+                                                UnityEngine.Object.Destroy(this.arrow.gameObject);
                                             yield return new WaitForSeconds(0.5f);
                                             TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(-0.1f)));
                                             MsgBox.CreateInstance(164, MESSAGE_TYPE.BLACKBOARD_BOX, new Vector2(0.0f, Utils.GetY(-0.25f)));
@@ -754,12 +754,12 @@ public class TutorialManager : MonoBehaviour
             {
                 if (trigger == TUTO_TRIGGER.TEXT_OVER)
                 {
-                    if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                        UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                    if (TutorialManager.chibi != null)
+                        UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                     MsgBox.Close();
                     this.arrow = this.HintTap(new Vector2(Utils.GetFrameX(0.35f), Utils.GetY(-0.32f)));
-                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)8);
-                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("EnableButton", (object)3);
+                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 8);
+                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("EnableButton", 3);
                 }
                 else
                 {
@@ -770,20 +770,20 @@ public class TutorialManager : MonoBehaviour
                         if (this.txtPointer == 0)
                         {
                             this.txtPointer = 1;
-                            Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", (object)3);
+                            Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("DisableButton", 3);
                         }
                         else
                         {
                             this.txtPointer = 0;
-                            Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("EnableButton", (object)3);
+                            Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("EnableButton", 3);
                         }
                     }
                     else
                     {
                         if (trigger == TUTO_TRIGGER.QUEST_START_PRESSED)
                         {
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
                             TutorialManager.scene = 2;
                             Singleton<NetManager>.Instance.tutorialStatus = 2;
                             this.phase = TUTO_PHASE.SECOND_BATTLE;
@@ -798,8 +798,8 @@ public class TutorialManager : MonoBehaviour
                 if (trigger == TUTO_TRIGGER.LOADING_OVER)
                 {
                     yield return null;
-                    Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                    Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                    Singleton<HudManager>.Instance.grid.Darken(true, null);
+                    Singleton<HudManager>.Instance.grid.Lock(true, null);
                     Singleton<HudManager>.Instance.grid.Reset();
                     ((PauseButton)Singleton<HudManager>.Instance.topGauge.FindChild("PauseButton").GetComponent("PauseButton")).Activate(false);
                     // The combo is preset to 1 with a full timer, so the opening of the second
@@ -813,8 +813,8 @@ public class TutorialManager : MonoBehaviour
                     if (trigger == TUTO_TRIGGER.GAME_ENTER_WAIT)
                     {
                         yield return new WaitForSeconds(0.5f);
-                        Singleton<HudManager>.Instance.grid.Darken(false, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Lock(false, (Array)null);
+                        Singleton<HudManager>.Instance.grid.Darken(false, null);
+                        Singleton<HudManager>.Instance.grid.Lock(false, null);
                         Singleton<HudManager>.Instance.grid.Reset();
                         this.txtPointer = 0;
                         MsgBox.CreateInstance(19, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
@@ -826,8 +826,8 @@ public class TutorialManager : MonoBehaviour
                             this.txtPointer++;
                             if (this.txtPointer == 1)
                             {
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
                                 MsgBox.CreateInstance(20, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
                             }
                             else
@@ -885,8 +885,8 @@ public class TutorialManager : MonoBehaviour
                             Singleton<ModalManager>.Instance.Execute((BUTTON_ACTION) 39);
                             StateRecorder.Clear();
                             this.phase = TUTO_PHASE.THIRD_BATTLE;
-                            Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                            Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                            Singleton<HudManager>.Instance.grid.Darken(true, null);
+                            Singleton<HudManager>.Instance.grid.Lock(true, null);
                             Singleton<HudManager>.Instance.grid.Reset();
                             this.txtPointer = 0;
                         }
@@ -907,8 +907,8 @@ public class TutorialManager : MonoBehaviour
                 if (trigger == TUTO_TRIGGER.LOADING_OVER)
                 {
                     yield return null;
-                    Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                    Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                    Singleton<HudManager>.Instance.grid.Darken(true, null);
+                    Singleton<HudManager>.Instance.grid.Lock(true, null);
                     Singleton<HudManager>.Instance.grid.Reset();
                     // Sets the enemy's attack counter for the third battle. The ENEMY_ATTACK step
                     // in that battle expects this counter.
@@ -921,8 +921,8 @@ public class TutorialManager : MonoBehaviour
                     if (trigger == TUTO_TRIGGER.GAME_ENTER_WAIT && this.txtPointer == 0)
                     {
                         yield return new WaitForSeconds(0.5f);
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
+                        Singleton<HudManager>.Instance.grid.Lock(true, null);
                         Singleton<HudManager>.Instance.grid.Reset();
                         TutorialManager.hold = true;
                         Singleton<HudManager>.Instance.grid.stackList[2].itemList[2].OnPress(true);
@@ -937,8 +937,8 @@ public class TutorialManager : MonoBehaviour
                         // Submits the selection built by the scripted presses, since hold is true
                         // and the presses alone do not attack.
                         Singleton<HudManager>.Instance.Submit();
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
+                        Singleton<HudManager>.Instance.grid.Lock(true, null);
                     }
                     else
                     {
@@ -975,8 +975,8 @@ public class TutorialManager : MonoBehaviour
                     this.txtPointer++;
                     if (this.txtPointer == 1)
                     {
-                        Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                        Singleton<HudManager>.Instance.grid.Lock(true, null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
                         MsgBox.CreateInstance(27, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
                     }
                     else
@@ -1043,8 +1043,8 @@ public class TutorialManager : MonoBehaviour
                                 TutorialManager.hold = false;
                                 this.phase = TUTO_PHASE.SUMMON;
                                 this.txtPointer = 0;
-                                Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
-                                Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                                Singleton<HudManager>.Instance.grid.Lock(true, null);
+                                Singleton<HudManager>.Instance.grid.Darken(true, null);
                                 yield break;
                             }
                         }
@@ -1056,19 +1056,19 @@ public class TutorialManager : MonoBehaviour
             {
                 if (trigger == TUTO_TRIGGER.ATTACK)
                 {
-                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                    Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
-                    Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                    if (this.arrow != null)
+                        UnityEngine.Object.Destroy(this.arrow.gameObject);
+                    Singleton<HudManager>.Instance.grid.Lock(true, null);
+                    Singleton<HudManager>.Instance.grid.Darken(true, null);
                 }
                 else
                 {
                     if (trigger == TUTO_TRIGGER.SPECIAL_WORD)
                     {
-                        if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                            UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                        Singleton<HudManager>.Instance.grid.Lock(true, (Array)null);
-                        Singleton<HudManager>.Instance.grid.Darken(true, (Array)null);
+                        if (this.arrow != null)
+                            UnityEngine.Object.Destroy(this.arrow.gameObject);
+                        Singleton<HudManager>.Instance.grid.Lock(true, null);
+                        Singleton<HudManager>.Instance.grid.Darken(true, null);
                         yield return new WaitForSeconds(0.5f);
                         MsgBox.CreateInstance(33, MESSAGE_TYPE.HINT_BOX, Vector2.zero);
                     }
@@ -1141,8 +1141,8 @@ public class TutorialManager : MonoBehaviour
                         {
                             if (trigger == TUTO_TRIGGER.SUMMON)
                             {
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
                                 // This 7 s wait allows for the summon sequence on screen before
                                 // the next box appears. hold is set only after the box is created.
                                 yield return new WaitForSeconds(7f);
@@ -1159,12 +1159,12 @@ public class TutorialManager : MonoBehaviour
                 // This is not an else branch, so MAP_LOADED hides the header even when it also
                 // opens the lesson below.
                 if (trigger == TUTO_TRIGGER.MAP_LOADED)
-                    Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", (object)false);
+                    Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", false);
                 // A straight run opens the lesson on EVOLUTION_OVER. A resumed session, where Init
                 // sets EVOLUTION with continuous false, opens it on MAP_LOADED instead.
                 if (this.continuous && trigger == TUTO_TRIGGER.EVOLUTION_OVER || !this.continuous && trigger == TUTO_TRIGGER.MAP_LOADED)
                 {
-                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", (object)false);
+                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", false);
                     this.evolution = false;
                     this.txtPointer = 0;
                     TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(0.05f)));
@@ -1187,12 +1187,12 @@ public class TutorialManager : MonoBehaviour
                         {
                             if (this.txtPointer == 2)
                             {
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
                                 MsgBox.Close();
-                                if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
-                                Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("EnableButton", (object)7);
+                                if (TutorialManager.chibi != null)
+                                    UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
+                                Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("EnableButton", 7);
                                 this.arrow = this.HintTap2Down(new Vector2(Utils.GetFrameX(0.0f), -Utils.GetY(0.2f)));
                             }
                         }
@@ -1203,19 +1203,19 @@ public class TutorialManager : MonoBehaviour
                         {
                             Singleton<ModalManager>.Instance.Execute((BUTTON_ACTION) 33);
                             yield return null;
-                            if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                            if (this.arrow != null)
+                                UnityEngine.Object.Destroy(this.arrow.gameObject);
                             MsgBox.Close();
-                            if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                            if (TutorialManager.chibi != null)
+                                UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                         }
                         else
                         {
                             if (trigger == TUTO_TRIGGER.GACHA_MENU_LOADED)
                             {
-                                Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", (object)6);
-                                Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", (object)6);
-                                Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", (object)7);
+                                Singleton<ModalManager>.Instance.window.BroadcastMessage("DisableButton", 6);
+                                Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", 6);
+                                Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", 7);
                                 yield return new WaitForSeconds(0.5f);
                                 TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(0.05f)));
                                 MsgBox.CreateInstance(169, MESSAGE_TYPE.BLACKBOARD_BOX, new Vector2(0.0f, Utils.GetY(0.25f)));
@@ -1225,8 +1225,8 @@ public class TutorialManager : MonoBehaviour
                             {
                                 if (trigger == TUTO_TRIGGER.GACHA_STARTED)
                                 {
-                                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                    if (this.arrow != null)
+                                        UnityEngine.Object.Destroy(this.arrow.gameObject);
                                     this.txtPointer = 0;
                                     TutorialManager.hold = false;
                                     this.phase = TUTO_PHASE.GACHA;
@@ -1241,15 +1241,15 @@ public class TutorialManager : MonoBehaviour
             {
                 if (trigger == TUTO_TRIGGER.GACHA_MENU_LOADED)
                 {
-                    Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", (object)6);
-                    Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", (object)7);
+                    Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", 6);
+                    Singleton<ModalManager>.Instance.textBgParent.BroadcastMessage("DisableButton", 7);
                 }
                 else
                 {
                     if (trigger == TUTO_TRIGGER.MAP_LOADED)
                     {
-                        Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", (object)false);
-                        Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", (object)false);
+                        Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", false);
+                        Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", false);
                     }
                     else
                     {
@@ -1262,10 +1262,10 @@ public class TutorialManager : MonoBehaviour
                         {
                             if (trigger == TUTO_TRIGGER.EVOLUTION_OVER)
                             {
-                                if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                    UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
-                                Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", (object)false);
-                                Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", (object)false);
+                                if (this.arrow != null)
+                                    UnityEngine.Object.Destroy(this.arrow.gameObject);
+                                Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", false);
+                                Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", false);
                                 TutorialManager.chibi = TutorialManager.HintSaki(new Vector2(Utils.GetFrameX(0.1f), Utils.GetY(0.05f)));
                                 this.arrow = this.HintNext(new Vector2(0.0f, Utils.GetY(0.1f)));
                                 MsgBox.CreateInstance(170, MESSAGE_TYPE.BLACKBOARD_BOX, new Vector2(0.0f, Utils.GetY(0.25f)));
@@ -1281,11 +1281,11 @@ public class TutorialManager : MonoBehaviour
                                     TutorialManager.scene = 99;
                                     ((PauseButton)Singleton<HudManager>.Instance.topGauge.FindChild("PauseButton").GetComponent("PauseButton")).Activate(true);
                                     Singleton<NetManager>.Instance.tutorialStatus = 99;
-                                    if ((UnityEngine.Object)this.arrow != (UnityEngine.Object)null)
-                                        UnityEngine.Object.Destroy((UnityEngine.Object)this.arrow.gameObject);
+                                    if (this.arrow != null)
+                                        UnityEngine.Object.Destroy(this.arrow.gameObject);
                                     MsgBox.Close();
-                                    if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-                                        UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+                                    if (TutorialManager.chibi != null)
+                                        UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
                                     // These values preselect the next stage for the map handler
                                     // before the submenu is hidden.
                                     MapHandler.selectedStage = "quest_1_1_2";
@@ -1295,10 +1295,10 @@ public class TutorialManager : MonoBehaviour
                                     MapHandler.selectedAreaId = 0;
                                     Singleton<HudManager>.Instance.callbackOnFocus = (HUD_CALLBACK) 10;
                                     Singleton<HudManager>.Instance.HideSubMenu(0);
-                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", (object)true);
-                                    Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", (object)true);
-                                    Singleton<HudManager>.Instance.grid.Lock(false, (Array)null);
-                                    Singleton<HudManager>.Instance.grid.Darken(false, (Array)null);
+                                    Singleton<HudManager>.Instance.menuRoot.BroadcastMessage("SetAvailable", true);
+                                    Singleton<ModalManager>.Instance.headerParent.BroadcastMessage("SetAvailable", true);
+                                    Singleton<HudManager>.Instance.grid.Lock(false, null);
+                                    Singleton<HudManager>.Instance.grid.Darken(false, null);
                                     // Unload destroys this GameObject, so this coroutine must not
                                     // touch instance members afterwards.
                                     TutorialManager.Unload();
@@ -1320,13 +1320,9 @@ public class TutorialManager : MonoBehaviour
         transform.localScale = transform.localScale * 1.5f;
         Quaternion local = transform.localRotation;
         Vector3 euler = local.eulerAngles;
-        Vector3 eulerAngles;
-        float z;
-        euler.z = z = angle;
-        eulerAngles = euler;
-        local.eulerAngles = eulerAngles;
-        Quaternion localRotation;
-        transform.localRotation = localRotation = local;
+        euler.z = angle;
+        local.eulerAngles = euler;
+        transform.localRotation = local;
         return transform;
     }
     
@@ -1367,14 +1363,11 @@ public class TutorialManager : MonoBehaviour
     
     public virtual Transform HintTap2(Vector2 pos)
     {
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintTap", (Transform) Singleton<ModalManager>.Instance.textParent[0], (Vector3) pos);
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintTap", Singleton<ModalManager>.Instance.textParent[0], (Vector3) pos);
         // A local z of -0.8 places this hint in front of the modal text layer.
-        float num1 = -0.8f;
         Vector3 localPosition = transform.localPosition;
-        float num2;
-        localPosition.z =  num2 = num1;
-        Vector3 vector3;
-        transform.localPosition = vector3 = localPosition;
+        localPosition.z = -0.8f;
+        transform.localPosition = localPosition;
         transform.localScale = Vector3.one * Utils.SCREEN_RATIO();
         return transform;
     }
@@ -1388,27 +1381,24 @@ public class TutorialManager : MonoBehaviour
     
     public virtual Transform HintTap2Down(Vector2 pos)
     {
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintTapDown", (Transform)Singleton<ModalManager>.Instance.textParent[0], (Vector3)pos);
-        float num1 = -0.8f;
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintTapDown", Singleton<ModalManager>.Instance.textParent[0], (Vector3)pos);
         Vector3 localPosition = transform.localPosition;
-        float num2;
-        localPosition.z =  num2 = num1;
-        Vector3 vector3;
-        transform.localPosition = vector3 = localPosition;
+        localPosition.z = -0.8f;
+        transform.localPosition = localPosition;
         transform.localScale = Vector3.one * Utils.SCREEN_RATIO();
         return transform;
     }
     
     public virtual Transform HintHere(Vector2 pos)
     {
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintHere", (Transform)Singleton<ModalManager>.Instance.textParent[0], (Vector3)pos);
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintHere", Singleton<ModalManager>.Instance.textParent[0], (Vector3)pos);
         transform.localScale = Vector3.one * Utils.SCREEN_RATIO();
         return transform;
     }
     
     public virtual Transform HintHereUp(Vector2 pos)
     {
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintHereUp", (Transform)Singleton<ModalManager>.Instance.textParent[0], (Vector3)pos);
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintHereUp", Singleton<ModalManager>.Instance.textParent[0], (Vector3)pos);
         transform.localScale = Vector3.one * Utils.SCREEN_RATIO();
         return transform;
     }
@@ -1418,7 +1408,7 @@ public class TutorialManager : MonoBehaviour
         // The guide is created at z -0.13 and at 0.8 times the screen ratio in size. The only
         // guide reference is the static chibi, so creating a new one before destroying the old
         // leaves the old one unreferenced.
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintSaki", (Transform) Singleton<ModalManager>.Instance.textParent[0], new Vector3(pos.x, pos.y, -0.13f));
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintSaki", Singleton<ModalManager>.Instance.textParent[0], new Vector3(pos.x, pos.y, -0.13f));
         transform.localScale = Vector3.one * 0.8f * Utils.SCREEN_RATIO();
         return transform;
     }
@@ -1426,21 +1416,21 @@ public class TutorialManager : MonoBehaviour
     public static Transform HintSaki2(Vector2 pos)
     {
         // Same as HintSaki, but placed under the second text layer.
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintSaki", (Transform)Singleton<ModalManager>.Instance.textParent[1], new Vector3(pos.x, pos.y, -0.13f));
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintSaki", Singleton<ModalManager>.Instance.textParent[1], new Vector3(pos.x, pos.y, -0.13f));
         transform.localScale = Vector3.one * 0.8f * Utils.SCREEN_RATIO();
         return transform;
     }
     
     public virtual Transform HintNext(Vector2 pos)
     {
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintNext", (Transform)Singleton<ModalManager>.Instance.textParent[1], new Vector3(pos.x, pos.y, -0.13f));
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintNext", Singleton<ModalManager>.Instance.textParent[1], new Vector3(pos.x, pos.y, -0.13f));
         transform.localScale = Vector3.one * Utils.SCREEN_RATIO();
         return transform;
     }
     
     public virtual Transform HintGacha(Vector2 pos)
     {
-        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintGacha", (Transform)Singleton<ModalManager>.Instance.textParent[1], new Vector3(pos.x, pos.y, -0.13f));
+        Transform transform = Singleton<PrefabPool>.Instance.AddTo("HintGacha", Singleton<ModalManager>.Instance.textParent[1], new Vector3(pos.x, pos.y, -0.13f));
         transform.localScale = Vector3.one * Utils.SCREEN_RATIO();
         return transform;
     }
@@ -1463,7 +1453,7 @@ public class TutorialManager : MonoBehaviour
         TutorialManager.hold = false;
         TutorialManager.cancel = false;
         TutorialManager.itemLock = false;
-        UnityEngine.Object.Destroy((UnityEngine.Object)this.gameObject);
+        UnityEngine.Object.Destroy(this.gameObject);
     }
     
     /// <summary>
@@ -1507,8 +1497,8 @@ public class TutorialManager : MonoBehaviour
         if (TutorialManager.scene == 0)
         {
             string text = Text.Fetch(0);
-            for (int i = 0; i < ((string) text).Length; i++)
-                (TutorialManager.fixedWords).Add((object) ((string) text)[i]);
+            for (int i = 0; i < text.Length; i++)
+                TutorialManager.fixedWords.Add(text[i]);
         }
         else
         {
@@ -1517,8 +1507,8 @@ public class TutorialManager : MonoBehaviour
             if (TutorialManager.scene == 2 && (int)TutorialManager.instance.phase >= 13)
             {
                 string text = Text.Fetch(1);
-                for (int i = 0; i < ((string)text).Length; i++)
-                    (TutorialManager.fixedWords).Add((object)((string)text)[i]);
+                for (int i = 0; i < text.Length; i++)
+                    TutorialManager.fixedWords.Add(text[i]);
             }
         }
     }
@@ -1541,7 +1531,7 @@ public class TutorialManager : MonoBehaviour
     {
         if (!TutorialManager.activated)
             return;
-        TutorialManager.instance.triggers.Add((object) trig);
+        TutorialManager.instance.triggers.Add(trig);
         TutorialManager.instance.exec = true;
         TutorialManager.instance.param = param;
     }
@@ -1631,7 +1621,6 @@ public class TutorialManager : MonoBehaviour
     
     public static bool MultipleAttackAvailable()
     {
-        string str = string.Empty;
         int num;
         if (!TutorialManager.activated)
             num = 1;
@@ -1877,8 +1866,8 @@ public class TutorialManager : MonoBehaviour
     
     public static void ClearSubTutorial()
     {
-        if ((UnityEngine.Object)TutorialManager.chibi != (UnityEngine.Object)null)
-            UnityEngine.Object.Destroy((UnityEngine.Object)TutorialManager.chibi.gameObject);
+        if (TutorialManager.chibi != null)
+            UnityEngine.Object.Destroy(TutorialManager.chibi.gameObject);
         MsgBox.Close();
     }
     

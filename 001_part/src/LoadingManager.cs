@@ -4,7 +4,7 @@ using UnityEngine;
 public class LoadingManager : Singleton<LoadingManager> {
 
 	public virtual void Init() {
-		loader = (DataLoader)((Component)this).GetComponent("DataLoader");
+		loader = (DataLoader)GetComponent("DataLoader");
 		hud = Singleton<HudManager>.Instance;
 		manager = Singleton<Manager>.Instance;
 	}
@@ -154,7 +154,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		loader.ClosePackage();
 		yield return null;
 		hud.ShowSplash();
-		((UIPanel)((Component)GameObject.Find("HeadPanel").GetComponent("UIPanel"))).alpha = 1;
+		((UIPanel)GameObject.Find("HeadPanel").GetComponent("UIPanel")).alpha = 1;
 		Vector3 cloudsPos = GameObject.Find("Clouds").transform.localPosition;
 		cloudsPos.x = 0;
 		GameObject.Find("Clouds").transform.localPosition = cloudsPos;
@@ -245,10 +245,10 @@ public class LoadingManager : Singleton<LoadingManager> {
 		// Only one unit visual exists at a time. The previous one is destroyed before it is
 		// replaced.
 		if (hud.unitVisual) Object.Destroy(hud.unitVisual.gameObject);
-		hud.unitVisual = (Transform)Instantiate((Object)loader.LoadData(prefab) as Transform);
+		hud.unitVisual = (Transform)Instantiate(loader.LoadData(prefab) as Transform);
 		hud.unitVisual.parent = manager.gameRoot;
 		// Spirit avatars (type 3) are shown static with their Animator off.
-		if (type == 3) ((Animator)((Component)hud.unitVisual.GetComponent("Animator"))).enabled = false;
+		if (type == 3) ((Animator)hud.unitVisual.GetComponent("Animator")).enabled = false;
 		hud.unitVisual.SendMessage("SetLayer", 9);
 		loader.ClosePackage();
 		// The caller is told the load finished; callers without LoadingOver are ignored.
@@ -275,14 +275,14 @@ public class LoadingManager : Singleton<LoadingManager> {
 		prefab3 = Singleton<NetManager>.Instance.db.units()[(int)Singleton<NetManager>.Instance.db.sets()[id].weapon_unit_id].prefab;
 		yield return StartCoroutine(loader.RetrieveData(prefab1));
 		// Spawned models are hidden while later packages download, so half-built sets never show.
-		manager.chara = (CharaController)((object)manager.SpawnCharacter(prefab1, true));
-		((Component)manager.chara).gameObject.SetActive(false);
+		manager.chara = (CharaController)manager.SpawnCharacter(prefab1, true);
+		manager.chara.gameObject.SetActive(false);
 		yield return StartCoroutine(loader.RetrieveData(prefab2));
-		manager.spirit = (SpiritController)((object)manager.SpawnSpirit(prefab2));
-		((Component)manager.spirit).gameObject.SetActive(false);
+		manager.spirit = (SpiritController)manager.SpawnSpirit(prefab2);
+		manager.spirit.gameObject.SetActive(false);
 		yield return StartCoroutine(loader.RetrieveData(prefab3));
-		((Component)manager.chara).gameObject.SetActive(true);
-		((Component)manager.spirit).gameObject.SetActive(true);
+		manager.chara.gameObject.SetActive(true);
+		manager.spirit.gameObject.SetActive(true);
 		manager.chara.SetWeapon(prefab3);
 		float yPos = 0;
 		Vector3 pos;
@@ -291,32 +291,32 @@ public class LoadingManager : Singleton<LoadingManager> {
 				
 			// The character sits at x 1.3 and the spirit at x 2.3, both at the height of the
 			// on-screen hotspot (0 when there is none).
-			pos = ((Component)manager.chara).transform.localPosition; pos.x = 1.3F; ((Component)manager.chara).transform.localPosition = pos;
-			pos = ((Component)manager.chara).transform.localPosition; pos.y = yPos; ((Component)manager.chara).transform.localPosition = pos;
+			pos = manager.chara.transform.localPosition; pos.x = 1.3F; manager.chara.transform.localPosition = pos;
+			pos = manager.chara.transform.localPosition; pos.y = yPos; manager.chara.transform.localPosition = pos;
 				
-			pos = ((Component)manager.spirit).transform.localPosition; pos.x = 2.3F; ((Component)manager.spirit).transform.localPosition = pos;
-			pos = ((Component)manager.spirit).transform.localPosition; pos.y = yPos; ((Component)manager.spirit).transform.localPosition = pos;
+			pos = manager.spirit.transform.localPosition; pos.x = 2.3F; manager.spirit.transform.localPosition = pos;
+			pos = manager.spirit.transform.localPosition; pos.y = yPos; manager.spirit.transform.localPosition = pos;
 				
-			((Component)manager.chara).transform.localScale = 1.5F * Vector3.one * Utils.DESIGN_RATIO();
-			((Component)manager.spirit).transform.localScale = 1.5F * Vector3.one * Utils.DESIGN_RATIO();
+			manager.chara.transform.localScale = 1.5F * Vector3.one * Utils.DESIGN_RATIO();
+			manager.spirit.transform.localScale = 1.5F * Vector3.one * Utils.DESIGN_RATIO();
 			manager.chara.SetLayer(9);
 			manager.spirit.SetLayer(9);
 		} else if (loadingType == CHARASET_LOADING_TYPE.EQUIP_MENU) {
 			if (EquipMenu.HotSpot != null) yPos = Utils.HUDToWorld(EquipMenu.HotSpot, GameObject.Find("Summon Camera").camera).y;
 				
-			pos = ((Component)manager.chara).gameObject.transform.localPosition; pos.y = yPos; ((Component)manager.chara).gameObject.transform.localPosition = pos;
-			pos = ((Component)manager.spirit).gameObject.transform.localPosition; pos.y = yPos; ((Component)manager.spirit).gameObject.transform.localPosition = pos;
+			pos = manager.chara.gameObject.transform.localPosition; pos.y = yPos; manager.chara.gameObject.transform.localPosition = pos;
+			pos = manager.spirit.gameObject.transform.localPosition; pos.y = yPos; manager.spirit.gameObject.transform.localPosition = pos;
 				
-			pos = ((Component)manager.chara).gameObject.transform.localPosition; pos.x = 1.3F; ((Component)manager.chara).gameObject.transform.localPosition = pos;
-			pos = ((Component)manager.spirit).gameObject.transform.localPosition; pos.x = 2.3F; ((Component)manager.spirit).gameObject.transform.localPosition = pos;
+			pos = manager.chara.gameObject.transform.localPosition; pos.x = 1.3F; manager.chara.gameObject.transform.localPosition = pos;
+			pos = manager.spirit.gameObject.transform.localPosition; pos.x = 2.3F; manager.spirit.gameObject.transform.localPosition = pos;
 
-			((Component)manager.chara).gameObject.transform.localScale = 1.4F * Vector3.one * Utils.DESIGN_RATIO();
-			((Component)manager.spirit).gameObject.transform.localScale = 1.4F * Vector3.one * Utils.DESIGN_RATIO();
+			manager.chara.gameObject.transform.localScale = 1.4F * Vector3.one * Utils.DESIGN_RATIO();
+			manager.spirit.gameObject.transform.localScale = 1.4F * Vector3.one * Utils.DESIGN_RATIO();
 			manager.chara.SetLayer(9);
 			manager.spirit.SetLayer(9);
 		}
-		((Component)manager.chara).gameObject.SetActive(displayAfterLoad);
-		((Component)manager.spirit).gameObject.SetActive(displayAfterLoad);
+		manager.chara.gameObject.SetActive(displayAfterLoad);
+		manager.spirit.gameObject.SetActive(displayAfterLoad);
 
 		manager.chara.Preload();
 		manager.chara.Init();
@@ -330,7 +330,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	public virtual System.Collections.IEnumerator SceneLoading() {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.GAME));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.GAME));
-		((Component)hud.hudParent).gameObject.SetActive(true);
+		hud.hudParent.gameObject.SetActive(true);
 		// A fresh battle clears the drop counts. A resumed one keeps them and marks the wave as
 		// dropped only if a treasure was saved.
 		if (!StateRecorder.ReloadNeeded()) {
@@ -348,7 +348,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		((ItemList)Object.FindObjectOfType(typeof(ItemList))).Init();
 		Transform parent = hud.topGauge.FindChild("Drops");
 		// The Drops children alternate, and the count labels are at odd indexes 1, 3 and 5.
-		for (int i = 0; i < 3; i++)((UILabel)((Component)parent.GetChild(i * 2 + 1)).GetComponent("UILabel")).text = string.Empty + hud.dropCount[i];
+		for (int i = 0; i < 3; i++)((UILabel)parent.GetChild(i * 2 + 1).GetComponent("UILabel")).text = string.Empty + hud.dropCount[i];
 		Singleton<SoundManager>.Instance.PlayBGM("Battle");
 		hud.QuickShow();
 		// The background is loaded only if none exists yet, so Stage data from BackgroundLoading
@@ -363,8 +363,8 @@ public class LoadingManager : Singleton<LoadingManager> {
 		// displayed.
 		if (manager.chara == null) yield return StartCoroutine(CharaSetLoading(CHARASET_LOADING_TYPE.SCENE_LOADING, true));
 		else {
-			((Component)Singleton<Manager>.Instance.chara).gameObject.SetActive(true);
-			((Component)Singleton<Manager>.Instance.spirit).gameObject.SetActive(true);
+			Singleton<Manager>.Instance.chara.gameObject.SetActive(true);
+			Singleton<Manager>.Instance.spirit.gameObject.SetActive(true);
 		}
 		// A friend without a prefab, null or empty, is replaced by the tutorial default, so a
 		// friend spirit is always spawned.
@@ -373,7 +373,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 			Singleton<NetManager>.Instance.friendData = TutorialManager.GetDefaultFriend();
 		}
 		yield return StartCoroutine(loader.RetrieveData(Singleton<NetManager>.Instance.friendData.prefab));
-		manager.friendSpirit = (SpiritController)((object)manager.SpawnSpirit(Singleton<NetManager>.Instance.friendData.prefab));
+		manager.friendSpirit = (SpiritController)manager.SpawnSpirit(Singleton<NetManager>.Instance.friendData.prefab);
 		manager.friendSpirit.friend = true;
 		yield return StartCoroutine(manager.spirit.LoadAvatar());
 		yield return StartCoroutine(manager.friendSpirit.LoadAvatar());
@@ -381,11 +381,11 @@ public class LoadingManager : Singleton<LoadingManager> {
 		// them.
 		manager.skillData.Execute(manager.chara.skill, SKILL_EXECUTE_FILTERS.LEVEL, Singleton<Manager>.Instance.chara.skillLevel);
 		manager.chara.SaveSkillDefault();
-		((Component)Singleton<HudManager>.Instance.summonButton.parent).BroadcastMessage("SetSummonIcon");
+		Singleton<HudManager>.Instance.summonButton.parent.BroadcastMessage("SetSummonIcon");
 		yield return StartCoroutine(Singleton<EffectManager>.Instance.LoadEffects());
-		((Behaviour)manager.chara).enabled = true;
-		((Behaviour)manager.spirit).enabled = true;
-		((Behaviour)manager.friendSpirit).enabled = true;
+		manager.chara.enabled = true;
+		manager.spirit.enabled = true;
+		manager.friendSpirit.enabled = true;
 		// The tutorial's table also holds the quests' own hints (PreBattleTutorial), so every battle
 		// loads it.
 		yield return StartCoroutine(loader.RetrieveData("tutorial"));
@@ -416,8 +416,8 @@ public class LoadingManager : Singleton<LoadingManager> {
 				Singleton<TimeManager>.Instance.StartTimer();
 			}
 			if (StateRecorder.treasure != null)
-				((Component)Singleton<PrefabPool>.Instance.AddTo("Treasure", manager.gameRoot,
-					(Vector3)Vector2.one, (Vector3)StateRecorder.treasurePos)).SendMessage("Init", StateRecorder.treasure);
+				Singleton<PrefabPool>.Instance.AddTo("Treasure", manager.gameRoot,
+					(Vector3)Vector2.one, (Vector3)StateRecorder.treasurePos).SendMessage("Init", StateRecorder.treasure);
 			hud.SetState(HUD_STATE.IN_GAME);
 			hud.started = true;
 			UICamera.stickyPress = false;
@@ -448,18 +448,18 @@ public class LoadingManager : Singleton<LoadingManager> {
 		N_Present.overlimitConvertedLength = 0; N_Present.overData = null;
 		Application.targetFrameRate = (int)Utils.MENU_FPS;
 		Colorizer.boss = false;
-		((Component)hud.summonButton.parent).BroadcastMessage("AllReset");
+		hud.summonButton.parent.BroadcastMessage("AllReset");
 		Transform parent = Singleton<HudManager>.Instance.topGauge.FindChild("Drops");
 		if (parent != null) {
 			for (int i = 0; i < parent.childCount; i++) {
 				// Every Drops child with a label is set to "0", including non-count labels.
-				if (((UILabel)((Component)parent.GetChild(i)).GetComponent("UILabel")) != null) ((UILabel)((Component)parent.GetChild(i)).GetComponent("UILabel")).text = "0";
+				if (((UILabel)parent.GetChild(i).GetComponent("UILabel")) != null) ((UILabel)parent.GetChild(i).GetComponent("UILabel")).text = "0";
 			}
 		}
-		((Component)Camera.main).SendMessage("ResetFocus");
+		Camera.main.SendMessage("ResetFocus");
 		if (hud.msgBox != null) Object.Destroy(hud.msgBox.gameObject);
 		if (hud.targetDisplay != null) Object.Destroy(hud.targetDisplay.gameObject);
-		((Component)manager.gameRoot).BroadcastMessage("CleanTreasure", SendMessageOptions.DontRequireReceiver);
+		manager.gameRoot.BroadcastMessage("CleanTreasure", SendMessageOptions.DontRequireReceiver);
 		EnemyController.lockExperience = false;
 		// The selected set falls back to the account's current set after every battle.
 		hud.selectedSet = Singleton<NetManager>.Instance.db.status().current_set;
@@ -476,8 +476,8 @@ public class LoadingManager : Singleton<LoadingManager> {
 		yield return StartCoroutine(Singleton<PrefabPool>.Instance.Load(POOLS.STORY));
 		yield return StartCoroutine(Singleton<SoundManager>.Instance.Load(POOLS.STORY));
 		hud.HideSplash();
-		((Component)hud.hudParent).gameObject.SetActive(false);
-		((Component)hud.storyParent).gameObject.SetActive(true);
+		hud.hudParent.gameObject.SetActive(false);
+		hud.storyParent.gameObject.SetActive(true);
 		yield return StartCoroutine(loader.RetrieveData(StoryManager.storyName + "_script"));
 		TextAsset ta = loader.LoadData(StoryManager.storyName + "_script") as TextAsset;
 		// The script starts with two strings: the text file name, then the background name. The
@@ -519,7 +519,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		// The background is removed only when a story was played from the story menu; otherwise
 		// the background stays.
 		if (StoryMenu.isPlayStory) manager.DeleteBackground();
-		((Component)hud.storyParent).gameObject.SetActive(false);
+		hud.storyParent.gameObject.SetActive(false);
 		hud.openFactor = 0;
 		manager.started = false;
 	}
@@ -538,7 +538,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 		// The drawn unit stays hidden until the gacha sequence shows it.
 		hud.unitVisual.gameObject.SetActive(false);
 		Singleton<GachaManager>.Instance.Load();
-		((Component)hud.gachaParent).gameObject.SetActive(true);
+		hud.gachaParent.gameObject.SetActive(true);
 		StartCoroutine(Singleton<GachaManager>.Instance.Next());
 		hud.SetState(HUD_STATE.GACHA);
 		manager.SetState(GAME_STATE.GACHA);
@@ -546,7 +546,7 @@ public class LoadingManager : Singleton<LoadingManager> {
 	}
 
 	public virtual void GachaUnloading() {
-		((Component)hud.gachaParent).gameObject.SetActive(false);
+		hud.gachaParent.gameObject.SetActive(false);
 		Singleton<GachaManager>.Instance.Clear();
 	}
 

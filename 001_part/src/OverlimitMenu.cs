@@ -37,17 +37,17 @@ public class OverlimitMenu : MonoBehaviour
 	{
 		if (unlock && AutoFilter.pressed)
 		{
-			if ((UnityEngine.Object)content != (UnityEngine.Object)null)
+			if (content != null)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)((Component)content).gameObject);
+				UnityEngine.Object.Destroy(content.gameObject);
 			}
-			if ((UnityEngine.Object)Singleton<HudManager>.Instance.unitVisual != (UnityEngine.Object)null)
+			if (Singleton<HudManager>.Instance.unitVisual != null)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)((Component)Singleton<HudManager>.Instance.unitVisual).gameObject);
+				UnityEngine.Object.Destroy(Singleton<HudManager>.Instance.unitVisual.gameObject);
 			}
-			if ((UnityEngine.Object)effect != (UnityEngine.Object)null)
+			if (effect != null)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)((Component)effect).gameObject);
+				UnityEngine.Object.Destroy(effect.gameObject);
 			}
 			Singleton<HudManager>.Instance.callbackOnFocus = HUD_CALLBACK.COMMAND_IDLE;
 			Singleton<ModalManager>.Instance.Hide();
@@ -73,11 +73,11 @@ public class OverlimitMenu : MonoBehaviour
 	public virtual void LoadingOver()
 	{
 		effect = Singleton<PrefabPool>.Instance.AddTo("OverlimitEffect", Singleton<Manager>.Instance.gameRoot);
-		Component[] componentsInChildren = ((Component)effect).GetComponentsInChildren(typeof(ParticleSystem));
+		Component[] componentsInChildren = effect.GetComponentsInChildren(typeof(ParticleSystem));
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
 			ParticleSystem particleSystem = (ParticleSystem)componentsInChildren[i];
-			((Component)particleSystem).renderer.sortingLayerName = "EFFECT";
+			particleSystem.renderer.sortingLayerName = "EFFECT";
 		}
 		StartCoroutine_Auto(Animate());
 	}
@@ -89,11 +89,11 @@ public class OverlimitMenu : MonoBehaviour
 	public virtual IEnumerator Animate()
 	{
 		timer = 1f;
-		yield return (object)new WaitForSeconds(2.9f);
+		yield return new WaitForSeconds(2.9f);
 		Singleton<HudManager>.Instance.foregroundFilter.Reset();
 		Singleton<HudManager>.Instance.foregroundFilter.FadeInOut(0.2f, -1);
-		yield return (object)new WaitForSeconds(0.2f);
-		((Component)sub).BroadcastMessage("StartSequence", (object)0);
+		yield return new WaitForSeconds(0.2f);
+		sub.BroadcastMessage("StartSequence", (object)0);
 	}
 
 	public virtual void Main()

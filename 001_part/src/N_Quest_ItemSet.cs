@@ -47,20 +47,18 @@ public class N_Quest_ItemSet : MonoBehaviour
 		var length = array.Length;
 		while (i < length)
 		{
-			Transform transform;
-			transform = array[i];
+			Transform transform = array[i];
 			var num2 = Settings.itemSlot[num - 1];
-			var num3 = num2;
 			// An item id of 0 means an empty slot, so its whole parent entry is hidden.
-			if (num3 == 0)
+			if (num2 == 0)
 			{
-				((Component)transform.parent).gameObject.SetActive(false);
+				transform.parent.gameObject.SetActive(false);
 			}
 			else
 			{
-				((GenericButton)((Component)transform).GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, num);
-				((UISprite)((Component)transform.FindChild("0_Item")).GetComponent("UISprite")).spriteName = RuntimeServices.op_Addition("quest_item_", num2);
-				((UILabel)((Component)transform.parent.FindChild("3_price").FindChild("6_lbl_price")).GetComponent("UILabel")).text = RuntimeServices.op_Addition(Singleton<NetManager>.Instance.db.items()[(int)num2 - 1].price, string.Empty);
+				((GenericButton)transform.GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, num);
+				((UISprite)transform.FindChild("0_Item").GetComponent("UISprite")).spriteName = RuntimeServices.op_Addition("quest_item_", num2);
+				((UILabel)transform.parent.FindChild("3_price").FindChild("6_lbl_price").GetComponent("UILabel")).text = RuntimeServices.op_Addition(Singleton<NetManager>.Instance.db.items()[(int)num2 - 1].price, string.Empty);
 			}
 			num = num + 1;
 			i = i + 1;
@@ -122,13 +120,13 @@ public class N_Quest_ItemSet : MonoBehaviour
 			// costing 250 is refused and the shortage window opens.
 			if (Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].price <= money - spendingMoney)
 			{
-				((GenericButton)((Component)buttons[id - 1]).GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, -id);
+				((GenericButton)buttons[id - 1].GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, -id);
 				spendingMoney += Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].price;
 				// The header shows the pending cost while items are selected.
 				Header.temporaryCost = spendingMoney;
 				selection.Add(Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].id);
 				buttons[id - 1].FindChild("7_img_set").gameObject.SetActive(true);
-				((UISprite)((Component)buttons[id - 1].FindChild("0_Item")).GetComponent("UISprite")).color = new Color(0.6f, 0.6f, 0.6f);
+				((UISprite)buttons[id - 1].FindChild("0_Item").GetComponent("UISprite")).color = new Color(0.6f, 0.6f, 0.6f);
 				lbl_selected.text = Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].description;
 				Singleton<SoundManager>.Instance.PlayButton(5);
 			}
@@ -139,13 +137,13 @@ public class N_Quest_ItemSet : MonoBehaviour
 		}
 		else
 		{
-			((GenericButton)((Component)buttons[id - 1]).GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, id);
+			((GenericButton)buttons[id - 1].GetComponent("GenericButton")).customMessage = RuntimeServices.op_Addition(string.Empty, id);
 			spendingMoney -= Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].price;
 			Header.temporaryCost = spendingMoney;
 			// Removing by id drops the matching entry from the selection.
 			selection.Remove(Singleton<NetManager>.Instance.db.items()[(int)Settings.itemSlot[id - 1] - 1].id);
 			buttons[id - 1].FindChild("7_img_set").gameObject.SetActive(false);
-			((UISprite)((Component)buttons[id - 1].FindChild("0_Item")).GetComponent("UISprite")).color = Color.white;
+			((UISprite)buttons[id - 1].FindChild("0_Item").GetComponent("UISprite")).color = Color.white;
 			lbl_selected.text = string.Empty;
 			Singleton<SoundManager>.Instance.PlayButton(3);
 		}

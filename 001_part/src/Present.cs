@@ -90,7 +90,7 @@ public class Present : MonoBehaviour
 			num /= 10;
 		}
 		string text;
-		for (text = RuntimeServices.op_Addition(string.Empty, (object)index); text.Length < num2; text = RuntimeServices.op_Addition("0", text))
+		for (text = RuntimeServices.op_Addition(string.Empty, (object)index); text.Length < num2; text = "0" + text)
 		{
 		}
 		return text;
@@ -139,8 +139,8 @@ public class Present : MonoBehaviour
 		{
 			list = new Hashtable();
 		}
-		int num = ((System.Array)data.presents).Length;
-		for (int i = 0; i < num; i++)
+		int count = data.presents.Length;
+		for (int i = 0; i < count; i++)
 		{
 			int type = data.presents[i].type;
 			int content_id = data.presents[i].content_id;
@@ -148,52 +148,47 @@ public class Present : MonoBehaviour
 			string name = data.presents[i].name;
 			if (type == 0)
 			{
-				countLbl.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("x", (object)content_amount), "個");
-				((Component)iconChar).gameObject.SetActive(false);
-				((Component)iconSpr).gameObject.SetActive(true);
+				countLbl.text = RuntimeServices.op_Addition("x", (object)content_amount) + "個";
+				iconChar.gameObject.SetActive(false);
+				iconSpr.gameObject.SetActive(true);
 				iconSpr.spriteName = RuntimeServices.op_Addition("item-", (object)content_id);
 			}
 			else if (type == 1)
 			{
-				countLbl.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, (object)content_amount), "銭");
-				((Component)iconChar).gameObject.SetActive(false);
-				((Component)iconSpr).gameObject.SetActive(true);
+				countLbl.text = RuntimeServices.op_Addition(string.Empty, (object)content_amount) + "銭";
+				iconChar.gameObject.SetActive(false);
+				iconSpr.gameObject.SetActive(true);
 				iconSpr.spriteName = "money";
 			}
 			else if (type == 2)
 			{
 				countLbl.text = RuntimeServices.op_Addition("x", (object)content_amount);
-				((Component)iconSpr).gameObject.SetActive(false);
-				((Component)iconChar).gameObject.SetActive(true);
+				iconSpr.gameObject.SetActive(false);
+				iconChar.gameObject.SetActive(true);
 				iconChar.spriteName = RuntimeServices.op_Addition(string.Empty, (object)content_id);
 			}
 			nameLbl.text = GetName(i);
 			iconSpr.MakePixelPerfect();
-			((Component)iconSpr).transform.localScale = ((Component)iconSpr).transform.localScale * 0.45f;
-			float num2 = -0.03f;
-			Vector3 localPosition = ((Component)iconSpr).transform.localPosition;
-			float z = localPosition.z = num2;
-			Vector3 vector = localPosition;
-			((Component)iconSpr).transform.localPosition = vector;
+			iconSpr.transform.localScale = iconSpr.transform.localScale * 0.45f;
+			Vector3 localPosition = iconSpr.transform.localPosition;
+			localPosition.z = -0.03f;
+			iconSpr.transform.localPosition = localPosition;
 			message.customMessage = RuntimeServices.op_Addition(string.Empty, (object)data.presents[i].id);
 			reasonLbl.text = data.presents[i].message;
-			Transform transform;
-			Transform val = transform = (Transform)UnityEngine.Object.Instantiate((UnityEngine.Object)template);
-			val.parent = ((Component)content).transform;
-			((UnityEngine.Object)val).name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(FormatName(i, num), "_"), ((UnityEngine.Object)val).name);
-			val.localScale = Vector3.one;
-			float num3 = -0.1f;
-			Vector3 localPosition2 = val.localPosition;
-			float z2 = localPosition2.z = num3;
-			Vector3 vector2 = localPosition2;
-			val.localPosition = vector2;
-			((Component)val).gameObject.SetActive(true);
+			Transform row = (Transform)UnityEngine.Object.Instantiate(template);
+			row.parent = content.transform;
+			row.name = FormatName(i, count) + "_" + row.name;
+			row.localScale = Vector3.one;
+			Vector3 localPosition2 = row.localPosition;
+			localPosition2.z = -0.1f;
+			row.localPosition = localPosition2;
+			row.gameObject.SetActive(true);
 			ReadyToResultList(type, content_id, name, content_amount);
 			// Keyed by present id so Accept can find the row to remove.
-			list.Add((object)data.presents[i].id, (object)val);
+			list.Add(data.presents[i].id, row);
 		}
-		((Component)((Component)content).transform).BroadcastMessage("SetID", (object)ModalManager.layer, SendMessageOptions.DontRequireReceiver);
-		((UITable)content).Reposition();
+		content.transform.BroadcastMessage("SetID", ModalManager.layer, SendMessageOptions.DontRequireReceiver);
+		content.Reposition();
 	}
 
 	/// <summary>
@@ -215,9 +210,9 @@ public class Present : MonoBehaviour
 		{
 			pName2 = pName;
 		}
-		if (getItemList.ContainsKey((object)pName2))
+		if (getItemList.ContainsKey(pName2))
 		{
-			object obj = getItemList[(object)pName2];
+			object obj = getItemList[pName2];
 			if (!(obj is Hashtable))
 			{
 				obj = RuntimeServices.Coerce(obj, typeof(Hashtable));
@@ -225,31 +220,31 @@ public class Present : MonoBehaviour
 			Hashtable obj2 = (Hashtable)obj;
 			int num = RuntimeServices.UnboxInt32(obj2[(object)"amount"]);
 			num += pAmount;
-			obj2.Remove((object)"amount");
-			obj2.Add((object)"amount", (object)num);
-			getItemList.Remove((object)pName2);
-			getItemList.Add((object)pName2, (object)obj2);
+			obj2.Remove("amount");
+			obj2.Add("amount", num);
+			getItemList.Remove(pName2);
+			getItemList.Add(pName2, obj2);
 		}
 		else
 		{
 			Hashtable hashtable = new Hashtable();
-			hashtable.Add((object)"amount", (object)pAmount);
+			hashtable.Add("amount", pAmount);
 			if (pType == 0)
 			{
-				hashtable.Add((object)"amountUnit", (object)"個");
-				hashtable.Add((object)"typeSprit", (object)" ×");
+				hashtable.Add("amountUnit", "個");
+				hashtable.Add("typeSprit", " ×");
 			}
 			else if (pType == 1)
 			{
-				hashtable.Add((object)"amountUnit", (object)"銭");
-				hashtable.Add((object)"typeSprit", (object)string.Empty);
+				hashtable.Add("amountUnit", "銭");
+				hashtable.Add("typeSprit", string.Empty);
 			}
 			else if (pType == 2)
 			{
-				hashtable.Add((object)"amountUnit", (object)string.Empty);
-				hashtable.Add((object)"typeSprit", (object)" ×");
+				hashtable.Add("amountUnit", string.Empty);
+				hashtable.Add("typeSprit", " ×");
 			}
-			getItemList[(object)pName2] = (object)hashtable;
+			getItemList[pName2] = hashtable;
 		}
 	}
 
@@ -270,20 +265,20 @@ public class Present : MonoBehaviour
 			}
 			string pName = (string)current;
 			UnityRuntimeServices.Update(enumerator, (object)pName);
-			object obj = getItemList[(object)pName];
+			object obj = getItemList[pName];
 			if (!(obj is Hashtable))
 			{
 				obj = RuntimeServices.Coerce(obj, typeof(Hashtable));
 			}
 			Hashtable hashtable = (Hashtable)obj;
-			object obj2 = hashtable[(object)"typeSprit"];
+			object obj2 = hashtable["typeSprit"];
 			if (!(obj2 is string))
 			{
 				obj2 = RuntimeServices.Coerce(obj2, typeof(string));
 			}
 			string text2 = (string)obj2;
 			int num = RuntimeServices.UnboxInt32(hashtable[(object)"amount"]);
-			object obj3 = hashtable[(object)"amountUnit"];
+			object obj3 = hashtable["amountUnit"];
 			if (!(obj3 is string))
 			{
 				obj3 = RuntimeServices.Coerce(obj3, typeof(string));
@@ -292,10 +287,10 @@ public class Present : MonoBehaviour
 			// The name is left out when the key is "銭", leaving only the amount and unit.
 			if (pName != "銭")
 			{
-				text = RuntimeServices.op_Addition(text, pName);
+				text += pName;
 				UnityRuntimeServices.Update(enumerator, (object)pName);
 			}
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(text2, (object)num), text3), "\n"));
+			text += RuntimeServices.op_Addition(text2, (object)num) + text3 + "\n";
 		}
 		getItemListStr = text;
 	}
@@ -303,7 +298,7 @@ public class Present : MonoBehaviour
 	public static void MakeStrResultForUnit()
 	{
 		getItemListStr = presentName;
-		getItemListStr = RuntimeServices.op_Addition(getItemListStr, "\n");
+		getItemListStr += "\n";
 	}
 
 	/// <summary>
@@ -328,9 +323,9 @@ public class Present : MonoBehaviour
 	/// </summary>
 	public virtual void Accept(int id)
 	{
-		Debug.Log((object)RuntimeServices.op_Addition("-- Accept . id ", (object)id));
-		UnityEngine.Object.DestroyImmediate((UnityEngine.Object)((Component)((list[(object)id] as Transform))).gameObject);
-		((UITable)content).Reposition();
+		Debug.Log(RuntimeServices.op_Addition("-- Accept . id ", (object)id));
+		UnityEngine.Object.DestroyImmediate((list[id] as Transform).gameObject);
+		content.Reposition();
 		activated = true;
 	}
 
@@ -351,17 +346,17 @@ public class Present : MonoBehaviour
 	{
 		if (activated)
 		{
-			((System.Collections.CollectionBase)Singleton<NetManager>.Instance.input).Clear();
+			Singleton<NetManager>.Instance.input.Clear();
 			if (msg == "all")
 			{
-				Singleton<NetManager>.Instance.input.Add((object)(-1));
-				Singleton<NetManager>.Instance.input.Add((object)0);
+				Singleton<NetManager>.Instance.input.Add(-1);
+				Singleton<NetManager>.Instance.input.Add(0);
 				presentName = Text.Get(67);
 			}
 			else if (msg == "nounit")
 			{
-				Singleton<NetManager>.Instance.input.Add((object)(-1));
-				Singleton<NetManager>.Instance.input.Add((object)1);
+				Singleton<NetManager>.Instance.input.Add(-1);
+				Singleton<NetManager>.Instance.input.Add(1);
 				presentName = Text.Get(67);
 			}
 			else
@@ -370,7 +365,7 @@ public class Present : MonoBehaviour
 				// while the unknown id is still sent.
 				int num = Convert.ToInt32(msg);
 				int num2 = 0;
-				for (int i = 0; i < ((System.Array)data.presents).Length; i++)
+				for (int i = 0; i < data.presents.Length; i++)
 				{
 					if (data.presents[i].id == num)
 					{
@@ -378,10 +373,10 @@ public class Present : MonoBehaviour
 						break;
 					}
 				}
-				presentName = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[ff0000]", GetName(num2)), "[-]");
+				presentName = "[ff0000]" + GetName(num2) + "[-]";
 				MakeStrResultForUnit();
-				Singleton<NetManager>.Instance.input.Add((object)num);
-				Singleton<NetManager>.Instance.input.Add((object)0);
+				Singleton<NetManager>.Instance.input.Add(num);
+				Singleton<NetManager>.Instance.input.Add(0);
 			}
 			Singleton<ModalManager>.Instance.GenericPopupTwoButtons(string.Empty, StaticText.Parse(TEXT.PRESENT_CONFIRM, MODAL_TYPE.NOTIFICATION_PRESENT_CONFIRM), TEXT.CONFIRM__YES, BUTTON_ACTION.COG_RECEIVE);
 		}

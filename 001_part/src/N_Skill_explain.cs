@@ -69,7 +69,7 @@ public class N_Skill_explain : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		yu = (YuGUI)((Component)((Component)this).transform).GetComponent("YuGUI");
+		yu = (YuGUI)transform.GetComponent("YuGUI");
 	}
 
 	public virtual void Start()
@@ -106,7 +106,7 @@ public class N_Skill_explain : MonoBehaviour
 		}
 		else if (uData.type == 3)
 		{
-			((Behaviour)img_skill).enabled = false;
+			img_skill.enabled = false;
 			headerChara.gameObject.SetActive(false);
 			headerOther.gameObject.SetActive(true);
 			lbl_explain.text = RuntimeServices.op_Addition("変化コスト: ", Singleton<Manager>.Instance.skillData.skillList[uData.skill_id - 1].cost - uData.skill_level * Singleton<Manager>.Instance.skillData.skillList[uData.skill_id - 1].levelModifier);
@@ -126,24 +126,22 @@ public class N_Skill_explain : MonoBehaviour
 			var transform = (Transform)UnityEngine.Object.Instantiate(((uData.type != 2 && uData.type != 3) ? template : templateOther));
 			transform.parent = lst_table.transform;
 			transform.localScale = Vector3.one;
-			var num2 = -0.2f;
 			var localPosition = transform.localPosition;
-			float z;
-			localPosition.z = z = num2;
+			localPosition.z = -0.2f;
 			transform.localPosition = localPosition;
-			((Component)transform).gameObject.SetActive(true);
-			((UnityEngine.Object)transform).name = RuntimeServices.op_Addition(i.ToString("D2"), "list");
+			transform.gameObject.SetActive(true);
+			transform.name = i.ToString("D2") + "list";
 			if (uData.type == 2)
 			{
-				((List_skill_explain)((Component)transform).GetComponent("List_skill_explain")).FillDataWeapon(wData.wordlist[i], uData.skill_id);
+				((List_skill_explain)transform.GetComponent("List_skill_explain")).FillDataWeapon(wData.wordlist[i], uData.skill_id);
 			}
 			else if (uData.type == 3)
 			{
-				((List_skill_explain)((Component)transform).GetComponent("List_skill_explain")).FillDataSpirit(wData.wordlist[i], uData.skill_id);
+				((List_skill_explain)transform.GetComponent("List_skill_explain")).FillDataSpirit(wData.wordlist[i], uData.skill_id);
 			}
 			else
 			{
-				((Component)transform).SendMessage("FillData", wData.wordlist[i]);
+				transform.SendMessage("FillData", wData.wordlist[i]);
 			}
 		}
 		// Lays out all rows once after they are created.

@@ -38,7 +38,7 @@ public class N_GameOver : MonoBehaviour {
          jewel = Singleton<NetManager>.Instance.db.status().jewel;
          needJewel = Settings.continueCost;
          FillData();
-         ((Component)this.transform).BroadcastMessage("SetText");
+         this.transform.BroadcastMessage("SetText");
       }
    }
    
@@ -57,12 +57,12 @@ public class N_GameOver : MonoBehaviour {
       // Reads the jewel balance straight from the db, not the cached field, so equal to the cost
       // counts as enough.
       if (Settings.continueCost <= Singleton<NetManager>.Instance.db.status().jewel) {
-         ((Component)btn_red_continue).gameObject.SetActive(true);
-         ((Component)btn_green_buy).gameObject.SetActive(false);
+         btn_red_continue.gameObject.SetActive(true);
+         btn_green_buy.gameObject.SetActive(false);
       }
       else {
-         ((Component)btn_red_continue).gameObject.SetActive(false);
-         ((Component)btn_green_buy).gameObject.SetActive(true);
+         btn_red_continue.gameObject.SetActive(false);
+         btn_green_buy.gameObject.SetActive(true);
       }
    }
 
@@ -74,7 +74,7 @@ public class N_GameOver : MonoBehaviour {
             // the server.
             callTipsFlg = true;
             StateRecorder.Clear();
-            ((Component)Singleton<Manager>.Instance.gameRoot).BroadcastMessage("CleanTreasure", SendMessageOptions.DontRequireReceiver);
+            Singleton<Manager>.Instance.gameRoot.BroadcastMessage("CleanTreasure", SendMessageOptions.DontRequireReceiver);
             Singleton<HudManager>.Instance.drops.Clear();
             Singleton<HudManager>.Instance.dropCount[0] = 0;
             Singleton<HudManager>.Instance.dropCount[1] = 0;

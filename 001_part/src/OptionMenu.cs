@@ -118,7 +118,7 @@ public class OptionMenu : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		yu = (YuGUI)((Component)transform).GetComponent("YuGUI");
+		yu = (YuGUI)transform.GetComponent("YuGUI");
 	}
 
 	/// <summary>
@@ -175,29 +175,28 @@ public class OptionMenu : MonoBehaviour
 	/// </summary>
 	public virtual void OnPressBtn(string act_type)
 	{
-		int num = UnityBuiltins.parseInt(act_type);
-		int num2 = num;
-		if (num2 == 0)
+		int act = UnityBuiltins.parseInt(act_type);
+		if (act == 0)
 		{
 			SwitchAP(false);
 		}
-		else if (num2 == 1)
+		else if (act == 1)
 		{
 			SwitchAP(true);
 		}
-		else if (num2 == 2)
+		else if (act == 2)
 		{
 			SwitchNortice(false);
 		}
-		else if (num2 == 3)
+		else if (act == 3)
 		{
 			SwitchNortice(true);
 		}
-		else if (num2 == 4)
+		else if (act == 4)
 		{
 			SwitchFriend(false);
 		}
-		else if (num2 == 5)
+		else if (act == 5)
 		{
 			SwitchFriend(true);
 		}
@@ -239,7 +238,7 @@ public class OptionMenu : MonoBehaviour
 
 	public virtual void SwitchFriend(bool sw)
 	{
-		Debug.Log((object)RuntimeServices.op_Addition("SwitchFriend", (object)sw));
+		Debug.Log(RuntimeServices.op_Addition("SwitchFriend", (object)sw));
 		switch_push_friend = sw;
 		yu.switchDisp(img_voice_on, sw);
 		yu.switchDisp(img_voice_off, !sw);
@@ -255,9 +254,9 @@ public class OptionMenu : MonoBehaviour
 
 	public virtual void HidePushNotification()
 	{
-		((Component)btn_notice_on).gameObject.SetActive(false);
-		((Component)btn_notice_off).gameObject.SetActive(false);
-		((Component)lbl_notice).gameObject.SetActive(false);
+		btn_notice_on.gameObject.SetActive(false);
+		btn_notice_off.gameObject.SetActive(false);
+		lbl_notice.gameObject.SetActive(false);
 	}
 
 	public virtual void OnSliderChangeBGM()

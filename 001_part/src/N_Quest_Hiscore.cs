@@ -52,14 +52,12 @@ public class N_Quest_Hiscore : MonoBehaviour
 			transform.parent = lst_table.transform;
 			transform.localScale = Vector3.one;
 			// Rows are placed slightly forward in z, at -0.1, relative to the table.
-			var num2 = -0.1f;
 			var localPosition = transform.localPosition;
-			float z;
-			localPosition.z = z = num2;
+			localPosition.z = -0.1f;
 			transform.localPosition = localPosition;
-			((Component)transform).gameObject.SetActive(true);
-			((UnityEngine.Object)transform).name = RuntimeServices.op_Addition(i, "item");
-			((Component)transform).SendMessage("FillData", i);
+			transform.gameObject.SetActive(true);
+			transform.name = RuntimeServices.op_Addition(i, "item");
+			transform.SendMessage("FillData", i);
 		}
 		// Reposition runs once after all rows exist so the table lays them out together.
 		lst_table.Reposition();
@@ -67,9 +65,8 @@ public class N_Quest_Hiscore : MonoBehaviour
 
 	public virtual void OnPressBtn(string act_type)
 	{
-		var parseInt = UnityBuiltins.parseInt(act_type);
-		var num = parseInt;
-		if (num == 1)
+		var act = UnityBuiltins.parseInt(act_type);
+		if (act == 1)
 		{
 		}
 	}

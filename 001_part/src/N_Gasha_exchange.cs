@@ -20,7 +20,7 @@ public class N_Gasha_exchange : MonoBehaviour {
    }
    
    public virtual void  Awake ()  {
-      yu = (YuGUI)((Component)this.transform).GetComponent("YuGUI");
+      yu = (YuGUI)this.transform.GetComponent("YuGUI");
    }
    
    public virtual void  Start ()  {
@@ -30,7 +30,7 @@ public class N_Gasha_exchange : MonoBehaviour {
 
       // The window background is added only once, even if Start runs again.
       if (background == null) {
-         background = (UnityEngine.Transform)Singleton<PrefabPool>.Instance.AddTo("Window1",this.transform, UnityEngine.Vector3.one, UnityEngine.Vector3.zero);
+         background = Singleton<PrefabPool>.Instance.AddTo("Window1",this.transform, UnityEngine.Vector3.one, UnityEngine.Vector3.zero);
       }
       background.SendMessage( "resize", "s");
    }
@@ -42,10 +42,10 @@ public class N_Gasha_exchange : MonoBehaviour {
    public virtual void  Update ()  {
       if (!isFirst) {
          isFirst = true;
-         UISprite sp = (UISprite)((Component)((UnityEngine.Transform)background.FindChild("BG").FindChild("02_Center").FindChild("1_Tile"))).GetComponent("UISprite");
+         UISprite sp = (UISprite)background.FindChild("BG").FindChild("02_Center").FindChild("1_Tile").GetComponent("UISprite");
          // Places the main layer half the centre tile's height below the background.
-         main_layer.localPosition = new UnityEngine.Vector3 (this.transform.localPosition.x, background.localPosition.y - ((Component)sp).transform.localScale.y / 2, this.transform.localPosition.z);
-         Debug.Log((UnityEngine.Vector3) background.localScale);
+         main_layer.localPosition = new UnityEngine.Vector3 (this.transform.localPosition.x, background.localPosition.y - sp.transform.localScale.y / 2, this.transform.localPosition.z);
+         Debug.Log(background.localScale);
       }
    }
    

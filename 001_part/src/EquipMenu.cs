@@ -183,11 +183,11 @@ private bool reloadVisual;
 			sets[0].FillData(leftPosi);
 			sets[1].FillData(centerPosi);
 			sets[2].FillData(rightPosi);
+			GetCenterSet();
+			reloadVisual = true;
 		}
 		
-		GetCenterSet();
 		select_set = centerPosi;	// 選択セット物No.
-		reloadVisual = true;
 	}
 
 	public void GetCenterSet () {

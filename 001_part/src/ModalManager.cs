@@ -93,13 +93,6 @@ public class ModalManager : Singleton<ModalManager>
 		if (!addLayer && window != null)
 		{
 			HideImmediate();
-			// HideImmediate already lowers the layer by one, so this second decrement drops it
-			// twice in this path; the clamp keeps it from going below zero.
-			layer--;
-			if (layer < 0)
-			{
-				layer = 0;
-			}
 		}
 		// The layer in force before any forced override is saved so that, after the window opens,
 		// the counter can be set to exactly one above it instead of keeping the forced value plus

@@ -18,6 +18,20 @@ public class UnitTests : Play
 	}
 
 	[Fact]
+	public void WithNoSetsTheEquipMenuOpensAndClosesWithoutAnError()
+	{
+		server.World.NewPlayer("").Sets.Clear();
+		Home("Hanako");
+		// The engine stand-in writes an exception thrown in Start or a coroutine to stderr.
+		System.IO.TextWriter stderr = System.Console.Error;
+		System.IO.StringWriter errors = new System.IO.StringWriter();
+		System.Console.SetError(errors);
+		try { Run("tap Units", "wait 3", "tap MenuClose", "wait 2"); }
+		finally { System.Console.SetError(stderr); }
+		Assert.DoesNotContain("Exception", errors.ToString());
+	}
+
+	[Fact]
 	public void TheDetailViewShowsTheSkillAndZoomsByPinch()
 	{
 		Home("Hanako");
